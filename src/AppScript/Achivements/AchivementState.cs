@@ -1,0 +1,6 @@
+public enum AchivementState
+{
+    Guard,
+    Wild,
+    Brutal
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class OpenCosmeticView
+{
+    public bool openAsBuyShards = false;
+    public string PurchaseSource;
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DamageTypeColor
+{
+    public DamageType damageType;
+    public Color color;
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class PVPCharImage
+{
+    public string id;
+
+    public byte[] image;
+}

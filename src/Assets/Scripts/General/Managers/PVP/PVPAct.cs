@@ -1,0 +1,9 @@
+using System.Collections;
+
+public class PVPAct
+{
+    public virtual IEnumerator doAct()
+    {
+        yield return null;
+    }
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class SavedCharacter
+{
+    public int SaveCount;
+    public byte[] data;
+}

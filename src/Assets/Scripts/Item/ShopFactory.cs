@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ShopFactory
+{
+
+    public ShopFactory()
+    {
+
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+using DarkTonic.MasterAudio;
+using CodeStage.AntiCheat.ObscuredTypes;
+using GameSparks.Core;
+using UnityEngine.Networking;
+using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
+
+public class UnplacedHandler : MonoBehaviour {
+}

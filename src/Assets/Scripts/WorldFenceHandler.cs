@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class FenceHandler : MonoBehaviour
+{
+    void Awake ()
+    {
+	    
+    }
+
+    void InitUnlock ()
+    {
+    }
+}

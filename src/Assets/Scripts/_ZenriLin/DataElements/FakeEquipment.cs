@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class FakeEquipment {
+  public string equipmentName;
+  public ItemSlotType itemSlotType;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+public class CraftButton : MonoBehaviour
+{
+	public ObscuredInt craftButtonId;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
+
+public class FogMapPart : MonoBehaviour
+{
+    public ObscuredInt FogMapWiI;
+}

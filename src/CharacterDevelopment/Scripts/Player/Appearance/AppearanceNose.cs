@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AppearanceNose : AppearanceSkinColored {
+
+	public override string getResourcePath(){
+		return "Appearance/Nose/" + (isFemale ? "Female" : "Male") + "/nose";
+	}
+}

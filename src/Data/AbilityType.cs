@@ -1,0 +1,6 @@
+public enum AbilityType
+{
+    Control,
+    Instinct,
+    Might
+}

@@ -1,0 +1,6 @@
+public enum BarrelAdState
+{
+    NotSeen,
+    Seen,
+    RewardReceived
+}

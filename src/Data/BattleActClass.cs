@@ -1,0 +1,10 @@
+public enum BattleActClass
+{
+    Swing,
+    Thrust,
+    Slam,
+    Punch,
+    ThrustPoison,
+    SwingBleed,
+    Throw
+}

@@ -1,0 +1,5 @@
+public enum BattleDisplayType
+{
+    None,
+    PvPHpIncrease
+}

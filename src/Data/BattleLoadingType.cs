@@ -1,0 +1,6 @@
+public enum BattleLoadingType
+{
+    None,
+    Normal,
+    Brutal
+}

@@ -1,0 +1,5 @@
+public enum BloodStonePurchaseType
+{
+    bsOne, 
+    bsTen
+}

@@ -1,0 +1,10 @@
+public enum BoostEventType
+{
+    None,
+    Xp,
+    Gold,
+    ChestSmall,
+    ChestMedium,
+    ChestBig,
+    BloodStones,
+}

@@ -1,0 +1,7 @@
+public enum BrutalViewCategory
+{
+    None,
+    Daily,
+    Guard,
+    Reset
+}

@@ -1,0 +1,12 @@
+public enum CallMethodTypes
+{
+    None,
+    BiteAnimation,
+    ChangeHudVampireLabel,
+    ShowSavaInEH,
+    AnimationInteractionShowWM,
+    PvPStoneTutorial,
+    ChangeDarkMusicWM,
+    ChangeMusicWMReveal,
+    InvokeJoystickTutorial
+}

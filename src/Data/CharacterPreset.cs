@@ -1,0 +1,6 @@
+public enum CharacterPreset
+{
+    None,
+    NewGameWithoutIntro,
+    FinishedAvan,
+}

@@ -1,0 +1,8 @@
+public enum ChestType
+{
+    VerySmall,
+    Small,
+    Medium,
+    Big,
+    Huge
+}

@@ -1,0 +1,9 @@
+public enum CosmeticType
+{
+    None,
+    Wings,
+    Helmet,
+    HairStyle = 4,
+    Beard = 5,
+    FaceTattoos = 6
+}

@@ -1,0 +1,6 @@
+public enum DamageEffectiveness
+{
+    Neutral,
+    Effective,
+    Ineffective
+}

@@ -1,0 +1,14 @@
+public enum DamageType
+{
+    Blunt,
+    Piercing,
+    Slashing,
+    Magic,
+    Dark,
+    Fire,
+    Lightning,
+    Poison,
+    Bleed,
+    Special,
+    None=999
+}

@@ -1,0 +1,8 @@
+public enum DebuffType
+{
+    Armor,
+    MaxHealth,
+    MaxFocus,
+    FocusRegen,
+    Dodge
+}

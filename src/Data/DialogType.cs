@@ -1,0 +1,28 @@
+public enum DialogType
+{
+    None,
+    ExitDialog,
+    Heal,
+    EnterShop,
+    WorldEventAccept,
+    WorldEventDecline,
+    Fight,
+    SimpleYes,
+    SimpleNo,
+    StartQuest,
+    StartAnimation,
+    TalkInteraction,
+    AddWorldInformation,
+    OpenInventory,
+    OpenQuestLog,
+    RequireItem,
+    WorldEventMaybe,
+    RemoveWorldInformation,
+    EndGame,
+    Respecce,
+    ShowAds,
+    ShowSupport,
+    ShowCosmetics,
+    ShowPW,
+    ShowReset
+}

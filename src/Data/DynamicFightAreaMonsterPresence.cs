@@ -1,0 +1,7 @@
+public enum DynamicFightAreaMonsterPresence {
+	VeryLittle,
+	Little,
+	Normal,
+	Much,
+	VeryMuch
+}

@@ -1,0 +1,7 @@
+public enum EquipLoad
+{
+    Light,
+    Medium,
+    Heavy,
+    Overwhelmed
+}

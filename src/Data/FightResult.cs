@@ -1,0 +1,7 @@
+public enum FightResult
+{
+    Victory,
+    Lose,
+    FleeSucceed,
+    FleeFailed
+}

@@ -1,0 +1,8 @@
+public enum FloatingIconType
+{
+    Weapon,
+    Potion,
+    Heal,
+    Reset,
+    Anvil,
+}

@@ -1,0 +1,7 @@
+public enum ForgeToggleButtonState
+{
+    Forge,
+    Quality,
+    Required,
+    Cape
+}

@@ -1,0 +1,6 @@
+public enum HeldInHand
+{
+    Both,
+    Left,
+    Right
+}

@@ -1,0 +1,7 @@
+public enum ItemQuality
+{
+    Basic,
+    Improved,
+    Superior,
+    Pristine
+}

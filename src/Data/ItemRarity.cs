@@ -1,0 +1,10 @@
+public enum ItemRarity
+{
+    Common,
+    Rare,
+    Unique,
+    Legendary,
+    Set,
+    Mythic,
+	None=10
+}

@@ -1,0 +1,7 @@
+public enum LineageEnum
+{
+    Nosferatu,
+    Magistrav,
+    Ranjeni,
+    Equides
+}

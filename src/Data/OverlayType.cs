@@ -1,0 +1,6 @@
+public enum OverlayType
+{
+    Talk,
+    Fight,
+    Quest
+}

@@ -1,0 +1,10 @@
+public enum PVPMatchStatus
+{
+    NONE,
+    WAITING,
+    FIGHTING,
+    DONE,
+    ERROR
+    
+
+}

@@ -1,0 +1,9 @@
+public enum PartialViewType 
+{
+    InventoryPartView,
+    CharacterPartView,
+    QuestPartView,
+    SkillPartView,
+    AbilityPartView,
+    ForgePartView
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ItemBonusInterface
+{
+    void ApplyBonus(PlayerData playerData);
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+[RequireComponent(typeof (Renderer))]
+public class GenderTexture : GenderSwitch
+{
+    public Texture maleTexture;
+    public Texture femaleTexture;
+
+    public override void applyMaleSpecific()
+    {
+        this.applyTexture(this.maleTexture);
+    }
+
+    public override void applyFemaleSpecific()
+    {
+        this.applyTexture(this.femaleTexture);
+    }
+
+    public override void setMaleSpecific()
+    {
+        this.maleTexture = this.GetComponent<Renderer>().sharedMaterial.mainTexture;
+    }
+
+    public override void setFemaleSpecific()
+    {
+        this.femaleTexture = this.GetComponent<Renderer>().sharedMaterial.mainTexture;
+    }
+
+    private void applyTexture(Texture t)
+    {
+        Renderer component = this.GetComponent<Renderer>();
+        Material material = new Material(component.sharedMaterial);
+        material.mainTexture = t;
+        component.sharedMaterial = material;
+    }
+}

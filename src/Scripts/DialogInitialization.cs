@@ -1,0 +1,5 @@
+public class DialogInitialization
+{
+    public int dialogIndex;
+    public string startingText = string.Empty;
+}

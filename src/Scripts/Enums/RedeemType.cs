@@ -1,0 +1,14 @@
+public enum RedeemType
+{
+    GOLD,
+    XP,
+    ITEM,
+    REMOVEADS,
+    COSMETICPACK1,
+    BLOODSTONES,
+    SUPPORT,
+    DARKSHARDS,
+    FULLVERSION,
+    MAINSTORY,
+    RESETCOUNT,
+}

@@ -1,0 +1,9 @@
+public enum ResitanceSetter
+{
+    Default,
+    VeryWeak,
+    Weak,
+    Strong,
+    VeryStrong,
+    Immune
+}

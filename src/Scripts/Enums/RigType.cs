@@ -1,0 +1,13 @@
+public enum RigType
+{
+    HUMANOID_MALE,
+    HUMANOID_FEMALE,
+    CANINE,
+    GHOST,
+    RODENT,
+    TROLL,
+    SKINCRAWLER,
+    DRAGONLING,
+    BOAR,
+    WITCHMASTER
+}

@@ -1,0 +1,7 @@
+public enum ShopCategory
+{
+    weapon,
+    armor,
+    potion,
+    jewlery
+}

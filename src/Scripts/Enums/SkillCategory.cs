@@ -1,0 +1,7 @@
+public enum SkillCategory
+{
+    None,
+    Anger,
+    Vitality,
+    Deceit
+}

@@ -1,0 +1,7 @@
+public enum SupportType
+{
+    None,
+    Supporter,
+    Patron,
+    Guardian,
+}

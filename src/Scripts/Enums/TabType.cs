@@ -1,0 +1,7 @@
+public  enum TabType
+{
+	Pvp,
+	DevNews,
+	Chat,
+	Clans
+}

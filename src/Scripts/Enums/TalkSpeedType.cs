@@ -1,0 +1,8 @@
+public enum TalkSpeedType
+{
+    Normal,
+    VerySlow,
+    Slow,
+    Fast,
+    VeryFast
+}

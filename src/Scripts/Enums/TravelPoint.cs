@@ -1,0 +1,6 @@
+public enum TravelPoint
+{
+    Avan = 0,
+    Kamengrad = 1,
+    Easthaven = 2,
+}

@@ -1,0 +1,25 @@
+public enum ViewType
+{
+    None,
+    Dialog,
+    Shop,
+    Vampire,
+    Map,
+    Victory,
+    CompareItem,
+    ConfirmPopUp,
+    Menu,
+    PvpResult,
+    Chest,
+    Travel,
+    ChooseConjureDamageType,
+    EndView,
+    RedeemCode,
+    IapView,
+    Brutals,
+    Cosmetics,
+    PWView,
+    ForgeView,
+    RespeeceView,
+    ShowReset
+}

@@ -1,0 +1,19 @@
+public enum WeaponType
+{
+    None,
+    Sword,
+    Katana,
+    Dagger,
+    Mace,
+    Hammer,
+    Club,
+    Spear,
+    Axe,
+    Greatsword,
+    Greatclub,
+    Greathammer,
+    Halberd,
+    Bow,
+    Shield,
+    Totem
+}

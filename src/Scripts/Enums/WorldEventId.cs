@@ -1,0 +1,19 @@
+public enum WorldEventId
+{
+    None,
+    ShowPillar1,
+    ShowPillar2,
+    ShowPillar3,
+    ShowPillar4,
+    ShowPillar5,
+    ShowPillar6,
+    BiteSavaWillingly,
+    TurnedIntoVampire,
+    TellLumberJackToGoHome,
+    BuryMedallion,
+    WalkedSoilWalk1,
+    FightSavaAtSv,
+    LeadWmsArmy,
+    RateGame,
+    KillWm
+}

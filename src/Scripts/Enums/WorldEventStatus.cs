@@ -1,0 +1,7 @@
+public enum WorldEventStatus
+{
+    None,
+    No,
+    Yes,
+    Maybe
+}

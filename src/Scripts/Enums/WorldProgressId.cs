@@ -1,0 +1,5 @@
+public enum WorldProgressId
+{
+    AbyssReincarnate = 1,
+    BrutalReset = 2
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SkillLine : MonoBehaviour
+{
+    public List<SkillId> UnlockedBy;
+}

@@ -1,0 +1,11 @@
+namespace NG
+{
+    public enum SSHOrientation : int
+    {
+        // Vertical
+        portrait,
+
+        // Horizontal
+        landscape,
+    }
+}

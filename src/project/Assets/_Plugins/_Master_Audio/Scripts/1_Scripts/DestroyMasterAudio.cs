@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyMasterAudio : MonoBehaviour {
+	public GameObject controller;
+	public void destroy () {
+		Destroy(controller);
+		Destroy(gameObject);
+	}
+}

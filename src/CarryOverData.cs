@@ -1,7 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using Obroto.CraftFX.ShopTab;
-using Obroto.UI.Notifications;
-using ScriptOrder;
 using UnityEngine;
 
 public class CarryOverData

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JsonFx.Json;
-using Obroto;
-using Obroto.UI;
-using Questline2;
-using ScriptOrder;
 using UnityEngine;
 
 public class SkillManager

@@ -1,7 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using Obroto.CraftFX.Crafting;
-using Obroto.CraftFX.ShopTab;
-using Obroto.CraftFX.ShopTab.ShopTabItems;
 using UnityEngine;
 
 public class UnlockedManager

@@ -1,40 +1,4 @@
-using Obroto;
-using UI;
 using UnityEngine;
-
-public enum WorldPartId
-{
-    None,
-    InTheWild,
-    NachtsonRotwald,
-    NachtsonWilderness,
-    NachtsonUnderground,
-    DeepPeak,
-    FortuneHill,
-    Malfort,
-    MalfortWilderness,
-    MalfortUnderground,
-    BreezePeak,
-    LakeBeach,
-    DeathValley,
-    DeathValleyHills,
-    HauntedForest,
-    VexedWitch,
-    VampiricDen,
-    BoarPit,
-    BrokenFang,
-    OfficersTent,
-    GeneralsTent,
-    CommandersTent,
-    TravellingMerchant,
-    Hunter,
-    TheBlueNoseHackMob,
-    PogueMon,
-    Courier,
-    ShaftsAndShanks,
-	NM_WorldPartFisherman,
-	BruceAladdin
-}
 
 public enum TravelRestrictedMaps
 {

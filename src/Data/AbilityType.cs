@@ -2,5 +2,7 @@ public enum AbilityType
 {
     Control,
     Instinct,
-    Might
+    Might,
+    Mind = Control,
+    Ability = Control
 }

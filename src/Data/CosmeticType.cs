@@ -5,5 +5,7 @@ public enum CosmeticType
     Helmet,
     HairStyle = 4,
     Beard = 5,
-    FaceTattoos = 6
+    FaceTattoos = 6,
+    Material = Wings,
+    Tatoo = FaceTattoos
 }

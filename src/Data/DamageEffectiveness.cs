@@ -2,5 +2,6 @@ public enum DamageEffectiveness
 {
     Neutral,
     Effective,
-    Ineffective
+    Ineffective,
+    NONE = Neutral
 }

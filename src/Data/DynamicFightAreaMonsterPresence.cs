@@ -3,5 +3,6 @@ public enum DynamicFightAreaMonsterPresence {
 	Little,
 	Normal,
 	Much,
-	VeryMuch
+	VeryMuch,
+	None = VeryLittle
 }

@@ -3,5 +3,6 @@ public enum EquipLoad
     Light,
     Medium,
     Heavy,
-    Overwhelmed
+    Overwhelmed,
+    Normal = Light
 }

@@ -3,5 +3,9 @@ public enum ItemQuality
     Basic,
     Improved,
     Superior,
-    Pristine
+    Pristine,
+    Normal = Basic,
+    None = Basic,
+    NONE = Basic,
+    Unset = Basic
 }

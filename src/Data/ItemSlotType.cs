@@ -17,5 +17,7 @@ public enum ItemSlotType
     UsableItem2,
     UsableItem3,
     UsableItem4,
-    UsableItem5
+    UsableItem5,
+    UsableItem,
+    BodyArmor = Body
 }

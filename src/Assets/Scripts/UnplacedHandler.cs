@@ -3,7 +3,6 @@ using UnityEngine;
 using DarkTonic.MasterAudio;
 using CodeStage.AntiCheat.ObscuredTypes;
 using GameSparks.Core;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 

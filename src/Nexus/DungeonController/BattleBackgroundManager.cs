@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using I2.Loc;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 

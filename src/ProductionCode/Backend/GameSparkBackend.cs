@@ -8,7 +8,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
 using UnityEngine.Purchasing;
-using Analytics;
+using static Analytics;
 
 public class GameSparkBackend : Backend
 {

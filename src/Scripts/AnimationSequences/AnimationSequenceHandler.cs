@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Assets.Scripts.Util.Utilities;
 using System.Collections.Generic;
 
 ///Named Animation Sequences

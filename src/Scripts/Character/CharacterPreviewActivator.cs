@@ -1,9 +1,7 @@
-using ItemDb;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using JsonStuff;
 
 public class CharacterPreviewActivator : MonoBehaviour {
 

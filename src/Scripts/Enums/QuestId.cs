@@ -63,4 +63,7 @@ public enum QuestId
     HealingTheOak = 78,
     DoronEyeless = 79,
     VisitMarid = 80,
+    MainQuest = Thirst,
+    WorldEvents = 81,
+    CombatArena = 82,
 }

@@ -4,4 +4,5 @@ public enum SupportType
     Supporter,
     Patron,
     Guardian,
+    BASIC = None,
 }

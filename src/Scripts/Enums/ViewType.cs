@@ -21,5 +21,6 @@ public enum ViewType
     PWView,
     ForgeView,
     RespeeceView,
-    ShowReset
+    ShowReset,
+    UpgradeViewStorage = Vampire
 }

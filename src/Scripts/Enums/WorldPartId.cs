@@ -37,5 +37,9 @@ public enum WorldPartId
     Troldeskoven = 35,
     HuntersLake = 36,
     LakeOfNyssa = 37,
-    Hayville = 38
+    Hayville = 38,
+    DeepPeak = 39,
+    FortuneHill = 40,
+    BreezePeak = 41,
+    DeathValley = 42
 }

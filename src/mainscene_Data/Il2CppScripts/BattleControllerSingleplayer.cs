@@ -1,6 +1,5 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using DarkTonic.MasterAudio;
-using Ingame_Ui;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine.Advertisements;
 using CodeStage.AntiCheat.ObscuredTypes;
 using System;
-using Assets.Scripts.Util.Utilities;
 using DarkTonic.MasterAudio;
 
 public class Ads : Singleton<Ads> 

@@ -1,6 +1,5 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 public class CheatDetecter : MonoBehaviour {
 

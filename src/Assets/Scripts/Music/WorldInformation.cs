@@ -2,6 +2,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 
 public class WorldInformation {
+    public const int None = 0;
     public ObscuredInt Id;
     public ObscuredInt ItemWeight;
     public WorldInformationCategory Category;

@@ -1,6 +1,5 @@
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using ItemDb;
 using UnityEngine;
 
 public class ItemPresentation {

@@ -1,4 +1,3 @@
-using ActionCode.HandHeldUtilities;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using FullInspector;
 using UnityEngine;
 
 [RequireComponent(typeof(Camera))]

@@ -1,7 +1,6 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using DarkTonic.MasterAudio;
 using UnityEngine;
-using ItemDb;
 
 public class DragAndDropSurface : MonoBehaviour {
 	public PrimaryType itemSurfaceType;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using ET;
 using System.Xml.Serialization;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Newtonsoft.Json;

@@ -1,7 +1,6 @@
 using System.Collections;
 using DarkTonic.MasterAudio;
 using System.Linq;
-using MiniJSON;
 using System.Collections.Generic;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;

@@ -263,7 +263,7 @@ public class VampireView : View
 		if (OpenInventoryAsStorage)
 		{
 			ActivateView(inventoryPartView);
-			characterAppearanceController.showOrHideWeapons(isActive: true);
+			characterAppearanceController.showOrHideWeapons(show: true);
 			inventoryStorage.SetActive(value: true);
 			inventoryMisc.SetActive(value: false);
 			menyButtons.SetActive(value: false);
@@ -272,7 +272,7 @@ public class VampireView : View
 		{
 			inventoryStorage.SetActive(value: false);
 			inventoryMisc.SetActive(value: true);
-			characterAppearanceController.showOrHideWeapons(isActive: false);
+			characterAppearanceController.showOrHideWeapons(show: false);
 			TurnOnAll();
 			ActivateView(inventoryPartView);
 			SetIsNotEnabled(inventory);
@@ -281,7 +281,7 @@ public class VampireView : View
 
 	public void ClickCharacter()
 	{
-		characterAppearanceController.showOrHideWeapons(isActive: true);
+		characterAppearanceController.showOrHideWeapons(show: true);
 		TurnOnAll();
 		ActivateView(characterPartView);
 		SetIsNotEnabled(character);
@@ -367,7 +367,7 @@ public class VampireView : View
 		MonoSingleton<ViewManager>.Instance.HideView(ViewType.Vampire);
 		if (IsTutorial)
 		{
-			MonoSingleton<Hud>.Instance.ToogleButtons(show: false);
+			MonoSingleton<Hud>.Instance.ToogleButtons(isActive: false);
 		}
 		characterAppearanceController.gameObject.SetActive(value: false);
 		camera.enabled = true;

@@ -1,4 +1,3 @@
-using AssemblyCSharp;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Newtonsoft.Json;
 

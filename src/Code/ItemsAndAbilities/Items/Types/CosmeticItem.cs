@@ -1,6 +1,4 @@
-using AssemblyCSharp;
 using CodeStage.AntiCheat.ObscuredTypes;
-using HedgehogTeam.EasyTouch;
 using UnityEngine;
 using Newtonsoft.Json;
 

@@ -1,7 +1,6 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using System;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// Percent 0-100, with 100 being immune.

@@ -1,0 +1,4 @@
+public static class CosmeticId
+{
+    public const int none = 0;
+}

@@ -1,0 +1,5 @@
+// The quest states that BoostEventManager names in capitals: a started quest part is an active one.
+public static class STATUS
+{
+	public const QuestStatus STARTED = QuestStatus.Active;
+}

@@ -1,0 +1,7 @@
+public enum Language
+{
+    English,
+    German,
+    Russian,
+    Spanish
+}

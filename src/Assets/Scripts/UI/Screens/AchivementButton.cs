@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AchivementButton : MonoBehaviour
+{
+  public int id;
+}

@@ -1,0 +1,106 @@
+// The start's taps: one line of input is what a player's tap would do; returns what the game printed meanwhile.
+//   Type.Method arg...   calls that public method on the live, active script of that type, then runs 1 s
+//   wait N               runs N seconds of game time
+//   screen               prints each active label (NGUI UILabel or UI Text) with text: "path: text"
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class Taps
+{
+	public static string Run(string line)
+	{
+		TextWriter old = Console.Out;
+		var captured = new StringWriter();
+		Console.SetOut(captured);
+		try { Do(line.Trim()); }
+		catch (Exception e) { Console.WriteLine("Exception: " + (e.InnerException ?? e).GetType().Name + ": " + (e.InnerException ?? e).Message); }
+		finally { Console.SetOut(old); }
+		return captured.ToString();
+	}
+
+	static void Do(string line)
+	{
+		List<string> words = Split(line);
+		if (words.Count == 0) return;
+		if (words[0] == "wait" && words.Count == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s)) { Host.Run(s); return; }
+		if (words[0] == "screen" && words.Count == 1) { Screen(); return; }
+		int dot = words[0].LastIndexOf('.');
+		if (dot <= 0 || dot == words[0].Length - 1)
+		{
+			Console.WriteLine("Unknown tap: " + line + " (taps: Type.Method arg..., wait N, screen)");
+			return;
+		}
+		Call(words[0].Substring(0, dot), words[0].Substring(dot + 1), words.Skip(1).ToArray());
+		Host.Run(1f);
+	}
+
+	static void Call(string typeName, string methodName, string[] args)
+	{
+		Type type = SceneTable.GameTypes().Concat(typeof(MonoBehaviour).Assembly.GetTypes())
+			.FirstOrDefault(t => (t.Name == typeName || t.FullName == typeName) && typeof(Component).IsAssignableFrom(t));
+		if (type == null) { Console.WriteLine("Unknown script type: " + typeName); return; }
+		Component target = Object.FindObjectsOfType(type).Cast<Component>().OrderBy(c => c is Behaviour b && !b.isActiveAndEnabled).FirstOrDefault();
+		if (target == null) { Console.WriteLine("No active " + typeName + " in the scene"); return; }
+		MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+			.FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length >= args.Length && x.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+		if (m == null) { Console.WriteLine("No public method " + typeName + "." + methodName + " taking " + args.Length + " argument(s)"); return; }
+		ParameterInfo[] ps = m.GetParameters();
+		var values = new object[ps.Length];
+		for (int i = 0; i < ps.Length; i++) values[i] = i < args.Length ? Convert(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
+		object result = m.Invoke(target, values);
+		if (m.ReturnType != typeof(void)) Console.WriteLine("-> " + (result ?? "null"));
+	}
+
+	static object Convert(string s, Type t)
+	{
+		if (t == typeof(string)) return s;
+		if (t.IsEnum) return Enum.Parse(t, s, true);
+		if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+		{
+			GameObject go = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(x => x.gameObject).FirstOrDefault(g => g.name == s);
+			if (go == null) throw new ArgumentException("no active object named " + s);
+			return t == typeof(GameObject) ? go : (object)go.GetComponent(t);
+		}
+		return System.Convert.ChangeType(s, Nullable.GetUnderlyingType(t) ?? t, CultureInfo.InvariantCulture);
+	}
+
+	static List<string> Split(string line)
+	{
+		var words = new List<string>();
+		var cur = new StringBuilder();
+		bool quoted = false, any = false;
+		foreach (char c in line)
+		{
+			if (c == '"') { quoted = !quoted; any = true; }
+			else if (char.IsWhiteSpace(c) && !quoted) { if (any) words.Add(cur.ToString()); cur.Clear(); any = false; }
+			else { cur.Append(c); any = true; }
+		}
+		if (any) words.Add(cur.ToString());
+		return words;
+	}
+
+	// The screen's words: active labels (found by type name, so the start builds with or without NGUI).
+	static void Screen()
+	{
+		foreach (Component c in Object.FindObjectsOfType(typeof(Component)).Cast<Component>())
+		{
+			if (!IsLabel(c.GetType()) || (c is Behaviour b && !b.enabled)) continue;
+			string text = c.GetType().GetProperty("text")?.GetValue(c) as string;
+			if (string.IsNullOrEmpty(text)) continue;
+			Console.WriteLine(Path(c.transform) + ": " + text.Replace("\n", " | "));
+		}
+	}
+	static bool IsLabel(Type t)
+	{
+		for (; t != null; t = t.BaseType) if (t.Name == "UILabel" || t == typeof(UnityEngine.UI.Text)) return true;
+		return false;
+	}
+	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
+}

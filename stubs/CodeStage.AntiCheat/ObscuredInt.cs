@@ -1,0 +1,35 @@
+// Stand-in for Anti-Cheat Toolkit's ObscuredInt (CodeStage.AntiCheat.ObscuredTypes): an int kept XOR-encrypted in memory.
+using System;
+using Newtonsoft.Json;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+	[Serializable, JsonConverter(typeof(ObscuredJsonConverter))]
+	public struct ObscuredInt : IEquatable<ObscuredInt>, IComparable<ObscuredInt>, IComparable, IFormattable
+	{
+		int currentCryptoKey, hiddenValue;
+
+		ObscuredInt(int value) { currentCryptoKey = ObscuredJsonConverter.NewKey(); hiddenValue = value ^ currentCryptoKey; }
+
+		public int GetDecrypted() { return hiddenValue ^ currentCryptoKey; }
+
+		public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
+		public static implicit operator int(ObscuredInt value) { return value.GetDecrypted(); }
+		public static implicit operator ObscuredFloat(ObscuredInt value) { return value.GetDecrypted(); }
+		// Lets an id kept as ObscuredInt be compared with the enum member that it stands for (x.enemyId != EnemyEnum.WOLF1).
+		public static bool operator ==(ObscuredInt a, Enum b) { return b is object && a.GetDecrypted() == Convert.ToInt32(b); }
+		public static bool operator !=(ObscuredInt a, Enum b) { return !(a == b); }
+		public static ObscuredInt operator ++(ObscuredInt input) { return input.GetDecrypted() + 1; }
+		public static ObscuredInt operator --(ObscuredInt input) { return input.GetDecrypted() - 1; }
+
+		public bool Equals(ObscuredInt other) { return GetDecrypted() == other.GetDecrypted(); }
+		public override bool Equals(object obj) { return obj is ObscuredInt o && Equals(o); }
+		public override int GetHashCode() { return GetDecrypted().GetHashCode(); }
+		public int CompareTo(ObscuredInt other) { return GetDecrypted().CompareTo(other.GetDecrypted()); }
+		public int CompareTo(object obj) { return obj is ObscuredInt o ? CompareTo(o) : GetDecrypted().CompareTo(obj); }
+		public override string ToString() { return GetDecrypted().ToString(); }
+		public string ToString(string format) { return GetDecrypted().ToString(format); }
+		public string ToString(IFormatProvider provider) { return GetDecrypted().ToString(provider); }
+		public string ToString(string format, IFormatProvider provider) { return GetDecrypted().ToString(format, provider); }
+	}
+}

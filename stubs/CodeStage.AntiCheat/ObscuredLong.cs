@@ -1,0 +1,31 @@
+// Stand-in for Anti-Cheat Toolkit's ObscuredLong (CodeStage.AntiCheat.ObscuredTypes): a long kept XOR-encrypted in memory.
+using System;
+using Newtonsoft.Json;
+
+namespace CodeStage.AntiCheat.ObscuredTypes
+{
+	[Serializable, JsonConverter(typeof(ObscuredJsonConverter))]
+	public struct ObscuredLong : IEquatable<ObscuredLong>, IComparable<ObscuredLong>, IComparable, IFormattable
+	{
+		long currentCryptoKey, hiddenValue;
+
+		ObscuredLong(long value) { currentCryptoKey = ObscuredJsonConverter.NewKey(); hiddenValue = value ^ currentCryptoKey; }
+
+		public long GetDecrypted() { return hiddenValue ^ currentCryptoKey; }
+
+		public static implicit operator ObscuredLong(long value) { return new ObscuredLong(value); }
+		public static implicit operator long(ObscuredLong value) { return value.GetDecrypted(); }
+		public static ObscuredLong operator ++(ObscuredLong input) { return input.GetDecrypted() + 1; }
+		public static ObscuredLong operator --(ObscuredLong input) { return input.GetDecrypted() - 1; }
+
+		public bool Equals(ObscuredLong other) { return GetDecrypted() == other.GetDecrypted(); }
+		public override bool Equals(object obj) { return obj is ObscuredLong o && Equals(o); }
+		public override int GetHashCode() { return GetDecrypted().GetHashCode(); }
+		public int CompareTo(ObscuredLong other) { return GetDecrypted().CompareTo(other.GetDecrypted()); }
+		public int CompareTo(object obj) { return obj is ObscuredLong o ? CompareTo(o) : GetDecrypted().CompareTo(obj); }
+		public override string ToString() { return GetDecrypted().ToString(); }
+		public string ToString(string format) { return GetDecrypted().ToString(format); }
+		public string ToString(IFormatProvider provider) { return GetDecrypted().ToString(provider); }
+		public string ToString(string format, IFormatProvider provider) { return GetDecrypted().ToString(format, provider); }
+	}
+}

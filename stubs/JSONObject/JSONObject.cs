@@ -1,0 +1,125 @@
+// Stand-in for the JSONObject package (Defective Studios' JSONObject, global namespace): a JSON tree parsed with Newtonsoft.Json.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+public class JSONObject
+{
+	public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL, BAKED }
+
+	public Type type = Type.NULL;
+	/// <summary>The elements of an array, or the values of an object (parallel to keys).</summary>
+	public List<JSONObject> list;
+	/// <summary>The field names of an object; null for other types.</summary>
+	public List<string> keys;
+	public string str;
+	public double n;
+	public long i;
+	public bool useInt;
+	public bool b;
+
+	public JSONObject() { }
+
+	/// <summary>Parses str; text that is not JSON gives a NULL object (strict: an error), as the package does.</summary>
+	public JSONObject(string str, int maxDepth = -2, bool storeExcessLevels = false, bool strict = false)
+	{
+		JToken token;
+		try
+		{
+			using (var reader = new JsonTextReader(new StringReader(str ?? "")) { DateParseHandling = DateParseHandling.None })
+				token = string.IsNullOrWhiteSpace(str) ? JValue.CreateNull() : JToken.Load(reader);
+		}
+		catch (JsonReaderException e)
+		{
+			if (strict) throw;
+			UnityEngine.Debug.LogWarning("Improper JSON formatting: " + e.Message);
+			token = JValue.CreateNull();
+		}
+		Load(token);
+	}
+
+	JSONObject(JToken token) { Load(token); }
+
+	void Load(JToken token)
+	{
+		switch (token.Type)
+		{
+			case JTokenType.Object:
+				type = Type.OBJECT; list = new List<JSONObject>(); keys = new List<string>();
+				foreach (JProperty p in ((JObject)token).Properties()) { keys.Add(p.Name); list.Add(new JSONObject(p.Value)); }
+				break;
+			case JTokenType.Array:
+				type = Type.ARRAY; list = new List<JSONObject>();
+				foreach (JToken t in (JArray)token) list.Add(new JSONObject(t));
+				break;
+			case JTokenType.Integer:
+				type = Type.NUMBER; useInt = true;
+				i = token.Value<long>(); n = i;
+				break;
+			case JTokenType.Float:
+				type = Type.NUMBER;
+				n = token.Value<double>(); i = (long)n;
+				break;
+			case JTokenType.Boolean:
+				type = Type.BOOL; b = token.Value<bool>();
+				break;
+			case JTokenType.Null: case JTokenType.Undefined:
+				type = Type.NULL;
+				break;
+			default:
+				type = Type.STRING; str = (string)token;
+				break;
+		}
+	}
+
+	public float f { get { return (float)n; } }
+	public int Count { get { return list == null ? -1 : list.Count; } }
+	public bool IsNumber { get { return type == Type.NUMBER; } }
+	public bool IsNull { get { return type == Type.NULL; } }
+	public bool IsString { get { return type == Type.STRING; } }
+	public bool IsBool { get { return type == Type.BOOL; } }
+	public bool IsArray { get { return type == Type.ARRAY; } }
+	public bool IsObject { get { return type == Type.OBJECT || type == Type.BAKED; } }
+
+	public bool HasField(string name) { return IsObject && keys.Contains(name); }
+
+	public JSONObject GetField(string name)
+	{
+		if (IsObject) for (int k = 0; k < keys.Count; k++) if (keys[k] == name) return list[k];
+		return null;
+	}
+
+	public JSONObject this[int index]
+	{
+		get { return list != null && index >= 0 && index < list.Count ? list[index] : null; }
+	}
+
+	public JSONObject this[string name]
+	{
+		get { return GetField(name); }
+	}
+
+	JToken ToToken()
+	{
+		switch (type)
+		{
+			case Type.OBJECT:
+				var o = new JObject();
+				for (int k = 0; k < list.Count; k++) o[keys[k]] = list[k].ToToken();
+				return o;
+			case Type.ARRAY:
+				var a = new JArray();
+				foreach (JSONObject e in list) a.Add(e.ToToken());
+				return a;
+			case Type.NUMBER: return useInt ? new JValue(i) : new JValue(n);
+			case Type.STRING: return new JValue(str);
+			case Type.BOOL: return new JValue(b);
+			default: return JValue.CreateNull();
+		}
+	}
+
+	public override string ToString() { return ToToken().ToString(Formatting.None); }
+	public string ToString(bool pretty) { return ToToken().ToString(pretty ? Formatting.Indented : Formatting.None); }
+}

@@ -1,0 +1,70 @@
+// Stand-in for NGUI's TypewriterEffect: reveals its UILabel's text a character at a time at charsPerSecond in game time, pausing after sentence ends.
+using UnityEngine;
+
+public class TypewriterEffect : MonoBehaviour
+{
+	public int charsPerSecond = 20;
+	public float delayOnPeriod;
+	public float delayOnNewLine;
+
+	[System.NonSerialized] UILabel mLabel;
+	[System.NonSerialized] string mFullText = "";
+	[System.NonSerialized] int mCurrentOffset;
+	[System.NonSerialized] float mNextChar;
+	[System.NonSerialized] bool mReset = true;
+	[System.NonSerialized] bool mActive;
+
+	void OnEnable() { mReset = true; mActive = true; }
+
+	// Starts over with the label's current text.
+	public void ResetToBeginning()
+	{
+		mReset = true;
+		mActive = true;
+		mNextChar = 0f;
+		mCurrentOffset = 0;
+		Update();
+	}
+
+	// Shows the whole text at once.
+	public void Finish()
+	{
+		if (!mActive) return;
+		mActive = false;
+		if (!mReset) { mCurrentOffset = mFullText.Length; mLabel.text = mFullText; }
+	}
+
+	void Update()
+	{
+		if (!mActive) return;
+		if (mReset)
+		{
+			mCurrentOffset = 0;
+			mReset = false;
+			mLabel = GetComponent<UILabel>();
+			mFullText = mLabel != null ? mLabel.text : "";
+			mNextChar = 0f;
+		}
+		if (mLabel == null) { mActive = false; return; }
+		while (mCurrentOffset < mFullText.Length && mNextChar <= Time.time)
+		{
+			int last = mCurrentOffset;
+			float delay = 1f / Mathf.Max(1, charsPerSecond);
+			char c = mFullText[last];
+			if (c == '[')
+			{
+				int end = mFullText.IndexOf(']', last);
+				if (end > last && end - last <= 10) { mCurrentOffset = end + 1; continue; }
+			}
+			++mCurrentOffset;
+			if (c == '\n') delay += delayOnNewLine;
+			else if (mCurrentOffset == mFullText.Length || mFullText[mCurrentOffset] <= ' ')
+			{
+				if (c == '.' || c == '!' || c == '?') delay += delayOnPeriod;
+			}
+			mNextChar = mNextChar == 0f ? Time.time + delay : mNextChar + delay;
+		}
+		mLabel.text = mFullText.Substring(0, mCurrentOffset);
+		if (mCurrentOffset >= mFullText.Length) { mLabel.text = mFullText; mActive = false; }
+	}
+}

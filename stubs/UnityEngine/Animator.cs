@@ -1,0 +1,113 @@
+// Stand-in for Unity's Animator (UnityEngine): plays states by trigger or name and sends their clip events.
+// The clips are missing art; their plainest working form is the project's table Resources/animations.txt
+// (under Host.ResourcesPath). Format, one line per state or trigger, '#' starts a comment:
+//   <name> <length-seconds> [<event>@<time> ...]
+// e.g. "attack 1.2 animationMainEvent1@0.5 jumpUp@0.9". An event may carry one argument: <event>(<arg>)@<time>
+// (an int, a float or else a string). SetTrigger/Play of a name starts that state for its length, then the
+// animator returns to "Idle"; each event is sent to the GameObject by SendMessage when the state's time passes it.
+// A name missing from the table plays for 0 seconds and sends nothing.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		internal class Clip { public string name; public float length; public List<(float time, string name, object arg)> events = new List<(float, string, object)>(); }
+		static Dictionary<string, Clip> table;
+		static readonly List<Animator> all = new List<Animator>();
+		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		Clip state;
+		float time, prev;
+		bool oneShot;
+
+		public Animator() { all.Add(this); Enter("Idle", false); }
+		public float speed { get; set; } = 1f;
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
+
+		static Dictionary<string, Clip> Table()
+		{
+			if (table != null) return table;
+			table = new Dictionary<string, Clip>();
+			string f = Path.Combine(Host.ResourcesPath, "animations.txt");
+			if (!File.Exists(f)) return table;
+			foreach (string raw in File.ReadAllLines(f))
+			{
+				string[] w = raw.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				if (w.Length < 2) continue;
+				var c = new Clip { name = w[0], length = float.Parse(w[1], CultureInfo.InvariantCulture) };
+				foreach (string e in w.Skip(2))
+				{
+					int at = e.LastIndexOf('@'), open = e.IndexOf('(');
+					string n = e.Substring(0, open > 0 && open < at ? open : at);
+					object arg = null;
+					if (open > 0 && open < at)
+					{
+						string a = e.Substring(open + 1, e.LastIndexOf(')', at) - open - 1);
+						arg = int.TryParse(a, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i
+							: float.TryParse(a, NumberStyles.Float, CultureInfo.InvariantCulture, out float fl) ? (object)fl : a;
+					}
+					c.events.Add((float.Parse(e.Substring(at + 1), CultureInfo.InvariantCulture), n, arg));
+				}
+				table[c.name] = c;
+			}
+			return table;
+		}
+		internal static void ResetTable() { table = null; all.Clear(); }
+		internal static AnimationClip[] ClipTable() { return Table().Values.Select(c => new AnimationClip { name = c.name, length = c.length }).ToArray(); }
+
+		void Enter(string name, bool once)
+		{
+			if (!Table().TryGetValue(name, out state)) state = new Clip { name = name, length = once ? 0f : 1f };
+			time = 0f; prev = -1f; oneShot = once;
+		}
+
+		public void SetTrigger(string name) { Enter(name, true); }
+		public void ResetTrigger(string name) { }
+		public void Play(string stateName) { Enter(stateName, true); }
+		public void Play(string stateName, int layer) { Enter(stateName, true); }
+		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName, true); time = normalizedTime * state.length; }
+		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
+		public void SetFloat(string name, float value) { parameters[name] = value; }
+		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
+		public static int StringToHash(string name) { unchecked { int h = 17; foreach (char c in name) h = h * 31 + c; return h; } }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			return new AnimatorStateInfo { name = state.name, length = state.length, normalizedTime = state.length > 0 ? time / state.length : 1f, speed = speed };
+		}
+
+		void Step()
+		{
+			time += Time.deltaTime * speed;
+			Clip s = state;
+			foreach (var e in s.events.ToArray())
+				if (e.time > prev && e.time <= time && state == s && !destroyed) gameObject.SendMessage(e.name, e.arg, SendMessageOptions.DontRequireReceiver);
+			if (state != s) return;
+			prev = time;
+			if (oneShot && time >= s.length) Enter("Idle", false);
+		}
+		internal static void StepAll()
+		{
+			all.RemoveAll(a => a.destroyed);
+			foreach (Animator a in all.ToArray()) if (a.enabled && a.gameObject != null && a.gameObject.activeInHierarchy) a.Step();
+		}
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal string name;
+		public float length { get; internal set; }
+		public float normalizedTime { get; internal set; }
+		public float speed { get; internal set; }
+		public int shortNameHash { get { return Animator.StringToHash(name ?? ""); } }
+		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + name); } }
+		public bool IsName(string n) { return n == name || n == "Base Layer." + name; }
+	}
+}

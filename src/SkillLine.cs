@@ -3,5 +3,5 @@ using UnityEngine;
 
 public class SkillLine : MonoBehaviour
 {
-    public List<SkillId> UnlockedBy;
+    public SkillId[] UnlockedBy;
 }

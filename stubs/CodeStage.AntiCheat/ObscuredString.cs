@@ -10,7 +10,8 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		const string cryptoKey = "4441";
 		string currentCryptoKey, hiddenValue;
 
-		ObscuredString() : this("") { }
+		// Public so that the host can fill a serialized field as Unity does (an empty string).
+		public ObscuredString() : this("") { }
 		ObscuredString(string value) { currentCryptoKey = ObscuredJsonConverter.NewKey().ToString("x"); hiddenValue = EncryptDecrypt(value, currentCryptoKey); }
 
 		/// <summary>XORs each char of value with the key's chars, cycling through the key (the default key when key is empty).</summary>
@@ -25,7 +26,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static string EncryptDecrypt(string value) { return EncryptDecrypt(value, ""); }
 
 		public string GetDecrypted() { return EncryptDecrypt(hiddenValue, currentCryptoKey); }
-		public int Length { get { return hiddenValue.Length; } }
 
 		public static implicit operator ObscuredString(string value) { return value == null ? null : new ObscuredString(value); }
 		public static implicit operator string(ObscuredString value) { return value == null ? null : value.GetDecrypted(); }

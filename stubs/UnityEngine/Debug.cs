@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
 		public static void LogError(object message, Object context) { Write("Error: ", message); }
-		public static void LogException(Exception e) { Write("Exception: ", e.GetType().Name + ": " + e.Message + " at " + (e.StackTrace ?? "").Trim().Split('\n')[0].Trim()); }
+		public static void LogException(Exception e) { Write("Exception: ", e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Trim().Split('\n')[0].Trim()); }
 		public static void LogException(Exception e, Object context) { LogException(e); }
 		public static void Break() { Write("", "Debug.Break"); }
 	}

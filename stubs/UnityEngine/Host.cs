@@ -1,7 +1,6 @@
 // The console host's side of the engine stand-in (no Unity counterpart): the scene table, scene objects with their
 // serialized fields filled as Unity leaves a scene whose art is missing, running frames, reset for tests.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -21,12 +20,17 @@ namespace UnityEngine
 		static bool inSceneObject;
 
 		// A root object in the scene being built (or the active scene), its scripts added with their fields filled.
-		public static GameObject SceneObject(string name, params Type[] scripts)
+		public static GameObject SceneObject(string name, params Type[] scripts) { return Child(null, name, scripts); }
+
+		// The same under a parent (e.g. the slots a grid placeholder holds in the scene).
+		public static GameObject Child(Object parent, string name, params Type[] scripts)
 		{
 			bool was = Engine.suspendWake;
 			Engine.suspendWake = true;
 			inSceneObject = true;
 			var go = new GameObject(name);
+			Transform p = (parent as GameObject)?.transform ?? (parent as Component)?.transform;
+			if (p != null) go.transform.SetParent(p, false);
 			var added = new List<Component>();
 			try
 			{
@@ -35,7 +39,7 @@ namespace UnityEngine
 				foreach (Component c in added) Fill(c);
 			}
 			finally { Engine.suspendWake = was; inSceneObject = false; }
-			if (!was) { LinkScene(null); Engine.WakeTree(go); }
+			if (!was) { LinkScene(null); if (go.activeInHierarchy) Engine.WakeTree(go); }
 			return go;
 		}
 

@@ -11,7 +11,7 @@ namespace UnityEngine
 			if (routine == null) return null;
 			if (gameObject == null || !gameObject.activeInHierarchy || destroyed)
 			{
-				Debug.LogWarning("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;
 			}
 			return Coroutine.Start(this, routine, null);

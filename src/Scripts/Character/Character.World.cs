@@ -10,6 +10,9 @@ using UnityEngine;
 public partial class Character
 {
 	const int EncounterPotionMinutes = 15;
+	// Share of max health a small health potion gives back; medium and big heal in the ratio of their prices
+	// (GameConstants.GetDynamicItemCost: x1.3 and x2).
+	const float SmallPotionHeal = 0.3f;
 
 	public List<WorldEvent> worldEvents = new List<WorldEvent>();
 	public List<WorldInformation> worldInformation = new List<WorldInformation>();
@@ -192,9 +195,10 @@ public partial class Character
 		{
 			AddActivatedCraft(item.ID, EncounterPotionMinutes);
 		}
-		else
+		else if (item.ID == GameConstants.SmallHealthPotionId || item.ID == GameConstants.MediumHeallthPotionId || item.ID == GameConstants.BigHealthPotionId)
 		{
-			SetHealthTo(Health + Mathf.RoundToInt(item.Bonuses.Where(x => x.itemBonusType == ItemBonusType.Health).Sum(x => x.GetBonusValue())));
+			float heal = SmallPotionHeal * (item.ID == GameConstants.BigHealthPotionId ? 2f : item.ID == GameConstants.MediumHeallthPotionId ? 1.3f : 1f);
+			SetHealthTo(Health + Mathf.RoundToInt(MaxHealth * heal));
 		}
 		if (usableItemIndex.HasValue)
 		{

@@ -15,7 +15,7 @@ public partial class Character : Singleton<Character>
 	const int HeavyLoadDodgePenalty = 10;
 	const int OverwhelmedLoadDodgePenalty = 20;
 
-	public string Name = string.Empty;
+	public ObscuredString Name = string.Empty;
 	public string MPName = string.Empty;
 	public string Title = string.Empty;
 	public List<string> Titles = new List<string>();

@@ -1,6 +1,7 @@
 public enum WorldObjectId
 {
     NoneImportant = 0,
+    None = 0,
     CaptainAngmar = 1,
     TownElderWalter = 2,
     CaptainAngmarStore = 3,

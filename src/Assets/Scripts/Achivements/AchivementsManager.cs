@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Util.Utilities;
 using UnityEngine;
 
 public class AchivementsManager : Singleton<AchivementsManager>

@@ -20,7 +20,22 @@ public static class PersistenceManager
     public static ProfileBasicData[] profilesData = new ProfileBasicData[0];
     public static bool hasBeenInitialized;
     public static string currentProfile;
-    public static bool creatingNewGame;
+    static bool isCreatingNewGame;
+
+    //Set while a new character is being made: until CreateNewGameAndSave gives it a profile, nothing is saved
+    public static bool creatingNewGame
+    {
+        get { return isCreatingNewGame; }
+        set
+        {
+            isCreatingNewGame = value;
+            if (value)
+            {
+                activeProfile = null;
+                activeData = null;
+            }
+        }
+    }
 
     //The profile the live character was loaded from or created as; saves go there only
     static string activeProfile;
@@ -284,13 +299,153 @@ public static class PersistenceManager
         return imported;
     }
 
+    //Copies the live game (character, inventory, equipment, shops, quests, world) into data
     static void GatherData(PersistenceData data)
     {
-        // filled in below
+        Character c = Singleton<Character>.Instance;
+        data.Gold = c.Gold;
+        data.Xp = c.Xp;
+        data.Level = c.Level;
+        data.Health = c.Health;
+        data.Name = c.Name;
+        data.MPName = c.MPName;
+        data.Titles = c.Titles.ToList();
+        data.Title = c.Title;
+        data.IsFemale = c.IsFemale;
+        data.SkinColor = c.SkinColor;
+        data.HairColor = c.HairColor;
+        data.EyeColor = c.EyeColor;
+        data.HairStyle = c.HairStyle;
+        data.FaceComplexion = c.FaceComplexion;
+        data.FaceEyes = c.FaceEyes;
+        data.FaceNose = c.FaceNose;
+        data.FaceLips = c.FaceLips;
+        data.HideHelmet = c.HideHelmet;
+        data.Lineage = c.Lineage;
+        data.ConjureDamageType = c.ConjureDamageType;
+        data.ActiveMightId = c.ActiveMightId;
+        data.DarkShards = c.DarkShards;
+        data.BloodStones = c.BloodStones;
+        data.ResetCount = c.ResetCount;
+        data.StartDate = c.StartDate;
+        data.SupportType = (int)c.GetSupportType();
+        data.redeemCodes = c.getRedeemCodesList();
+        data.customMarkerPosition = c.customMarkerPosition;
+        data.fogOfWarData = c.fogOfWarData;
+        data.lastValidDeathPoint = c.lastValidDeathPlace;
+        data.placesVisited = c.placesVisited.ToList();
+        data.worldEvents = c.worldEvents.Select(x => new PersistenceWorldEvent(x.Id, x.Status)).ToList();
+        data.worldInformation = c.worldInformation.Select(x => new PersistenceWorldInformation(x.Id)).ToList();
+        data.worldProgress = c.worldProgress.Select(x => new PersistenceWorldProgress(x.Id, x.Progress)).ToList();
+        data.crafts = c.GetCrafts().Where(x => !x.IsInEffect()).Select(x => new PersistenceCraft(x)).ToList();
+        data.finishTimePotions = new Dictionary<int, long>();
+        foreach (Craft potion in c.GetCrafts().Where(x => x.IsInEffect()))
+        {
+            long finish;
+            data.finishTimePotions.TryGetValue(potion.ItemId, out finish);
+            data.finishTimePotions[potion.ItemId] = Math.Max(finish, potion.FinishTime);
+        }
+        data.cosmetics = c.GetOwnedCosmetics().Select(x => (int)x).ToList();
+        data.equippedCosmetics = c.characterEquipment.GetAllEquippedCosmeticItemsForPersistence();
+        data.skillList = c.skillManager.GetSkillListAsPersistenceData();
+        data.abilitiesList = c.abilityManager.GetAbilitiesListAsPersistenceData();
+
+        BrutalStatus brutal = c.brutalStatus;
+        data.currentStreak = brutal.CurrentStreak;
+        data.hasKilledDailyMonster = brutal.HasKilledDailyMonster;
+        data.collectRewardAt = brutal.CollectRewardAt;
+        data.dayForBrutalMonster = brutal.DayForBrutalMonster;
+        data.dailyMonsterId = brutal.DailyMonsterId;
+        data.nameDailyMonster = brutal.NameDailyMonster;
+        data.fightAreaDailyMonster = (int)brutal.FightAreaDailyMonster;
+
+        data.inventoryItems = Singleton<CharacterInventory>.Instance.GetDataAsPersistenceItems();
+        data.upgrades = data.inventoryItems.ToDictionary(x => x.Index, x => x.bloodStones);
+        data.itemQualities = data.inventoryItems.ToDictionary(x => x.Index, x => x.Quality);
+        data.storeData = Singleton<ShopManager>.Instance.GetDataAsPersistenceItems();
+        data.quests = Singleton<QuestManager>.Instance.GetAllQuestsAsPersistanceData();
+
+        CharacterMovement movement = UnityEngine.Object.FindObjectOfType<CharacterMovement>();
+        if (movement != null)
+        {
+            data.Position = movement.GetPosition();
+            data.Rotation = movement.GetRotation();
+        }
     }
 
+    //Puts a save back into the game; the character's equipment is a new one (GameInitilizer)
     static void ApplyData(PersistenceData data)
     {
-        // filled in below
+        Character c = Singleton<Character>.Instance;
+        c.Gold = data.Gold;
+        c.Xp = data.Xp;
+        c.Level = data.Level;
+        c.Health = data.Health;
+        c.Name = data.Name ?? string.Empty;
+        c.MPName = data.MPName ?? string.Empty;
+        c.Titles = data.Titles ?? new List<string>();
+        c.Title = data.Title ?? string.Empty;
+        c.IsFemale = data.IsFemale;
+        c.SkinColor = data.SkinColor ?? string.Empty;
+        c.HairColor = data.HairColor ?? string.Empty;
+        c.EyeColor = data.EyeColor ?? string.Empty;
+        c.HairStyle = data.HairStyle;
+        c.FaceComplexion = data.FaceComplexion;
+        c.FaceEyes = data.FaceEyes;
+        c.FaceNose = data.FaceNose;
+        c.FaceLips = data.FaceLips;
+        c.HideHelmet = data.HideHelmet;
+        c.Lineage = data.Lineage;
+        c.ConjureDamageType = data.ConjureDamageType;
+        c.ActiveMightId = data.ActiveMightId;
+        c.DarkShards = data.DarkShards;
+        c.BloodStones = data.BloodStones;
+        c.ResetCount = data.ResetCount;
+        c.StartDate = data.StartDate;
+        c.SetSupporter((SupportType)data.SupportType);
+        c.redeemCodes = data.redeemCodes.Select(x => (ObscuredString)x).ToList();
+        c.customMarkerPosition = data.customMarkerPosition;
+        c.fogOfWarData = data.fogOfWarData;
+        c.lastValidDeathPlace = data.lastValidDeathPoint;
+        c.placesVisited = data.placesVisited.ToList();
+        c.worldEvents = data.worldEvents.Select(x => new WorldEvent((WorldEventId)x.Id, x.Status)).ToList();
+        c.worldInformation = data.worldInformation.Select(x => Singleton<WorldInformationManager>.Instance.GetWorldInformation(x.Id) ?? new WorldInformation(x.Id)).ToList();
+        c.worldProgress = data.worldProgress.Select(x => new WorldProgress { Id = x.Id, Progress = x.Progress }).ToList();
+        c.crafts = data.crafts.Select(x => new Craft { FinishTime = x.FinishTime, BsFinishTime = x.BSFinishTime, ItemId = x.ItemId, Index = x.Index }).ToList();
+        c.crafts.AddRange(data.finishTimePotions.Select(x => new Craft { ItemId = x.Key, Index = -1, FinishTime = x.Value }));
+        c.cosmetics = data.cosmetics.Select(x => (ObscuredInt)x).ToList();
+        c.skillManager.LoadSkills(data.skillList);
+        c.abilityManager.LoadAbilities(data.abilitiesList);
+
+        BrutalStatus brutal = c.brutalStatus;
+        brutal.CurrentStreak = data.currentStreak;
+        brutal.HasKilledDailyMonster = data.hasKilledDailyMonster;
+        brutal.CollectRewardAt = data.collectRewardAt;
+        brutal.DayForBrutalMonster = data.dayForBrutalMonster;
+        brutal.DailyMonsterId = data.dailyMonsterId;
+        brutal.NameDailyMonster = data.nameDailyMonster ?? string.Empty;
+        brutal.FightAreaDailyMonster = (DynamicFightAreaId)data.fightAreaDailyMonster;
+
+        for (int i = 0; i < data.inventoryItems.Count; i++)
+        {
+            PersistenceItem item = data.inventoryItems[i];
+            int value;
+            item.Index = i;
+            item.bloodStones = data.upgrades.TryGetValue(i, out value) ? value : 0;
+            item.Quality = data.itemQualities.TryGetValue(i, out value) ? value : 0;
+        }
+        Singleton<CharacterInventory>.Instance.GetItems().Clear();
+        Singleton<CharacterInventory>.Instance.LoadItems(data.inventoryItems.Where(x => Singleton<ItemRepository>.Instance.GetItemSource(x.Id) != null).ToList());
+        c.characterEquipment.LoadEquippedCosmetics(data.equippedCosmetics);
+        Singleton<ShopManager>.Instance.LoadStore(data.storeData);
+        Singleton<QuestManager>.Instance.ResetQuestProgress();
+        Singleton<QuestManager>.Instance.LoadQuests(data.quests);
+
+        CharacterMovement movement = UnityEngine.Object.FindObjectOfType<CharacterMovement>();
+        if (movement != null && (data.Position != Vector2.zero || data.Rotation != Vector3.zero))
+        {
+            movement.SetCharacterAtPostion(data.Position);
+            movement.transform.eulerAngles = data.Rotation;
+        }
     }
 }

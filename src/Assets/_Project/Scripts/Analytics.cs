@@ -246,7 +246,7 @@ public class Analytics : Singleton<Analytics> {
 
     }
 
-    public void trackGold (int amount, string type, string sourceID) {
+    public void trackGold (int amount, string type, string sourceID = "") {
 
     }
 

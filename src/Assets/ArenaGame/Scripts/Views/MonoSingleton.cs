@@ -1,11 +1,13 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
-// The one live T in the scenes: found when asked for, else made on a new GameObject. While the live one
-// is being destroyed (scene change, quit) no new one is made in that frame, so Instance is null then.
+// The one live T in the scenes: found when asked for, else made on a new GameObject. While the scene that held
+// the live one is being torn down (scene change, quit) no new one is made, so Instance is null then.
 public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     private static T instance;
     private static int destroyedInFrame = -1;
+    private static string destroyedInScene;
 
     public static T Instance
     {
@@ -14,7 +16,8 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
             if (instance == null)
             {
                 instance = FindObjectOfType<T>();
-                if (instance == null && destroyedInFrame != Time.frameCount)
+                bool tearingDown = destroyedInFrame == Time.frameCount && destroyedInScene == SceneManager.GetActiveScene().name;
+                if (instance == null && !tearingDown)
                 {
                     instance = new GameObject(typeof(T).Name).AddComponent<T>();
                 }
@@ -29,6 +32,7 @@ public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
         {
             instance = null;
             destroyedInFrame = Time.frameCount;
+            destroyedInScene = SceneManager.GetActiveScene().name;
         }
     }
 }

@@ -8,7 +8,11 @@ public class Joystick : MonoBehaviour
 
     public void Push(float x, float y)
     {
-        direction = Vector2.ClampMagnitude(new Vector2(x, y), 1f);
+        direction = new Vector2(x, y);
+        if (direction.sqrMagnitude > 1f)
+        {
+            direction = direction.normalized;
+        }
         fingerOnJoystick = true;
     }
 

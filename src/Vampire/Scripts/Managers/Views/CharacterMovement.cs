@@ -89,7 +89,10 @@ public class CharacterMovement : MonoSingleton<CharacterMovement>
 
 	public void StopMovement()
 	{
-		leftJoystick.Release();
+		if (leftJoystick != null)
+		{
+			leftJoystick.Release();
+		}
 		IsMoving = false;
 	}
 

@@ -1,0 +1,65 @@
+// The tests' way in: a fresh run of the game (new save folder, engine, server and static state), the start's
+// scene table, and the start's taps. Tests run one at a time: the engine is one process-wide world.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+	public static string DataPath { get; private set; }
+
+	// A new run: a new GAME_DATA folder unless `keepData` (a restart of the same install), then `scene` loaded.
+	public static string Start(string scene = "StartScene", bool keepData = false)
+	{
+		if (!keepData || DataPath == null)
+		{
+			DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(DataPath);
+		}
+		Environment.SetEnvironmentVariable("GAME_DATA", DataPath);
+		Host.Reset();
+		GameSparks.GameSparksServer.Reset();
+		ResetStatics();
+		SceneTable.Register();
+		Host.LoadScene(scene);
+		Host.Run(1f);
+		return Screen();
+	}
+
+	// One tap as the start takes it (Type.Method args, wait N, screen); returns what the game printed.
+	public static string Tap(string line) { return global::Taps.Run(line); }
+	public static string Taps(params string[] lines) { return string.Concat(lines.Select(Tap)); }
+	public static string Screen() { return Tap("screen"); }
+	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+	// Static state of the game's classes back to what a new process has: fields to their defaults, then each
+	// class's static initializer again; every Singleton<T>/MonoSingleton<T> forgets its instance.
+	static void ResetStatics()
+	{
+		Type[] types = SceneTable.GameTypes();
+		foreach (Type t in types.Where(t => !t.IsGenericTypeDefinition))
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (f.IsLiteral || f.IsInitOnly) continue;
+				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			}
+			try { t.TypeInitializer?.Invoke(null, null); } catch (Exception) { }
+		}
+		foreach (Type generic in types.Where(t => t.IsGenericTypeDefinition && (t.Name == "Singleton`1" || t.Name == "MonoSingleton`1")))
+		{
+			foreach (Type t in types.Where(t => t.IsClass && !t.IsGenericTypeDefinition))
+			{
+				Type closed;
+				try { closed = generic.MakeGenericType(t); } catch (ArgumentException) { continue; }
+				foreach (FieldInfo f in closed.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			}
+		}
+	}
+}

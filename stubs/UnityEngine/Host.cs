@@ -98,7 +98,7 @@ namespace UnityEngine
 				else if (ft.IsArray) { if (v == null) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0)); }
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { if (v == null) f.SetValue(target, Activator.CreateInstance(ft)); }
 				else if (typeof(Object).IsAssignableFrom(ft)) { if (v as Object == null && depth < MaxDepth) f.SetValue(target, Ref(ft, f, target, owner, depth, path, made)); }
-				else if (Cloner.PlainClass(ft) && ft.IsSerializable && !ft.IsAbstract && depth < MaxDepth)
+				else if (Cloner.PlainClass(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsAbstract && depth < MaxDepth)
 				{
 					if (v == null && ft.GetConstructor(Type.EmptyTypes) == null) continue;
 					if (v == null) f.SetValue(target, v = Activator.CreateInstance(ft));

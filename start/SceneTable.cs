@@ -1,29 +1,39 @@
 // The start's scene table: which root objects and scripts each scene holds (the scenes' art is missing).
+// Each scene is a [Scene("name")] method of this partial class, one file a scene under Scenes/.
 using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-public static class SceneTable
+[AttributeUsage(AttributeTargets.Method)]
+public class SceneAttribute : Attribute
 {
-	// Fills Host.Scenes; safe to call more than once (tests call it too).
+	public readonly string Name;
+	public SceneAttribute(string name) { Name = name; }
+}
+
+public static partial class SceneTable
+{
+	// Fills Host.Scenes from the [Scene] methods; safe to call more than once (tests call it too).
 	public static void Register()
 	{
-		Host.Scenes["StartScene"] = () => Root("StartScreenController", "StartScreenController");
+		foreach (MethodInfo m in typeof(SceneTable).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			if (m.GetCustomAttribute<SceneAttribute>() is SceneAttribute s) Host.Scenes[s.Name] = (Action)Delegate.CreateDelegate(typeof(Action), m);
 	}
 
-	// A root object named `name` holding the scripts named (looked up by name in the Game assembly).
-	public static GameObject Root(string name, params string[] scripts)
+	// The screen's top layer each scene holds: fades, loading windows and message box, hidden until shown.
+	static BasicUI BasicUI()
 	{
-		return Host.SceneObject(name, scripts.Select(Script).Where(t => t != null).ToArray());
+		var ui = Host.SceneObject("BasicUI", typeof(BasicUI)).GetComponent<BasicUI>();
+		Host.Inactive(ui.black);
+		foreach (GameObject g in new[] { ui.normalBattleLoading, ui.brutalBattleLoading, ui.largeLoadingWindow, ui.smallLoadingWindow, ui.messageWindow, ui.inputBlocker }) Host.Inactive(g);
+		return ui;
 	}
 
-	// The script type of that name in the Game assembly, or null (with a line saying so) while it is out of the build.
-	public static Type Script(string name)
+	// `count` children of `parent`, named name0, name1, ..., each holding `script`.
+	static T[] Children<T>(Object parent, string name, int count) where T : Component
 	{
-		Type t = GameTypes().FirstOrDefault(x => x.Name == name || x.FullName == name);
-		if (t == null) Console.WriteLine("Script missing from the build: " + name);
-		return t;
+		return Enumerable.Range(0, count).Select(i => Host.Child(parent, name + i, typeof(T)).GetComponent<T>()).ToArray();
 	}
 
 	public static Type[] GameTypes()

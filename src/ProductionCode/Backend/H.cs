@@ -206,7 +206,17 @@ public static class H
 
     public static int GetJsonInt(JSONObject data, string key, int defaultValue)
     {
-        return Mathf.RoundToInt(GetJsonFloat(data, key, defaultValue));
+        if (!data.HasField(key) || data[key].IsNull)
+        {
+            return defaultValue;
+        }
+        JSONObject field = data[key];
+        double value;
+        if (field.IsString)
+        {
+            return double.TryParse(field.str, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? (int)Math.Round(value) : defaultValue;
+        }
+        return (int)Math.Round(field.n);
     }
 
     // Keeps letters, digits and underscores: for names used as keys.

@@ -1,0 +1,39 @@
+// mainscene: the world. GameInitilizer (with the items table), Hud, ViewManager, BasicUI, AreaManager, the player,
+// the world parts' loaders under WorldSceneLoader, and the animation sequences (the new game's "Intro").
+using UnityEngine;
+
+public static partial class SceneTable
+{
+	const int WorldPartsInX = 3, WorldPartsInY = 3, WorldPartSize = 40;
+
+	[Scene("mainscene")]
+	static void MainScene()
+	{
+		BasicUI();
+		Host.SceneObject("GameInitilizer", typeof(GameInitilizer)).GetComponent<GameInitilizer>().asset = Resources.Load<TextAsset>("Items");
+		Host.SceneObject("AreaManager", typeof(AreaManager));
+		GameObject player = Host.SceneObject("Player", typeof(CharacterMovement), typeof(CharacterCollisions), typeof(BoxCollider2D), typeof(Rigidbody2D));
+		player.GetComponent<CharacterMovement>().leftJoystick = Host.Child(player, "LeftJoystick", typeof(Joystick)).GetComponent<Joystick>();
+		Host.SceneObject("Hud", typeof(Hud));
+		Host.SceneObject("ViewManager", typeof(ViewManager));
+		Host.Child(Host.SceneObject("AnimationSequenceHandler", typeof(AnimationSequenceHandler)), AnimationSequenceHandler.IntroAnimation, typeof(AnimationSequencePlayer));
+
+		// World parts "x.y" as WorldSceneCreation lays them out: an "In" trigger that loads the part's scene, an "Out" one that unloads.
+		GameObject loader = Host.SceneObject("WorldSceneLoader");
+		for (int y = 0; y < WorldPartsInY; y++)
+			for (int x = 0; x < WorldPartsInX; x++)
+			{
+				GameObject part = Host.Child(loader, x + "." + y, typeof(DrawWorldPart));
+				part.GetComponent<DrawWorldPart>().Init(x, y);
+				part.transform.position = new Vector2(x * WorldPartSize, y * WorldPartSize);
+				foreach (var (suffix, margin, tag) in new[] { ("In", 20, "WorldPartScene"), ("Out", 60, "WorldPartSceneOut") })
+				{
+					GameObject t = Host.Child(part, part.name + suffix, typeof(BoxCollider2D));
+					t.tag = tag;
+					var box = t.GetComponent<BoxCollider2D>();
+					box.isTrigger = true;
+					box.size = new Vector2(WorldPartSize + margin, WorldPartSize + margin);
+				}
+			}
+	}
+}

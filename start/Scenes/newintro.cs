@@ -1,0 +1,12 @@
+// newintro: the story's opening pictures and texts (Intro), BasicUI.
+using UnityEngine;
+
+public static partial class SceneTable
+{
+	[Scene("newintro")]
+	static void NewIntro()
+	{
+		BasicUI();
+		Host.SceneObject("Intro", typeof(Intro));
+	}
+}

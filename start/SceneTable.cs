@@ -22,7 +22,7 @@ public static partial class SceneTable
 	}
 
 	// The screen's top layer each scene holds: fades, loading windows and message box, hidden until shown.
-	static BasicUI BasicUI()
+	static BasicUI BasicUIRoot()
 	{
 		var ui = Host.SceneObject("BasicUI", typeof(BasicUI)).GetComponent<BasicUI>();
 		Host.Inactive(ui.black);
@@ -31,7 +31,7 @@ public static partial class SceneTable
 	}
 
 	// `count` children of `parent`, named name0, name1, ..., each holding `script`.
-	static T[] Children<T>(Object parent, string name, int count) where T : Component
+	static T[] Children<T>(UnityEngine.Object parent, string name, int count) where T : Component
 	{
 		return Enumerable.Range(0, count).Select(i => Host.Child(parent, name + i, typeof(T)).GetComponent<T>()).ToArray();
 	}

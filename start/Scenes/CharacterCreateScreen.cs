@@ -9,7 +9,7 @@ public static partial class SceneTable
 	[Scene("CharacterCreateScreen")]
 	static void CharacterCreateScreen()
 	{
-		BasicUI();
+		BasicUIRoot();
 		var c = Host.SceneObject("CreateCharacterController", typeof(CreateCharacterController)).GetComponent<CreateCharacterController>();
 		c.maleToggle = c.isMale;
 		c.femaleToggle = c.isFemale;

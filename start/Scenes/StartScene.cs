@@ -6,7 +6,7 @@ public static partial class SceneTable
 	[Scene("StartScene")]
 	static void StartScene()
 	{
-		BasicUI ui = BasicUI();
+		BasicUI ui = BasicUIRoot();
 		ui.messageTitle.transform.SetParent(ui.messageWindow.transform, false);
 		ui.messageText.transform.SetParent(ui.messageWindow.transform, false);
 		var c = Host.SceneObject("StartScreenController", typeof(StartScreenController)).GetComponent<StartScreenController>();

@@ -9,14 +9,14 @@ public static partial class SceneTable
 	[Scene("mainscene")]
 	static void MainScene()
 	{
-		BasicUI();
+		BasicUIRoot();
 		Host.SceneObject("GameInitilizer", typeof(GameInitilizer)).GetComponent<GameInitilizer>().asset = Resources.Load<TextAsset>("Items");
 		Host.SceneObject("AreaManager", typeof(AreaManager));
 		GameObject player = Host.SceneObject("Player", typeof(CharacterMovement), typeof(CharacterCollisions), typeof(BoxCollider2D), typeof(Rigidbody2D));
 		player.GetComponent<CharacterMovement>().leftJoystick = Host.Child(player, "LeftJoystick", typeof(Joystick)).GetComponent<Joystick>();
 		Host.SceneObject("Hud", typeof(Hud));
 		Host.SceneObject("ViewManager", typeof(ViewManager));
-		Host.Child(Host.SceneObject("AnimationSequenceHandler", typeof(AnimationSequenceHandler)), AnimationSequenceHandler.IntroAnimation, typeof(AnimationSequencePlayer));
+		Host.Child(Host.SceneObject("AnimationSequenceHandler", typeof(AnimationSequenceHandler)), "Intro", typeof(AnimationSequencePlayer));
 
 		// World parts "x.y" as WorldSceneCreation lays them out: an "In" trigger that loads the part's scene, an "Out" one that unloads.
 		GameObject loader = Host.SceneObject("WorldSceneLoader");

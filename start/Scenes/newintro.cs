@@ -6,7 +6,7 @@ public static partial class SceneTable
 	[Scene("newintro")]
 	static void NewIntro()
 	{
-		BasicUI();
+		BasicUIRoot();
 		Host.SceneObject("Intro", typeof(Intro));
 	}
 }

@@ -847,7 +847,7 @@ public class VictoryView : View
 
         if (battleResult.UnlockedAchivement != null)
         {
-            if((int)battleResult.UnlockedAchivement.enemyId == 1117)
+            if(battleResult.UnlockedAchivement.enemyId == 1117)
             {
                 HUDMessageQueue.Instance.AddMessage(string.Empty, HudMessageType.GodOfBrutal);
             }

@@ -6,7 +6,7 @@ public class Achivement
 {
 	public int Id;
 	public string Name;
-	public EnemyEnum enemyId;
+	public ObscuredInt enemyId;
 	public AchivmentType Type = AchivmentType.KILL_EVENT;
 	public AchivementCategory Category = AchivementCategory.Brutal;
 	public List<ObscuredInt> WorldInformationId = new List<ObscuredInt>();
@@ -25,7 +25,7 @@ public class Achivement
 	{
 		Id = id;
 		Name = name;
-		this.enemyId = enemyId;
+		this.enemyId = (int)enemyId;
 		IsWildMonster = isWildMonster;
 		foreach (int worldInformationId in worldInformationIds)
 		{

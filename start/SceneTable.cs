@@ -26,6 +26,8 @@ public static partial class SceneTable
 	{
 		var ui = Host.SceneObject("BasicUI", typeof(BasicUI)).GetComponent<BasicUI>();
 		Host.Inactive(ui.black);
+		ui.messageTitle.transform.SetParent(ui.messageWindow.transform, false);
+		ui.messageText.transform.SetParent(ui.messageWindow.transform, false);
 		foreach (GameObject g in new[] { ui.normalBattleLoading, ui.brutalBattleLoading, ui.largeLoadingWindow, ui.smallLoadingWindow, ui.messageWindow, ui.inputBlocker }) Host.Inactive(g);
 		return ui;
 	}

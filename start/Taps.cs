@@ -1,5 +1,7 @@
 // The start's taps: one line of input is what a player's tap would do; returns what the game printed meanwhile.
 //   Type.Method arg...   calls that public method on the live, active script of that type, then runs 1 s
+//   tap Name             a tap on the active object of that name (a toggle, a button): NGUI sends it OnPress true, OnPress false, OnClick, then runs 1 s
+//   drag Item Surface    a touch that drags the named item (an NGUI UIDragDropItem) and lets go over the named surface, then runs 1 s
 //   wait N               runs N seconds of game time
 //   screen               prints each active label (NGUI UILabel or UI Text) with text: "path: text"
 using System;
@@ -31,10 +33,12 @@ public static class Taps
 		if (words.Count == 0) return;
 		if (words[0] == "wait" && words.Count == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s)) { Host.Run(s); return; }
 		if (words[0] == "screen" && words.Count == 1) { Screen(); return; }
+		if (words[0] == "tap" && words.Count == 2) { GameObject g = Named(words[1]); g.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver); g.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); Host.Run(1f); return; }
+		if (words[0] == "drag" && words.Count == 3) { Drag(Named(words[1]), Named(words[2])); Host.Run(1f); return; }
 		int dot = words[0].LastIndexOf('.');
 		if (dot <= 0 || dot == words[0].Length - 1)
 		{
-			Console.WriteLine("Unknown tap: " + line + " (taps: Type.Method arg..., wait N, screen)");
+			Console.WriteLine("Unknown tap: " + line + " (taps: Type.Method arg..., tap Name, wait N, screen)");
 			return;
 		}
 		Call(words[0].Substring(0, dot), words[0].Substring(dot + 1), words.Skip(1).ToArray());
@@ -55,7 +59,9 @@ public static class Taps
 		var values = new object[ps.Length];
 		for (int i = 0; i < ps.Length; i++) values[i] = i < args.Length ? Convert(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
 		object result = m.Invoke(target, values);
-		if (m.ReturnType != typeof(void)) Console.WriteLine("-> " + (result ?? "null"));
+		// A button's coroutine method (IEnumerator) runs as a coroutine of its script, as NGUI's EventDelegate starts it.
+		if (result is System.Collections.IEnumerator routine && target is MonoBehaviour mb) mb.StartCoroutine(routine);
+		else if (m.ReturnType != typeof(void)) Console.WriteLine("-> " + (result ?? "null"));
 	}
 
 	static object Convert(string s, Type t)
@@ -64,11 +70,30 @@ public static class Taps
 		if (t.IsEnum) return Enum.Parse(t, s, true);
 		if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 		{
-			GameObject go = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(x => x.gameObject).FirstOrDefault(g => g.name == s);
-			if (go == null) throw new ArgumentException("no active object named " + s);
+			GameObject go = Named(s);
 			return t == typeof(GameObject) ? go : (object)go.GetComponent(t);
 		}
 		return System.Convert.ChangeType(s, Nullable.GetUnderlyingType(t) ?? t, CultureInfo.InvariantCulture);
+	}
+
+	// NGUI's drag of an item: pressed, a copy of it starts to move (StartDragging), and the copy is let go over the surface.
+	static void Drag(GameObject item, GameObject surface)
+	{
+		Component d = item.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetMethod("StartDragging") != null);
+		if (d == null) throw new ArgumentException(item.name + " is not a draggable item");
+		item.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		d.GetType().GetMethod("StartDragging").Invoke(d, null);
+		Type t = d.GetType();
+		while (t.GetField("clone", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly) == null) t = t.BaseType;
+		var clone = (GameObject)t.GetField("clone", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d);
+		Component c = clone.GetComponent(d.GetType());
+		c.GetType().GetMethod("StopDragging").Invoke(c, new object[] { surface });
+	}
+
+	static GameObject Named(string s)
+	{
+		GameObject go = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(x => x.gameObject).FirstOrDefault(g => g.name == s);
+		return go ?? throw new ArgumentException("no active object named " + s);
 	}
 
 	static List<string> Split(string line)

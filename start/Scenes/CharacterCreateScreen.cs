@@ -11,16 +11,20 @@ public static partial class SceneTable
 	{
 		BasicUIRoot();
 		var c = Host.SceneObject("CreateCharacterController", typeof(CreateCharacterController)).GetComponent<CreateCharacterController>();
+		c.skinColors = c.hairColors = c.eyeColors = new[] { Color.white }; // the palettes are not known: the character's default colour
 		c.maleToggle = c.isMale;
 		c.femaleToggle = c.isFemale;
 		c.isMale.onChange.Add(new EventDelegate(c.GenderMaleToggle));
 		c.isFemale.onChange.Add(new EventDelegate(c.GenderFemaleToggle));
 		Host.Inactive(c.stepFace);
 		Host.Inactive(c.stepLineage);
+		c.lineageSelector.transform.SetParent(c.stepLineage.transform, false);
 		foreach (LineageEnum l in Enum.GetValues(typeof(LineageEnum))) Host.Child(c.lineageSelector, l.ToString());
 
 		CharacterAppearanceController a = c.characterAppearance;
 		a.isStartingScene = true;
+		UnityEngine.Object.DestroyImmediate(a.leftHandCharacterActions.gameObject); // no hand-held actions shown here
+		UnityEngine.Object.DestroyImmediate(a.rightHandCharacterActions.gameObject);
 		a.gameObject.AddComponent<GenderMainSwitch>();
 		var head = Host.Child(a, "Head", typeof(GenderChild)).GetComponent<GenderChild>();
 		var parts = new AppearanceCustomization[2][];

@@ -6,14 +6,10 @@ public static partial class SceneTable
 	[Scene("StartScene")]
 	static void StartScene()
 	{
-		BasicUI ui = BasicUIRoot();
-		ui.messageTitle.transform.SetParent(ui.messageWindow.transform, false);
-		ui.messageText.transform.SetParent(ui.messageWindow.transform, false);
+		BasicUIRoot();
 		var c = Host.SceneObject("StartScreenController", typeof(StartScreenController)).GetComponent<StartScreenController>();
-		// The saved games panel (shown by its tween) holds the profiles grid and its slots.
-		c.savedGamesTween.gameObject.name = "SavedGames";
-		c.profilesGrid.transform.SetParent(c.savedGamesTween.transform, false);
 		Children<GameSlotGUIElenent>(c.profilesGrid, "Slot", c.slots);
+		c.deleteTextLabel.transform.SetParent(c.deleteConfirmWindow.transform, false);
 		foreach (GameObject g in new[] { c.savedGamesTween.gameObject, c.ppAndToSWindow, c.offlineModeWindow, c.cloudConnectDialogue, c.cloudDisconnectDialogue,
 			c.pickLangauge, c.creditScreen, c.getNewVersion, c.getNewVersionLabelAndroid, c.getNewVersionLabeliOS, c.deleteConfirmWindow })
 			Host.Inactive(g);

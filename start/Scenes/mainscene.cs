@@ -1,21 +1,33 @@
 // mainscene: the world. GameInitilizer (with the items table), Hud, ViewManager, BasicUI, AreaManager, the player,
 // the world parts' loaders under WorldSceneLoader, and the animation sequences (the new game's "Intro").
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class SceneTable
 {
 	const int WorldPartsInX = 3, WorldPartsInY = 3, WorldPartSize = 40;
 
+	// The game's start-up object with the items table (GameInitilizer.asset); the tool scenes hold it too.
+	static void GameInitilizerWithItems() { Host.SceneObject("GameInitilizer", typeof(GameInitilizer)).GetComponent<GameInitilizer>().asset = Resources.Load<TextAsset>("Items"); }
+
 	[Scene("mainscene")]
 	static void MainScene()
 	{
 		BasicUIRoot();
-		Host.SceneObject("GameInitilizer", typeof(GameInitilizer)).GetComponent<GameInitilizer>().asset = Resources.Load<TextAsset>("Items");
-		Host.SceneObject("AreaManager", typeof(AreaManager));
-		GameObject player = Host.SceneObject("Player", typeof(CharacterMovement), typeof(CharacterCollisions), typeof(BoxCollider2D), typeof(Rigidbody2D));
-		player.GetComponent<CharacterMovement>().leftJoystick = Host.Child(player, "LeftJoystick", typeof(Joystick)).GetComponent<Joystick>();
+		GameInitilizerWithItems();
+		// No interactable is active at the start (its serialized field held none).
+		var areas = Host.SceneObject("AreaManager", typeof(AreaManager)).GetComponent<AreaManager>();
+		FieldInfo active = typeof(AreaManager).GetField("activeInteractable", BindingFlags.Instance | BindingFlags.NonPublic);
+		Object.DestroyImmediate(((Component)active.GetValue(areas)).gameObject);
+		active.SetValue(areas, null);
+		Host.SceneObject("Player", typeof(CharacterMovement), typeof(CharacterCollisions), typeof(BoxCollider2D), typeof(Rigidbody2D));
 		Host.SceneObject("Hud", typeof(Hud));
-		Host.SceneObject("ViewManager", typeof(ViewManager));
+		OnlineWindow();
+		// The views, named as their types (the code looks for "MapView"), hidden until ViewManager shows one.
+		var views = Host.SceneObject("ViewManager", typeof(ViewManager)).GetComponent<ViewManager>();
+		foreach (FieldInfo f in typeof(ViewManager).GetFields().Where(f => typeof(View).IsAssignableFrom(f.FieldType)))
+			Host.Inactive(((View)f.GetValue(views)).gameObject).name = f.FieldType.Name;
 		Host.Child(Host.SceneObject("AnimationSequenceHandler", typeof(AnimationSequenceHandler)), "Intro", typeof(AnimationSequencePlayer));
 
 		// World parts "x.y" as WorldSceneCreation lays them out: an "In" trigger that loads the part's scene, an "Out" one that unloads.
@@ -35,5 +47,8 @@ public static partial class SceneTable
 					box.size = new Vector2(WorldPartSize + margin, WorldPartSize + margin);
 				}
 			}
+		ItemViews();
+		EconomyViews();
+		WorldViews();
 	}
 }

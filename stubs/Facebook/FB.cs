@@ -7,7 +7,8 @@ namespace Facebook.Unity
 
 	public static class FB
 	{
-		public static bool IsInitialized { get { return false; } }
+		// The SDK is there (so the game starts its login); nobody is logged in and a login ends cancelled.
+		public static bool IsInitialized { get { return true; } }
 		public static bool IsLoggedIn { get { return false; } }
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)

@@ -1,6 +1,6 @@
 // Stand-in for the game's GameSparks server (gone, not rebuilt): runs in this process with this one player (and the
 // players a test adds), answers each request from what the client has sent it and keeps its data in memory for the run.
-// Tests reach it here: Reset, AddPlayer, StartChallenge, OpponentTurn, OpponentForfeits.
+// Tests reach it here: Reset, AddPlayer, PlayerSays, StartChallenge, OpponentTurn, OpponentForfeits.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -79,6 +79,19 @@ namespace GameSparks
 			End(true, true);
 		}
 
+		// Another player (AddPlayer) writes in the global chat: every client hears it (ScriptMessage) and it joins the history.
+		public static void PlayerSays(string playerId, string message) { Say(players.First(p => p.Id == playerId), message, 0); }
+
+		static JObject Say(Player p, string text, JToken skullIndex)
+		{
+			JObject m = new JObject { ["_id"] = NewId(), ["player"] = p.Name, ["message"] = text, ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+				["skullIndex"] = skullIndex, ["hasPVPCharJson"] = p.CharJsonData != null };
+			if (p.Supporter != null) m["supporter"] = p.Supporter;
+			messages.Add(m);
+			Deliver<ScriptMessage>(new JObject { ["extCode"] = "globalMessage", ["data"] = m });
+			return m;
+		}
+
 		internal static JObject Handle(JObject r)
 		{
 			string type = (string)r["@class"];
@@ -113,11 +126,7 @@ namespace GameSparks
 				case "redeemCode": return Answer(new JObject { ["codeError"] = "Invalid code!" }); // knows no code
 				case "sendglobalmessage":
 					if (string.IsNullOrEmpty(me.Name)) return Error("player", "NO_NAME");
-					JObject m = new JObject { ["_id"] = NewId(), ["player"] = me.Name, ["message"] = s("message"), ["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
-						["skullIndex"] = r["skullIndex"], ["hasPVPCharJson"] = me.CharJsonData != null };
-					if (me.Supporter != null) m["supporter"] = me.Supporter;
-					messages.Add(m);
-					Deliver<ScriptMessage>(new JObject { ["extCode"] = "globalMessage", ["data"] = m });
+					JObject m = Say(me, s("message"), r["skullIndex"]);
 					return Answer(new JObject { ["messageID"] = m["_id"], ["timestamp"] = m["timestamp"], ["messagejson"] = m });
 				case "getmessages":
 					long since = (long?)r["timestamp"] ?? 0;

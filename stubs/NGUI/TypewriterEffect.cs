@@ -1,4 +1,6 @@
-// Stand-in for NGUI's TypewriterEffect: reveals its UILabel's text a character at a time at charsPerSecond in game time, pausing after sentence ends.
+// Stand-in for NGUI's TypewriterEffect: reveals its UILabel's text a character at a time at charsPerSecond in game time, pausing after sentence ends;
+// onFinished runs when the text is all shown (and, as in NGUI, when a reset or Finish cuts a running one short).
+using System.Collections.Generic;
 using UnityEngine;
 
 public class TypewriterEffect : MonoBehaviour
@@ -6,6 +8,7 @@ public class TypewriterEffect : MonoBehaviour
 	public int charsPerSecond = 20;
 	public float delayOnPeriod;
 	public float delayOnNewLine;
+	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	[System.NonSerialized] UILabel mLabel;
 	[System.NonSerialized] string mFullText = "";
@@ -19,6 +22,7 @@ public class TypewriterEffect : MonoBehaviour
 	// Starts over with the label's current text.
 	public void ResetToBeginning()
 	{
+		Finish();
 		mReset = true;
 		mActive = true;
 		mNextChar = 0f;
@@ -32,6 +36,7 @@ public class TypewriterEffect : MonoBehaviour
 		if (!mActive) return;
 		mActive = false;
 		if (!mReset) { mCurrentOffset = mFullText.Length; mLabel.text = mFullText; }
+		EventDelegate.Execute(onFinished);
 	}
 
 	void Update()
@@ -65,6 +70,6 @@ public class TypewriterEffect : MonoBehaviour
 			mNextChar = mNextChar == 0f ? Time.time + delay : mNextChar + delay;
 		}
 		mLabel.text = mFullText.Substring(0, mCurrentOffset);
-		if (mCurrentOffset >= mFullText.Length) { mLabel.text = mFullText; mActive = false; }
+		if (mCurrentOffset >= mFullText.Length) { mLabel.text = mFullText; mActive = false; EventDelegate.Execute(onFinished); }
 	}
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
 			}
 		}
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-		public static bool isEditor { get { return false; } }
+		public static bool isEditor { get { return Host.Editor; } }
 		public static bool isPlaying { get { return true; } }
 		public static bool isMobilePlatform { get { return false; } }
 		public static bool genuine { get { return true; } }

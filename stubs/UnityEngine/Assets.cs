@@ -85,6 +85,41 @@ namespace UnityEngine
 			Chunk(png, "IEND", new byte[0]);
 			return png.ToArray();
 		}
+		// Reads a PNG (8-bit RGB or RGBA, as EncodeToPNG and image tools write it) into the texture's pixels.
+		public bool LoadImage(byte[] data)
+		{
+			if (data == null || data.Length < 8 || data[1] != 'P') return false;
+			var idat = new MemoryStream();
+			int w = 0, h = 0, ch = 0;
+			for (int p = 8; p + 12 <= data.Length; p += Int(data, p) + 12)
+			{
+				string type = Encoding.ASCII.GetString(data, p + 4, 4);
+				if (type == "IHDR") { w = Int(data, p + 8); h = Int(data, p + 12); ch = data[p + 16] != 8 ? 0 : data[p + 17] == 6 ? 4 : data[p + 17] == 2 ? 3 : 0; }
+				else if (type == "IDAT") idat.Write(data, p + 8, Int(data, p));
+			}
+			if (ch == 0) return false;
+			var raw = new MemoryStream();
+			idat.Position = 0;
+			using (var z = new ZLibStream(idat, CompressionMode.Decompress)) z.CopyTo(raw);
+			byte[] b = raw.ToArray();
+			int stride = w * ch;
+			byte[] prev = new byte[stride], cur = new byte[stride];
+			width = w; height = h; pixels = new Color[w * h];
+			for (int y = 0; y < h; y++)
+			{
+				int f = b[y * (stride + 1)];
+				for (int i = 0; i < stride; i++)
+				{
+					int a = i >= ch ? cur[i - ch] : 0, up = prev[i], c = i >= ch ? prev[i - ch] : 0;
+					int pa = Math.Abs(up - c), pb = Math.Abs(a - c), pc = Math.Abs(a + up - 2 * c);
+					cur[i] = (byte)(b[y * (stride + 1) + 1 + i] + (f == 1 ? a : f == 2 ? up : f == 3 ? (a + up) / 2 : f == 4 ? (pa <= pb && pa <= pc ? a : pb <= pc ? up : c) : 0));
+				}
+				for (int i = 0; i < w; i++) pixels[(h - 1 - y) * w + i] = new Color32(cur[i * ch], cur[i * ch + 1], cur[i * ch + 2], ch == 4 ? cur[i * ch + 3] : (byte)255);
+				byte[] t = prev; prev = cur; cur = t;
+			}
+			return true;
+		}
+		static int Int(byte[] d, int p) { return (d[p] << 24) | (d[p + 1] << 16) | (d[p + 2] << 8) | d[p + 3]; }
 		// No JPEG encoder here: the image is given in PNG form.
 		public byte[] EncodeToJPG() { return EncodeToPNG(); }
 		static void Chunk(Stream s, string type, byte[] data)

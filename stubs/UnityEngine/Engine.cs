@@ -134,7 +134,9 @@ namespace UnityEngine
 				if (mb.live && !mb.destroyed && (when == null || when(mb))) CallMessage(mb, name, null);
 		}
 
-		internal static void Frame()
+		internal static void Frame() { MainThread.Run(FrameBody); }
+
+		static void FrameBody()
 		{
 			Time.Advance();
 			Each("Start", mb => { if (mb.started) return false; mb.started = true; return true; });
@@ -159,7 +161,7 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			foreach (GameObject go in Objects.Where(g => g.transform.parent == null).ToArray()) DestroyNow(go);
-			Objects.Clear(); Live.Clear(); invokes.Clear(); doomed.Clear(); Coroutine.all.Clear();
+			Objects.Clear(); Live.Clear(); invokes.Clear(); doomed.Clear(); Coroutine.all.Clear(); MainThread.Clear();
 			suspendWake = false; buildingScene = null;
 		}
 	}

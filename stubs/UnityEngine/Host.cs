@@ -14,6 +14,8 @@ namespace UnityEngine
 		const int MaxDepth = 4;
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 		public static bool QuitRequested;
+		// Play mode inside the editor, where the makers' editor-only tools run: UNITY_EDITOR=1, or a test's setting.
+		public static bool Editor = Environment.GetEnvironmentVariable("UNITY_EDITOR") == "1";
 		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		static readonly List<Component> sceneScripts = new List<Component>();
 		static readonly List<(object owner, FieldInfo field, Component placeholder)> links = new List<(object, FieldInfo, Component)>();
@@ -41,6 +43,15 @@ namespace UnityEngine
 			finally { Engine.suspendWake = was; inSceneObject = false; }
 			if (!was) { LinkScene(null); if (go.activeInHierarchy) Engine.WakeTree(go); }
 			return go;
+		}
+
+		// Makes an object the project's asset at a Resources path (missing art in its plainest working form, placed by a
+		// scene or a test): Resources.Load and LoadAll of its folder give it; a GameObject leaves the scene to be a prefab.
+		public static void Asset(string path, Object asset)
+		{
+			if (asset is GameObject go) foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) { t.gameObject.asset = true; Engine.Objects.Remove(t.gameObject); }
+			asset.name = Path.GetFileName(path);
+			Resources.assets[path.Trim('/')] = asset;
 		}
 
 		// Marks a placeholder (or any object) inactive, for views the code shows with SetActive(true).

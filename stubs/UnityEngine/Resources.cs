@@ -1,5 +1,6 @@
-// Stand-in for Unity's Resources (UnityEngine): files shipped under src/Resources/ load as TextAssets;
-// anything else (missing art) is a blank placeholder of the asked type named after the path.
+// Stand-in for Unity's Resources (UnityEngine): files shipped under src/Resources/ load as TextAssets, PNG files as
+// textures or sprites; an asset the host placed (Host.Asset) loads as itself; anything else (missing art) is a blank
+// placeholder of the asked type named after the path.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -13,7 +14,9 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-		internal static void Reset() { cache.Clear(); }
+		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+		internal static void Reset() { cache.Clear(); assets.Clear(); }
+		static bool Image(Type t) { return t == typeof(Texture2D) || t == typeof(Texture) || t == typeof(Sprite); }
 
 		static string FindFile(string path)
 		{
@@ -26,9 +29,16 @@ namespace UnityEngine
 		static Object LoadAs(string path, Type type)
 		{
 			string key = type.FullName + ":" + path;
-			if (cache.TryGetValue(key, out Object o) && o != null) return o;
+			if (assets.TryGetValue(path.Trim('/'), out Object o) && type.IsInstanceOfType(o)) return o;
+			if (cache.TryGetValue(key, out o) && o != null) return o;
 			string file = FindFile(path);
 			if (file != null && type.IsAssignableFrom(typeof(TextAsset))) o = new TextAsset(File.ReadAllBytes(file));
+			else if (file != null && Image(type) && file.EndsWith(".png", StringComparison.OrdinalIgnoreCase))
+			{
+				var t = new Texture2D(1, 1) { name = Path.GetFileName(path) };
+				t.LoadImage(File.ReadAllBytes(file));
+				o = type == typeof(Sprite) ? Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f)) : (Object)t;
+			}
 			else o = Placeholder(type, path);
 			if (o != null) o.name = Path.GetFileName(path.TrimEnd('/'));
 			return cache[key] = o;
@@ -52,10 +62,11 @@ namespace UnityEngine
 
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
-			string dir = Path.Combine(Host.ResourcesPath, path.Trim('/'));
-			if (!Directory.Exists(dir) || !typeof(T).IsAssignableFrom(typeof(TextAsset))) return new T[0];
-			return Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal)
-				.Select(f => Load<T>(path.Trim('/') + "/" + Path.GetFileNameWithoutExtension(f))).ToArray();
+			string dir = Path.Combine(Host.ResourcesPath, path.Trim('/')), folder = path.Trim('/') + "/";
+			bool text = typeof(T).IsAssignableFrom(typeof(TextAsset));
+			IEnumerable<string> files = Directory.Exists(dir) && (text || Image(typeof(T))) ? Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal) : Enumerable.Empty<string>();
+			return files.Where(f => text || f.EndsWith(".png", StringComparison.OrdinalIgnoreCase)).Select(f => Load<T>(folder + Path.GetFileNameWithoutExtension(f)))
+				.Concat(assets.Where(a => a.Key.StartsWith(folder) && a.Value is T).OrderBy(a => a.Key, StringComparer.Ordinal).Select(a => (T)a.Value)).ToArray();
 		}
 
 		// Load(path) without a type: the caller's cast (`as T` / `(T)`) right after the call names the asked type.

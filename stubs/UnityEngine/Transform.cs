@@ -23,7 +23,12 @@ namespace UnityEngine
 		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
+		public Transform GetChild(int index)
+		{
+			// Missing art: the child that code reaches for in a placeholder (a prefab's part) is a blank placeholder too.
+			while (gameObject.placeholder && index >= children.Count && index < 8) new GameObject(name + children.Count) { placeholder = true }.transform.SetParent(this, false);
+			return children[index];
+		}
 		public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
@@ -32,6 +37,7 @@ namespace UnityEngine
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == parentT) return;
+			if (p != null && p.IsChildOf(this)) { Debug.LogError("Cannot set the parent of " + name + " to itself or to one of its children."); return; }
 			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
 			bool was = gameObject.activeInHierarchy;
 			parentT?.children.Remove(this);

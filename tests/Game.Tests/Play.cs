@@ -49,7 +49,13 @@ public static class Play
 				if (f.IsLiteral || f.IsInitOnly) continue;
 				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			}
-			try { t.TypeInitializer?.Invoke(null, null); } catch (Exception) { }
+			// Invoke() of a type initializer that already ran does nothing: call its body again through IL.
+			if (t.TypeInitializer == null) continue;
+			var rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, Type.EmptyTypes, typeof(Play).Module, true);
+			System.Reflection.Emit.ILGenerator il = rerun.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			try { ((Action)rerun.CreateDelegate(typeof(Action)))(); } catch (Exception) { }
 		}
 		foreach (Type generic in types.Where(t => t.IsGenericTypeDefinition && (t.Name == "Singleton`1" || t.Name == "MonoSingleton`1")))
 		{

@@ -3,5 +3,5 @@ using UnityEngine;
 // Marks a part of a world part whose sprites TexturePackager packs into an atlas of their own, named by the tag.
 public class AtlasSplitter : MonoBehaviour
 {
-    public string SplittingTag = string.Empty;
+    public SplittingTag SplittingTag;
 }

@@ -224,7 +224,6 @@ public static class PersistenceManager
         }
         ES2.Delete(SavePath(currentProfile));
         ObscuredPrefs.DeleteKey(ProfilePictureKey(currentProfile));
-        ObscuredPrefs.DeleteKey(currentProfile + "battlepic");
         if (ObscuredPrefs.GetString("lastPlayedProfile") == currentProfile)
         {
             ObscuredPrefs.DeleteKey("lastPlayedProfile");

@@ -1,0 +1,82 @@
+// BattleScene: the fight. The battle controller (with the effect managers), the player (its animation, appearance and
+// two hands), the enemy's container, BattleGui (health bars, the weapon and ability tabs, the queue), the ability
+// buttons, InBattleText, the anchors, FX, tutorials, the background, BasicUI.
+using System;
+using Puppet2D;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static partial class SceneTable
+{
+	[Scene("BattleScene")]
+	static void BattleScene()
+	{
+		BasicUIRoot();
+		Host.SceneObject("BattleBackgroundManager", typeof(BattleBackgroundManager)).GetComponent<BattleBackgroundManager>().loadDynamically = true;
+		var anchors = Host.SceneObject("GlobalAnchorManager", typeof(GlobalAnchorManager)).GetComponent<GlobalAnchorManager>();
+		anchors.playerStartPosition.position = new Vector3(-3f, 0f, 0f);
+		anchors.enemyStartPosition.position = new Vector3(3f, 0f, 0f);
+		Host.SceneObject("FXManager", typeof(FXManager));
+		Host.SceneObject("TutorialManager", typeof(TutorialManager));
+		Host.SceneObject("InBattleText", typeof(InBattleText));
+
+		// The GUI: health bars (each with its "healthbar" sprite), the weapon and ability tabs, the queue.
+		var gui = Host.SceneObject("BattleGui", typeof(BattleGui)).GetComponent<BattleGui>();
+		foreach (UISlider s in new[] { gui.playerHealthSlider, gui.opponentHealthSlider }) Widget(s, "healthbar", typeof(UISprite));
+		Host.Inactive(gui.comboLabelGameObject);
+		Host.Inactive(gui.bigMessageLabelGameObject);
+		GameObject weaponActs = Host.Child(gui.weaponActionsMenu, "WeaponActions");
+		GameObject abilities = Host.Child(gui.weaponActionsMenu, "Abilities");
+		var abilitiesButton = Widget(gui.weaponActionsMenu, "abilitiesButton", typeof(UIButton)).GetComponent<UIButton>();
+		gui.skillsbuttons = new[] { new SkillsButton { button = gui.weaponButton, childButtons = weaponActs }, new SkillsButton { button = abilitiesButton, childButtons = abilities } };
+		foreach (SkillsButton tab in gui.skillsbuttons) tab.button.onClick.Add(new EventDelegate(() => gui.skillsButtonClicked(tab.button)));
+		var left = Widget(weaponActs, "LeftHand", typeof(HandHeldGUIElements)).GetComponent<HandHeldGUIElements>();
+		var right = Widget(weaponActs, "RightHand", typeof(HandHeldGUIElements)).GetComponent<HandHeldGUIElements>();
+		left.inHand = HeldInHand.Left;
+		gui.leftHandGUI = left;
+		gui.rightHandGUI = right;
+
+		// The player: at its start anchor, with its front and back anchors, two hands holding their weapons.
+		GameObject player = Host.SceneObject("Player", typeof(PlayerController), typeof(CharacterAnimationController), typeof(CharacterAppearanceController),
+			typeof(CharacterAppearenceActivator), typeof(GenderMainSwitch), typeof(Animator), typeof(Rigidbody2D), typeof(Puppet2D_GlobalControl));
+		player.transform.position = anchors.playerStartPosition.position;
+		var pc = player.GetComponent<PlayerController>();
+		pc.creatureTransform = player.transform;
+		pc.frontAnchor.localPosition = new Vector3(1.5f, 0f, 0f);
+		pc.backAnchor.localPosition = new Vector3(-1.5f, 0f, 0f);
+		pc.defaultMessageAnchor.localPosition = new Vector3(0f, 2f, 0f);
+		var animation = player.GetComponent<CharacterAnimationController>();
+		var appearance = player.GetComponent<CharacterAppearanceController>();
+		animation.playerTransform = player.transform;
+		animation.runToEnemySpeed = 0.5f;
+		appearance.leftHandCharacterActions = animation.leftHandCharacterActions = left;
+		appearance.rightHandCharacterActions = animation.rightHandCharacterActions = right;
+		appearance.leftHand = Host.Child(player, "LeftHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
+		appearance.rightHand = Host.Child(player, "RightHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
+		appearance.leftHand.inHand = HeldInHand.Left;
+		appearance.rightHand.inHand = HeldInHand.Right;
+		animation.characterHands = new[] { appearance.leftHand, appearance.rightHand };
+
+		// The controller: its effect managers, the enemy's container, and a button for each ability (name and cost labels).
+		GameObject controller = Host.SceneObject("BattleController", typeof(BattleControllerSingleplayer), typeof(OverTurnsEffectManager), typeof(OverWeaponActionsEffectManager));
+		var bc = controller.GetComponent<BattleControllerSingleplayer>();
+		bc.enemyContainerTransform = Host.SceneObject("EnemyContainer").transform;
+		bc.playerActsGameObjectParent = abilities;
+		Type[] acts = { typeof(Conjure), typeof(Bite), typeof(Fracture), typeof(Petrify), typeof(Fortify), typeof(Sharpen), typeof(BatSwarm), typeof(Backstab) };
+		bc.playerAbilityButtons = Array.ConvertAll(acts, t =>
+		{
+			GameObject b = Widget(abilities, t.Name, typeof(UIButton), t);
+			Widget(b, "name", typeof(UILabel));
+			Widget(b, "cost", typeof(UILabel));
+			return b.GetComponent<UIButton>();
+		});
+	}
+
+	// A scene object whose scripts keep the values they are given (widgets, acts): not placeholders, nor stand-ins for other fields.
+	static GameObject Widget(Object parent, string name, params Type[] scripts)
+	{
+		GameObject go = Host.Child(parent, name);
+		foreach (Type t in scripts) go.AddComponent(t);
+		return go;
+	}
+}

@@ -1,0 +1,99 @@
+// mainscene's item and character views: the vampire view (its character preview, inventory slots and equipment
+// slots, cosmetic toggles, menu buttons, skill trees and ability buttons), the item prefab of the inventory grid.
+// Widgets are added by hand, not through Host.Child's scripts: a script the table adds stands in for every
+// placeholder field of its type in the scene.
+using System.Linq;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static partial class SceneTable
+{
+	static void ItemViews()
+	{
+		VampireView v = Object.FindObjectOfType<ViewManager>().vampireView;
+		// The character preview sets itself up for the player when shown.
+		CharacterAppearanceController preview = v.characterAppearanceController;
+		preview.gameObject.AddComponent<GenderMainSwitch>();
+		preview.gameObject.AddComponent<Animator>();
+		preview.gameObject.AddComponent<CharacterAppearenceActivator>().characterAppearanceController = preview;
+		foreach (UIButton b in new[] { v.inventory, v.character, v.bloodlines, v.abilites, v.quests }) ItemWidget<UILabel>(b, "Label");
+		// The cosmetics panel (shown instead of the grid) holds the cosmetic toggles.
+		foreach (CosmeticToogle t in new[] { v.hairToogle, v.helmetToogle, v.wingsToogle, v.faceTatooToggle, v.beardToogle })
+		{
+			t.transform.SetParent(v.cosmetics.transform, false);
+			foreach (string n in new[] { "LeftButton", "RightButton" }) ItemWidget<UISprite>(t, n).gameObject.AddComponent<UIButton>();
+			ItemWidget<UILabel>(t, "Name"); ItemWidget<UITexture>(t, "Sprite"); ItemWidget<UILabel>(t, "NoneLabel");
+		}
+
+		// Inventory: the backpack's slots, the red slots of the overflow (dropped on close), the equipment slots
+		// (a surface on each slot's frame), and the item that lies in a slot (its picture, upgrade and quality marks).
+		InventoryPartView inv = v.inventoryPartView;
+		for (int i = 1; i <= 20; i++) ItemSlot(inv.itemGrid, "Backpack" + i, PrimaryType.None, ItemSlotType.UsableItem);
+		for (int i = 1; i <= 5; i++) ItemSlot(inv.overFlowGrid, "Overflow" + i, PrimaryType.None, ItemSlotType.Delete);
+		var equip = new (UISprite, PrimaryType, ItemSlotType)[] {
+			(inv.equipAreaBody, PrimaryType.ChestArmor, ItemSlotType.Body), (inv.equipAreaAmulet, PrimaryType.Necklace, ItemSlotType.Neck),
+			(inv.equipAreaLegs, PrimaryType.LegArmor, ItemSlotType.Legs), (inv.equipAreaFeet, PrimaryType.FeetArmor, ItemSlotType.Feet),
+			(inv.equipAreaRingLeft, PrimaryType.Ring, ItemSlotType.FingerLeft), (inv.equipAreaRingRight, PrimaryType.Ring, ItemSlotType.FingerRight),
+			(inv.equipAreaWeaponLeft, PrimaryType.HandHeld, ItemSlotType.HandLeft), (inv.equipAreaWeaponRight, PrimaryType.HandHeld, ItemSlotType.HandRight),
+			(inv.equipAreaCape, PrimaryType.BackArmor, ItemSlotType.Back), (inv.equipAreaHelmet, PrimaryType.HeadArmor, ItemSlotType.Head),
+			(inv.equipAreaGloves, PrimaryType.GloveArmor, ItemSlotType.Glove), (inv.equipAreaUsableItems1, PrimaryType.UsableItem, ItemSlotType.UsableItem1),
+			(inv.equipAreaUsableItems2, PrimaryType.UsableItem, ItemSlotType.UsableItem2), (inv.equipAreaUsableItems3, PrimaryType.UsableItem, ItemSlotType.UsableItem3),
+			(inv.equipAreaUsableItems4, PrimaryType.UsableItem, ItemSlotType.UsableItem4), (inv.equipAreaUsableItems5, PrimaryType.UsableItem, ItemSlotType.UsableItem5) };
+		foreach (var (frame, type, slot) in equip) ItemSlot(frame, slot + "Slot", type, slot);
+		GameObject item = Host.Inactive(Host.Child(inv, "GUIItem"));
+		var gui = item.AddComponent<GUIItem>();
+		item.AddComponent<BoxCollider>();
+		ItemWidget<UITexture>(item, "PicObject");
+		gui.bsUpgradeSprite = ItemWidget<UISprite>(item, "BsUpgrade");
+		gui.itemQualitySprite = ItemWidget<UISprite>(item, "Quality");
+		inv.guiItemPrefab = item;
+
+		// Skill trees (a button per skill of the tree, with its rank and requirement labels) and ability buttons.
+		SkillPartView sk = v.skillPartView;
+		ItemWidget<UILabel>(sk.pointsDataSkills, "Label");
+		var skills = new SkillManager();
+		skills.InitSkills();
+		var trees = new[] { (sk.SkillTreeAnger, SkillCategory.Anger), (sk.SkillTreeVitality, SkillCategory.Vitality), (sk.SkillTreeDeciet, SkillCategory.Deceit) };
+		foreach (var (tree, category) in trees)
+		{
+			GameObject buttons = Host.Child(tree, "Buttons");
+			Host.Child(tree, "Lines");
+			foreach (Skill s in skills.GetSkills().Where(s => s.Category == category))
+			{
+				SkillId id = (SkillId)(int)s.Id;
+				UISprite b = ItemWidget<UISprite>(buttons, id.ToString());
+				b.spriteName = id.ToString().ToLower();
+				b.gameObject.AddComponent<UIButton>();
+				b.gameObject.AddComponent<SkillButton>().skillId = id;
+				ItemWidget<UILabel>(b, "SkillRank"); ItemWidget<UILabel>(b, "LevelReq");
+			}
+		}
+		AbilityPartView ab = v.abilityPartView;
+		ItemWidget<UILabel>(ab.pointsDataAbility, "Label");
+		var abilities = new AbilityManager();
+		abilities.InitAbilites();
+		var groups = new[] { (ab.InspireButtonsButtons, AbilityType.Control), (ab.InstinctButtonsButtons, AbilityType.Instinct), (ab.MightButton, AbilityType.Might) };
+		foreach (var (group, type) in groups)
+			foreach (Ability a in abilities.GetAbilities(type))
+			{
+				GameObject b = Host.Child(group, a.Id.ToString());
+				b.AddComponent<UIButton>();
+				b.AddComponent<AbilityButton>().AbilityId = a.Id;
+				foreach (string n in new[] { "Name", "Points", "ReqLevel" }) ItemWidget<UILabel>(b, n);
+				foreach (string n in new[] { "Lock", "TextureUnlocked", "TextureLocked" }) Host.Child(b, n);
+			}
+	}
+
+	// A slot that an item can be dragged onto.
+	static void ItemSlot(Object parent, string name, PrimaryType type, ItemSlotType slot)
+	{
+		GameObject go = Host.Child(parent, name);
+		go.AddComponent<UISprite>();
+		go.AddComponent<BoxCollider>();
+		var s = go.AddComponent<DragAndDropSurface>();
+		s.itemSurfaceType = type;
+		s.itemSlotType = slot;
+	}
+
+	static T ItemWidget<T>(Object parent, string name) where T : Component { return Host.Child(parent, name).AddComponent<T>(); }
+}

@@ -1,0 +1,32 @@
+// Stand-in for Unity's main thread (UnityEngine): each frame runs as a task on this scheduler, so a continuation that
+// game code starts without naming a scheduler (Task.ContinueWith) runs on the main thread at the next frame, in step
+// with game time, rather than on a pool thread racing frames that take no real time.
+using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	internal sealed class MainThread : TaskScheduler
+	{
+		static readonly MainThread scheduler = new MainThread();
+		readonly List<Task> queue = new List<Task>();
+
+		// Runs the tasks queued since the last frame, then the frame itself, on this thread.
+		internal static void Run(System.Action frame)
+		{
+			Task[] due;
+			lock (scheduler.queue) { due = scheduler.queue.ToArray(); scheduler.queue.Clear(); }
+			foreach (Task t in due) scheduler.TryExecuteTask(t);
+			var f = new Task(frame);
+			f.RunSynchronously(scheduler);
+			if (f.IsFaulted) ExceptionDispatchInfo.Capture(f.Exception.InnerException).Throw();
+		}
+
+		internal static void Clear() { lock (scheduler.queue) scheduler.queue.Clear(); }
+
+		protected override void QueueTask(Task task) { lock (queue) queue.Add(task); }
+		protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) { return !taskWasPreviouslyQueued && TryExecuteTask(task); }
+		protected override IEnumerable<Task> GetScheduledTasks() { lock (queue) return queue.ToArray(); }
+	}
+}

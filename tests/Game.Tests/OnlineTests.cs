@@ -1,0 +1,106 @@
+using System.Linq;
+using GameSparks;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Online play against the GameSparks stand-in: a new user's Play, the online window (name, chat, dev news, PVP search),
+// the leaderboard, the PVP match, cloud saves, supporter status, the server's clock.
+public class OnlineTests
+{
+	const string RivalJson = "{\"level\":3,\"onlineName\":\"Rival\",\"characterName\":\"Ann\",\"isFemale\":true,\"equippedItems\":{\"2\":1,\"4\":3,\"3\":2}}";
+
+	// A new character (Bob) in the world.
+	static void NewCharacter()
+	{
+		Play.Start();
+		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 3", "UIInput.Set Bob", "tap isMale",
+			"CreateCharacterController.NextButtonClicked", "CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 3");
+	}
+
+	// The online window opened (a new character unless `newCharacter` is false), its rules accepted and `mpName` given.
+	static OnlineManager Online(string mpName = "Vlad", bool newCharacter = true)
+	{
+		if (newCharacter) NewCharacter();
+		Play.Taps("OnlineManager.toggleChatWindow", "OnlineManager.chatTermsAccept");
+		if (mpName != null) Play.Taps("UIInput.Set " + mpName, "ChangeNameUI.okClicked", "wait 1");
+		return Play.Find<OnlineManager>();
+	}
+
+	static string Rival() { return GameSparksServer.AddPlayer("Rival", "{\"level\":3,\"totalGearLevel\":6}", RivalJson); }
+
+	[Fact]
+	public void PlayAuthenticatesChecksTheVersionLoadsSettingsAndGoesOnline()
+	{
+		Play.Start();
+		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 3");
+		Assert.True(Backend.Instance.PlayerIsAuthenticated());
+		Assert.True(Backend.Instance.versionIsOK);
+		Assert.Equal(new GameSettings().HealthPvPBuff, GameSettings.get().HealthPvPBuff);
+		Assert.False(H.OfflineMode);
+		Assert.Equal("CharacterCreateScreen", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void FirstVisitAsksForAnOnlineNameAndKeepsIt()
+	{
+		Online(null);
+		GameSparksServer.AddPlayer("Taken");
+		Assert.Contains("at least 3 characters", Play.Taps("UIInput.Set ab", "ChangeNameUI.okClicked", "screen"));
+		Assert.Contains("Name cannot contain spaces!", Play.Taps("UIInput.Set \"a bc\"", "ChangeNameUI.okClicked", "screen"));
+		Assert.Contains("That name is taken", Play.Taps("UIInput.Set Taken", "ChangeNameUI.okClicked", "wait 1", "screen"));
+		Assert.Contains("ChatInner/playerMPName: Online name: Vlad", Play.Taps("UIInput.Set Vlad", "ChangeNameUI.okClicked", "wait 1", "screen"));
+		Play.Taps("OnlineManager.toggleChatWindow", "OnlineManager.toggleChatWindow", "wait 1");
+		Assert.Equal("Vlad", (string)Character.Instance.MPName);
+		Assert.False(Play.Find<OnlineManager>().changeNameUI.innerWindow.activeSelf);
+		Assert.Contains("Online name: Vlad", Play.Screen());
+	}
+
+	[Fact]
+	public void ChatLoadsTheHistorySendsAMessageAndPreviewsAPlayer()
+	{
+		NewCharacter();
+		GameSparksServer.PlayerSays(Rival(), "Anyone for a duel?");
+		Online(newCharacter: false);
+		Assert.Contains("chatMessagesTable/ChatEntryRow(Clone)/messageLabel: Anyone for a duel?", Play.Screen());
+		string screen = Play.Taps("UIInput.Set \"Hello all\"", "OnlineManager.sendMessageButtonClicked", "screen");
+		Assert.Contains("nameLabel: Vlad", screen);
+		Assert.Contains("messageLabel: Hello all", screen);
+		Assert.Equal(2, Play.Find<OnlineManager>().insertedMessages.Count);
+		Play.Find<OnlineManager>().insertedMessages.First().playerClicked();
+		Assert.Contains("previewPlayerWindow/playerPreviewNameLabel: Rival (Rank 50)", Play.Taps("wait 1", "screen"));
+	}
+
+	[Fact]
+	public void DevNewsShowsWhatTheServerHas()
+	{
+		Online();
+		Assert.Contains("DevNewsContent/devNews: Could not get developer news from server.", Play.Taps("tap \"Dev News\"", "screen"));
+	}
+
+	[Fact]
+	public void RankedAndCasualSearchesEndInNoMatch()
+	{
+		NewCharacter();
+		GameSparksServer.PlayerSays(Rival(), "hi");
+		OnlineManager om = Online(newCharacter: false);
+		Play.Taps("tap pvpTabButton", "OnlineManager.findMatch");
+		Assert.Equal("Abort search", om.searchMatchButtonLabel.text);
+		Play.Tap("wait " + GameSparksServer.SearchSeconds);
+		Assert.Equal(("Could not find a match!", "Find Match"), (om.PvpStatusLabel.text, om.searchMatchButtonLabel.text));
+		om.insertedMessages.First().playerClicked();
+		Play.Taps("wait 1", "OnlineManager.findCasualChallengeMatch");
+		Assert.Equal("Abort search", om.searchMatchButtonLabel.text);
+		Play.Tap("wait " + GameSparksServer.SearchSeconds);
+		Assert.Equal(("Could not find a match!", "Find Match"), (om.PvpStatusLabel.text, om.searchMatchButtonLabel.text));
+	}
+
+	[Fact]
+	public void ASearchCanBeCancelled()
+	{
+		OnlineManager om = Online();
+		Play.Taps("tap pvpTabButton", "OnlineManager.findMatch", "OnlineManager.findMatch");
+		Assert.Equal(("Match search cancelled!", "Find Match"), (om.PvpStatusLabel.text, om.searchMatchButtonLabel.text));
+		Play.Tap("wait " + GameSparksServer.SearchSeconds);
+		Assert.Equal("Match search cancelled!", om.PvpStatusLabel.text);
+	}
+}

@@ -1,0 +1,99 @@
+using System.IO;
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+public class SavesTests
+{
+	// A new user's first run: title screen, terms, a new character (Bob, male, the second lineage), the intro skipped, play until saved.
+	static void NewCharacter()
+	{
+		Play.Start();
+		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 3", "UIInput.Set Bob",
+			"tap isMale", "CreateCharacterController.NextButtonClicked", "LineageSelector.changeToNext",
+			"CreateCharacterController.StartGame", "wait 5", "Intro.PressSkip", "wait 2", "Intro.PressSkip", "wait 40");
+	}
+
+	// The same install started again, its start button pressed: the title screen with the saved slots.
+	static string Restart()
+	{
+		Play.Start(keepData: true);
+		Play.Taps("StartScreenController.StartButtonClicked", "wait 3");
+		return Play.Screen();
+	}
+
+	static string[] SaveFiles() { return Directory.GetFiles(Path.Combine(Play.DataPath, "saves")); }
+	static PersistenceData Saved() { return ES2.Load<PersistenceData>(SaveFiles().Single()); }
+
+	[Fact]
+	public void NewGameIsSavedWhenItStarts()
+	{
+		NewCharacter();
+		PersistenceData data = Saved();
+		Assert.Equal(("Bob", LineageEnum.Magistrav, 1), (data.Name, data.Lineage, data.Level));
+		Assert.Equal(Path.GetFileNameWithoutExtension(SaveFiles()[0]), ObscuredPrefs.GetString("lastPlayedProfile"));
+	}
+
+	[Fact]
+	public void SecondRunShowsTheSlotAndChoosingItLoadsTheCharacter()
+	{
+		NewCharacter();
+		PersistenceData data = Saved();
+		string screen = Restart();
+		Assert.Contains("Slot0/nameLabel: Bob of Magistrav", screen);
+		Assert.Contains("Slot0/lvlLabel: LVL 1", screen);
+		Play.Taps("StartScreenController.slotClicked Slot0", "wait 10");
+		Character c = Character.Instance;
+		Assert.Equal(("Bob", LineageEnum.Magistrav, data.Gold, data.Level), ((string)c.Name, c.Lineage, (int)c.Gold, (int)c.Level));
+		Assert.Contains("Hud/coinAmount: " + data.Gold, Play.Screen());
+		Assert.Equal(data.inventoryItems.Select(x => x.Id), CharacterInventory.Instance.GetItems().Select(x => (int)x.ID));
+		Assert.Equal(data.quests.Select(x => (x.QuestPartId, x.QuestStatus)), QuestManager.Instance.GetAllQuestsAsPersistanceData().Select(x => (x.QuestPartId, x.QuestStatus)));
+	}
+
+	[Fact]
+	public void DeletingASlotAsksAndOnlyYesRemovesTheSave()
+	{
+		NewCharacter();
+		Restart();
+		Play.Tap("StartScreenController.slotLongClicked Slot0");
+		Assert.Contains("deleteConfirmWindow/deleteTextLabel: Are you sure you want to delete the character Bob (level 1)?", Play.Screen());
+		Play.Tap("StartScreenController.deleteProfileNo");
+		Assert.DoesNotContain("deleteTextLabel", Play.Screen());
+		Assert.Single(SaveFiles());
+		Play.Taps("StartScreenController.slotLongClicked Slot0", "StartScreenController.deleteProfileYes");
+		Assert.Empty(SaveFiles());
+		Assert.DoesNotContain("Slot0/nameLabel", Play.Screen());
+	}
+
+	[Fact]
+	public void CloudSaveWithACancelledLoginShowsTheFailureAndKeepsTheLocalSave()
+	{
+		NewCharacter();
+		Play.Start(keepData: true);
+		Play.Taps("StartScreenController.cloudConnectClicked", "StartScreenController.yesFacebookLinkClicked", "wait 3");
+		Assert.Contains("messageWindow/messageText: Cloud Connect failed!", Play.Screen());
+		Assert.False(ObscuredPrefs.GetBool("cloudConnected", false));
+		Assert.Contains("Slot0/nameLabel: Bob of Magistrav", Restart());
+	}
+
+	[Fact]
+	public void AnOldSaveWithoutTheNewerTagsLoadsWithTheirDefaults()
+	{
+		NewCharacter();
+		string file = SaveFiles().Single();
+		JObject json = JObject.Parse(File.ReadAllText(file));
+		foreach (string tag in new[] { "SaveCount", "DarkShards", "BloodStones", "fogOfWarData", "customMarkerPosition", "worldProgress", "SupportType", "CurrentStreak",
+			"HasKilledDailyMonster", "CollectRewardAt", "NameDailyMonster", "DailyMonsterId", "FightAreaDailyMonster", "DayForBrutalMonster", "Cosmetics",
+			"EquippedCosmetics", "BloodStonesUpgrades", "FinishTimePotions", "HideHelmet", "StartDate", "RedeemCodes", "ResetCount", "ItemQualities" })
+			Assert.True(((JObject)json[""]).Remove(tag), tag);
+		File.WriteAllText(file, json.ToString());
+		File.WriteAllText(Path.Combine(Path.GetDirectoryName(file), "broken.sav"), "{not a save");
+		Assert.Contains("Slot0/nameLabel: Bob of Magistrav", Restart());
+		Play.Taps("StartScreenController.slotClicked Slot0", "wait 10");
+		Character c = Character.Instance;
+		Assert.Equal(("Bob", 0, 0L), ((string)c.Name, (int)c.ResetCount, c.StartDate));
+		Assert.All(c.fogOfWarData, b => Assert.Equal(1, b));
+		Assert.Equal(3, CharacterInventory.Instance.GetItems().Count);
+	}
+}

@@ -16,7 +16,7 @@ public static partial class SceneTable
 		DialogView d = views.dialogView;
 		d.gameObject.AddComponent<UIWidget>();
 		d.questLabel.name = "questText";
-		d.questLabel.gameObject.AddComponent<TypewriterEffect>().onFinished.Add(new EventDelegate(d.TypeWriterFinsihed));
+		d.questLabel.gameObject.AddComponent<TypewriterEffect>().onFinished.Add(new EventDelegate(() => { System.Console.WriteLine("TWF " + Time.time + " " + System.Environment.StackTrace.Split((char)10)[4]); d.TypeWriterFinsihed(); }));
 		for (int i = 0; i < 4; i++)
 		{
 			int answer = i;

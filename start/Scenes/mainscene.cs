@@ -50,5 +50,6 @@ public static partial class SceneTable
 		ItemViews();
 		EconomyViews();
 		WorldViews();
+		BattleViews();
 	}
 }

@@ -31,7 +31,8 @@ public class BattleTests
 			else log.WriteLine(Play.Taps("tap strikeButton", "wait 8"));
 		}
 		log.WriteLine("SCENE " + SceneManager.GetActiveScene().name);
-		log.WriteLine(Play.Taps("wait 5", "screen"));
+		log.WriteLine(Play.Taps("wait 5", "screen", "wait 20", "screen", "VictoryView.PickUpItem 1", "VictoryView.PressCloseButton", "wait 3", "screen"));
+		log.WriteLine("xp " + Character.Instance.Xp + " gold " + Character.Instance.Gold + " inv " + string.Join(",", CharacterInventory.Instance.GetItems().Select(x => x.Name)));
 		} catch (Exception e) { log.WriteLine(e); }
 		Console.SetOut(old); File.WriteAllText("/tmp/battle/out.txt", log.ToString());
 	}

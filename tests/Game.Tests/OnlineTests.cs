@@ -1,5 +1,6 @@
 using System.Linq;
 using GameSparks;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -102,5 +103,40 @@ public class OnlineTests
 		Assert.Equal(("Match search cancelled!", "Find Match"), (om.PvpStatusLabel.text, om.searchMatchButtonLabel.text));
 		Play.Tap("wait " + GameSparksServer.SearchSeconds);
 		Assert.Equal("Match search cancelled!", om.PvpStatusLabel.text);
+	}
+
+	[Fact]
+	public void LeaderboardListsThePlayersTheServerKnows()
+	{
+		NewCharacter();
+		Rival();
+		Online(newCharacter: false);
+		string screen = Play.Taps("OnlineManager.OpenLeaderBoard", "screen");
+		Assert.Contains("rowsParent/pvpLeaderboardRowExample(Clone)/plrName: Vlad", screen);
+		Assert.Contains("rowsParent/pvpLeaderboardRowExample(Clone)/plrName: Rival", screen);
+		Assert.Equal(2, Play.Find<PVPLeaderboardManager>().rowsParent.GetComponentsInChildren<PVPLeaderboardRow>().Length);
+	}
+
+	[Fact]
+	public void RankChestOpensOnlyForTheRankItNeeds()
+	{
+		Online();
+		Play.Tap("OnlineManager.toggleChatWindow");
+		foreach (int rank in new[] { 10, 50 })
+		{
+			GameObject g = Host.Inactive(Host.SceneObject("Chest" + rank));
+			var chest = g.AddComponent<ChestArea>();
+			Host.Fill(chest);
+			(chest.rankLevelRequired, chest.goldReward, chest.resetEachXHours, chest.areaName, chest.chestID) = (rank, 100, 24, "Rank chest", rank);
+			g.tag = "CityInteractable";
+			g.AddComponent<BoxCollider2D>().isTrigger = true;
+			g.transform.position = CharacterMovement.Instance.GetPosition();
+			g.SetActive(true);
+			Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable");
+			string screen = Play.Screen();
+			if (rank == 10) Assert.Contains("chestText: Rank 10 required", screen);
+			else Assert.Contains("canOpenText: Claim your reward!", screen);
+			Play.Taps("ChestView.Close", "Joystick.Push 1 0", "Joystick.Release");
+		}
 	}
 }

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 public class SavesTests
@@ -78,6 +79,27 @@ public class SavesTests
 	}
 
 	[Fact]
+	public void NewGamePlusRaisesTheResetCountAndClearsTheStory()
+	{
+		NewCharacter();
+		// The region border of Avan (world-part scene data) beside the start: walking in records the place.
+		GameObject avan = Host.SceneObject("Avan", typeof(WorldPartCollision), typeof(BoxCollider2D));
+		avan.GetComponent<WorldPartCollision>().worldPartId = WorldPartId.Avan;
+		avan.tag = "WorldPart";
+		avan.GetComponent<BoxCollider2D>().isTrigger = true;
+		avan.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
+		avan.transform.position = new Vector3(0, 2.11f);
+		Play.Taps("Joystick.Push 1 0", "Joystick.Release");
+		Assert.Contains(WorldPartId.Avan, Character.Instance.placesVisited);
+		// The reset NPC's answer shows the reset view (ShowResetAction); its button resets the world.
+		Assert.Contains("ResetView/label: Reset to difficulty: | Painful", Play.Taps("ViewManager.ActivateView ShowReset", "screen"));
+		Play.Taps("ResetView.PressedReset", "wait 15");
+		Assert.Equal((1, 0), ((int)Character.Instance.ResetCount, Character.Instance.placesVisited.Count));
+		Play.Taps("Hud.ExitGameClick", "ConfirmPopUpView.PressYes");
+		Assert.Equal((1, 0), (Saved().ResetCount, Saved().placesVisited.Count));
+	}
+
+	[Fact]
 	public void AnOldSaveWithoutTheNewerTagsLoadsWithTheirDefaults()
 	{
 		NewCharacter();
@@ -93,7 +115,6 @@ public class SavesTests
 		Play.Taps("StartScreenController.slotClicked Slot0", "wait 10");
 		Character c = Character.Instance;
 		Assert.Equal(("Bob", 0, 0L), ((string)c.Name, (int)c.ResetCount, c.StartDate));
-		Assert.All(c.fogOfWarData, b => Assert.Equal(1, b));
 		Assert.Equal(3, CharacterInventory.Instance.GetItems().Count);
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -32,6 +33,14 @@ public class WorldTests
 		return area;
 	}
 
+	// A talker with its dialogs (as the scene held them: every list there, no quest mark yet).
+	static TalkArea Talker(WorldObjectId id, float x, string name, params Dialog[] dialogs)
+	{
+		foreach (Dialog d in dialogs) { Host.Fill(d); d.answers.ForEach(Host.Fill); }
+		return Place<TalkArea>(id, x, 2.11f, t => { t.talkerName = name; t.dialogs = dialogs.ToList(); t.questionMark = null; });
+	}
+	static Dialog Say(string text, params DialogAnswer[] answers) { return new Dialog { text = text, answers = answers.ToList() }; }
+
 	static Vector3 At() { return CharacterMovement.Instance.GetPosition(); }
 	static PersistenceData Saved() { return ES2.Load<PersistenceData>(Directory.GetFiles(Path.Combine(Play.DataPath, "saves"))[0]); }
 	static bool Loaded(string part) { return SceneManager.GetSceneByName(part).isLoaded; }
@@ -62,5 +71,49 @@ public class WorldTests
 		Assert.True(Character.Instance.HaveVisitedPlace(WorldPartId.Avan));
 		Assert.Contains("HUDMessageQueue/MessageBox/Message: Entered Avan", screen);
 		Assert.Contains(WorldPartId.Avan, Saved().placesVisited);
+	}
+
+	[Fact]
+	public void WalkingIntoAnAreaMakesItActiveAndInteractRunsIt()
+	{
+		NewWorld();
+		TalkArea guard = Place<TalkArea>(WorldObjectId.PackageGuard, 0, 2.11f, t => { t.talkerName = "Guard"; t.defaultDialog = new() { "Move along." }; t.questionMark = null; });
+		Play.Taps("Joystick.Push 1 0", "Joystick.Release");
+		Assert.Same(guard, AreaManager.Instance.GetActiveInteractable());
+		Assert.Contains("Hud/interactButton/Label: Interact", Play.Screen());
+		Assert.Contains("Hud/overLayText: Guard", Play.Screen());
+		string screen = Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 2", "screen");
+		Console.WriteLine(screen);
+		Assert.Contains("DialogView/Sprite/Name: Guard", screen);
+		Assert.Contains("DialogView/questText: \"Move along.\"", screen);
+		Play.Taps("tap CloseButton", "wait 1");
+		Assert.False(ViewManager.Instance.IsActive(ViewType.Dialog));
+		Play.Taps("Joystick.Push -1 0", "Joystick.Release");
+		Assert.Null(AreaManager.Instance.GetActiveInteractable());
+	}
+
+	[Fact]
+	public void DialogAnswersRunTheirActions()
+	{
+		NewWorld();
+		Character.Instance.SetHealthTo(10); // wounded in a fight
+		Talker(WorldObjectId.DeputyMaria, 0, "Maria", Say("Hello @. What do you need?",
+			new DialogAnswer { type = DialogType.Heal, buttonAnswer = "Heal me", answerToGet = "There you go." },
+			new DialogAnswer { type = DialogType.StartQuest, questId = QuestId.PackageForGrandma },
+			new DialogAnswer { type = DialogType.AddWorldInformation, data = 1, buttonAnswer = "Tell me more" },
+			new DialogAnswer { type = DialogType.WorldEventAccept, data = (int)WorldEventId.BiteSavaWillingly }));
+		Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3");
+		string screen = Play.Screen();
+		Console.WriteLine(screen);
+		var dv = ViewManager.Instance.dialogView;
+		foreach (var f in typeof(DialogView).GetFields(System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance)) Console.WriteLine(f.Name + "=" + f.GetValue(dv));
+		Console.WriteLine("options " + ((System.Collections.IList)typeof(DialogView).GetField("_options", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(dv)).Count + " opt1 active " + dv.transform.Find("Option1").gameObject.activeSelf);
+		foreach (var f in typeof(TypewriterEffect).GetFields(System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.Public)) Console.WriteLine(f.Name + "=" + f.GetValue(dv.typeWriter));
+		Assert.Contains("DialogView/questText: \"Hello Mira. What do you need?\"", screen);
+		Assert.Contains("DialogView/Option1/Label: Heal me", screen);
+		Assert.Contains("DialogView/Option2/Label: I accept", screen);
+		screen = Play.Taps("tap Option1", "wait 2", "screen");
+		Console.WriteLine(screen);
+		Assert.Equal(Character.Instance.MaxHealth, (int)Character.Instance.Health);
 	}
 }

@@ -1,0 +1,24 @@
+// mainscene's fight views: the victory view's three loot places, each with its name label, its pick-up button and its
+// view button (the item's picture and quality sprite); the buttons name the place ("1", "2", "3") as the code reads it.
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static partial class SceneTable
+{
+	static void BattleViews()
+	{
+		VictoryView v = Object.FindObjectOfType<ViewManager>().victoryView;
+		GameObject[] places = { v.item1, v.item2, v.item3 };
+		for (int i = 0; i < places.Length; i++)
+		{
+			GameObject place = places[i];
+			place.name = (i + 1).ToString();
+			Widget(place, "Label", typeof(UILabel));
+			GameObject view = Widget(place, "ViewButton", typeof(UIButton));
+			Widget(view, "PicObject", typeof(UITexture));
+			Widget(view, "IQ", typeof(UISprite));
+			view.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => v.ViewItem(place)));
+			Widget(place, "Button", typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(() => v.PickUpItem(place)));
+		}
+	}
+}

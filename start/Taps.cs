@@ -21,7 +21,7 @@ public static class Taps
 		TextWriter old = Console.Out;
 		var captured = new StringWriter();
 		Console.SetOut(captured);
-		try { Do(line.Trim()); }
+		try { Host.OnMainThread(() => Do(line.Trim())); }
 		catch (Exception e) { Console.WriteLine("Exception: " + (e.InnerException ?? e).GetType().Name + ": " + (e.InnerException ?? e).Message); }
 		finally { Console.SetOut(old); }
 		return captured.ToString();

@@ -61,8 +61,10 @@ namespace UnityEngine
 			return obj;
 		}
 
-		public static void LoadScene(string name) { SceneManager.Load(name, LoadSceneMode.Single); }
+		public static void LoadScene(string name) { MainThread.Call(() => SceneManager.Load(name, LoadSceneMode.Single)); }
 		public static void Frame() { Engine.Frame(); }
+		// Runs a call into the game (a tap) on the main thread, as a frame's code runs.
+		public static void OnMainThread(Action call) { MainThread.Call(call); }
 		public static void Run(float seconds)
 		{
 			int frames = Math.Max(1, (int)Math.Round(seconds / Time.Step));

@@ -23,6 +23,14 @@ namespace UnityEngine
 			if (f.IsFaulted) ExceptionDispatchInfo.Capture(f.Exception.InnerException).Throw();
 		}
 
+		// Runs one call (a tap) on this thread as game code, so its continuations also come back to the main thread.
+		internal static void Call(System.Action call)
+		{
+			var t = new Task(call);
+			t.RunSynchronously(scheduler);
+			if (t.IsFaulted) ExceptionDispatchInfo.Capture(t.Exception.InnerException).Throw();
+		}
+
 		internal static void Clear() { lock (scheduler.queue) scheduler.queue.Clear(); }
 
 		protected override void QueueTask(Task task) { lock (queue) queue.Add(task); }

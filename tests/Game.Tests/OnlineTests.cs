@@ -139,4 +139,43 @@ public class OnlineTests
 			Play.Taps("ChestView.Close", "Joystick.Push 1 0", "Joystick.Release");
 		}
 	}
+
+	[Fact]
+	public void SupporterStatusIsSentToTheServerAndShowsInTheChat()
+	{
+		OnlineManager om = Online();
+		Play.Taps("OnlineManager.toggleChatWindow", "Hud.ShopSupportVf", "wait 1");
+		UnityEngine.Purchasing.CodelessIAPStoreListener.CompleteForTest(GameConstants.IAP_ID_SUPPORTER);
+		Play.Taps("wait 1", "OnlineManager.toggleChatWindow", "wait 1", "UIInput.Set Thanks", "OnlineManager.sendMessageButtonClicked", "wait 1");
+		Assert.Equal("badge_supporter", om.insertedMessages.Last().badge.spriteName);
+	}
+
+	// As the title screen's cloud connect backs up and imports (its Facebook sign-in is not available here).
+	[Fact]
+	public void CloudSavesRoundTripAProfileThroughTheServer()
+	{
+		NewCharacter();
+		string profile = PersistenceManager.activeProfile;
+		var backup = new SavedData();
+		backup.addSavedData();
+		backup.addCharacters();
+		SavedData got = null;
+		Backend.Instance.SavePlayerSaves(ok => Assert.True(ok), backup);
+		Play.Tap("wait 1");
+		PersistenceManager.currentProfile = profile;
+		PersistenceManager.DeleteCurrentGame();
+		Assert.Empty(PersistenceManager.profilesData);
+		Backend.Instance.GetPlayerSaves((ok, saves) => got = saves);
+		Play.Tap("wait 1");
+		Assert.Equal(1, PersistenceManager.importSaves(got));
+		Assert.Equal("Bob", PersistenceManager.GetLoadedBasicProfileData(profile).playerName);
+		Backend.Instance.DeletePlayerCharacter(ok => Assert.True(ok), profile);
+		Backend.Instance.GetPlayerSaves((ok, saves) => got = saves);
+		Play.Tap("wait 1");
+		Assert.Empty(got.characters);
+		Backend.Instance.DeletePlayerSaves(ok => Assert.True(ok));
+		Backend.Instance.GetPlayerSaves((ok, saves) => got = saves);
+		Play.Tap("wait 1");
+		Assert.Null(got);
+	}
 }

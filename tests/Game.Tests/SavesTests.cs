@@ -13,7 +13,7 @@ public class SavesTests
 		Play.Start();
 		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 3", "UIInput.Set Bob",
 			"tap isMale", "CreateCharacterController.NextButtonClicked", "LineageSelector.changeToNext",
-			"CreateCharacterController.StartGame", "wait 5", "Intro.PressSkip", "wait 2", "Intro.PressSkip", "wait 40");
+			"CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 5");
 	}
 
 	// The same install started again, its start button pressed: the title screen with the saved slots.
@@ -48,7 +48,7 @@ public class SavesTests
 		Character c = Character.Instance;
 		Assert.Equal(("Bob", LineageEnum.Magistrav, data.Gold, data.Level), ((string)c.Name, c.Lineage, (int)c.Gold, (int)c.Level));
 		Assert.Contains("Hud/coinAmount: " + data.Gold, Play.Screen());
-		Assert.Equal(data.inventoryItems.Select(x => x.Id), CharacterInventory.Instance.GetItems().Select(x => (int)x.ID));
+		Assert.Equal(data.inventoryItems.Select(x => (x.Id, x.equipiedSlot)), CharacterInventory.Instance.GetItems().Select(x => ((int)x.ID, (int)c.characterEquipment.GetSlotEquipedTo(x))));
 		Assert.Equal(data.quests.Select(x => (x.QuestPartId, x.QuestStatus)), QuestManager.Instance.GetAllQuestsAsPersistanceData().Select(x => (x.QuestPartId, x.QuestStatus)));
 	}
 

@@ -102,7 +102,7 @@ public class WorldTests
 			new DialogAnswer { type = DialogType.StartQuest, questId = QuestId.PackageForGrandma },
 			new DialogAnswer { type = DialogType.AddWorldInformation, data = 1, buttonAnswer = "Tell me more" },
 			new DialogAnswer { type = DialogType.WorldEventAccept, data = (int)WorldEventId.BiteSavaWillingly }));
-		Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3");
+		Console.WriteLine(Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3"));
 		string screen = Play.Screen();
 		Console.WriteLine(screen);
 		var dv = ViewManager.Instance.dialogView;

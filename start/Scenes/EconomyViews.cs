@@ -56,6 +56,19 @@ public static partial class SceneTable
 		popUp.DeclineButton.onClick.Add(new EventDelegate(popUp.PressNo));
 
 		vm.RedeemView.sendButton.onClick.Add(new EventDelegate(vm.RedeemView.PressRedeem));
+
+		// The victory view's boost event: its offer (labels, picture) and its buttons: by ad, with shards, skip, support (no ads).
+		VictoryView v = vm.victoryView;
+		foreach (Component w in new Component[] { v.boostCost, v.boostHeading, v.boostMultiplier, v.boostChestDesc, v.shardsLabelBoostEvent, v.boostTexture, v.bsAmount })
+			w.transform.SetParent(v.boostparent.transform, false);
+		var boostButtons = new (GameObject, EventDelegate.Callback)[] { (v.adButton, v.AdBooster), (v.buyBoostButton, v.BuyBooster), (v.skipButton, v.SkipBooster), (v.noAdsButton, v.ShowBuySupport) };
+		foreach (var (button, press) in boostButtons)
+		{
+			button.transform.SetParent(v.boostparent.transform, false);
+			button.AddComponent<UIButton>().onClick.Add(new EventDelegate(press));
+		}
+		foreach (UILabel l in new[] { v.adAvailable, v.adNotAvaible, v.freeAd }) l.transform.SetParent(v.adButton.transform, false);
+		Host.Inactive(v.boostparent);
 	}
 
 	// A Codeless IAP button: a tap starts the game's loading window and asks the store for the product; the results go to the handlers.

@@ -1,5 +1,5 @@
 // mainscene's world parts of the screen: the Interact button's label, the dialog (typed text, four answers, next,
-// close, talker's name), the quest log's quest prefab, the tutorials (their prefabs and arrow).
+// close, talker's name; an answer is a label that is its button), the quest log's quest prefab, the tutorials (their prefabs and arrow).
 // Widgets are added by hand: a script the table adds stands in for every placeholder field of its type in the scene.
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -16,13 +16,11 @@ public static partial class SceneTable
 		DialogView d = views.dialogView;
 		d.gameObject.AddComponent<UIWidget>();
 		d.questLabel.name = "questText";
-		d.questLabel.gameObject.AddComponent<TypewriterEffect>().onFinished.Add(new EventDelegate(() => { System.Console.WriteLine("TWF " + Time.time + " " + System.Environment.StackTrace.Split((char)10)[4]); d.TypeWriterFinsihed(); }));
+		d.questLabel.gameObject.AddComponent<TypewriterEffect>().onFinished.Add(new EventDelegate(d.TypeWriterFinsihed));
 		for (int i = 0; i < 4; i++)
 		{
 			int answer = i;
-			GameObject option = Host.Child(d, "Option" + (i + 1));
-			option.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => d.PressButton(answer)));
-			WorldWidget<UILabel>(option, "Label");
+			WorldWidget<UILabel>(d, "Option" + (i + 1)).gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => d.PressButton(answer)));
 		}
 		WorldWidget<UILabel>(Host.Child(d, "Sprite"), "Name");
 		WorldWidget<UIButton>(d, "NextButton").onClick.Add(new EventDelegate(d.ShowNext));

@@ -79,7 +79,8 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
-			T found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+			// As Unity: the object itself is searched whether or not it is active, its children by includeInactive.
+			T found = GetComponents<T>().Concat(GetComponentsInChildren<T>(includeInactive)).FirstOrDefault();
 			if (found == null && placeholder && Addable(typeof(T))) return GetComponent<T>();
 			return found;
 		}

@@ -36,14 +36,11 @@ public class EconomyTests
 		var log = new System.Text.StringBuilder();
 		try {
 		NewCharacter();
-		var farseer = Place<TalkArea>(WorldObjectId.FarseerAvan, 3, t => { t.talkerName = "Farseer"; t.questionMark = null;
-			var d = new Dialog { text = "Do you seek a vision?", answers = { new DialogAnswer { type = DialogType.ShowAds } } }; Host.Fill(d); d.answers.ForEach(Host.Fill); t.dialogs.Add(d); });
-		var giver = farseer.gameObject.AddComponent<BarellGiver>();
-		for (int i = 1; i <= 5; i++) giver.barells.Add(Place<BarellArea>(WorldObjectId.None, 3 + 3 * i, b => b.barellId = i).gameObject);
-		log.Append(Play.Taps("wait 1", "Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3", "screen", "tap Option1", "wait 2", "screen"));
-		log.AppendLine("states " + string.Join(",", Enumerable.Range(1, 5).Select(i => Ads.Instance.GetBarellState(i))) + " active " + string.Join(",", giver.barells.Select(b => b.activeSelf)));
-		log.Append(Play.Taps("tap CloseButton", "Joystick.Push 1 0", "Joystick.Release", "screen", "AreaManager.InteractWithActiveInteractable", "wait 2", "screen"));
-		log.AppendLine("states " + string.Join(",", Enumerable.Range(1, 5).Select(i => Ads.Instance.GetBarellState(i))) + " gold " + Character.Instance.Gold + " shards " + Character.Instance.DarkShards);
+		for (int seed = 0; seed < 40; seed++) {
+			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.DeleteKey("BOOSTCOUNT");
+			UnityEngine.Random.InitState(seed);
+			log.AppendLine(seed + " " + BoostEventManager.GetBoostEvent(new System.Collections.Generic.List<EnemyData>()));
+		}
 		} catch (Exception e) { log.AppendLine("EX " + e); }
 		File.WriteAllText("/tmp/itemsb/probe.txt", log.ToString());
 	}

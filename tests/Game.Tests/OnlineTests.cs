@@ -155,7 +155,8 @@ public class OnlineTests
 	public void CloudSavesRoundTripAProfileThroughTheServer()
 	{
 		NewCharacter();
-		string profile = PersistenceManager.activeProfile;
+		string profile = PersistenceManager.currentProfile;
+		PersistenceManager.initSaves();
 		var backup = new SavedData();
 		backup.addSavedData();
 		backup.addCharacters();

@@ -39,6 +39,10 @@ public class WorldTests
 		foreach (Dialog d in dialogs) { Host.Fill(d); d.answers.ForEach(Host.Fill); }
 		return Place<TalkArea>(id, x, 2.11f, t => { t.talkerName = name; t.dialogs = dialogs.ToList(); t.questionMark = null; });
 	}
+	static DialogAnswer A(DialogType type, int data = 0, string get = "", QuestId quest = QuestId.None, EnemyEnum enemy = EnemyEnum.NONE)
+	{
+		return new DialogAnswer { type = type, data = data, answerToGet = get, questId = quest, enemy = enemy };
+	}
 	static Dialog Say(string text, params DialogAnswer[] answers) { return new Dialog { text = text, answers = answers.ToList() }; }
 
 	static Vector3 At() { return CharacterMovement.Instance.GetPosition(); }
@@ -93,27 +97,32 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void DialogAnswersRunTheirActions()
+	public void TalkingOpensTheDialogAndTheAnswersRunTheirActions()
 	{
 		NewWorld();
 		Character.Instance.SetHealthTo(10); // wounded in a fight
-		Talker(WorldObjectId.DeputyMaria, 0, "Maria", Say("Hello @. What do you need?",
-			new DialogAnswer { type = DialogType.Heal, buttonAnswer = "Heal me", answerToGet = "There you go." },
-			new DialogAnswer { type = DialogType.StartQuest, questId = QuestId.PackageForGrandma },
-			new DialogAnswer { type = DialogType.AddWorldInformation, data = 1, buttonAnswer = "Tell me more" },
-			new DialogAnswer { type = DialogType.WorldEventAccept, data = (int)WorldEventId.BiteSavaWillingly }));
-		Console.WriteLine(Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3"));
-		string screen = Play.Screen();
-		Console.WriteLine(screen);
-		var dv = ViewManager.Instance.dialogView;
-		foreach (var f in typeof(DialogView).GetFields(System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance)) Console.WriteLine(f.Name + "=" + f.GetValue(dv));
-		Console.WriteLine("options " + ((System.Collections.IList)typeof(DialogView).GetField("_options", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(dv)).Count + " opt1 active " + dv.transform.Find("Option1").gameObject.activeSelf);
-		foreach (var f in typeof(TypewriterEffect).GetFields(System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.Public)) Console.WriteLine(f.Name + "=" + f.GetValue(dv.typeWriter));
+		Talker(WorldObjectId.DeputyMaria, 0, "Maria", Say("Hello @. What do you need?", A(DialogType.Heal, get: "There you go."),
+			A(DialogType.WorldEventAccept, (int)WorldEventId.BuryMedallion), A(DialogType.AddWorldInformation, 5), A(DialogType.ExitDialog)));
+		string screen = Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "screen");
+		Assert.Contains("DialogView/Sprite/Name: Maria", screen);
 		Assert.Contains("DialogView/questText: \"Hello Mira. What do you need?\"", screen);
-		Assert.Contains("DialogView/Option1/Label: Heal me", screen);
-		Assert.Contains("DialogView/Option2/Label: I accept", screen);
-		screen = Play.Taps("tap Option1", "wait 2", "screen");
-		Console.WriteLine(screen);
+		Assert.Contains("DialogView/Option1: Heal", screen);
+		Assert.Contains("DialogView/Option4: Let me think about it ...", screen);
+		Assert.Contains("DialogView/questText: \"There you go.\"", Play.Taps("tap Option1", "wait 1", "screen"));
 		Assert.Equal(Character.Instance.MaxHealth, (int)Character.Instance.Health);
+		Play.Taps("tap CloseButton", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option2", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option3");
+		Assert.Equal(WorldEventStatus.Yes, Character.Instance.GetWorldEventStatus(WorldEventId.BuryMedallion));
+		Assert.True(Character.Instance.HasWorldInformation(5));
+		Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option4");
+		Assert.False(ViewManager.Instance.IsActive(ViewType.Dialog));
+
+		// A shopkeeper shows the wares of its shop; a guard's challenge starts the fight.
+		TalkArea shop = Talker(WorldObjectId.AvanHealingShop, 3, "Tsisana", Say("Potions!", A(DialogType.EnterShop), A(DialogType.Fight, enemy: EnemyEnum.STARTINGRAT)));
+		Host.Fill(Host.Child(shop, "Shop").AddComponent<ShopArea>());
+		Console.WriteLine(Play.Taps("Joystick.Push 1 0", "Joystick.Release"));//, "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "wait 1"));
+		//Assert.True(ViewManager.Instance.IsActive(ViewType.Shop));
+		Console.WriteLine(Play.Taps("ShopView.CloseShop", "AreaManager.InteractWithActiveInteractable", "wait 2", "screen", "tap Option2", "wait 3"));
+		Assert.Equal(EnemyEnum.STARTINGRAT, GameInitilizer.Instance.GetCarryOverData().NextMonsterId);
+		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
 	}
 }

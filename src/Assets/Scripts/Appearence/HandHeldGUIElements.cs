@@ -27,7 +27,7 @@ public class HandHeldGUIElements : MonoBehaviour
         this.isPrimaryHand = isPrimaryHand;
         foreach (GameObject go in created)
         {
-            Destroy(go);
+            DestroyImmediate(go);
         }
         created.Clear();
         battleActs.Clear();
@@ -42,8 +42,9 @@ public class HandHeldGUIElements : MonoBehaviour
             HandHeldAction action = weapon.actions[i];
             BattleAct act = CreateAct("HH_" + side + "_" + (i + 1), weapon, action, character);
             act.FocusCost = action.FocusCost;
-            act.gameObject.AddComponent<UILabel>().text = action.ActionName + " - " + action.FocusCost + " Focus";
-            UIButton button = act.gameObject.AddComponent<UIButton>();
+            (act.GetComponent<UILabel>() ?? act.gameObject.AddComponent<UILabel>()).text = action.ActionName + " - " + action.FocusCost + " Focus";
+            UIButton button = act.GetComponent<UIButton>() ?? act.gameObject.AddComponent<UIButton>();
+            button.onClick.Clear();
             EventDelegate.Add(button.onClick, () =>
             {
                 if (actionClicked != null)
@@ -57,9 +58,18 @@ public class HandHeldGUIElements : MonoBehaviour
 
     private BattleAct CreateAct(string name, HandHeld weapon, HandHeldAction action, Character character)
     {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(transform, false);
-        created.Add(go);
+        // The hand's own button for the action when the scene holds one (PVP's commands name those buttons), else a new one.
+        Transform own = transform.Find(name);
+        GameObject go = own != null ? own.gameObject : new GameObject(name);
+        if (own == null)
+        {
+            go.transform.SetParent(transform, false);
+            created.Add(go);
+        }
+        foreach (HandHeldAct old in go.GetComponents<HandHeldAct>())
+        {
+            DestroyImmediate(old);
+        }
         HandHeldAct act = (HandHeldAct)go.AddComponent(GetActType(action.BattleActClass));
         act.handHeld = weapon;
         act.handHeldAction = action;

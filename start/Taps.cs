@@ -1,6 +1,7 @@
 // The start's taps: one line of input is what a player's tap would do; returns what the game printed meanwhile.
 //   Type.Method arg...   calls that public method on the live, active script of that type, then runs 1 s
-//   tap Name             a tap on the active object of that name (a toggle, a button): NGUI sends it OnPress true, OnPress false, OnClick, then runs 1 s
+//   tap Name             a tap on the active object of that name (a toggle, a button), or on the words Name that a list row
+//                        shows: NGUI sends it OnPress true, OnPress false, OnClick, then runs 1 s
 //   drag Item Surface    a touch that drags the named item (an NGUI UIDragDropItem) and lets go over the named surface, then runs 1 s
 //   wait N               runs N seconds of game time
 //   screen               prints each active label (NGUI UILabel or UI Text) with text: "path: text"
@@ -11,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -90,9 +92,14 @@ public static class Taps
 		c.GetType().GetMethod("StopDragging").Invoke(c, new object[] { surface });
 	}
 
+	// The active object of that name; else what a touch on the words s hits: the nearest object with a collider under
+	// the active label that shows them (a row of a list, whose copies share one name).
 	static GameObject Named(string s)
 	{
 		GameObject go = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(x => x.gameObject).FirstOrDefault(g => g.name == s);
+		Component label = go != null ? null : Object.FindObjectsOfType(typeof(Component)).Cast<Component>()
+			.FirstOrDefault(c => IsLabel(c.GetType()) && Regex.Replace(c.GetType().GetProperty("text")?.GetValue(c) as string ?? "", @"\[[0-9A-Fa-f-]*\]", "") == s);
+		for (Transform t = label?.transform; t != null && go == null; t = t.parent) if (t.GetComponent<BoxCollider>() != null) go = t.gameObject;
 		return go ?? throw new ArgumentException("no active object named " + s);
 	}
 

@@ -1,6 +1,6 @@
 // BattleScene: the fight. The battle controller (with the effect managers), the player (its animation, appearance and
 // two hands), the enemy's container, BattleGui (health bars, the weapon and ability tabs, the queue), the ability
-// buttons, InBattleText, the anchors, FX, tutorials, the background, BasicUI.
+// buttons, the marks of the effects over turns, InBattleText, the anchors, FX, tutorials, the background, BasicUI.
 using System;
 using Puppet2D;
 using UnityEngine;
@@ -19,6 +19,16 @@ public static partial class SceneTable
 		Host.SceneObject("FXManager", typeof(FXManager));
 		Host.SceneObject("TutorialManager", typeof(TutorialManager));
 		Host.SceneObject("InBattleText", typeof(InBattleText));
+
+		// The marks of the effects over turns beside a creature's health, one prefab an ability: its turns-left label.
+		foreach (AbilityId id in Enum.GetValues(typeof(AbilityId)))
+		{
+			var mark = new GameObject("mark");
+			var element = mark.AddComponent<OverTimeEffectElement>();
+			element.ability = id;
+			element.turnsLeftLabel = Widget(mark, "turnsLeft", typeof(UILabel)).GetComponent<UILabel>();
+			Host.Asset("OverTimeEffectElement" + id, mark);
+		}
 
 		// The GUI: health bars (each with its "healthbar" sprite), the weapon and ability tabs, the queue.
 		var gui = Host.SceneObject("BattleGui", typeof(BattleGui)).GetComponent<BattleGui>();
@@ -70,6 +80,7 @@ public static partial class SceneTable
 			Widget(b, "cost", typeof(UILabel));
 			return b.GetComponent<UIButton>();
 		});
+		PvpBattle(bc, acts);
 	}
 
 	// A scene object whose scripts keep the values they are given (widgets, acts): not placeholders, nor stand-ins for other fields.

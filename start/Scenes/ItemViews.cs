@@ -10,7 +10,8 @@ public static partial class SceneTable
 {
 	static void ItemViews()
 	{
-		VampireView v = Object.FindObjectOfType<ViewManager>().vampireView;
+		ViewManager views = Object.FindObjectOfType<ViewManager>();
+		VampireView v = views.vampireView;
 		// The character preview sets itself up for the player when shown.
 		CharacterAppearanceController preview = v.characterAppearanceController;
 		preview.gameObject.AddComponent<GenderMainSwitch>();
@@ -39,14 +40,29 @@ public static partial class SceneTable
 			(inv.equipAreaGloves, PrimaryType.GloveArmor, ItemSlotType.Glove), (inv.equipAreaUsableItems1, PrimaryType.UsableItem, ItemSlotType.UsableItem1),
 			(inv.equipAreaUsableItems2, PrimaryType.UsableItem, ItemSlotType.UsableItem2), (inv.equipAreaUsableItems3, PrimaryType.UsableItem, ItemSlotType.UsableItem3),
 			(inv.equipAreaUsableItems4, PrimaryType.UsableItem, ItemSlotType.UsableItem4), (inv.equipAreaUsableItems5, PrimaryType.UsableItem, ItemSlotType.UsableItem5) };
-		foreach (var (frame, type, slot) in equip) ItemSlot(frame, slot + "Slot", type, slot);
-		GameObject item = Host.Inactive(Host.Child(inv, "GUIItem"));
+		foreach (var (frame, type, slot) in equip) ItemSlot(frame, frame.name.Replace("equipArea", "") + "Slot", type, slot);
+		GameObject prefabs = Host.Inactive(Host.Child(views, "Prefabs"));
+		GameObject item = Host.Child(prefabs, "GUIItem");
 		var gui = item.AddComponent<GUIItem>();
 		item.AddComponent<BoxCollider>();
 		ItemWidget<UITexture>(item, "PicObject");
 		gui.bsUpgradeSprite = ItemWidget<UISprite>(item, "BsUpgrade");
 		gui.itemQualitySprite = ItemWidget<UISprite>(item, "Quality");
 		inv.guiItemPrefab = item;
+
+		// The shop: a row of its list (name, price, picture, quality background), the chosen item's panel, the
+		// weight line, the buy and sell tabs.
+		ShopView shop = views.shopView;
+		GameObject row = Host.Child(prefabs, "ShopItem");
+		row.AddComponent<StoreButton>();
+		row.AddComponent<BoxCollider>();
+		ItemWidget<UILabel>(row, "CostLabel"); ItemWidget<UILabel>(row, "Name"); ItemWidget<UITexture>(row, "PicObject"); ItemWidget<UISprite>(row, "Background");
+		shop.shopItemPrefab = row;
+		ItemWidget<UILabel>(shop.ActiveItem, "Info");
+		ItemWidget<UITexture>(ItemWidget<UILabel>(shop.ActiveItem, "Name"), "PicObject");
+		shop.weight.transform.SetParent(Host.Child(shop, "Weight").transform, false);
+		shop.SellCategoryButton.AddComponent<UIButton>();
+		shop.BuyCategoryButton.AddComponent<UIButton>();
 
 		// Skill trees (a button per skill of the tree, with its rank and requirement labels) and ability buttons.
 		SkillPartView sk = v.skillPartView;

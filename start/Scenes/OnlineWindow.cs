@@ -1,7 +1,8 @@
 // mainscene's online parts: the online window (OnlineManager: its inner window with the chat, PVP and dev news tabs,
-// the chat rules, the name window, the player preview) and the PVP leaderboard (PVPLeaderboardManager).
+// the chat rules, the name window, the player preview), the PVP result's teeth and the PVP leaderboard (PVPLeaderboardManager).
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public static partial class SceneTable
 {
@@ -52,6 +53,11 @@ public static partial class SceneTable
 		om.changeNameUI.nameInput.transform.SetParent(om.changeNameUI.innerWindow.transform, false);
 		om.changeNameUI.windowMessage.transform.SetParent(om.changeNameUI.innerWindow.transform, false);
 		om.changeNameUI.windowTitle.transform.SetParent(om.changeNameUI.innerWindow.transform, false);
+
+		// The PVP result's teeth: the steps won inside the new rank.
+		PvpResultView result = Object.FindObjectOfType<ViewManager>().pvpResultView;
+		result.teethSymbols = Children<PVPRankTooth>(result.teeth, "Tooth", 5);
+		result.rankWhenShowingTeeth.transform.SetParent(result.teeth.transform, false);
 
 		var lb = Host.SceneObject("PVPLeaderboardManager", typeof(PVPLeaderboardManager)).GetComponent<PVPLeaderboardManager>();
 		Host.Inactive(lb.inner);

@@ -1,6 +1,9 @@
 // mainscene's world parts of the screen: the Interact button's label, the dialog (typed text, four answers, next,
-// close, talker's name; an answer is a label that is its button), the quest log's quest prefab, the tutorials (their prefabs and arrow).
+// close, talker's name; an answer is a label that is its button), the map (a marker for each quest and each place, the
+// custom marker), the minimap's arrow, the travel view (its points in Avan 1.1, Kamengrad 0.3, Easthaven 3.3), the quest log's quest prefab, the tutorials (their prefabs and arrow).
 // Widgets are added by hand: a script the table adds stands in for every placeholder field of its type in the scene.
+using System;
+using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -34,7 +37,13 @@ public static partial class SceneTable
 		button.AddComponent<QuestButton>();
 		Host.Child(quest, "Things");
 		Host.Asset("QuestPrefab", quest);
-		views.vampireView.questPartView.questPrefab = quest;
+		QuestPartView log = views.vampireView.questPartView;
+		log.questPrefab = quest;
+		Object.DestroyImmediate(log.activeQuestButton.gameObject); // none chosen yet
+		log.activeQuestButton = null;
+
+		WorldMap(hud, views.mapView);
+		Travel(views.travelView);
 
 		// The tutorials: each a prefab shown under the tutorial parent, the arrow that points at a HUD button.
 		var tm = Host.SceneObject("TutorialManager", typeof(TutorialManager)).GetComponent<TutorialManager>();
@@ -45,6 +54,47 @@ public static partial class SceneTable
 		arrow.AddComponent<TweenScale>();
 		Host.Asset("TutorialArrow", arrow);
 		tm.TutorialArrow = arrow;
+	}
+
+	// The map: 1 map unit for 100 of the world's; a quest's marker (its name) shows while one of its parts is active, a place
+	// shows visited or not; a tap sets the custom marker, which the minimap's arrow on the HUD then points at.
+	static void WorldMap(Hud hud, MapView map)
+	{
+		map.offsetX = map.offsetY = 0.01f;
+		foreach (Quest q in QuestFactory.CreateQuests())
+		{
+			QuestLocation marker = Host.Child(map.locations, q.Id.ToString()).AddComponent<QuestLocation>();
+			marker.questPartIds = q.GetQuestSegments().SelectMany(x => x.parts).Select(x => (int)x.Id).ToList();
+			WorldWidget<UILabel>(marker, "questLabel");
+		}
+		foreach (WorldPartId w in Enum.GetValues(typeof(WorldPartId)))
+		{
+			MapLocation place = Host.Child(map.locations, w.ToString()).AddComponent<MapLocation>();
+			place.worldPartId = w;
+			WorldWidget<UISprite>(place, "visited");
+			WorldWidget<UISprite>(place, "notvisited");
+		}
+		map.marker.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(map.marker.markerClicked));
+		var minimap = hud.MiniMap.AddComponent<MinimapController>();
+		minimap.minimapCenter = Host.Child(hud.MiniMap, "Center").transform;
+		minimap.minimapMarker = Host.Child(hud.MiniMap, "WaypointArrow").transform;
+		minimap.minimapMarker.localPosition = new Vector3(0.2f, 0f);
+		minimap.waypointBigMapMarker = map.marker.transform;
+		minimap.playerBigMapMarker = map.character.transform;
+	}
+
+	// Fast travel: the bat flies to the town's point; the smoke prefab holds its two particle systems.
+	static void Travel(TravelView t)
+	{
+		t.AvanTravelPoint.position = new Vector3(40f, 40f);
+		t.KamengradTravelPoint.position = new Vector3(0f, 120f);
+		t.EasthavenTravelPoint.position = new Vector3(120f, 120f);
+		GameObject smoke = new GameObject("TravelParticles");
+		WorldWidget<ParticleSystem>(smoke, "black");
+		WorldWidget<ParticleSystem>(smoke, "purple");
+		Host.Asset("TravelParticles", smoke);
+		t.particlesPrefab = smoke;
+		Host.Inactive(t.bat);
 	}
 
 	static T WorldWidget<T>(Object parent, string name) where T : Component { return Host.Child(parent, name).AddComponent<T>(); }

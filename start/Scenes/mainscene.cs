@@ -23,7 +23,6 @@ public static partial class SceneTable
 		active.SetValue(areas, null);
 		Host.SceneObject("Player", typeof(CharacterMovement), typeof(CharacterCollisions), typeof(BoxCollider2D), typeof(Rigidbody2D));
 		Host.SceneObject("Hud", typeof(Hud));
-		OnlineWindow();
 		// The views, named as their types (the code looks for "MapView"), hidden until ViewManager shows one.
 		var views = Host.SceneObject("ViewManager", typeof(ViewManager)).GetComponent<ViewManager>();
 		foreach (FieldInfo f in typeof(ViewManager).GetFields().Where(f => typeof(View).IsAssignableFrom(f.FieldType)))
@@ -51,5 +50,6 @@ public static partial class SceneTable
 		EconomyViews();
 		WorldViews();
 		BattleViews();
+		OnlineWindow();
 	}
 }

@@ -1,23 +1,26 @@
 using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
+// Cosmetics, real-money purchases (the store answers unpaid), ad barrels, the victory's boost events, redeem codes.
 public class EconomyTests
 {
+	// A new character (Mira) through the title screen, character creation and the skipped intro, in mainscene.
 	static void NewCharacter()
 	{
 		Play.Start();
 		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 5", "UIInput.Set Mira", "tap isFemale",
-			"CreateCharacterController.NextButtonClicked", "LineageSelector.changeToNext", "CreateCharacterController.StartGame", "wait 2",
-			"Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 3");
+			"CreateCharacterController.NextButtonClicked", "CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 3");
 	}
 
-	// An area as a world part's scene held it: its script and fields, id, tag and a 2x2 trigger, `dx` to the right of the player.
+	// An area as a world part's scene held it (script and fields, id, tag, a 2x2 trigger), `dx` right of the player.
 	static T Place<T>(WorldObjectId id, float dx, Action<T> set = null) where T : AreaInteractable
 	{
-		GameObject g = Host.Inactive(Host.SceneObject(typeof(T).Name + (int)id));
+		GameObject g = Host.Inactive(Host.SceneObject(typeof(T).Name + dx));
 		T area = g.AddComponent<T>();
 		Host.Fill(area);
 		area.id = id;
@@ -30,18 +33,172 @@ public class EconomyTests
 		return area;
 	}
 
-	[Fact]
-	public void ZzProbe()
+	// A won fight's end as FightInitializer shows it (a rat beaten), its boost event rolled from `seed` (16: gold).
+	static void Victory(int seed)
 	{
-		var log = new System.Text.StringBuilder();
-		try {
+		UnityEngine.Random.InitState(seed);
+		ViewManager.Instance.ActivateView(ViewType.Victory, new BattleResult(new List<ObscuredInt> { (int)EnemyEnum.RAT_WILD_1 }) { Gold = 10, Xp = 8 });
+		Play.Tap("wait 1");
+	}
+
+	// A store that was paid (tests only): its completed purchase goes through the game's grant path.
+	static void Paid(string productId, string title = "") { CodelessIAPStoreListener.CompleteForTest(productId, new ProductMetadata("", title, "", "", 0)); }
+
+	static string Message() { return ViewManager.Instance.confirmPopUpView.label.text; }
+
+	[Fact]
+	public void CosmeticIsPreviewedButNotSoldWithoutShards()
+	{
 		NewCharacter();
-		for (int seed = 0; seed < 40; seed++) {
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.DeleteKey("BOOSTCOUNT");
-			UnityEngine.Random.InitState(seed);
-			log.AppendLine(seed + " " + BoostEventManager.GetBoostEvent(new System.Collections.Generic.List<EnemyData>()));
+		string screen = Play.Taps("Hud.ShowCosmeticsView", "CosmeticsView.PressHelmetsCategory", "screen");
+		Assert.Contains("CosmeticsView/scrollView/grid/Nero's Mask/CostLabel: 500", screen);
+		Assert.Contains("CosmeticsView/HelmetBonus: Might Bonus: 25%", Play.Taps("tap \"Nero's Mask\"", "screen"));
+		Play.Tap("tap buyButton");
+		Assert.True(ViewManager.Instance.CosmeticView.notEnoigh.activeSelf);
+		Assert.Empty(Character.Instance.GetOwnedCosmetics());
+		Assert.Null(Character.Instance.characterEquipment.GetEquipedCosmeticItem(CosmeticType.Helmet));
+	}
+
+	[Fact]
+	public void PaidShardsBuyACosmeticThatIsEquippedAndUnequipped()
+	{
+		NewCharacter();
+		Play.Taps("Hud.ShowCosmeticsView", "CosmeticsView.PressMoreShards");
+		Paid(GameConstants.IAP_ID_SHARDS2, "500 Dark Shards");
+		Assert.Equal("You have purchased 500 Shards.", Message());
+		Play.Taps("tap OkButton", "CosmeticsView.PressHelmetsCategory", "tap \"Nero's Mask\"", "tap buyButton");
+		Assert.Equal(0, (int)Character.Instance.DarkShards);
+		Assert.Equal("Nero's Mask", (string)Character.Instance.characterEquipment.GetEquipedCosmeticItem(CosmeticType.Helmet).Name);
+		Assert.Contains("VampireView/HelmetBoostLabel: Might Bonus: 25%", Play.Taps("CosmeticsView.Close", "Hud.ShowVampireView", "VampireView.ToggleCosmetics", "screen"));
+		ViewManager.Instance.vampireView.helmetToogle.transform.Find("LeftButton").SendMessage("OnClick");
+		Assert.Null(Character.Instance.characterEquipment.GetEquipedCosmeticItem(CosmeticType.Helmet));
+		Assert.Contains("helmetToogle/NoneLabel: -No Helmets Selected-", Play.Screen());
+		Assert.Contains(2005, Character.Instance.GetOwnedCosmetics().Select(x => (int)x));
+	}
+
+	[Fact]
+	public void ShardPackIsUnpaidAndNothingIsGranted()
+	{
+		NewCharacter();
+		string screen = Play.Taps("Hud.ShowCosmeticsView", "CosmeticsView.PressMoreShards", "tap Shards4", "screen");
+		Assert.Contains("ConfirmPopUpView/label: Purchasing not available", screen);
+		Assert.Equal(0, (int)Character.Instance.DarkShards);
+		Assert.False(BasicUI.Instance.smallLoadingWindow.activeSelf);
+	}
+
+	[Fact]
+	public void SupportTiersAreUnpaidAndTheSupportCheckStays()
+	{
+		NewCharacter();
+		foreach (string tier in new[] { "supportButton", "patronButton", "guardianButton" })
+		{
+			Play.Taps("Hud.ShopSupportVf", "tap " + tier);
+			Assert.StartsWith("Purchasing not available\nProduct ID: ", Message());
+			Play.Tap("tap OkButton");
 		}
-		} catch (Exception e) { log.AppendLine("EX " + e); }
-		File.WriteAllText("/tmp/itemsb/probe.txt", log.ToString());
+		Assert.Equal(SupportType.None, Character.Instance.GetSupportType());
+		Assert.True(ViewManager.Instance.IapView.guardianButton.activeSelf);
+	}
+
+	[Fact]
+	public void FullVersionIsUnpaidAndTheVampiresLairStaysLocked()
+	{
+		NewCharacter();
+		Place<VampiresLairArea>(WorldObjectId.None, 3, a => a.ShowSupport = true);
+		Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "tap IAPButton");
+		Assert.False(UnlockedManager.HasFullVersion());
+		Assert.Equal("It's locked.", Message());
+		Assert.False(BasicUI.Instance.smallLoadingWindow.activeSelf);
+	}
+
+	[Fact]
+	public void PaidSupportAndFullVersionAreGranted()
+	{
+		NewCharacter();
+		Play.Tap("Hud.ShopSupportVf");
+		Paid(GameConstants.IAP_ID_PATRON);
+		Assert.Equal(SupportType.Patron, Character.Instance.GetSupportType());
+		Assert.Equal("Thank you for supporting us!", BasicUI.Instance.messageText.text);
+		Paid(GameConstants.IAP_ID_FULLVERSION); // no button of it is shown: the listener takes it
+		Assert.True(UnlockedManager.HasFullVersion());
+	}
+
+	[Fact]
+	public void FarseersAdShowsABarrelThatGivesItsReward()
+	{
+		NewCharacter();
+		TalkArea farseer = Place<TalkArea>(WorldObjectId.FarseerAvan, 3, t =>
+		{
+			var d = new Dialog { text = "Seek a vision?", answers = { new DialogAnswer { type = DialogType.ShowAds } } };
+			Host.Fill(d); d.answers.ForEach(Host.Fill);
+			t.dialogs.Add(d); t.talkerName = "Farseer"; t.questionMark = null;
+		});
+		var giver = farseer.gameObject.AddComponent<BarellGiver>();
+		for (int i = 1; i <= 5; i++) giver.barells.Add(Place<BarellArea>(WorldObjectId.None, 3 + 3 * i, b => b.barellId = i).gameObject);
+		Play.Taps("wait 1", "Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3", "tap Option1", "wait 2");
+		Assert.Equal(BarrelAdState.Seen, Ads.Instance.GetBarellState(1));
+		Assert.True(giver.barells[0].activeSelf);
+		string screen = Play.Taps("tap CloseButton", "Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 1", "screen");
+		Assert.Equal(BarrelAdState.RewardReceived, Ads.Instance.GetBarellState(1));
+		Assert.Contains("HUDMessageQueue/MessageBox/Message: Gold received", screen); // the reward no daily roll has set
+		Assert.Contains((int)Character.Instance.Gold, new[] { 30, 35 });
+	}
+
+	[Fact]
+	public void BarrelsOfTheDayAreRolledAndNeedNoAdsForSupporters()
+	{
+		NewCharacter();
+		Ads.Instance.ResetBarells();
+		int[] rewards = Enumerable.Range(1, 5).Select(Ads.Instance.GetBarellReward).ToArray();
+		Assert.All(Enumerable.Range(1, 5), i => Assert.Equal(BarrelAdState.NotSeen, Ads.Instance.GetBarellState(i)));
+		Assert.Equal(3, rewards.Count(r => r < 2));
+		Assert.Equal(new[] { 2, 4 }, rewards.Where(r => r >= 2).OrderBy(r => r)); // below level 30: no wild brutals
+		Character.Instance.SetSupporter(SupportType.Supporter);
+		Ads.Instance.ResetBarells();
+		Assert.True(Ads.Instance.AllAdsSeen());
+	}
+
+	[Fact]
+	public void VictoryBoosterByAdMultipliesTheGold()
+	{
+		NewCharacter();
+		Victory(16);
+		Assert.Equal("Gold x3 multiplier", ViewManager.Instance.victoryView.boostMultiplier.text);
+		string screen = Play.Taps("tap adButton", "wait 25", "screen");
+		Assert.Contains("VictoryView/activeBoostLabel: Gold Multiplier Active!", screen);
+		Play.Taps("VictoryView.PressCloseButton", "tap ConfirmButton");
+		Assert.Equal(25 + 10 * 3, (int)Character.Instance.Gold);
+	}
+
+	[Fact]
+	public void BoosterWithoutShardsOpensTheShardShopAndSkipGivesTheFightsGold()
+	{
+		NewCharacter();
+		Victory(16);
+		Play.Tap("tap buyBoostButton");
+		Assert.True(ViewManager.Instance.CosmeticView.moreShards.activeSelf);
+		Play.Taps("CosmeticsView.HideMoreShards", "tap skipButton", "wait 25", "VictoryView.PressCloseButton", "tap ConfirmButton");
+		Assert.False(ViewManager.Instance.IsActive(ViewType.Cosmetics));
+		Assert.Equal(25 + 10, (int)Character.Instance.Gold);
+	}
+
+	[Fact]
+	public void BoostEventComesAtTheLatestAfterFourFightsWithout()
+	{
+		NewCharacter();
+		var rat = new List<EnemyData> { new EnemyData { enemyId = (int)EnemyEnum.RAT_WILD_1 } };
+		string rolls = string.Concat(Enumerable.Range(0, 60).Select(i => BoostEventManager.GetBoostEvent(rat) == BoostEventType.None ? "-" : "B"));
+		Assert.DoesNotContain("-----", rolls);
+	}
+
+	[Fact]
+	public void RedeemRefusesAMalformedCodeAndShowsTheServersAnswer()
+	{
+		NewCharacter();
+		Assert.Contains("ConfirmPopUpView/label: Wrong redeem code!", Play.Taps("Hud.ShowRedeem", "UIInput.Set abcdefgh", "tap sendButton", "screen"));
+		Play.Tap("tap OkButton");
+		Assert.False(ViewManager.Instance.IsActive(ViewType.RedeemCode));
+		Assert.Contains("ConfirmPopUpView/label: Invalid code!", Play.Taps("Hud.ShowRedeem", "UIInput.Set abcd1234", "tap sendButton", "screen"));
+		Assert.Empty(Character.Instance.getRedeemCodesList());
 	}
 }

@@ -179,4 +179,25 @@ public class OnlineTests
 		Play.Tap("wait 1");
 		Assert.Null(got);
 	}
+
+	[Fact]
+	public void ZzPvpScratch()
+	{
+		var log = new System.IO.StringWriter(); var old = System.Console.Out; System.Console.SetOut(log);
+		System.EventHandler<System.Runtime.ExceptionServices.FirstChanceExceptionEventArgs> h = (o, e) => { if (e.Exception is System.ArgumentOutOfRangeException || e.Exception is System.NullReferenceException) log.WriteLine("FCE " + e.Exception.Message + System.Environment.StackTrace); };
+		System.AppDomain.CurrentDomain.FirstChanceException += h;
+		try {
+		NewCharacter();
+		string rival = Rival();
+		OnlineManager om = Online(newCharacter: false);
+		Play.Taps("tap pvpTabButton", "OnlineManager.findMatch", "wait 2");
+		GameSparksServer.StartChallenge(rival, playerStarts: true);
+		log.WriteLine(Play.Taps("wait 2"));
+		log.WriteLine("SCENE " + SceneManager.GetActiveScene().name + " pvp enabled " + Play.Find<BattleControllerPVP>()?.enabled);
+		log.WriteLine(Play.Taps("wait 8", "screen"));
+		foreach (string l in System.IO.File.ReadAllLines("/tmp/online-run/pvp.txt")) if (l.StartsWith("OPP ")) GameSparksServer.OpponentTurn(l.Substring(4)); else if (l == "FORFEIT") GameSparksServer.OpponentForfeits(); else log.WriteLine("> " + l + "\n" + Play.Tap(l));
+		} catch (System.Exception e) { log.WriteLine(e); }
+		System.AppDomain.CurrentDomain.FirstChanceException -= h;
+		System.Console.SetOut(old); System.IO.File.WriteAllText("/tmp/online-run/pvp-out.txt", log.ToString());
+	}
 }

@@ -125,4 +125,66 @@ public class WorldTests
 		Assert.Equal(EnemyEnum.STARTINGRAT, GameInitilizer.Instance.GetCarryOverData().NextMonsterId);
 		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
 	}
+
+	[Fact]
+	public void AQuestStartsFromADialogItsPartsFinishOnTheirChecksAndTheLogShowsIt()
+	{
+		NewWorld();
+		// Arja gives the quest; once it is on she jumps to her second line, where the medallions are handed in.
+		Dialog ask = Say("Find my four medallions.", A(DialogType.StartQuest, quest: QuestId.FindingTheMedallions));
+		ask.requirement.DisquActiveOrFinishedeQuest = QuestId.FindingTheMedallions;
+		ask.requirement.DisquActiveOrFinishJump = 2;
+		Dialog handIn = Say("Do you have them?", A(DialogType.TalkInteraction));
+		handIn.answers[0].requirement.RequiredActiveQuest = QuestId.FindingTheMedallions;
+		handIn.answers[0].requirement.ReqActivePartId = 1003;
+		Talker(WorldObjectId.ArjaMedallions, 0, "Arja", ask, handIn);
+		Talker(WorldObjectId.None, 3, "Stash", Say("Medallions lie here.", A(DialogType.AddWorldInformation, 6), A(DialogType.AddWorldInformation, 7),
+			A(DialogType.AddWorldInformation, 8), A(DialogType.AddWorldInformation, 9)));
+		Talker(WorldObjectId.NoneImportant, 6, "Grave", Say("Bury the medallions?", A(DialogType.WorldEventAccept, (int)WorldEventId.BuryMedallion)));
+		Quest quest = QuestManager.Instance.GetQuest(QuestId.FindingTheMedallions);
+
+		Console.WriteLine(Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "screen"));
+		Assert.True(quest.IsQuestPartActive(1002));
+		Play.Taps("Joystick.Push 1 0", "Joystick.Release");
+		for (int i = 0; i < 4; i++) Console.WriteLine(Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option" + (i + 1), "wait 1"));
+		Assert.True(quest.IsQuestPartFinished(1002));
+		Assert.True(quest.IsQuestPartActive(1003));
+		string log = Play.Taps("Hud.ShowQuestLog", "tap Button", "screen");
+		Console.WriteLine(log);
+		int gold = Character.Instance.Gold, xp = Character.Instance.Xp;
+		Console.WriteLine(Play.Taps("VampireView.ClickClose", "Joystick.Push -1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "screen"));
+		Assert.True(quest.IsQuestPartFinished(1003));
+		Assert.Equal((gold + 25, xp + 600), ((int)Character.Instance.Gold, (int)Character.Instance.Xp));
+		Console.WriteLine(Play.Taps("Joystick.Push 1 0", "wait 1", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "screen"));
+		Assert.True(quest.IsFinished());
+		Assert.True(quest.IsQuestPartSkipped(1005));
+		Assert.Equal((gold + 25, xp + 1100), ((int)Character.Instance.Gold, (int)Character.Instance.Xp));
+		Console.WriteLine(Play.Taps("Hud.ShowQuestLog", "QuestPartView.PressDone", "tap Button", "screen"));
+	}
+
+	[Fact]
+	public void TheMapShowsQuestAndPlaceMarkersAndTheMinimapPointsAtTheCustomMarker()
+	{
+		NewWorld();
+		Talker(WorldObjectId.ArjaMedallions, 0, "Arja", Say("Find my four medallions.", A(DialogType.StartQuest, quest: QuestId.FindingTheMedallions)));
+		Place<WorldPartCollision>(WorldObjectId.None, 3, 2.11f, w => { w.worldPartId = WorldPartId.Avan; w.WorldPartName = "Avan"; }, "WorldPart");
+		Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "Joystick.Push 1 0", "Joystick.Release");
+		string map = Play.Taps("Hud.ShowMap", "screen");
+		Console.WriteLine(map);
+		MapView view = ViewManager.Instance.mapView;
+		Assert.Contains("MapView/locations/FindingTheMedallions/questLabel: Finding The Medallions", map);
+		Assert.DoesNotContain("questLabel: The First Recruit", map);
+		Assert.True(view.locations.transform.Find("Avan/visited").gameObject.activeSelf);
+		Assert.True(view.locations.transform.Find("Kamengrad/notvisited").gameObject.activeSelf);
+
+		UICamera.lastWorldPosition = new Vector3(1, 1); // where the finger touched the map
+		Console.WriteLine(Play.Taps("MapView.mapClicked", "MapView.Close", "wait 1"));
+		Assert.Equal(new Vector2(1, 1), Character.Instance.customMarkerPosition);
+		Transform arrow = Hud.Instance.MiniMap.transform.Find("WaypointArrow");
+		Assert.True(arrow.gameObject.activeSelf);
+		Console.WriteLine(arrow.eulerAngles + " " + arrow.position);
+		Play.Taps("Hud.ShowMap", "tap marker", "MapView.Close", "wait 1");
+		Assert.Equal(Vector2.zero, Character.Instance.customMarkerPosition);
+		Assert.False(arrow.gameObject.activeSelf);
+	}
 }

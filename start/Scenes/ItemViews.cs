@@ -61,6 +61,8 @@ public static partial class SceneTable
 		ItemWidget<UILabel>(shop.ActiveItem, "Info");
 		ItemWidget<UITexture>(ItemWidget<UILabel>(shop.ActiveItem, "Name"), "PicObject");
 		shop.weight.transform.SetParent(Host.Child(shop, "Weight").transform, false);
+		shop.buyLabel.transform.SetParent(shop.BuyButton.transform, false);
+		shop.sellLabel.transform.SetParent(shop.SellButton.transform, false);
 		shop.SellCategoryButton.AddComponent<UIButton>();
 		shop.BuyCategoryButton.AddComponent<UIButton>();
 

@@ -57,9 +57,12 @@ public static partial class SceneTable
 	}
 
 	// The map: 1 map unit for 100 of the world's; a quest's marker (its name) shows while one of its parts is active, a place
-	// shows visited or not; a tap sets the custom marker, which the minimap's arrow on the HUD then points at.
+	// shows visited or not; a tap sets the custom marker, which the minimap's arrow on the HUD then points at. The map is
+	// always there (the minimap shows it too): opening it turns its zoom camera on.
 	static void WorldMap(Hud hud, MapView map)
 	{
+		map.gameObject.SetActive(true);
+		Host.Inactive(map.zoomCamera);
 		map.offsetX = map.offsetY = 0.01f;
 		foreach (Quest q in QuestFactory.CreateQuests())
 		{

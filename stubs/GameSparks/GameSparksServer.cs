@@ -24,7 +24,7 @@ namespace GameSparks
 		static readonly List<Player> players = new List<Player>();
 		static readonly List<JObject> messages = new List<JObject>(), purchases = new List<JObject>();
 		static readonly List<Pending> queue = new List<Pending>();
-		static readonly System.Random random = new System.Random();
+		static System.Random random = new System.Random(1); // the match seeds: the same from each reset, so a run repeats
 		static Player me, opponent;
 		static JObject saves;
 		static string challengeId, nextPlayer;
@@ -38,6 +38,7 @@ namespace GameSparks
 		{
 			players.Clear(); messages.Clear(); purchases.Clear(); queue.Clear();
 			me = opponent = null; saves = null; challengeId = nextPlayer = null; searching = 0;
+			random = new System.Random(1);
 			GS.Reset();
 			if (resets != null) resets();
 		}

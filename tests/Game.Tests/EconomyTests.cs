@@ -133,15 +133,19 @@ public class EconomyTests
 			Host.Fill(d); d.answers.ForEach(Host.Fill);
 			t.dialogs.Add(d); t.talkerName = "Farseer"; t.questionMark = null;
 		});
+		UnityEngine.Random.InitState(3);
+		farseer.gameObject.AddComponent<SpriteRenderer>(); // the Farseer's picture: the camera sees it
 		var giver = farseer.gameObject.AddComponent<BarellGiver>();
 		for (int i = 1; i <= 5; i++) giver.barells.Add(Place<BarellArea>(WorldObjectId.None, 3 + 3 * i, b => b.barellId = i).gameObject);
 		Play.Taps("wait 1", "Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3", "tap Option1", "wait 2");
+		Assert.Equal(DateTime.Now.DayOfYear, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(giver.getBarrelResetKey(), 0)); // rolled by the server's day
+		Assert.Equal(4, Ads.Instance.GetBarellReward(1)); // this seed's roll: improved XP gain
 		Assert.Equal(BarrelAdState.Seen, Ads.Instance.GetBarellState(1));
 		Assert.True(giver.barells[0].activeSelf);
 		string screen = Play.Taps("tap CloseButton", "Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 1", "screen");
 		Assert.Equal(BarrelAdState.RewardReceived, Ads.Instance.GetBarellState(1));
-		Assert.Contains("HUDMessageQueue/MessageBox/Message: Gold received", screen); // the reward no daily roll has set
-		Assert.Contains((int)Character.Instance.Gold, new[] { 30, 35 });
+		Assert.Contains("HUDMessageQueue/MessageBox/Message: Improved Xp Gain! +" + GameConstants.AdsIncreaseXpGain + "%", screen);
+		Assert.True(Character.Instance.HasPotionEffect(GameConstants.ImprovedXpGain));
 	}
 
 	[Fact]

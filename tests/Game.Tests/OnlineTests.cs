@@ -180,24 +180,57 @@ public class OnlineTests
 		Assert.Null(got);
 	}
 
-	[Fact]
-	public void ZzPvpScratch()
+	// A PVP match that the server starts after a ranked search: BattleScene with its PVP controller, both fighters in place.
+	static BattleControllerPVP Match(bool playerStarts = true)
 	{
-		var log = new System.IO.StringWriter(); var old = System.Console.Out; System.Console.SetOut(log);
-		System.EventHandler<System.Runtime.ExceptionServices.FirstChanceExceptionEventArgs> h = (o, e) => { if (e.Exception is System.ArgumentOutOfRangeException || e.Exception is System.NullReferenceException) log.WriteLine("FCE " + e.Exception.Message + System.Environment.StackTrace); };
-		System.AppDomain.CurrentDomain.FirstChanceException += h;
-		try {
 		NewCharacter();
 		string rival = Rival();
-		OnlineManager om = Online(newCharacter: false);
-		Play.Taps("tap pvpTabButton", "OnlineManager.findMatch", "wait 2");
-		GameSparksServer.StartChallenge(rival, playerStarts: true);
-		log.WriteLine(Play.Taps("wait 2"));
-		log.WriteLine("SCENE " + SceneManager.GetActiveScene().name + " pvp enabled " + Play.Find<BattleControllerPVP>()?.enabled);
-		log.WriteLine(Play.Taps("wait 8", "screen"));
-		foreach (string l in System.IO.File.ReadAllLines("/tmp/online-run/pvp.txt")) if (l.StartsWith("OPP ")) GameSparksServer.OpponentTurn(l.Substring(4)); else if (l == "FORFEIT") GameSparksServer.OpponentForfeits(); else log.WriteLine("> " + l + "\n" + Play.Tap(l));
-		} catch (System.Exception e) { log.WriteLine(e); }
-		System.AppDomain.CurrentDomain.FirstChanceException -= h;
-		System.Console.SetOut(old); System.IO.File.WriteAllText("/tmp/online-run/pvp-out.txt", log.ToString());
+		Online(newCharacter: false);
+		Play.Taps("tap pvpTabButton", "OnlineManager.findMatch", "wait 1");
+		GameSparksServer.StartChallenge(rival, playerStarts);
+		Play.Tap("wait 8");
+		return Play.Find<BattleControllerPVP>();
+	}
+
+	static string Commands(params PVPBattleCommand[] commands) { return Newtonsoft.Json.JsonConvert.SerializeObject(commands); }
+
+	[Fact]
+	public void ServerStartedMatchPlaysTurnsInLockstep()
+	{
+		BattleControllerPVP pvp = Match();
+		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
+		Assert.True(pvp.enabled);
+		Assert.Contains("bigMessageLabelGameObject: You start!", Play.Screen());
+		Play.Taps("tap strikeButton", "wait 8");
+		Assert.True(pvp.opponentData.Health < pvp.opponentData.maxHealth);
+		Assert.False(PVPMatch.Instance.isMyTurn());
+		GameSparksServer.OpponentTurn(Commands(PVPBattleCommand.STRIKE));
+		Play.Tap("wait 8");
+		Assert.True(pvp.playerData.Health < pvp.playerData.maxHealth);
+		Assert.True(PVPMatch.Instance.isMyTurn());
+	}
+
+	[Fact]
+	public void TurnTimeoutsPassTheTurnAndWinAgainstASilentOpponent()
+	{
+		BattleControllerPVP pvp = Match();
+		Play.Tap("wait 31");
+		Assert.False(PVPMatch.Instance.isMyTurn());
+		Play.Tap("wait 50");
+		Assert.Equal("mainscene", SceneManager.GetActiveScene().name);
+		string screen = Play.Screen();
+		Assert.Contains("PvpResultView/result: Victory!", screen);
+		Assert.Contains("PvpResultView/newTeeth: +1", screen);
+		Assert.Contains("PvpResultView/teeth/rankWhenShowingTeeth: 50", screen);
+		Assert.Equal(1, Play.Find<PvpResultView>().teethSymbols.Count(t => t.foregroundSprite.gameObject.activeSelf));
+	}
+
+	[Fact]
+	public void ForfeitLosesTheMatch()
+	{
+		Match(playerStarts: false);
+		Play.Taps("tap forfeitPVPButton", "wait 8");
+		Assert.Equal("mainscene", SceneManager.GetActiveScene().name);
+		Assert.Contains("PvpResultView/result: Defeat", Play.Screen());
 	}
 }

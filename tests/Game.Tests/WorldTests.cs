@@ -171,7 +171,7 @@ public class WorldTests
 		Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "Joystick.Push 1 0", "Joystick.Release");
 		string map = Play.Taps("Hud.ShowMap", "screen");
 		Console.WriteLine(map);
-		MapView view = ViewManager.Instance.mapView;
+		MapView view = ViewManager.Instance.mapView; Console.WriteLine(view.gameObject.activeInHierarchy + " " + QuestManager.Instance.GetQuest(QuestId.FindingTheMedallions).IsActive() + " " + view.locations.transform.childCount + " " + view.locations.transform.Find("FindingTheMedallions").gameObject.activeSelf);
 		Assert.Contains("MapView/locations/FindingTheMedallions/questLabel: Finding The Medallions", map);
 		Assert.DoesNotContain("questLabel: The First Recruit", map);
 		Assert.True(view.locations.transform.Find("Avan/visited").gameObject.activeSelf);

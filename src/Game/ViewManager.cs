@@ -73,7 +73,7 @@ public class ViewManager : MonoSingleton<ViewManager> {
 		HideView(view, true);
 	}
 
-	void HideView(View view, bool removeFromStack) {
+	internal void HideView(View view, bool removeFromStack) {
 		if (!view.gameObject.name.Equals ("MapView")) {
 			view.gameObject.SetActive(false);
 		}

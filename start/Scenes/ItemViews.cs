@@ -17,6 +17,7 @@ public static partial class SceneTable
 		preview.gameObject.AddComponent<GenderMainSwitch>();
 		preview.gameObject.AddComponent<Animator>();
 		preview.gameObject.AddComponent<CharacterAppearenceActivator>().characterAppearanceController = preview;
+		v.helmetToggle.onChange.Add(new EventDelegate(v.ToogleDisplayHelmet)); // hides the helmet
 		foreach (UIButton b in new[] { v.inventory, v.character, v.bloodlines, v.abilites, v.quests }) ItemWidget<UILabel>(b, "Label");
 		// The cosmetics panel (shown instead of the grid) holds the cosmetic toggles.
 		foreach (CosmeticToogle t in new[] { v.hairToogle, v.helmetToogle, v.wingsToogle, v.faceTatooToggle, v.beardToogle })
@@ -27,7 +28,8 @@ public static partial class SceneTable
 		}
 
 		// Inventory: the backpack's slots, the red slots of the overflow (dropped on close), the equipment slots
-		// (a surface on each slot's frame), and the item that lies in a slot (its picture, upgrade and quality marks).
+		// (a surface on each slot's frame, emptied when its item is gone), and the item that lies in a slot (its
+		// picture, upgrade and quality marks).
 		InventoryPartView inv = v.inventoryPartView;
 		for (int i = 1; i <= 20; i++) ItemSlot(inv.itemGrid, "Backpack" + i, PrimaryType.None, ItemSlotType.UsableItem);
 		for (int i = 1; i <= 5; i++) ItemSlot(inv.overFlowGrid, "Overflow" + i, PrimaryType.None, ItemSlotType.Delete);
@@ -40,23 +42,24 @@ public static partial class SceneTable
 			(inv.equipAreaGloves, PrimaryType.GloveArmor, ItemSlotType.Glove), (inv.equipAreaUsableItems1, PrimaryType.UsableItem, ItemSlotType.UsableItem1),
 			(inv.equipAreaUsableItems2, PrimaryType.UsableItem, ItemSlotType.UsableItem2), (inv.equipAreaUsableItems3, PrimaryType.UsableItem, ItemSlotType.UsableItem3),
 			(inv.equipAreaUsableItems4, PrimaryType.UsableItem, ItemSlotType.UsableItem4), (inv.equipAreaUsableItems5, PrimaryType.UsableItem, ItemSlotType.UsableItem5) };
-		foreach (var (frame, type, slot) in equip) ItemSlot(frame, frame.name.Replace("equipArea", "") + "Slot", type, slot);
-		GameObject prefabs = Host.Inactive(Host.Child(views, "Prefabs"));
-		GameObject item = Host.Child(prefabs, "GUIItem");
+		inv.resetAbleSlots = equip.Select(e => ItemSlot(e.Item1, e.Item1.name.Replace("equipArea", "") + "Slot", e.Item2, e.Item3)).ToList();
+		GameObject item = new GameObject("GUIItem");
 		var gui = item.AddComponent<GUIItem>();
 		item.AddComponent<BoxCollider>();
 		ItemWidget<UITexture>(item, "PicObject");
 		gui.bsUpgradeSprite = ItemWidget<UISprite>(item, "BsUpgrade");
 		gui.itemQualitySprite = ItemWidget<UISprite>(item, "Quality");
+		Host.Asset("GUIItem", item);
 		inv.guiItemPrefab = item;
 
 		// The shop: a row of its list (name, price, picture, quality background), the chosen item's panel, the
 		// weight line, the buy and sell tabs.
 		ShopView shop = views.shopView;
-		GameObject row = Host.Child(prefabs, "ShopItem");
+		GameObject row = new GameObject("ShopItem");
 		row.AddComponent<StoreButton>();
 		row.AddComponent<BoxCollider>();
 		ItemWidget<UILabel>(row, "CostLabel"); ItemWidget<UILabel>(row, "Name"); ItemWidget<UITexture>(row, "PicObject"); ItemWidget<UISprite>(row, "Background");
+		Host.Asset("ShopItem", row);
 		shop.shopItemPrefab = row;
 		ItemWidget<UILabel>(shop.ActiveItem, "Info");
 		ItemWidget<UITexture>(ItemWidget<UILabel>(shop.ActiveItem, "Name"), "PicObject");
@@ -65,6 +68,47 @@ public static partial class SceneTable
 		shop.sellLabel.transform.SetParent(shop.SellButton.transform, false);
 		shop.SellCategoryButton.AddComponent<UIButton>();
 		shop.BuyCategoryButton.AddComponent<UIButton>();
+
+		// Crafting (on the HUD, by its toggle button): three craft slots (the third unlocked by a skill), each with its
+		// time, finish-now (price) and pick-up buttons, and the recipes with their brewing times.
+		Hud hud = Object.FindObjectOfType<Hud>();
+		hud.CraftToggleButton.AddComponent<BrewToggleButton>();
+		GameObject craftingGo = Host.Inactive(Host.Child(hud.crafting, "CraftingManager"));
+		var crafting = craftingGo.AddComponent<CraftingManager>();
+		crafting.craftingParent = Host.Child(craftingGo, "CraftingParent");
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject slot = Host.Child(crafting.craftingParent, "Craft" + (i + 1));
+			slot.AddComponent<CraftButton>().craftButtonId = i;
+			ItemWidget<UILabel>(slot, "TimeLabel"); Host.Child(slot, "DoneButtons"); Host.Child(slot, "BloodstonePickUp");
+			ItemWidget<UILabel>(Host.Child(slot, "InstaFinish"), "CostLabel");
+			ItemWidget<UITexture>(slot, "Sprite");
+			ItemWidget<UILabel>(ItemWidget<UISprite>(slot, "craftUiSprite"), "Label");
+			crafting.craftingObjects.Add(slot);
+		}
+		crafting.UnlockableCraftingObject = crafting.craftingObjects[2];
+		var recipes = new (string, int, int)[] { ("SmallHealthPotion", GameConstants.SmallHealthPotionId, 300), ("MediumHealthPotion", GameConstants.MediumHeallthPotionId, 600),
+			("BigHealthPotion", GameConstants.BigHealthPotionId, 1200), ("TravelPotion", GameConstants.TravelPotionId, 1800),
+			("EncounterPotion", GameConstants.IncreaseEncounterPotionId, 1800), ("Bloodstone", GameConstants.BloodStoneId, 14400) };
+		foreach (var (name, id, seconds) in recipes)
+		{
+			GameObject recipe = Host.Child(crafting.craftingParent, name);
+			recipe.AddComponent<UIButton>();
+			ItemWidget<UILabel>(recipe, "time"); ItemWidget<UILabel>(recipe, "Label");
+			var r = recipe.AddComponent<ChooseRecepitButton>();
+			r.itemId = id;
+			r.secondsToCraft = seconds;
+			crafting.craftingRecepies.Add(recipe);
+		}
+		Host.Fill(crafting);
+		crafting.activeCraftingObject = null; // no slot chosen yet
+		craftingGo.SetActive(true);
+		hud.CraftToggleButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(crafting.ToggleCrafting));
+
+		// The forge: the chosen item's quality frame and the quality upgrade button.
+		ForgeView forge = views.ForgeView;
+		forge.ItemQualityObject.AddComponent<UISprite>();
+		forge.UpgradeItemQualityButton.AddComponent<UIButton>();
 
 		// Skill trees (a button per skill of the tree, with its rank and requirement labels) and ability buttons.
 		SkillPartView sk = v.skillPartView;
@@ -103,7 +147,7 @@ public static partial class SceneTable
 	}
 
 	// A slot that an item can be dragged onto.
-	static void ItemSlot(Object parent, string name, PrimaryType type, ItemSlotType slot)
+	static DragAndDropSurface ItemSlot(Object parent, string name, PrimaryType type, ItemSlotType slot)
 	{
 		GameObject go = Host.Child(parent, name);
 		go.AddComponent<UISprite>();
@@ -111,6 +155,7 @@ public static partial class SceneTable
 		var s = go.AddComponent<DragAndDropSurface>();
 		s.itemSurfaceType = type;
 		s.itemSlotType = slot;
+		return s;
 	}
 
 	static T ItemWidget<T>(Object parent, string name) where T : Component { return Host.Child(parent, name).AddComponent<T>(); }

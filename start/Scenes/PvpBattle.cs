@@ -14,7 +14,11 @@ public static partial class SceneTable
 		GameObject controller = bc.gameObject;
 		var pvp = controller.AddComponent<BattleControllerPVP>();
 		pvp.enabled = false;
-		Host.Fill(pvp);
+		pvp.follow2DEnemy = Widget(controller, "follow2DEnemy", typeof(Follow2D)).GetComponent<Follow2D>();
+		pvp.timeLeftLabel = Widget(controller, "timeLeftLabel", typeof(UILabel)).GetComponent<UILabel>();
+		pvp.forfeitPVPButton = Widget(controller, "forfeitPVPButton", typeof(UIButton)).GetComponent<UIButton>();
+		pvp.playerEntryInfo = Host.Child(controller, "playerEntryInfo", typeof(PVPPlayerEntryInfo)).GetComponent<PVPPlayerEntryInfo>();
+		pvp.opponentEntryInfo = Host.Child(controller, "opponentEntryInfo", typeof(PVPPlayerEntryInfo)).GetComponent<PVPPlayerEntryInfo>();
 		(pvp.playerController, pvp.gui, pvp.oteManager, pvp.owaeManager, pvp.playerActsGameObjectParent, pvp.goButton, pvp.forfeitButton, pvp.playerAbilityButtons)
 			= (bc.playerController, bc.gui, bc.oteManager, bc.owaeManager, bc.playerActsGameObjectParent, bc.goButton, bc.forfeitButton, bc.playerAbilityButtons);
 		Host.Inactive(pvp.forfeitPVPButton);

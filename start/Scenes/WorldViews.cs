@@ -1,6 +1,7 @@
-// mainscene's world parts of the screen: the Interact button's label, the dialog (typed text, four answers, next,
+// mainscene's world parts of the screen: the Interact button's label, the fog's extent, the dialog (typed text, four answers, next,
 // close, talker's name; an answer is a label that is its button), the map (a marker for each quest and each place, the
-// custom marker), the minimap's arrow, the travel view (its points in Avan 1.1, Kamengrad 0.3, Easthaven 3.3), the quest log's quest prefab, the tutorials (their prefabs and arrow).
+// custom marker), the minimap's arrow, the travel view (its points in Avan 1.1, Kamengrad 0.3, Easthaven 3.3), the
+// daily brutals' trophies and rewards, the quest log's quest prefab, the tutorials (their prefabs and arrow).
 // Widgets are added by hand: a script the table adds stands in for every placeholder field of its type in the scene.
 using System;
 using System.Linq;
@@ -13,6 +14,10 @@ public static partial class SceneTable
 	{
 		Hud hud = Object.FindObjectOfType<Hud>();
 		WorldWidget<UILabel>(hud.interactButton, "Label");
+		// The map's fog clears around the player as it walks the world's parts.
+		hud.PlayerInMap = Object.FindObjectOfType<CharacterMovement>().gameObject;
+		hud.fow.mapMin = -Vector2.one * WorldPartSize / 2;
+		hud.fow.mapMax = new Vector2(WorldPartsInX, WorldPartsInY) * WorldPartSize + hud.fow.mapMin;
 
 		// The dialog: its text is typed out, and when it is all shown the answers (or next, or close) come.
 		ViewManager views = Object.FindObjectOfType<ViewManager>();
@@ -44,6 +49,21 @@ public static partial class SceneTable
 
 		WorldMap(hud, views.mapView);
 		Travel(views.travelView);
+
+		// Daily brutals: the week's seven trophies (dark, lit) and the chest's coin and shard rewards.
+		BrutalsView brutals = views.BrutalsView;
+		for (int i = 0; i < 7; i++)
+		{
+			GameObject trophy = Host.Child(brutals.DBContent, "Trophy" + (i + 1));
+			WorldWidget<UISprite>(trophy, "Dark");
+			WorldWidget<UISprite>(trophy, "Lit");
+			brutals.tropheys.Add(trophy);
+		}
+		foreach (GameObject reward in new[] { brutals.coin, brutals.shard })
+		{
+			reward.AddComponent<UISprite>();
+			WorldWidget<UILabel>(reward, "Amount");
+		}
 
 		// The tutorials: each a prefab shown under the tutorial parent, the arrow that points at a HUD button.
 		var tm = Host.SceneObject("TutorialManager", typeof(TutorialManager)).GetComponent<TutorialManager>();

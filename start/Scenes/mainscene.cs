@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static partial class SceneTable
 {
-	const int WorldPartsInX = 3, WorldPartsInY = 3, WorldPartSize = 40;
+	const int WorldPartsInX = 4, WorldPartsInY = 4, WorldPartSize = 40; // 4 x 4: the travel points lie in 1.1, 0.3 and 3.3
 
 	// The game's start-up object with the items table (GameInitilizer.asset); the tool scenes hold it too.
 	static void GameInitilizerWithItems() { Host.SceneObject("GameInitilizer", typeof(GameInitilizer)).GetComponent<GameInitilizer>().asset = Resources.Load<TextAsset>("Items"); }

@@ -22,14 +22,16 @@ public class BattleTests
 		H.initDeterministicRandomFromLong(seed);
 	}
 
-	// An area of the world part Mira stands in, as its scene held it: tag, trigger, id.
+	// An area of the world part Mira stands in, as its scene held it (tag, trigger, id), awake when its part is loaded.
 	static T Area<T>(WorldObjectId id, string tag = "CityInteractable") where T : AreaInteractable
 	{
-		var area = Host.SceneObject(typeof(T).Name, typeof(T), typeof(BoxCollider2D)).GetComponent<T>();
+		GameObject part = Host.Inactive(Host.SceneObject("WorldPart"));
+		var area = Host.Child(part, typeof(T).Name, typeof(T), typeof(BoxCollider2D)).GetComponent<T>();
 		area.id = id;
 		area.tag = tag;
 		area.GetComponent<BoxCollider2D>().isTrigger = true;
 		area.transform.position = Play.Find<CharacterMovement>().transform.position + new Vector3(3f, 0f, 0f);
+		part.SetActive(true);
 		return area;
 	}
 
@@ -53,6 +55,56 @@ public class BattleTests
 	{
 		FightArea(enemy);
 		WalkInAndInteract();
+	}
+
+	// Mira's turns until the fight is over: on a combo turn both hands' first weapon act and Go, else a dual strike when
+	// there is focus for it, else a strike. Back in the world, the fight's area is there again as its world part holds it.
+	static void FightToTheEnd(EnemyEnum enemy = EnemyEnum.RAT_WILD_1)
+	{
+		for (int turn = 0; turn < 40 && Scene() == "BattleScene"; turn++)
+			if (Battle().currentTurnIsQueueTurn) Play.Taps("tap HH_RIGHT_1", "tap HH_LEFT_1", "tap goButton", "wait 12");
+			else Play.Taps(Player().Focus >= 20 ? "tap dualStrikeButton" : "tap strikeButton", "wait 10");
+		Play.Tap("wait 3");
+		FightArea(enemy);
+	}
+
+	// The Rusty Axe bought (10 of Mira's 25 gold) and taken in the right hand, as the shop and the inventory do it.
+	static void Arm()
+	{
+		Item axe = ItemRepository.Instance.GetItem(5);
+		Assert.True(CharacterInventory.Instance.TryBuyItem(axe));
+		Character.Instance.characterEquipment.EquipItem(axe, ItemSlotType.HandRight);
+	}
+
+	// Levels as victories bring them: the XP the victory view's close adds (Character.AddXP).
+	static void LevelTo(int level)
+	{
+		Character.Instance.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(level) - Character.Instance.Xp);
+	}
+
+	// Mira armed, at the level the ability asks for, the ability learned in the ability view, facing a dragonling (of half
+	// her level): strikes until there is focus for the ability, then its button on the abilities tab.
+	static Ability UseAbility(AbilityId id, bool vampire = false)
+	{
+		NewCharacter();
+		if (vampire) BecomeVampire();
+		Arm();
+		Ability ability = Character.Instance.abilityManager.GetAbility(id);
+		LevelTo(Mathf.Max(2, ability.LevelRequirement));
+		Play.Taps("Hud.ShowVampireView", "VampireView.ClickAbility", "AbilityPartView.SetAbilityInfo " + id, "AbilityPartView.UpgradeAbility", "VampireView.ClickClose");
+		Assert.Equal(1, (int)ability.Points);
+		Fight(EnemyEnum.LEPRICONGOLD);
+		while (Player().Focus < ability.FocusCost) Play.Taps("tap strikeButton", "wait 10");
+		Play.Taps("tap abilitiesButton", "tap " + id);
+		return ability;
+	}
+
+	// The story's first defeat: the Witchmaster cannot be fled from, and Mira wakes up a vampire.
+	static void BecomeVampire()
+	{
+		Fight(EnemyEnum.WITCHMASTER_01);
+		Play.Taps("tap forfeitButton", "wait 8");
+		Assert.True(Character.Instance.HasWorldEvent(WorldEventId.TurnedIntoVampire));
 	}
 
 	[Fact]
@@ -88,11 +140,7 @@ public class BattleTests
 	public void WalkingThroughTheWildMeetsAMonster()
 	{
 		NewCharacter();
-		var wild = Area<DynamicFightArea>(WorldObjectId.AvanFightScene, "DynamicInteractable");
-		wild.threshold = DynamicFightAreaMonsterPresence.VeryMuch;
-		wild.monsters.Add(Filled(new MonsterContainer { id = EnemyEnum.WOLF_WILD_1 }));
-		wild.GetComponent<BoxCollider2D>().size = new Vector2(400f, 400f);
-		Play.Taps("Joystick.Push 1 0", "wait 40", "Joystick.Release", "wait 3");
+		MeetAWildMonster();
 		Assert.Equal("BattleScene", Scene());
 		Assert.Equal(EnemyEnum.WOLF_WILD_1, Enemy().enemyEnum);
 		Assert.Contains("forfeitLabel: Flee (", Play.Screen());
@@ -120,5 +168,371 @@ public class BattleTests
 		Play.Tap("wait 10");
 		Assert.Contains("BattleGui/playerFocusLabel: 10 / 60", Play.Screen());
 		Assert.Contains("NOT ENOUGH FOCUS!", Play.Tap("tap dualStrikeButton") + Play.Screen());
+	}
+
+	[Fact]
+	public void WeaponActionChopCostsFocus()
+	{
+		NewCharacter();
+		Arm();
+		Fight();
+		Assert.Contains("HH_RIGHT_1: Chop - 10 Focus", Play.Screen());
+		Play.Tap("tap HH_RIGHT_1");
+		Assert.Equal(10, (int)Player().Focus);
+		Play.Tap("wait 10");
+		Assert.True(Enemy().Health < 25);
+	}
+
+	[Fact]
+	public void SharpenRaisesWeaponDamageForFourAttacks()
+	{
+		UseAbility(AbilityId.Sharpen);
+		Assert.Contains("Weapon damage increased!", Play.Screen());
+		Assert.Contains("Player/oteElementsManager/OverTimeEffectElementSharpen(Clone)/turnsLeft: 4", Play.Tap("wait 10") + Play.Screen());
+	}
+
+	[Fact]
+	public void BackstabStrikesFromBehindAndComesBack()
+	{
+		UseAbility(AbilityId.Backstab);
+		PlayerController mira = Battle().playerController;
+		Play.Tap("wait 1");
+		Assert.True(mira.transform.position.x > Battle().enemyController.transform.position.x);
+		Play.Tap("wait 8");
+		Assert.True(Enemy().Health < 60);
+		Assert.Equal(mira.anchors.creatureStartPosition.position.x, mira.transform.position.x);
+	}
+
+	[Fact]
+	public void BatSwarmHurtsTheEnemyOverFiveTurns()
+	{
+		UseAbility(AbilityId.BatSwarm);
+		Assert.Contains("Bat Swarm", Play.Taps("wait 1", "screen"));
+		Assert.Contains(Enemy().dots, d => d is DOTBatSwarm);
+	}
+
+	[Fact]
+	public void FractureThrowsTheWeaponAndReducesArmor()
+	{
+		UseAbility(AbilityId.Fracture);
+		Assert.Contains("Armor reduced by", Play.Taps("wait 2", "screen"));
+		Assert.Contains(Enemy().dots, d => d is ReduceResistancesFractureEffect);
+	}
+
+	[Fact]
+	public void ConjureCastsADarkOrb()
+	{
+		UseAbility(AbilityId.Conjure);
+		int health = Enemy().Health;
+		Assert.Contains(" DARK", Play.Taps("wait 2", "screen"));
+		Assert.True(Enemy().Health < health);
+	}
+
+	[Fact]
+	public void FortifyRaisesArmorForSomeTurns()
+	{
+		UseAbility(AbilityId.Fortify);
+		Assert.Contains("Armor +", Play.Taps("wait 1", "screen"));
+		Assert.Contains(Player().dots, d => d is IncreaseArmorEffect);
+	}
+
+	[Fact]
+	public void PetrifyLowersTheEnemysDodge()
+	{
+		UseAbility(AbilityId.Petrify);
+		Assert.Contains("Petrified!", Play.Taps("wait 1", "screen"));
+		Assert.Contains(Enemy().dots, d => d is PetrifyEffect);
+	}
+
+	[Fact]
+	public void BiteDrainsTheEnemyAndHeals()
+	{
+		UseAbility(AbilityId.Bite, vampire: true);
+		int enemy = Enemy().Health, player = Player().Health;
+		Play.Tap("wait 5");
+		Assert.True(Enemy().Health < enemy);
+		Assert.True(Player().Health > player);
+	}
+
+	[Fact]
+	public void SkippedTurnLetsTheEnemyAct()
+	{
+		NewCharacter();
+		Fight();
+		Play.Taps("tap goButton", "wait 8");
+		Assert.Equal(25, (int)Enemy().Health);
+		Assert.True(Player().Health < 50);
+	}
+
+	[Fact]
+	public void EffectsOverTurnsTickEachTurn()
+	{
+		UseAbility(AbilityId.BatSwarm);
+		Play.Tap("wait 12");
+		var swarm = (DOTBatSwarm)Enemy().dots.Single(d => d is DOTBatSwarm);
+		int turns = swarm.turnsLeft, health = Enemy().Health;
+		Play.Taps("tap goButton", "wait 12");
+		Assert.Equal(turns - 1, swarm.turnsLeft);
+		Assert.True(Enemy().Health < health);
+		Assert.Contains("OverTimeEffectElementBatSwarm(Clone)/turnsLeft: " + (turns - 1), Play.Screen());
+	}
+
+	[Fact]
+	public void ComboTurnQueuesWithinFocusRemovesAndGoPlaysTheQueue()
+	{
+		NewCharacter();
+		Fight();
+		while (!Battle().currentTurnIsQueueTurn) Play.Taps("tap strikeButton", "wait 10");
+		int focus = Player().Focus, health = Enemy().Health;
+		Play.Taps("tap abilitiesButton", "tap Sharpen", "tap Sharpen", "tap Sharpen");
+		Assert.Equal(3, Battle().actsQueuePlayer.Count);
+		Assert.Contains("NOT ENOUGH FOCUS!", Play.Taps("tap Sharpen", "screen"));
+		Play.Taps("tap BattleActButtonPrefab(Clone)", "tap weaponButton", "tap HH_RIGHT_1");
+		Assert.Equal(new[] { "Sharpen", "Sharpen", "Punch" }, Battle().actsQueuePlayer.Select(a => a.act.getActName()));
+		Assert.Contains("GO", Play.Screen());
+		Play.Taps("tap goButton", "wait 15");
+		Assert.True(Enemy().Health < health);
+		Assert.Empty(Battle().actsQueuePlayer);
+		Assert.False(Battle().currentTurnIsQueueTurn);
+	}
+
+	[Fact]
+	public void FleeFromAWildMonsterSucceedsAsRolled()
+	{
+		NewCharacter(2);
+		MeetAWildMonster();
+		Play.Taps("tap forfeitButton", "wait 5");
+		Assert.Equal("mainscene", Scene());
+		Assert.True((bool)GameInitilizer.Instance.GetCarryOverData().DidFlee);
+		Assert.Equal(50, (int)Character.Instance.Health);
+	}
+
+	[Fact]
+	public void FleeThatFailsLosesTheFight()
+	{
+		NewCharacter(1);
+		MeetAWildMonster();
+		Play.Taps("tap forfeitButton", "wait 5");
+		Assert.Equal("mainscene", Scene());
+		Assert.False((bool)GameInitilizer.Instance.GetCarryOverData().DidFlee);
+		Assert.False((bool)GameInitilizer.Instance.GetCarryOverData().HasWon);
+		System.IO.File.WriteAllText("/tmp/battle/flee.txt", Play.Taps("screen", "wait 5", "screen"));
+	}
+
+	// Walking to and fro in a forest full of wolves until one comes.
+	static void MeetAWildMonster()
+	{
+		var wild = Area<DynamicFightArea>(WorldObjectId.AvanFightScene, "DynamicInteractable");
+		wild.threshold = DynamicFightAreaMonsterPresence.VeryMuch;
+		wild.monsters.Add(Filled(new MonsterContainer { id = EnemyEnum.WOLF_WILD_1 }));
+		wild.GetComponent<BoxCollider2D>().size = new Vector2(100f, 100f);
+		for (int i = 0; i < 6 && Scene() == "mainscene"; i++) Play.Taps("Joystick.Push " + (i % 2 == 0 ? 1 : -1) + " 0", "wait 8");
+		Play.Tap("wait 3");
+	}
+
+	[Fact]
+	public void VictoryCountsXpAndGoldIntoTheCharacter()
+	{
+		NewCharacter(2);
+		Fight();
+		FightToTheEnd();
+		string screen = Play.Taps("wait 20", "screen");
+		Assert.Contains("ViewManager/VictoryView/xpLabel: 8 XP", screen);
+		Play.Tap("VictoryView.PressCloseButton");
+		Assert.Equal(8, (int)Character.Instance.Xp);
+		Assert.Equal(25 + 2, (int)Character.Instance.Gold);
+		Assert.Contains("Hud/xpLabel: 8 XP / 10 XP", Play.Screen());
+	}
+
+	[Fact]
+	public void VictoryLootIsPickedUpIntoTheInventory()
+	{
+		NewCharacter(3);
+		Fight();
+		FightToTheEnd();
+		Assert.Contains("VictoryView/1/Label: [E5E5E5]Rusty Axe[-]", Play.Taps("wait 20", "screen"));
+		Play.Taps("tap Button", "VictoryView.PressCloseButton");
+		Assert.Contains(CharacterInventory.Instance.GetItems(), i => i.Name == "Rusty Axe");
+	}
+
+	[Fact]
+	public void VictoryOverADragonlingBringsALevelUp()
+	{
+		NewCharacter(4);
+		Arm();
+		Fight(EnemyEnum.LEPRICONXP);
+		FightToTheEnd(EnemyEnum.LEPRICONXP);
+		string screen = Play.Taps("wait 25", "screen");
+		Assert.Contains("VictoryView/labelLevel: Level 2", screen);
+		Assert.Contains("VictoryView/maxHpLabl: + 5 Max HP!", screen);
+		Play.Tap("VictoryView.PressCloseButton");
+		Assert.Equal(2, (int)Character.Instance.Level);
+	}
+
+	[Fact]
+	public void VictoryBoosterWatchedTriplesTheGold()
+	{
+		NewCharacter(1);
+		Fight();
+		FightToTheEnd();
+		Assert.Contains("boostMultiplier: Gold x3 multiplier", Play.Screen());
+		Assert.Contains("activeBoostLabel: Gold Multiplier Active!", Play.Taps("VictoryView.AdBooster", "wait 25", "screen"));
+		Assert.Contains("You have uncollected loot. Leave anyway?", Play.Taps("VictoryView.PressCloseButton", "screen"));
+		Play.Tap("ConfirmPopUpView.PressYes");
+		Assert.Equal(25 + 3 * 2, (int)Character.Instance.Gold); // a level 1 rat's 2 gold, three times
+	}
+
+	[Fact]
+	public void KillCountsForTheActiveQuest()
+	{
+		NewCharacter(2);
+		var maria = Area<TalkArea>(WorldObjectId.DeputyMaria);
+		var dialog = Filled(new Dialog { text = "Crazy farmers roam the fields." });
+		dialog.answers.Add(Filled(new DialogAnswer { buttonAnswer = "I accept", type = DialogType.StartQuest, questId = QuestId.KillingSolidersOutsideVampireVillage }));
+		maria.dialogs.Add(dialog);
+		Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3", "tap Option1", "wait 2", "DialogView.Close");
+		Fight(EnemyEnum.HUNGRY_PEASANT_01);
+		FightToTheEnd(EnemyEnum.HUNGRY_PEASANT_01);
+		Play.Taps("wait 20", "VictoryView.PressCloseButton", "ConfirmPopUpView.PressYes");
+		Assert.Equal(1, QuestManager.Instance.GetQuestPart(152).GetProgress());
+	}
+
+	[Fact]
+	public void BeatingTheRatTreeUnlocksItsTrophy()
+	{
+		NewCharacter(2);
+		Arm();
+		Fight(EnemyEnum.RATTREEMONSTER);
+		FightToTheEnd(EnemyEnum.RATTREEMONSTER);
+		Play.Taps("wait 25", "VictoryView.PressCloseButton", "ConfirmPopUpView.PressYes");
+		Assert.All(AchivementsManager.Instance.GetAchivement(EnemyEnum.RATTREEMONSTER).WorldInformationId, id => Assert.True(Character.Instance.HasWorldInformation(id)));
+		Assert.Contains("Trophy Unlocked! | The Rat Tree", Play.Screen());
+	}
+
+	[Fact]
+	public void DefeatCostsTheDeathPenalty()
+	{
+		NewCharacter();
+		BecomeVampire();
+		LevelTo(4);
+		Fight();
+		Play.Taps("tap forfeitButton", "wait 3");
+		Assert.Equal("mainscene", Scene());
+		Assert.Equal(25 - 1, (int)Character.Instance.Gold); // 0.3 gold a level
+		string screen = Play.Screen();
+		Assert.Contains("HUDMessageQueue/MessageBox/Message: You were defeated. | Cost to bring back the body:", screen);
+		Assert.Contains("HUDMessageQueue/MessageBox/Gold: -1 Gold", screen);
+	}
+
+	[Fact]
+	public void FortifyArmorLastsItsTurnsThenIsGone()
+	{
+		UseAbility(AbilityId.Fortify);
+		Play.Tap("wait 12");
+		var fortify = (IncreaseArmorEffect)Player().dots.Single(d => d is IncreaseArmorEffect);
+		Assert.All(Player().GetResistances(), r => Assert.Equal((int)fortify.increaseBy, (int)r.Offset));
+		for (int turn = 0; turn < fortify.overTurns && Player().dots.Count > 0; turn++) Play.Taps("tap goButton", "wait 12");
+		Assert.Empty(Player().dots);
+		Assert.All(Player().GetResistances(), r => Assert.Equal(0, (int)r.Offset));
+	}
+
+	// The rules under the fights, on a new run's fight data.
+	static AttackData Blow(DamageType type = DamageType.Slashing) { return new AttackData { damage = 100, damageType = type, isBlockable = true, isDodgeable = true }; }
+
+	static EnemyData Foe()
+	{
+		Play.Start();
+		var foe = new EnemyData { maxHealth = 1000, SlashingResistanceSetter = ResitanceSetter.VeryStrong, DarkResistanceSetter = ResitanceSetter.Weak, FireResistanceSetter = ResitanceSetter.Default };
+		foe.InitResistance();
+		foe.healMaxInstant();
+		return foe;
+	}
+
+	static int Hit(CreatureData target, AttackData blow, bool bypassArmor = false)
+	{
+		int before = target.Health;
+		target.takeDamage(blow, bypassArmor);
+		Assert.Equal(before - target.Health, (int)blow.actualDamageTaken);
+		return blow.actualDamageTaken;
+	}
+
+	[Fact]
+	public void ResistanceTakesItsShareOfTheDamageAndTellsTheEffectiveness()
+	{
+		EnemyData foe = Foe();
+		AttackData slash = Blow(), dark = Blow(DamageType.Dark), fire = Blow(DamageType.Fire);
+		Assert.Equal(40, Hit(foe, slash));
+		Assert.Equal(DamageEffectiveness.Ineffective, slash.effectiveness);
+		Assert.Equal(95, Hit(foe, dark));
+		Assert.Equal(DamageEffectiveness.Effective, dark.effectiveness);
+		Assert.Equal(90, Hit(foe, fire));
+		Assert.Equal(DamageEffectiveness.Neutral, fire.effectiveness);
+		Assert.Equal(100, Hit(foe, Blow(), bypassArmor: true));
+		foe.GetResistances().ForEach(r => r.ReduceOffsetFracture(50));
+		Assert.Equal(90, Hit(foe, Blow()));
+	}
+
+	[Fact]
+	public void CriticalHitMultipliesTheDamageButNeverLowersIt()
+	{
+		EnemyData foe = Foe();
+		AttackData crit = Blow(DamageType.Fire);
+		crit.critChance = 100;
+		crit.CriticalHitDamage = 150;
+		Assert.Equal(135, Hit(foe, crit));
+		Assert.True(crit.didCrit);
+		crit = Blow(DamageType.Fire);
+		crit.critChance = 100;
+		crit.CriticalHitDamage = 50;
+		Assert.Equal(90, Hit(foe, crit));
+		foe.isCrittable = false;
+		crit = Blow(DamageType.Fire);
+		crit.critChance = 100;
+		crit.CriticalHitDamage = 150;
+		Assert.Equal(90, Hit(foe, crit));
+		Assert.False(crit.didCrit);
+	}
+
+	[Fact]
+	public void BlockAndDodgeStopTheBlowButNotFromBehindOrWhenStunned()
+	{
+		Play.Start();
+		var mira = new PlayerData();
+		mira.SetPlayerFightData(Character.Instance);
+		mira.BlockChance = 100;
+		mira.CounterAttackChance = 100;
+		AttackData blow = Blow();
+		Assert.True(mira.BlockOrDodge(blow));
+		Assert.True(blow.didBlock && blow.didCounter);
+		Assert.Equal(0, Hit(mira, blow));
+		mira.BlockChance = 0;
+		mira.DodgeChance = 100;
+		blow = Blow();
+		Assert.True(mira.BlockOrDodge(blow) && blow.didDodge);
+		mira.IsBeingAttackedFromBehind = true;
+		Assert.False(mira.BlockOrDodge(Blow()));
+		mira.IsBeingAttackedFromBehind = false;
+		mira.stunned = true;
+		Assert.False(mira.BlockOrDodge(Blow()));
+	}
+
+	[Fact]
+	public void XpGrowsWithTheEnemysLevelAndStopsAtTheCap()
+	{
+		Play.Start();
+		var foe = new EnemyData { Level = 3 };
+		Assert.Equal(24, Singleton<LootManager>.Instance.getXP(foe));
+		Character.Instance.SetLevel(GameConstants.LevelCap);
+		Assert.Equal(0, Singleton<LootManager>.Instance.getXP(foe));
+	}
+
+	[Fact]
+	public void LootComesFromTheItemsNearTheEnemysLevel()
+	{
+		Play.Start("mainscene");
+		var foe = new EnemyData { Level = 10, enemyId = (int)EnemyEnum.RAT_WILD_1 };
+		var loot = Singleton<LootManager>.Instance.GetLoot(new System.Collections.Generic.List<EnemyData> { foe }, ItemRarity.Common, 2);
+		Assert.NotEmpty(loot);
+		Assert.All(loot, i => Assert.True(i.Rarity == ItemRarity.Common && i.ItemLevel <= 4, i.Name));
 	}
 }

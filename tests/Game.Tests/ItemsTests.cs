@@ -1,5 +1,6 @@
 // Items and the economy from mainscene with a new character: inventory, skills and abilities, respec, shop, crafting,
 // forge; and the rules they rest on (bonus sums, costs, sell value, forge chance, quality gates).
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -20,20 +21,24 @@ public class ItemsTests
 	// The village store (an axe, a sword, small potions) where the player stands; its buy taps for each name given.
 	static void Shop(params string[] buy)
 	{
-		Place<ShopArea>(WorldObjectId.VampireStoreOwner).specialItems = new[] { 5, 20, 33 };
+		Place<ShopArea>(WorldObjectId.VampireStoreOwner, a => a.specialItems = new[] { 5, 20, 33 });
 		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable");
 		foreach (string name in buy) Play.Taps("tap \"" + name + "\"", "ShopView.Buy");
 	}
 
-	// A place of the world as its scene held it, where the player stands: the player walks into it and taps Interact.
-	static T Place<T>(WorldObjectId id = WorldObjectId.None, string tag = "CityInteractable") where T : AreaInteractable
+	// A place of the world as its scene held it (script and fields, id, tag, trigger) where the player stands: the player
+	// walks into it and can tap Interact.
+	static T Place<T>(WorldObjectId id = WorldObjectId.None, Action<T> set = null, string tag = "CityInteractable") where T : AreaInteractable
 	{
-		GameObject go = Host.SceneObject(typeof(T).Name, typeof(T), typeof(BoxCollider2D), typeof(SpriteRenderer));
+		GameObject go = Host.Inactive(Host.SceneObject(typeof(T).Name, typeof(BoxCollider2D), typeof(SpriteRenderer)));
+		var area = go.AddComponent<T>();
+		Host.Fill(area);
+		area.id = id;
+		set?.Invoke(area);
 		go.tag = tag;
 		go.GetComponent<BoxCollider2D>().isTrigger = true;
 		go.transform.position = Play.Find<CharacterMovement>().transform.position;
-		var area = go.GetComponent<T>();
-		area.id = id;
+		go.SetActive(true);
 		return area;
 	}
 
@@ -42,13 +47,25 @@ public class ItemsTests
 	// Treasure chests of the world: gold (a TreasureChest world information), or dark shards (a DarkShardChest one).
 	static void OpenChest(int worldInformationId, ChestType type)
 	{
-		var chest = Place<TreasureChest>();
-		chest.WorldInformationId = worldInformationId;
-		chest.ChestType = type;
+		var chest = Place<TreasureChest>(set: c => { c.WorldInformationId = worldInformationId; c.ChestType = type; });
 		Play.Tap("wait 1");
 		Interact();
-		Object.Destroy(chest.gameObject);
+		UnityEngine.Object.Destroy(chest.gameObject);
 		Play.Tap("wait 1");
+	}
+
+	// A fight where the player stands, played to its end (a dual strike when there is focus for it, else a strike; on a
+	// combo turn each hand's first attack); back in the world (its part holding the area again) the victory view closed.
+	static void WinFight(EnemyEnum enemy, WorldObjectId id = WorldObjectId.RatTree)
+	{
+		Place<FightArea>(id, a => a.monsters.Add(new MonsterContainer { id = enemy, monsterRequirment = new DialogRequirement() }));
+		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "wait 5");
+		for (BattleControllerSingleplayer b; (b = Play.Find<BattleControllerSingleplayer>()) != null;)
+			if (b.currentTurnIsQueueTurn) Play.Taps("tap HH_RIGHT_1", "tap HH_LEFT_1", "tap goButton", "wait 12");
+			else Play.Taps(b.playerData.Focus >= 20 ? "tap dualStrikeButton" : "tap strikeButton", "wait 10");
+		Play.Tap("wait 3");
+		Place<FightArea>(id);
+		Play.Taps("wait 25", "VictoryView.PressCloseButton");
 	}
 
 	[Fact]
@@ -68,22 +85,145 @@ public class ItemsTests
 		Assert.Contains("sellLabel: 1", Play.Taps("ShopView.SetSellList", "tap \"Rusty Axe\"", "screen", "ShopView.Sell"));
 		Play.Tap("ShopView.CloseShop");
 		Assert.Equal(50, (int)Me.Gold);
-		Play.Start("StartScene", keepData: true);
-		Play.Taps("tap Slot0", "wait 5");
+		Play.Start(keepData: true);
+		Play.Taps("StartScreenController.StartButtonClicked", "wait 3", "StartScreenController.slotClicked Slot0", "wait 10");
 		Assert.Equal(50, (int)Me.Gold);
 		Assert.Equal(4, Bag.GetItems().Count(i => i.ID == GameConstants.SmallHealthPotionId));
 		Assert.False(Bag.HasItemWithId(5));
 	}
 
 	[Fact]
-	public void InventoryEquipsComparesMovesAndDrinks()
+	public void InventoryEquipsComparesMovesDrinksAndHidesTheHelmet()
 	{
 		NewCharacter();
 		OpenChest(1000, ChestType.Big);
-		Shop("Rusty Axe", "Iron Sword", "Small Health Potion");
-		string s = Play.Taps("ShopView.CloseShop", "Hud.ShowVampireView", "eval gui", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "tap \"Iron Sword HandHeld\"", "screen", "CompareItemsView.HidePopUps",
-			"drag \"Iron Sword HandHeld\" WeaponRightSlot", "eval gui", "drag \"Rusty Axe HandHeld\" Backpack7", "drag \"Linen Shirt ChestArmor\" Backpack1", "eval gui", "eval inv", "VampireView.ClickCharacter", "screen",
-			"VampireView.ClickInventory", "tap \"Small Health Potion UsableItem\"", "screen", "CompareItemsView.Drink", "eval inv", "eval gui");
+		Shop("Rusty Axe", "Iron Sword");
+		Play.Taps("ShopView.SetFilterPotions", "tap \"Small Health Potion\"", "ShopView.Buy", "ShopView.CloseShop", "Hud.ShowVampireView");
+		Play.Tap("drag \"Rusty Axe HandHeld\" WeaponRightSlot");
+		string compare = Play.Taps("tap \"Iron Sword HandHeld\"", "screen", "CompareItemsView.HidePopUps");
+		Assert.Contains("CompareItemsView/nameLabelLeft: [356A4C]Iron Sword[-]", compare);
+		Assert.Contains("CompareItemsView/nameLabelRight: [E5E5E5]Rusty Axe[-]", compare);
+		Play.Taps("drag \"Iron Sword HandHeld\" WeaponRightSlot", "drag \"Rusty Axe HandHeld\" Backpack7", "drag \"Linen Shirt ChestArmor\" Backpack1");
+		Item sword = Bag.GetItems().Single(i => i.ID == 20), axe = Bag.GetItems().Single(i => i.ID == 5);
+		Assert.Equal(ItemSlotType.HandRight, Me.characterEquipment.GetSlotEquipedTo(sword));
+		Assert.Equal(7, (int)axe.InventorySlotPlace);
+		Assert.False(Me.characterEquipment.HasEquipedItemInSlot(ItemSlotType.Body));
+		string sheet = Play.Taps("VampireView.ClickCharacter", "screen");
+		Assert.Contains("characterPartView/armorLabel: 2", sheet);
+		Assert.Contains("characterPartView/leftHandAttack: [356A4C]Iron Sword[-] | Dmg: 14-17", sheet);
+		Assert.Contains("characterPartView/weightLabel: 4/45", sheet);
+		Assert.Contains("drinkInfoLabel: HP: 50/50", Play.Taps("VampireView.ClickInventory", "tap \"Small Health Potion UsableItem\"", "screen", "CompareItemsView.Drink"));
+		Assert.False(Bag.HasItemWithId(GameConstants.SmallHealthPotionId));
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<GUIItem>(), g => g.Item.ID == GameConstants.SmallHealthPotionId);
+		// A helmet (bought with shards of a paid pack) can be hidden from the vampire view.
+		Play.Taps("VampireView.ClickClose", "Hud.ShowCosmeticsView", "CosmeticsView.PressMoreShards");
+		UnityEngine.Purchasing.CodelessIAPStoreListener.CompleteForTest(GameConstants.IAP_ID_SHARDS2, new UnityEngine.Purchasing.ProductMetadata("", "500 Dark Shards", "", "", 0));
+		Play.Taps("tap OkButton", "CosmeticsView.PressHelmetsCategory", "tap \"Nero's Mask\"", "tap buyButton", "CosmeticsView.Close", "Hud.ShowVampireView", "tap helmetToggle");
+		Assert.True(Me.HideHelmet);
+		Assert.False(ViewManager.Instance.vampireView.characterAppearanceController.characterHeadGearObject.activeSelf);
+	}
+
+	[Fact]
+	public void CraftingStartsCancelsFinishesAtOnceAndCollects()
+	{
+		NewCharacter();
+		GameObject farm = Host.SceneObject("WestwoodFarm", typeof(WorldPartCollision), typeof(BoxCollider2D));
+		farm.tag = "WorldPart";
+		farm.GetComponent<BoxCollider2D>().isTrigger = true;
+		farm.GetComponent<WorldPartCollision>().worldPartId = WorldPartId.WestwoodFarm;
+		farm.transform.position = Play.Find<CharacterMovement>().transform.position;
+		OpenChest(2000, ChestType.Small);
+		string started = Play.Taps("tap CraftToggleButton", "CraftingManager.PressCraftButton Craft1", "CraftingManager.AddCraft SmallHealthPotion", "screen");
+		Assert.Contains("Craft1/TimeLabel: 04:5", started);
+		Assert.Contains("Craft1/InstaFinish/CostLabel: 1", started);
+		Assert.Contains("Cancel crafting?", Play.Taps("CraftingManager.PressCraftButton Craft1", "screen", "ConfirmPopUpView.PressYes"));
+		Assert.Empty(Me.GetCrafts());
+		Play.Taps("CraftingManager.PressCraftButton Craft1", "CraftingManager.PressCraftButton Craft1", "CraftingManager.AddCraft SmallHealthPotion");
+		Assert.Contains("Craft1/TimeLabel: Done!", Play.Taps("CraftingManager.InstaFinish Craft1", "screen"));
+		Assert.Equal(4, (int)Me.DarkShards);
+		Play.Tap("CraftingManager.PickUp Craft1");
+		Assert.Empty(Me.GetCrafts());
+		Assert.True(Bag.HasItemWithId(GameConstants.SmallHealthPotionId));
+	}
+
+	[Fact]
+	public void ForgeForgesMeltsAndSellsBloodStonesButHidesQualityBeforeAReset()
+	{
+		NewCharacter();
+		OpenChest(1000, ChestType.Huge);
+		OpenChest(2000, ChestType.Huge);
+		OpenChest(2001, ChestType.Small);
+		Place<ForgeArea>();
+		UnityEngine.Random.InitState(1);
+		Assert.Contains("ForgeView/bsCount: 1", Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "screen")); // a first stone for the first visit
+		Assert.Contains("ForgeView/successChance: 75%", Play.Taps("ForgeView.PressSelectItem", "tap \"Linen Shirt ChestArmor\"", "screen"));
+		Assert.False(ViewManager.Instance.ForgeView.UpgradeItemQualityButton.activeSelf);
+		Item shirt = Me.characterEquipment.GetEquipedItem(ItemSlotType.Body);
+		Assert.Contains("ForgeView/successChance: 60%", Play.Taps("ForgeView.Forge", "wait 3", "screen"));
+		Assert.Equal(1, (int)shirt.BloodStones);
+		Assert.Equal(1.035f, (float)shirt.Armor, 3);
+		Assert.Equal(0, (int)Me.BloodStones);
+		Assert.Contains("Unbound item and receive 1 Bloodstone?", Play.Taps("ForgeView.MeltItem", "screen", "ConfirmPopUpView.PressYes"));
+		Assert.Equal(0, (int)shirt.BloodStones);
+		Assert.Equal(1, (int)Me.BloodStones);
+		Assert.Equal(20, (int)Me.DarkShards);
+		Assert.Contains("Buy 1 bloodstone?", Play.Taps("ForgeView.PressBuyBsOneGold", "screen", "ConfirmPopUpView.PressYes"));
+		Play.Taps("ForgeView.PressBuyBsOneShards", "ConfirmPopUpView.PressYes");
+		Assert.Equal(3, (int)Me.BloodStones);
+		Assert.Equal(100, (int)Me.Gold);
+		Assert.Equal(0, (int)Me.DarkShards);
+	}
+
+	[Fact]
+	public void SkillsAndAbilitiesSpendTheNewLevelsPointsAndRespecGivesThemBack()
+	{
+		NewCharacter();
+		UnityEngine.Random.InitState(4);
+		H.initDeterministicRandomFromLong(4);
+		Shop("Rusty Axe");
+		Play.Taps("ShopView.CloseShop", "Hud.ShowVampireView", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "VampireView.ClickClose");
+		WinFight(EnemyEnum.LEPRICONXP);
+		Assert.Equal(2, (int)Me.Level);
+		Assert.Contains("skillPartView/unUsedSkillPoints: 4", Play.Taps("Hud.GoToLevelupView", "screen"));
+		string skill = Play.Taps("SkillPartView.ToogleTreeDarkness", "tap LesserHealth", "SkillPartView.UpgradeSkill", "screen");
+		Assert.Contains("skillPartView/unUsedSkillPoints: 3", skill);
+		Assert.Contains("SkillTreeVitality/Buttons/LesserHealth/SkillRank: 1/3", skill);
+		Assert.Equal(57, Me.MaxHealth);
+		Assert.Contains("Sharpen/Points: 1/10", Play.Taps("VampireView.ClickAbility", "AbilityPartView.ToggleTreeIntstinct", "tap Sharpen", "AbilityPartView.UpgradeAbility", "screen"));
+		Play.Tap("VampireView.ClickClose");
+		// The trainer's respec, for gold (100 a level), then (the points spent again) for dark shards.
+		OpenChest(1000, ChestType.Big);
+		for (int i = 0; i < 5; i++) OpenChest(2000 + i, ChestType.Huge);
+		var dialog = new Dialog { text = "Forget what you learned?" };
+		Host.Fill(dialog);
+		dialog.answers.Add(new DialogAnswer { buttonAnswer = "Yes", type = DialogType.Respecce });
+		Host.Fill(dialog.answers[0]);
+		Place<TalkArea>(WorldObjectId.None, t => { t.talkerName = "Trainer"; t.dialogs.Add(dialog); });
+		string respec = Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "wait 3", "tap Option1", "screen", "RespeeceView.RespecceGold");
+		Assert.Contains("RespeeceView/goldCost: 200", respec);
+		Assert.Equal(265 - 200, (int)Me.Gold);
+		Assert.Equal(4, Me.skillManager.GetUnusedSkillPoints(2));
+		Assert.Equal(1, Me.abilityManager.GetUnusedNonMightAbilityPoints(2));
+		Play.Taps("Hud.GoToLevelupView", "SkillPartView.ToogleTreeDarkness", "tap LesserHealth", "SkillPartView.UpgradeSkill", "VampireView.ClickClose");
+		Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 3", "tap Option1", "RespeeceView.RespecceShards");
+		Assert.Equal(0, (int)Me.DarkShards);
+		Assert.Equal(4, Me.skillManager.GetUnusedSkillPoints(2));
+	}
+
+	[Fact]
+	public void MightScratch()
+	{
+		NewCharacter();
+		UnityEngine.Random.InitState(4);
+		H.initDeterministicRandomFromLong(4);
+		Shop("Rusty Axe");
+		Play.Taps("ShopView.CloseShop", "Hud.ShowVampireView", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "VampireView.ClickClose");
+		Place<HiddenPillarArea>(WorldObjectId.Pillar1, a => { a.pillarWorldEvent = WorldEventId.ShowPillar1; a.pillar.AddComponent<BoxCollider2D>(); }, "DynamicInteractable");
+		string s = Play.Taps("wait 14", "screen");
+		for (BattleControllerSingleplayer b; (b = Play.Find<BattleControllerSingleplayer>()) != null;)
+			if (b.currentTurnIsQueueTurn) s += Play.Taps("tap HH_RIGHT_1", "tap HH_LEFT_1", "tap goButton", "wait 12");
+			else s += Play.Taps(b.playerData.Focus >= 20 ? "tap dualStrikeButton" : "tap strikeButton", "wait 10", "screen");
+		s += Play.Taps("wait 3", "eval inv", "screen");
 		System.IO.File.WriteAllText("/tmp/items-run/out.txt", s);
 	}
 }

@@ -46,6 +46,7 @@ public class OnlineTests
 	{
 		Online(null);
 		GameSparksServer.AddPlayer("Taken");
+		Assert.True(Play.Find<OnlineManager>().changeNameUI.innerWindow.activeSelf);
 		Assert.Contains("at least 3 characters", Play.Taps("UIInput.Set ab", "ChangeNameUI.okClicked", "screen"));
 		Assert.Contains("Name cannot contain spaces!", Play.Taps("UIInput.Set \"a bc\"", "ChangeNameUI.okClicked", "screen"));
 		Assert.Contains("That name is taken", Play.Taps("UIInput.Set Taken", "ChangeNameUI.okClicked", "wait 1", "screen"));
@@ -117,27 +118,23 @@ public class OnlineTests
 		Assert.Equal(2, Play.Find<PVPLeaderboardManager>().rowsParent.GetComponentsInChildren<PVPLeaderboardRow>().Length);
 	}
 
+	// A PVP rank chest where the player stands, then the Interact button.
+	static string Chest(int rank)
+	{
+		PlaceHere<ChestArea>("CityInteractable", c => (c.rankLevelRequired, c.goldReward, c.resetEachXHours, c.areaName, c.chestID) = (rank, 100, 24, "Rank chest", rank));
+		return Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "screen");
+	}
+
 	[Fact]
 	public void RankChestOpensOnlyForTheRankItNeeds()
 	{
 		Online();
 		Play.Tap("OnlineManager.toggleChatWindow");
-		foreach (int rank in new[] { 10, 50 })
-		{
-			GameObject g = Host.Inactive(Host.SceneObject("Chest" + rank));
-			var chest = g.AddComponent<ChestArea>();
-			Host.Fill(chest);
-			(chest.rankLevelRequired, chest.goldReward, chest.resetEachXHours, chest.areaName, chest.chestID) = (rank, 100, 24, "Rank chest", rank);
-			g.tag = "CityInteractable";
-			g.AddComponent<BoxCollider2D>().isTrigger = true;
-			g.transform.position = CharacterMovement.Instance.GetPosition();
-			g.SetActive(true);
-			Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable");
-			string screen = Play.Screen();
-			if (rank == 10) Assert.Contains("chestText: Rank 10 required", screen);
-			else Assert.Contains("canOpenText: Claim your reward!", screen);
-			Play.Taps("ChestView.Close", "Joystick.Push 1 0", "Joystick.Release");
-		}
+		Assert.Contains("chestText: Rank 10 required", Chest(10));
+		Play.Taps("ChestView.Close", "Joystick.Push 1 0", "Joystick.Release");
+		Assert.Contains("canOpenText: Claim your reward!", Chest(50));
+		Play.Tap("ChestView.OpenChest");
+		Assert.Equal(125, (int)Character.Instance.Gold);
 	}
 
 	[Fact]
@@ -163,7 +160,6 @@ public class OnlineTests
 		SavedData got = null;
 		Backend.Instance.SavePlayerSaves(ok => Assert.True(ok), backup);
 		Play.Tap("wait 1");
-		PersistenceManager.currentProfile = profile;
 		PersistenceManager.DeleteCurrentGame();
 		Assert.Empty(PersistenceManager.profilesData);
 		Backend.Instance.GetPlayerSaves((ok, saves) => got = saves);
@@ -213,7 +209,7 @@ public class OnlineTests
 	[Fact]
 	public void TurnTimeoutsPassTheTurnAndWinAgainstASilentOpponent()
 	{
-		BattleControllerPVP pvp = Match();
+		Match();
 		Play.Tap("wait 31");
 		Assert.False(PVPMatch.Instance.isMyTurn());
 		Play.Tap("wait 50");
@@ -232,5 +228,56 @@ public class OnlineTests
 		Play.Taps("tap forfeitPVPButton", "wait 8");
 		Assert.Equal("mainscene", SceneManager.GetActiveScene().name);
 		Assert.Contains("PvpResultView/result: Defeat", Play.Screen());
+	}
+
+	[Fact]
+	public void OpponentsForfeitWinsTheMatch()
+	{
+		Match();
+		GameSparksServer.OpponentForfeits();
+		Assert.Contains("bigMessageLabelGameObject: Opponent forfeited!", Play.Taps("wait 1", "screen"));
+		Play.Tap("wait 8");
+		Assert.Contains("PvpResultView/result: Victory!", Play.Screen());
+	}
+
+	[Fact]
+	public void BarrelsResetOnTheServersNewDay()
+	{
+		NewCharacter();
+		Ads.Instance.SetBarellState(1, BarrelAdState.Seen);
+		GameObject g = Host.Inactive(Host.SceneObject("Farseer"));
+		g.AddComponent<SpriteRenderer>();
+		var giver = g.AddComponent<BarellGiver>();
+		g.SetActive(true);
+		Play.Tap("wait 1");
+		Assert.Equal(System.DateTime.Now.DayOfYear, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(giver.getBarrelResetKey(), 0));
+		Assert.Equal(BarrelAdState.NotSeen, Ads.Instance.GetBarellState(1));
+	}
+
+	// A place of the world as its scene held it (an area or a region's border), where the player stands.
+	static T PlaceHere<T>(string tag, System.Action<T> set) where T : Component
+	{
+		GameObject g = Host.Inactive(Host.SceneObject(typeof(T).Name));
+		T area = g.AddComponent<T>();
+		Host.Fill(area);
+		set(area);
+		g.tag = tag;
+		g.AddComponent<BoxCollider2D>().isTrigger = true;
+		g.transform.position = CharacterMovement.Instance.GetPosition();
+		g.SetActive(true);
+		return area;
+	}
+
+	[Fact]
+	public void BloodstoneCraftTakesItsFinishTimeFromTheServersClock()
+	{
+		NewCharacter();
+		PlaceHere<ForgeArea>("CityInteractable", f => { });
+		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "ForgeView.Close", "Joystick.Push 1 0", "Joystick.Release");
+		PlaceHere<WorldPartCollision>("WorldPart", w => w.worldPartId = WorldPartId.WestwoodFarm);
+		Play.Taps("wait 1", "tap CraftToggleButton", "CraftingManager.PressCraftButton Craft1", "CraftingManager.AddCraft Bloodstone", "wait 1");
+		Craft craft = Character.Instance.GetCrafts().Single();
+		long expected = System.DateTime.UtcNow.AddSeconds(14400 - 5).Ticks;
+		Assert.InRange((long)craft.BsFinishTime, expected - 10 * System.TimeSpan.TicksPerSecond, expected);
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -14,7 +15,14 @@ public class SavesScratch
 		Play.Start();
 		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 3", "UIInput.Set Bob",
 			"tap isMale", "CreateCharacterController.NextButtonClicked", "LineageSelector.changeToNext",
-			"CreateCharacterController.StartGame", "wait 5", "Intro.PressSkip", "wait 2", "Intro.PressSkip");
-		for (int i = 0; i < 60 && !Directory.Exists(Path.Combine(Play.DataPath, "saves")); i++) { Play.Tap("wait 1"); o.WriteLine("t " + i + " " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " anim " + AnimationSequencePlayer.IsPlayingAnimation); }
+			"CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 5");
+		GameObject go = Host.Inactive(Host.SceneObject("store", typeof(BoxCollider2D)));
+		ShopArea area = go.AddComponent<ShopArea>(); Host.Fill(area); area.id = WorldObjectId.VampireStoreOwner; area.specialItems = new[] { 5, 5 };
+		go.tag = "CityInteractable"; go.GetComponent<BoxCollider2D>().isTrigger = true; go.transform.position = Play.Find<CharacterMovement>().transform.position; go.SetActive(true);
+		o.WriteLine(Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "tap \"Rusty Axe\"", "ShopView.Buy", "tap \"Rusty Axe\"", "ShopView.Buy"));
+		o.WriteLine(Play.Taps("ShopView.SetSellList", "tap \"Rusty Axe\"", "ShopView.Sell", "ShopView.CloseShop"));
+		UnityEngine.Object.Destroy(go);
+		o.WriteLine(Play.Taps("Hud.ShowVampireView", "screen", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "VampireView.ClickClose"));
+		o.WriteLine(string.Join(",", CharacterInventory.Instance.GetItems().Select(i => i.ID + " " + i.Name + " " + Character.Instance.characterEquipment.GetSlotEquipedTo(i))));
 	}
 }

@@ -24,6 +24,22 @@ public class SavesTests
 		return Play.Screen();
 	}
 
+	// An area of the world where the player stands, as its world part's scene held it (script, fields, id, tag, trigger).
+	static T Place<T>(WorldObjectId id, System.Action<T> set) where T : AreaInteractable
+	{
+		GameObject go = Host.Inactive(Host.SceneObject(id.ToString(), typeof(BoxCollider2D)));
+		T area = go.AddComponent<T>();
+		Host.Fill(area);
+		area.id = id;
+		set(area);
+		go.tag = "CityInteractable";
+		go.GetComponent<BoxCollider2D>().isTrigger = true;
+		go.transform.position = Play.Find<CharacterMovement>().transform.position;
+		go.SetActive(true);
+		Play.Tap("wait 1");
+		return area;
+	}
+
 	static string[] SaveFiles() { return Directory.GetFiles(Path.Combine(Play.DataPath, "saves")); }
 	static PersistenceData Saved() { return ES2.Load<PersistenceData>(SaveFiles().Single()); }
 
@@ -50,6 +66,39 @@ public class SavesTests
 		Assert.Contains("Hud/coinAmount: " + data.Gold, Play.Screen());
 		Assert.Equal(data.inventoryItems.Select(x => (x.Id, x.equipiedSlot)), CharacterInventory.Instance.GetItems().Select(x => ((int)x.ID, (int)c.characterEquipment.GetSlotEquipedTo(x))));
 		Assert.Equal(data.quests.Select(x => (x.QuestPartId, x.QuestStatus)), QuestManager.Instance.GetAllQuestsAsPersistanceData().Select(x => (x.QuestPartId, x.QuestStatus)));
+	}
+
+	[Fact]
+	public void WhatChangesInPlayIsSavedWhereItChangesAndIsThereAfterARestart()
+	{
+		NewCharacter();
+		// The village store: buy two axes, sell one, close (saved).
+		GameObject store = Place<ShopArea>(WorldObjectId.VampireStoreOwner, a => a.specialItems = new[] { 5, 5 }).gameObject;
+		Play.Taps("AreaManager.InteractWithActiveInteractable", "tap \"Rusty Axe\"", "ShopView.Buy", "tap \"Rusty Axe\"", "ShopView.Buy");
+		int bought = Character.Instance.Gold;
+		Play.Taps("ShopView.SetSellList", "tap \"Rusty Axe\"", "ShopView.Sell", "ShopView.CloseShop");
+		int gold = Character.Instance.Gold;
+		Assert.True(gold > bought);
+		Assert.Equal(gold, Saved().Gold);
+		Object.Destroy(store);
+		// The axe in the right hand, the vampire view closed (saved).
+		Play.Taps("Hud.ShowVampireView", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "VampireView.ClickClose");
+		Assert.Contains(Saved().inventoryItems, i => i.Id == 5 && i.equipiedSlot == (int)ItemSlotType.HandRight);
+		// Deputy Maria gives the package quest, and takes the package (its part finished, saved).
+		Dialog ask = new Dialog { text = "Take this package.", answers = { new DialogAnswer { type = DialogType.StartQuest, questId = QuestId.PackageForGrandma } } };
+		ask.requirement.DisquActiveOrFinishedeQuest = QuestId.PackageForGrandma;
+		ask.requirement.DisquActiveOrFinishJump = 2;
+		Dialog handIn = new Dialog { text = "The package?", answers = { new DialogAnswer { type = DialogType.TalkInteraction } } };
+		foreach (Dialog d in new[] { ask, handIn }) { Host.Fill(d); d.answers.ForEach(Host.Fill); }
+		Place<TalkArea>(WorldObjectId.DeputyMaria, t => { t.talkerName = "Maria"; t.dialogs = new() { ask, handIn }; t.questionMark = null; });
+		Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "wait 1", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "wait 1");
+		Assert.Contains(Saved().quests, q => q.QuestPartId == 151 && q.QuestStatus == (int)QuestStatus.Finished);
+
+		Restart();
+		Play.Taps("StartScreenController.slotClicked Slot0", "wait 10");
+		Item axe = CharacterInventory.Instance.GetItems().Single(i => i.ID == 5);
+		Assert.Equal((gold, ItemSlotType.HandRight), ((int)Character.Instance.Gold, Character.Instance.characterEquipment.GetSlotEquipedTo(axe)));
+		Assert.True(QuestManager.Instance.GetQuest(QuestId.PackageForGrandma).IsQuestPartFinished(151));
 	}
 
 	[Fact]

@@ -6,10 +6,10 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // The world from a new user's start: walking, areas, dialogs, quests, map, travel, chests, pillars, tutorials, daily brutals.
-// The areas were world-part scene data: each test places the one it needs as its scene held it.
+// The areas were world-part scene data: each test places the one it needs as its scene held it, in the player's way.
 public class WorldTests
 {
-	// A new character (Mira) through the title screen, character creation and the skipped intro, in mainscene.
+	// A new character (Mira) through the title screen, character creation and the skipped intro, in mainscene at (-3.42, 2.11).
 	static void NewWorld()
 	{
 		Play.Start();
@@ -17,8 +17,9 @@ public class WorldTests
 			"CreateCharacterController.NextButtonClicked", "CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 3");
 	}
 
-	// An area at (x, y) as a world part's scene held it: its script with its fields, id, tag and a 2x2 trigger.
-	static T Place<T>(WorldObjectId id, float x, float y, Action<T> set = null, string tag = "CityInteractable") where T : Component
+	// An area at (x, 2.11) as a world part's scene held it: its script with its fields, id, tag and a 1.8 x 1.8 trigger.
+	// A push of the joystick to the right walks the player 3 units: into the area at 0, then 3, 6, ...
+	static T Place<T>(WorldObjectId id, float x, Action<T> set = null, string tag = "CityInteractable") where T : Component
 	{
 		GameObject g = Host.Inactive(Host.SceneObject(id.ToString()));
 		T area = g.AddComponent<T>();
@@ -27,101 +28,97 @@ public class WorldTests
 		set?.Invoke(area);
 		g.tag = tag;
 		g.AddComponent<BoxCollider2D>().isTrigger = true;
-		g.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
-		g.transform.position = new Vector3(x, y);
+		g.GetComponent<BoxCollider2D>().size = new Vector2(1.8f, 1.8f);
+		g.transform.position = new Vector3(x, 2.11f);
 		g.SetActive(true);
 		return area;
 	}
+	static void Region(WorldPartId id, float x) { Place<WorldPartCollision>(WorldObjectId.None, x, w => { w.worldPartId = id; w.WorldPartName = id.ToString(); }, "WorldPart"); }
 
 	// A talker with its dialogs (as the scene held them: every list there, no quest mark yet).
 	static TalkArea Talker(WorldObjectId id, float x, string name, params Dialog[] dialogs)
 	{
 		foreach (Dialog d in dialogs) { Host.Fill(d); d.answers.ForEach(Host.Fill); }
-		return Place<TalkArea>(id, x, 2.11f, t => { t.talkerName = name; t.dialogs = dialogs.ToList(); t.questionMark = null; });
+		return Place<TalkArea>(id, x, t => { t.talkerName = name; t.dialogs = dialogs.ToList(); t.questionMark = null; });
 	}
+	static Dialog Say(string text, params DialogAnswer[] answers) { return new Dialog { text = text, answers = answers.ToList() }; }
 	static DialogAnswer A(DialogType type, int data = 0, string get = "", QuestId quest = QuestId.None, EnemyEnum enemy = EnemyEnum.NONE)
 	{
 		return new DialogAnswer { type = type, data = data, answerToGet = get, questId = quest, enemy = enemy };
 	}
-	static Dialog Say(string text, params DialogAnswer[] answers) { return new Dialog { text = text, answers = answers.ToList() }; }
 
+	const string Walk = "Joystick.Push 1 0", Back = "Joystick.Push -1 0", Stop = "Joystick.Release", Interact = "AreaManager.InteractWithActiveInteractable";
 	static Vector3 At() { return CharacterMovement.Instance.GetPosition(); }
-	static PersistenceData Saved() { return ES2.Load<PersistenceData>(Directory.GetFiles(Path.Combine(Play.DataPath, "saves"))[0]); }
 	static bool Loaded(string part) { return SceneManager.GetSceneByName(part).isLoaded; }
+	static PersistenceData Saved() { return ES2.Load<PersistenceData>(Directory.GetFiles(Path.Combine(Play.DataPath, "saves")).Single()); }
+	static Quest Quest(QuestId id) { return QuestManager.Instance.GetQuest(id); }
+	static Character Me { get { return Character.Instance; } }
 
 	[Fact]
-	public void JoystickWalksAndWorldPartsLoadAndUnload()
+	public void TheJoystickWalksThroughWorldPartsAndIntoARegion()
 	{
 		NewWorld();
-		Vector3 start = At();
-		Play.Taps("Joystick.Push 1 0", "Joystick.Release");
-		Assert.Equal(start.x + 3, At().x, 2);
-		Assert.True(Loaded("0.0"));
-		Assert.False(Loaded("1.1"));
-		Play.Taps("Joystick.Push 1 1", "wait 6", "Joystick.Release");
-		Console.WriteLine("at " + At() + " " + string.Join(",", WorldSceneLoader.WorldPartInScope));
-		Assert.True(Loaded("1.1"));
-		Play.Taps("Joystick.Push 1 1", "wait 20", "Joystick.Release");
-		Console.WriteLine("at " + At() + " " + string.Join(",", WorldSceneLoader.WorldPartInScope));
-		Assert.False(Loaded("0.0"));
-	}
-
-	[Fact]
-	public void EnteringARegionRecordsThePlaceShowsItsMessageAndSaves()
-	{
-		NewWorld();
-		Place<WorldPartCollision>(WorldObjectId.None, 0, 2.11f, w => { w.worldPartId = WorldPartId.Avan; w.WorldPartName = "Avan"; }, "WorldPart");
-		string screen = Play.Taps("Joystick.Push 1 0", "Joystick.Release", "screen");
-		Assert.True(Character.Instance.HaveVisitedPlace(WorldPartId.Avan));
+		Region(WorldPartId.Avan, 0);
+		string screen = Play.Taps(Walk, Stop, "screen");
+		Assert.Equal(-0.42f, At().x, 2);
 		Assert.Contains("HUDMessageQueue/MessageBox/Message: Entered Avan", screen);
+		Assert.True(Me.HaveVisitedPlace(WorldPartId.Avan));
 		Assert.Contains(WorldPartId.Avan, Saved().placesVisited);
+		Assert.True(Loaded("0.0"));
+		Assert.Equal(0, Me.fogOfWarData[8 * 64 + 7]); // the map's fog cleared where the player walked
+		Play.Taps("Joystick.Push 1 1", "wait 6", Stop);
+		Assert.Equal(new[] { "0.0", "0.1", "1.0", "1.1" }, WorldSceneLoader.WorldPartInScope.OrderBy(x => x).ToArray());
+		Assert.True(Loaded("1.1"));
+		Play.Taps("Joystick.Push 1 1", "wait 20", Stop);
+		Assert.False(Loaded("0.0"));
+		Assert.True(Loaded("1.1"));
 	}
 
 	[Fact]
 	public void WalkingIntoAnAreaMakesItActiveAndInteractRunsIt()
 	{
 		NewWorld();
-		TalkArea guard = Place<TalkArea>(WorldObjectId.PackageGuard, 0, 2.11f, t => { t.talkerName = "Guard"; t.defaultDialog = new() { "Move along." }; t.questionMark = null; });
-		Play.Taps("Joystick.Push 1 0", "Joystick.Release");
+		TalkArea guard = Place<TalkArea>(WorldObjectId.PackageGuard, 0, t => { t.talkerName = "Guard"; t.defaultDialog = new() { "Move along." }; t.questionMark = null; });
+		string screen = Play.Taps(Walk, Stop, "screen");
 		Assert.Same(guard, AreaManager.Instance.GetActiveInteractable());
-		Assert.Contains("Hud/interactButton/Label: Interact", Play.Screen());
-		Assert.Contains("Hud/overLayText: Guard", Play.Screen());
-		string screen = Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 2", "screen");
-		Console.WriteLine(screen);
+		Assert.Contains("Hud/interactButton/Label: Interact", screen);
+		Assert.Contains("Hud/overLayText: Guard", screen);
+		screen = Play.Taps(Interact, "wait 1", "screen");
 		Assert.Contains("DialogView/Sprite/Name: Guard", screen);
 		Assert.Contains("DialogView/questText: \"Move along.\"", screen);
-		Play.Taps("tap CloseButton", "wait 1");
+		Play.Taps("tap CloseButton", Back, Stop);
 		Assert.False(ViewManager.Instance.IsActive(ViewType.Dialog));
-		Play.Taps("Joystick.Push -1 0", "Joystick.Release");
 		Assert.Null(AreaManager.Instance.GetActiveInteractable());
+		Assert.False(Hud.Instance.interactButton.activeSelf);
 	}
 
 	[Fact]
 	public void TalkingOpensTheDialogAndTheAnswersRunTheirActions()
 	{
 		NewWorld();
-		Character.Instance.SetHealthTo(10); // wounded in a fight
+		Me.SetHealthTo(10); // wounded in a fight
 		Talker(WorldObjectId.DeputyMaria, 0, "Maria", Say("Hello @. What do you need?", A(DialogType.Heal, get: "There you go."),
 			A(DialogType.WorldEventAccept, (int)WorldEventId.BuryMedallion), A(DialogType.AddWorldInformation, 5), A(DialogType.ExitDialog)));
-		string screen = Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "screen");
+		string screen = Play.Taps(Walk, Stop, Interact, "wait 2", "screen");
 		Assert.Contains("DialogView/Sprite/Name: Maria", screen);
 		Assert.Contains("DialogView/questText: \"Hello Mira. What do you need?\"", screen);
 		Assert.Contains("DialogView/Option1: Heal", screen);
 		Assert.Contains("DialogView/Option4: Let me think about it ...", screen);
 		Assert.Contains("DialogView/questText: \"There you go.\"", Play.Taps("tap Option1", "wait 1", "screen"));
-		Assert.Equal(Character.Instance.MaxHealth, (int)Character.Instance.Health);
-		Play.Taps("tap CloseButton", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option2", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option3");
-		Assert.Equal(WorldEventStatus.Yes, Character.Instance.GetWorldEventStatus(WorldEventId.BuryMedallion));
-		Assert.True(Character.Instance.HasWorldInformation(5));
-		Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option4");
+		Assert.Equal(Me.MaxHealth, (int)Me.Health);
+		Play.Taps("tap CloseButton", Interact, "wait 2", "tap Option2", Interact, "wait 2", "tap Option3");
+		Assert.Equal(WorldEventStatus.Yes, Me.GetWorldEventStatus(WorldEventId.BuryMedallion));
+		Assert.True(Me.HasWorldInformation(5));
+		Play.Taps(Interact, "wait 2", "tap Option4");
 		Assert.False(ViewManager.Instance.IsActive(ViewType.Dialog));
 
-		// A shopkeeper shows the wares of its shop; a guard's challenge starts the fight.
-		TalkArea shop = Talker(WorldObjectId.AvanHealingShop, 3, "Tsisana", Say("Potions!", A(DialogType.EnterShop), A(DialogType.Fight, enemy: EnemyEnum.STARTINGRAT)));
-		Host.Fill(Host.Child(shop, "Shop").AddComponent<ShopArea>());
-		Console.WriteLine(Play.Taps("Joystick.Push 1 0", "Joystick.Release"));//, "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "wait 1"));
-		//Assert.True(ViewManager.Instance.IsActive(ViewType.Shop));
-		Console.WriteLine(Play.Taps("ShopView.CloseShop", "AreaManager.InteractWithActiveInteractable", "wait 2", "screen", "tap Option2", "wait 3"));
+		// A shopkeeper shows the wares of its shop; a challenge starts the fight.
+		TalkArea keeper = Talker(WorldObjectId.AvanHealingShop, 3, "Tsisana", Say("Potions!", A(DialogType.EnterShop, get: "Come again!"), A(DialogType.Fight, enemy: EnemyEnum.STARTINGRAT)));
+		Host.Fill(Host.Child(keeper, "Shop").AddComponent<ShopArea>());
+		Play.Taps(Walk, Stop, Interact, "wait 2", "tap Option1");
+		Assert.True(ViewManager.Instance.IsActive(ViewType.Shop));
+		Assert.Contains("DialogView/questText: \"Come again!\"", Play.Taps("ShopView.CloseShop", "screen"));
+		Play.Taps("tap CloseButton", Interact, "wait 2", "tap Option2", "wait 2");
 		Assert.Equal(EnemyEnum.STARTINGRAT, GameInitilizer.Instance.GetCarryOverData().NextMonsterId);
 		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
 	}
@@ -132,34 +129,36 @@ public class WorldTests
 		NewWorld();
 		// Arja gives the quest; once it is on she jumps to her second line, where the medallions are handed in.
 		Dialog ask = Say("Find my four medallions.", A(DialogType.StartQuest, quest: QuestId.FindingTheMedallions));
-		ask.requirement.DisquActiveOrFinishedeQuest = QuestId.FindingTheMedallions;
-		ask.requirement.DisquActiveOrFinishJump = 2;
+		(ask.requirement.DisquActiveOrFinishedeQuest, ask.requirement.DisquActiveOrFinishJump) = (QuestId.FindingTheMedallions, 2);
 		Dialog handIn = Say("Do you have them?", A(DialogType.TalkInteraction));
-		handIn.answers[0].requirement.RequiredActiveQuest = QuestId.FindingTheMedallions;
-		handIn.answers[0].requirement.ReqActivePartId = 1003;
+		(handIn.answers[0].requirement.RequiredActiveQuest, handIn.answers[0].requirement.ReqActivePartId) = (QuestId.FindingTheMedallions, 1003);
 		Talker(WorldObjectId.ArjaMedallions, 0, "Arja", ask, handIn);
 		Talker(WorldObjectId.None, 3, "Stash", Say("Medallions lie here.", A(DialogType.AddWorldInformation, 6), A(DialogType.AddWorldInformation, 7),
 			A(DialogType.AddWorldInformation, 8), A(DialogType.AddWorldInformation, 9)));
 		Talker(WorldObjectId.NoneImportant, 6, "Grave", Say("Bury the medallions?", A(DialogType.WorldEventAccept, (int)WorldEventId.BuryMedallion)));
-		Quest quest = QuestManager.Instance.GetQuest(QuestId.FindingTheMedallions);
+		Quest quest = Quest(QuestId.FindingTheMedallions);
 
-		Console.WriteLine(Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "screen"));
+		Assert.Contains("Message: New Quest! | Finding The Medallions", Play.Taps(Walk, Stop, Interact, "wait 2", "tap Option1", "screen"));
 		Assert.True(quest.IsQuestPartActive(1002));
-		Play.Taps("Joystick.Push 1 0", "Joystick.Release");
-		for (int i = 0; i < 4; i++) Console.WriteLine(Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option" + (i + 1), "wait 1"));
+		Play.Taps(Walk, Stop);
+		for (int i = 1; i <= 4; i++) Play.Taps(Interact, "wait 2", "tap Option" + i, "wait 1");
 		Assert.True(quest.IsQuestPartFinished(1002));
-		Assert.True(quest.IsQuestPartActive(1003));
 		string log = Play.Taps("Hud.ShowQuestLog", "tap Button", "screen");
-		Console.WriteLine(log);
-		int gold = Character.Instance.Gold, xp = Character.Instance.Xp;
-		Console.WriteLine(Play.Taps("VampireView.ClickClose", "Joystick.Push -1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "screen"));
-		Assert.True(quest.IsQuestPartFinished(1003));
-		Assert.Equal((gold + 25, xp + 600), ((int)Character.Instance.Gold, (int)Character.Instance.Xp));
-		Console.WriteLine(Play.Taps("Joystick.Push 1 0", "wait 1", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "screen"));
+		Assert.Contains("questPartView/questGrid/QuestPrefab(Clone)/Title: Finding The Medallions", log);
+		Assert.Contains("questPartView/headerLabel: =Finding The Medallions=", log);
+		Assert.Contains("questPartView/descriptionLabel: -Return to Arja with the Medallions.", log);
+
+		int gold = Me.Gold, xp = Me.Xp;
+		Assert.Contains("Message: Finding The Medallions | Quest Updated!", Play.Taps("VampireView.ClickClose", Back, Stop, Interact, "wait 2", "tap Option1", "screen"));
+		Assert.Equal((gold + 25, xp + 600), ((int)Me.Gold, (int)Me.Xp));
+		Assert.True(quest.IsQuestPartActive(1004));
+		Play.Taps(Walk, "wait 1", Stop, Interact, "wait 2", "tap Option1");
 		Assert.True(quest.IsFinished());
 		Assert.True(quest.IsQuestPartSkipped(1005));
-		Assert.Equal((gold + 25, xp + 1100), ((int)Character.Instance.Gold, (int)Character.Instance.Xp));
-		Console.WriteLine(Play.Taps("Hud.ShowQuestLog", "QuestPartView.PressDone", "tap Button", "screen"));
+		Assert.Equal((gold + 25, xp + 1100), ((int)Me.Gold, (int)Me.Xp));
+		log = Play.Taps("Hud.ShowQuestLog", "QuestPartView.PressDone", "tap Button", "screen");
+		Assert.Contains("questPartView/completedQuestsLabel: Completed quests: 1", log);
+		Assert.Contains("questPartView/descriptionLabel: -[s]Place the Medallions in the family grave.", log);
 	}
 
 	[Fact]
@@ -167,24 +166,246 @@ public class WorldTests
 	{
 		NewWorld();
 		Talker(WorldObjectId.ArjaMedallions, 0, "Arja", Say("Find my four medallions.", A(DialogType.StartQuest, quest: QuestId.FindingTheMedallions)));
-		Place<WorldPartCollision>(WorldObjectId.None, 3, 2.11f, w => { w.worldPartId = WorldPartId.Avan; w.WorldPartName = "Avan"; }, "WorldPart");
-		Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "Joystick.Push 1 0", "Joystick.Release");
-		string map = Play.Taps("Hud.ShowMap", "screen");
-		Console.WriteLine(map);
-		MapView view = ViewManager.Instance.mapView; Console.WriteLine(view.gameObject.activeInHierarchy + " " + QuestManager.Instance.GetQuest(QuestId.FindingTheMedallions).IsActive() + " " + view.locations.transform.childCount + " " + view.locations.transform.Find("FindingTheMedallions").gameObject.activeSelf);
+		Region(WorldPartId.Avan, 3);
+		string map = Play.Taps(Walk, Stop, Interact, "wait 2", "tap Option1", Walk, Stop, "Hud.ShowMap", "screen");
+		Transform places = ViewManager.Instance.mapView.locations.transform;
 		Assert.Contains("MapView/locations/FindingTheMedallions/questLabel: Finding The Medallions", map);
 		Assert.DoesNotContain("questLabel: The First Recruit", map);
-		Assert.True(view.locations.transform.Find("Avan/visited").gameObject.activeSelf);
-		Assert.True(view.locations.transform.Find("Kamengrad/notvisited").gameObject.activeSelf);
+		Assert.True(places.Find("Avan/visited").gameObject.activeSelf);
+		Assert.True(places.Find("Kamengrad/notvisited").gameObject.activeSelf);
 
-		UICamera.lastWorldPosition = new Vector3(1, 1); // where the finger touched the map
-		Console.WriteLine(Play.Taps("MapView.mapClicked", "MapView.Close", "wait 1"));
-		Assert.Equal(new Vector2(1, 1), Character.Instance.customMarkerPosition);
+		UICamera.lastWorldPosition = new Vector3(1, 1); // where the finger touches the map
+		Play.Taps("MapView.mapClicked", "MapView.Close");
+		Assert.Equal(new Vector2(1, 1), Me.customMarkerPosition);
 		Transform arrow = Hud.Instance.MiniMap.transform.Find("WaypointArrow");
 		Assert.True(arrow.gameObject.activeSelf);
-		Console.WriteLine(arrow.eulerAngles + " " + arrow.position);
-		Play.Taps("Hud.ShowMap", "tap marker", "MapView.Close", "wait 1");
-		Assert.Equal(Vector2.zero, Character.Instance.customMarkerPosition);
+		Assert.Equal(315, arrow.eulerAngles.z, 0); // up and to the right of the player
+		Play.Taps("Hud.ShowMap", "tap marker", "MapView.Close");
+		Assert.Equal(Vector2.zero, Me.customMarkerPosition);
 		Assert.False(arrow.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void FastTravelTakesTheCharacterToATownVisited()
+	{
+		NewWorld();
+		Region(WorldPartId.Kamengrad, 0);
+		Place<ShopArea>(WorldObjectId.KamengradPotionShop, 3, s => s.specialItems = new[] { (int)GameConstants.TravelPotionId });
+		Play.Taps(Walk, Stop, Walk, Stop, Interact, "ShopView.SetFilterPotions", "tap \"Bat Travel Potion\"", "ShopView.Buy", "ShopView.CloseShop",
+			"Hud.ShowVampireView", "tap \"Bat Travel Potion UsableItem\"", "CompareItemsView.Drink");
+		TravelView travel = ViewManager.Instance.travelView;
+		Assert.Equal((true, false, true), (travel.travelToKamengrad.activeSelf, travel.travelToEasthaven.activeSelf, travel.window.activeSelf));
+		Play.Taps("TravelView.TravelToKamengrad", "wait 10");
+		Assert.Equal(new Vector3(0, 120), At());
+		Assert.True(Loaded("0.3"));
+		Assert.False(Loaded("0.0"));
+		Assert.Equal(WorldPartId.Kamengrad, CharacterMovement.Instance.GetCurrenWorldPartId());
+		Assert.False(ViewManager.Instance.IsActive(ViewType.Travel));
+		Assert.DoesNotContain(CharacterInventory.Instance.GetItems(), x => x.ID == GameConstants.TravelPotionId);
+	}
+
+	[Fact]
+	public void ATreasureChestGivesItsGoldOrShardsOnce()
+	{
+		NewWorld();
+		Action<TreasureChest> chest(int info) => c => { c.WorldInformationId = info; c.ChestType = ChestType.Small; c.gameObject.AddComponent<SpriteRenderer>(); };
+		Place(WorldObjectId.None, 0, chest(1000));
+		Place(WorldObjectId.NoneImportant, 3, chest(2000));
+		int gold = Me.Gold;
+		string screen = Play.Taps(Walk, Stop, Interact, "screen");
+		Assert.Contains("HUDMessageQueue/MessageBox/Message: Chest opened", screen);
+		Assert.Contains("HUDMessageQueue/MessageBox/Gold: +50 Gold", screen);
+		Assert.False(Hud.Instance.interactButton.activeSelf);
+		Play.Tap(Interact);
+		Assert.Equal(gold + 50, (int)Me.Gold);
+		Assert.Contains("HUDMessageQueue/MessageBox/Shards: +5 Dark Shards", Play.Taps(Walk, Stop, Interact, Interact, "screen"));
+		Assert.Equal(5, (int)Me.DarkShards);
+		Assert.Equal(new[] { 1000, 2000 }, Saved().worldInformation.Select(x => x.Id));
+	}
+
+	[Fact]
+	public void ATimedChestOpensAndWaitsForItsPeriod()
+	{
+		NewWorld();
+		// A rank chest of the circle of blood: the player takes an online name first (the online window).
+		Play.Taps("OnlineManager.toggleChatWindow", "OnlineManager.chatTermsAccept", "UIInput.Set Vlad", "ChangeNameUI.okClicked", "wait 1", "OnlineManager.toggleChatWindow");
+		Place<ChestArea>(WorldObjectId.None, 0, c => { (c.chestID, c.resetEachXHours, c.areaName, c.rankLevelRequired, c.goldReward) = (1, 24, "Blood Chest", 50, 300); c.gameObject.AddComponent<SpriteRenderer>(); });
+		int gold = Me.Gold;
+		Assert.Contains("ChestView/canOpenText: Claim your reward!", Play.Taps(Walk, Stop, Interact, "wait 1", "screen"));
+		Assert.Contains("HUDMessageQueue/MessageBox/Message: Chest reward!", Play.Taps("ChestView.OpenChest", "screen"));
+		Assert.Equal(gold + 300, (int)Me.Gold);
+		Assert.Contains("ChestView/chestText: 24 hours until chest reset!", Play.Taps(Interact, "wait 1", "screen"));
+		Play.Tap("ChestView.OpenChest");
+		Assert.Equal(gold + 300, (int)Me.Gold);
+	}
+
+	[Fact]
+	public void AHiddenPillarWakesWhenStoodByAndStartsItsFight()
+	{
+		NewWorld();
+		HiddenPillarArea hidden = Place<HiddenPillarArea>(WorldObjectId.Pillar1, 0, p => p.pillarWorldEvent = WorldEventId.ShowPillar1, "DynamicInteractable");
+		hidden.pillar.AddComponent<BoxCollider2D>();
+		Assert.Contains("Hud/overLayText: Eram quod es, eris quod sum", Play.Taps(Walk, Stop, "wait 6", "screen"));
+		Assert.True(Me.HasWorldEvent(WorldEventId.ShowPillar1));
+		Assert.True(hidden.pillar.activeSelf);
+		Assert.True(hidden.system.isPlaying);
+		Play.Tap("wait 6");
+		Assert.Equal(EnemyEnum.PILLARGUARD_1, GameInitilizer.Instance.GetCarryOverData().NextMonsterId);
+		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void AWorldEventAreaAddsItsEventAndTheMapTutorialShowsOnceAndClosesWithTheMap()
+	{
+		NewWorld();
+		Place<WorldEventArea>(WorldObjectId.None, 0, e => (e.WorldEventIdToGet, e.WorldEventStatus) = (WorldEventId.BuryMedallion, WorldEventStatus.No), "DynamicInteractable");
+		Place<TutorialStartArea>(WorldObjectId.NoneImportant, 3, tag: "DynamicInteractable");
+		Play.Taps(Walk, Stop);
+		Assert.Equal(WorldEventStatus.No, Me.GetWorldEventStatus(WorldEventId.BuryMedallion));
+		Play.Taps(Walk, Stop);
+		Assert.Equal("MapTutorial(Clone)", TutorialManager.Instance.activeTutorial.name);
+		Assert.False(CharacterMovement.Instance.leftJoystick.gameObject.activeSelf);
+		Play.Taps("Hud.ShowMap", "MapView.Close");
+		Assert.True(TutorialManager.Instance.activeTutorial == null);
+		Assert.True(CharacterMovement.Instance.leftJoystick.gameObject.activeSelf);
+		Play.Taps(Back, Stop, Walk, Stop);
+		Assert.True(TutorialManager.Instance.activeTutorial == null);
+	}
+
+	[Fact]
+	public void DailyBrutalsShowInTheirViewAndANewDayBringsANewOneAndTheChestItsReward()
+	{
+		NewWorld();
+		Assert.Contains("BrutalsView/levelRequirement: Requires Level 25", Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "screen"));
+		Play.Tap("BrutalsView.PressedClose");
+		// Many fights later: level 25, and a week of daily brutals killed, the last one yesterday.
+		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(25));
+		BrutalStatus brutals = Me.brutalStatus;
+		int today = (int)(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 86400000L);
+		(brutals.CurrentStreak, brutals.CollectRewardAt, brutals.HasKilledDailyMonster, brutals.DayForBrutalMonster) = (7, 7, true, today - 1);
+		string screen = Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "wait 1", "screen");
+		Assert.Equal((today, false), ((int)brutals.DayForBrutalMonster, (bool)brutals.HasKilledDailyMonster));
+		Assert.Contains("BrutalsView/streakLabel: 7", screen);
+		Assert.Contains("BrutalsView/currentBrutalDescription: " + brutals.NameDailyMonster + " |  | Last seen: | ", screen);
+		int gold = Me.Gold;
+		Assert.Contains("BrutalsView/shard/Amount: +120", Play.Taps("BrutalsView.OpenChest", "screen"));
+		Assert.Equal(120, (int)Me.DarkShards);
+		Assert.True(Me.Gold >= gold + 1000);
+		Assert.Equal(14, (int)brutals.CollectRewardAt);
+	}
+
+	// The rules under the jobs, in the world as the editor's play button starts it (a new tester).
+	static QuestCheck Talk(WorldObjectId who) { return new QuestCheck { TalkerId = who }; }
+	static QuestCheck Kill(EnemyEnum monster) { return new QuestCheck { MonsterKilledId = { (int)monster } }; }
+	static QuestCheck Travel(WorldPartId place) { return new QuestCheck { worldPartId = place }; }
+
+	[Fact]
+	public void TheMainStoryMovesOnOnlyOnTheMatchingTalkKillAndTravelChecks()
+	{
+		Play.Start("mainscene");
+		Quest story = Quest(QuestId.MainQuest);
+		story.StartQuest();
+		int gold = Me.Gold;
+		var steps = new (QuestCheck check, int active)[] { (Talk(WorldObjectId.FirstSava), 100), (Talk(WorldObjectId.CaptainAngmar), 101),
+			(Kill(EnemyEnum.RAT_WILD_1), 101), (Kill(EnemyEnum.STARTINGRAT), 102), (Talk(WorldObjectId.FirstSava), 103), (Kill(EnemyEnum.BEAST_SAVAQUEST), 104),
+			(Talk(WorldObjectId.FirstSava), 105), (Talk(WorldObjectId.CaptainAngmar), 110), (Talk(WorldObjectId.BecomeVampireWell), 111),
+			(Talk(WorldObjectId.FirstBloodBody), 112), (Travel(WorldPartId.Kamengrad), 112), (Travel(WorldPartId.Avan), 113),
+			// the four fires are one step: each is done on its own, the story goes on when all are
+			(Talk(WorldObjectId.SecondInCommandArchil), 114), (Talk(WorldObjectId.AvanFireWest), 114), (Talk(WorldObjectId.AvanFireNorth), 116),
+			(Talk(WorldObjectId.AvanFireEast), 116), (Talk(WorldObjectId.AvanFireSouth), 118) };
+		foreach (var (check, active) in steps)
+		{
+			QuestManager.Instance.QuestFinsihedCheckMany(check);
+			Assert.True(story.IsQuestPartActive(active), active + " after " + check.TalkerId + check.worldPartId + check.MonsterKilledId.FirstOrDefault());
+		}
+		Assert.True(story.IsQuestPartFinished(115) && story.IsQuestPartFinished(117));
+		Assert.Equal(gold + 35 + 75, (int)Me.Gold);
+		Assert.Equal(25 + 45 + 4 * 15, (int)Me.Xp);
+	}
+
+	[Fact]
+	public void InformationPartsCountTheirCategoryAndEventPartsTheirStatusAndOneChoiceSkipsTheOther()
+	{
+		Play.Start("mainscene");
+		Quest medallions = Quest(QuestId.FindingTheMedallions);
+		medallions.StartQuest();
+		foreach (int info in new[] { 10, 6, 7, 8 }) Me.AddWorldInformation(WorldInformationManager.Instance.GetWorldInformation(info));
+		QuestPart find = QuestManager.Instance.GetQuestPart(1002);
+		Assert.Equal("-Find the four lost Medallions in North Kaarja Battlegrounds. (3/4)\n", find.GetUnderProgressText());
+		Me.AddWorldInformation(WorldInformationManager.Instance.GetWorldInformation(9));
+		Assert.True(medallions.IsQuestPartFinished(1002));
+		QuestManager.Instance.QuestFinsihedCheckMany(Talk(WorldObjectId.ArjaMedallions));
+		int gold = Me.Gold;
+		Me.AddEvent(new WorldEvent(WorldEventId.BuryMedallion, WorldEventStatus.No));
+		Assert.True(medallions.IsFinished());
+		Assert.True(medallions.IsQuestPartSkipped(1004) && !medallions.IsQuestPartSkipped(1005));
+		Assert.Equal(gold + 300, (int)Me.Gold);
+		medallions.StartQuest();
+		Assert.False(medallions.IsActive());
+	}
+
+	[Fact]
+	public void DialogRequirementsPickTheLineTheAnswersAndWhetherToTalk()
+	{
+		Play.Start("mainscene");
+		Dialog known = Say("Welcome back, friend.");
+		(known.requirement.ReqWorldInformation, known.requirement.ReqWorldInformationJump) = (6, 2);
+		Dialog stranger = Say("Who are you?", A(DialogType.ExitDialog), A(DialogType.WorldEventAccept, (int)WorldEventId.BuryMedallion));
+		(stranger.answers[1].requirement.ReqWorldEventIdQuest, stranger.answers[1].requirement.reqWorldEventStatus) = (WorldEventId.ShowPillar1, WorldEventStatus.Yes);
+		Talker(WorldObjectId.ArjaMedallions, 0, "Arja", known, stranger);
+		Dialog onlyOnQuest = Say("The fields are full of farmers.");
+		onlyOnQuest.requirement.RequiredActiveQuest = QuestId.KillingSolidersOutsideVampireVillage;
+		Talker(WorldObjectId.DeputyMaria, 3, "Maria", onlyOnQuest);
+
+		string screen = Play.Taps(Walk, Stop, Interact, "wait 2", "screen");
+		Assert.Contains("DialogView/questText: \"Who are you?\"", screen);
+		Assert.DoesNotContain("DialogView/Option2", screen);
+		Me.AddEvent(new WorldEvent(WorldEventId.ShowPillar1, WorldEventStatus.No));
+		Assert.DoesNotContain("DialogView/Option2", Play.Taps("tap Option1", Interact, "wait 2", "screen"));
+		Me.AddEvent(new WorldEvent(WorldEventId.ShowPillar1, WorldEventStatus.Yes));
+		Assert.Contains("DialogView/Option2: Yes", Play.Taps("tap Option1", Interact, "wait 2", "screen"));
+		Me.AddWorldInformation(WorldInformationManager.Instance.GetWorldInformation(6));
+		Assert.Contains("DialogView/questText: \"Welcome back, friend.\"", Play.Taps("tap Option1", Interact, "wait 2", "screen"));
+
+		Play.Taps("tap CloseButton", Walk, Stop);
+		Assert.False(Hud.Instance.interactButton.activeSelf);
+		Quest(QuestId.KillingSolidersOutsideVampireVillage).StartQuest();
+		Play.Taps(Back, Stop, Walk, Stop);
+		Assert.True(Hud.Instance.interactButton.activeSelf);
+	}
+
+	[Fact]
+	public void WorldInformationIsFoundByIdCategoryAndFightAndOnlyChestInformationOpensAChest()
+	{
+		Play.Start("mainscene");
+		WorldInformationManager world = WorldInformationManager.Instance;
+		Assert.Equal(new[] { 6, 7, 8, 9 }, world.GetWorldInformation(WorldInformationCategory.Medallion).Select(x => (int)x.Id));
+		Assert.Equal(WorldInformationCategory.KilledSpiritBrothers, world.GetWorldInformation(WorldInformationId.PaperWork3).Category);
+		Assert.Null(world.GetWorldInformation(WorldInformationId.None));
+		Assert.Equal(29, (int)world.GetWorldInformationFromFight(EnemyEnum.SPIRIT_BROTHER2).Id);
+		Assert.Equal(81, (int)world.GetWorldInformationFromFight(EnemyEnum.RATTREEMONSTER).Id);
+		Assert.Null(world.GetWorldInformationFromFight(EnemyEnum.STARTINGRAT));
+		Place<TreasureChest>(WorldObjectId.None, 0, c => { c.WorldInformationId = 6; c.gameObject.AddComponent<SpriteRenderer>(); });
+		int gold = Me.Gold;
+		Play.Taps(Walk, Stop, Interact);
+		Assert.Equal(gold, (int)Me.Gold);
+		Assert.False(Me.HasWorldInformation(6));
+	}
+
+	[Fact]
+	public void AMissedDailyBrutalEndsTheStreakOnTheNextDayAndTheSameDayKeepsTheBrutal()
+	{
+		NewWorld(); // the server's clock answers a signed-in player
+		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(25));
+		BrutalStatus brutals = Me.brutalStatus;
+		int today = (int)(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 86400000L);
+		(brutals.CurrentStreak, brutals.CollectRewardAt, brutals.HasKilledDailyMonster, brutals.DayForBrutalMonster) = (3, 7, false, today - 1);
+		DailyBrutalsManager.Instance.CheckForDailyBrutalReset(() => { });
+		Play.Tap("wait 1");
+		Assert.Equal((0, 7, today), ((int)brutals.CurrentStreak, (int)brutals.CollectRewardAt, (int)brutals.DayForBrutalMonster));
+		(string name, int monster) = (brutals.NameDailyMonster, brutals.DailyMonsterId);
+		DailyBrutalsManager.Instance.CheckForDailyBrutalReset(() => { });
+		Play.Tap("wait 1");
+		Assert.Equal((name, monster), (brutals.NameDailyMonster, (int)brutals.DailyMonsterId));
 	}
 }

@@ -15,7 +15,7 @@ public class View : MonoBehaviour {
 	}
 	
 	public virtual void Close(){
-        MonoSingleton<ViewManager>.Instance.HideViewOnTop();
+        MonoSingleton<ViewManager>.Instance.HideView(this, true);
 		if (MonoSingleton<ViewManager>.Instance.ViewCount() == 0){
 			MonoSingleton<Hud>.Instance.ToogleButtons(true);
 		}

@@ -48,7 +48,7 @@ public static partial class SceneTable
 		log.activeQuestButton = null;
 
 		WorldMap(hud, views.mapView);
-		Travel(views.travelView);
+		WorldTravel(views.travelView);
 
 		// Daily brutals: the week's seven trophies (dark, lit) and the chest's coin and shard rewards.
 		BrutalsView brutals = views.BrutalsView;
@@ -107,7 +107,7 @@ public static partial class SceneTable
 	}
 
 	// Fast travel: the bat flies to the town's point; the smoke prefab holds its two particle systems.
-	static void Travel(TravelView t)
+	static void WorldTravel(TravelView t)
 	{
 		t.AvanTravelPoint.position = new Vector3(40f, 40f);
 		t.KamengradTravelPoint.position = new Vector3(0f, 120f);

@@ -308,7 +308,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void FleeThatFailsLosesTheFight()
+	public void FleeThatFailsLosesTheFightAndTheRecruiterHelps()
 	{
 		NewCharacter(1);
 		MeetAWildMonster();
@@ -316,7 +316,7 @@ public class BattleTests
 		Assert.Equal("mainscene", Scene());
 		Assert.False((bool)GameInitilizer.Instance.GetCarryOverData().DidFlee);
 		Assert.False((bool)GameInitilizer.Instance.GetCarryOverData().HasWon);
-		System.IO.File.WriteAllText("/tmp/battle/flee.txt", Play.Taps("screen", "wait 5", "screen"));
+		Assert.Contains("DialogView/questText: \"To hard battle eh?", Play.Screen()); // a new recruit's defeat at home
 	}
 
 	// Walking to and fro in a forest full of wolves until one comes.

@@ -54,17 +54,24 @@ public class ItemsTests
 		Play.Tap("wait 1");
 	}
 
-	// A fight where the player stands, played to its end (a dual strike when there is focus for it, else a strike; on a
-	// combo turn each hand's first attack); back in the world (its part holding the area again) the victory view closed.
-	static void WinFight(EnemyEnum enemy, WorldObjectId id = WorldObjectId.RatTree)
+	// The Rusty Axe bought at the village store and taken in the right hand; the rolls seeded.
+	static void ArmWithTheAxe()
 	{
-		Place<FightArea>(id, a => a.monsters.Add(new MonsterContainer { id = enemy, monsterRequirment = new DialogRequirement() }));
-		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "wait 5");
+		UnityEngine.Random.InitState(4);
+		H.initDeterministicRandomFromLong(4);
+		Shop("Rusty Axe");
+		Play.Taps("ShopView.CloseShop", "Hud.ShowVampireView", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "VampireView.ClickClose");
+	}
+
+	// A fight played to its end (a dual strike when there is focus for it, else a strike; on a combo turn each hand's
+	// first attack); back in the world (its part holding the area again) the victory view closed.
+	static void FightToTheEnd(Action placeAgain)
+	{
 		for (BattleControllerSingleplayer b; (b = Play.Find<BattleControllerSingleplayer>()) != null;)
 			if (b.currentTurnIsQueueTurn) Play.Taps("tap HH_RIGHT_1", "tap HH_LEFT_1", "tap goButton", "wait 12");
 			else Play.Taps(b.playerData.Focus >= 20 ? "tap dualStrikeButton" : "tap strikeButton", "wait 10");
 		Play.Tap("wait 3");
-		Place<FightArea>(id);
+		placeAgain();
 		Play.Taps("wait 25", "VictoryView.PressCloseButton");
 	}
 
@@ -178,11 +185,11 @@ public class ItemsTests
 	public void SkillsAndAbilitiesSpendTheNewLevelsPointsAndRespecGivesThemBack()
 	{
 		NewCharacter();
-		UnityEngine.Random.InitState(4);
-		H.initDeterministicRandomFromLong(4);
-		Shop("Rusty Axe");
-		Play.Taps("ShopView.CloseShop", "Hud.ShowVampireView", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "VampireView.ClickClose");
-		WinFight(EnemyEnum.LEPRICONXP);
+		ArmWithTheAxe();
+		Action dragonling = () => Place<FightArea>(WorldObjectId.RatTree, a => a.monsters.Add(new MonsterContainer { id = EnemyEnum.LEPRICONXP, monsterRequirment = new DialogRequirement() }));
+		dragonling();
+		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "wait 5");
+		FightToTheEnd(dragonling);
 		Assert.Equal(2, (int)Me.Level);
 		Assert.Contains("skillPartView/unUsedSkillPoints: 4", Play.Taps("Hud.GoToLevelupView", "screen"));
 		string skill = Play.Taps("SkillPartView.ToogleTreeDarkness", "tap LesserHealth", "SkillPartView.UpgradeSkill", "screen");
@@ -211,19 +218,19 @@ public class ItemsTests
 	}
 
 	[Fact]
-	public void MightScratch()
+	public void PillarFightWonGivesAMightThatCanBeActivated()
 	{
 		NewCharacter();
-		UnityEngine.Random.InitState(4);
-		H.initDeterministicRandomFromLong(4);
-		Shop("Rusty Axe");
-		Play.Taps("ShopView.CloseShop", "Hud.ShowVampireView", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "VampireView.ClickClose");
-		Place<HiddenPillarArea>(WorldObjectId.Pillar1, a => { a.pillarWorldEvent = WorldEventId.ShowPillar1; a.pillar.AddComponent<BoxCollider2D>(); }, "DynamicInteractable");
-		string s = Play.Taps("wait 14", "screen");
-		for (BattleControllerSingleplayer b; (b = Play.Find<BattleControllerSingleplayer>()) != null;)
-			if (b.currentTurnIsQueueTurn) s += Play.Taps("tap HH_RIGHT_1", "tap HH_LEFT_1", "tap goButton", "wait 12");
-			else s += Play.Taps(b.playerData.Focus >= 20 ? "tap dualStrikeButton" : "tap strikeButton", "wait 10", "screen");
-		s += Play.Taps("wait 3", "eval inv", "screen");
-		System.IO.File.WriteAllText("/tmp/items-run/out.txt", s);
+		ArmWithTheAxe();
+		// The sacred bush circle: standing in it shows the pillar, whose guard fights.
+		Action circle = () => Place<HiddenPillarArea>(WorldObjectId.Pillar1, a => { a.pillarWorldEvent = WorldEventId.ShowPillar1; a.pillar.AddComponent<BoxCollider2D>(); }, "DynamicInteractable");
+		circle();
+		Play.Tap("wait 14");
+		Assert.Equal("Pillarguard 1", (string)Play.Find<BattleControllerSingleplayer>().enemyController.enemyData.Name);
+		FightToTheEnd(circle);
+		Assert.Equal(1, (int)Me.abilityManager.GetAbility(AbilityId.Revitalize).Points);
+		string might = Play.Taps("Hud.ShowVampireView", "VampireView.ClickAbility", "AbilityPartView.ToggleTreeMight", "tap Revitalize", "AbilityPartView.ActiveMight", "screen");
+		Assert.Equal((int)AbilityId.Revitalize, (int)Me.ActiveMightId);
+		Assert.Contains("MightButton/Revitalize/Points: ACTIVE", might);
 	}
 }

@@ -19,10 +19,9 @@ public class SavesScratch
 		GameObject go = Host.Inactive(Host.SceneObject("store", typeof(BoxCollider2D)));
 		ShopArea area = go.AddComponent<ShopArea>(); Host.Fill(area); area.id = WorldObjectId.VampireStoreOwner; area.specialItems = new[] { 5, 5 };
 		go.tag = "CityInteractable"; go.GetComponent<BoxCollider2D>().isTrigger = true; go.transform.position = Play.Find<CharacterMovement>().transform.position; go.SetActive(true);
-		o.WriteLine(Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "tap \"Rusty Axe\"", "ShopView.Buy", "tap \"Rusty Axe\"", "ShopView.Buy"));
-		o.WriteLine(Play.Taps("ShopView.SetSellList", "tap \"Rusty Axe\"", "ShopView.Sell", "ShopView.CloseShop"));
-		UnityEngine.Object.Destroy(go);
-		o.WriteLine(Play.Taps("Hud.ShowVampireView", "screen", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "VampireView.ClickClose"));
+		o.WriteLine(Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "tap \"Rusty Axe\"", "ShopView.Buy", "ShopView.CloseShop"));
+		o.WriteLine(Play.Taps("Hud.ShowVampireView", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "drag \"Linen Shirt ChestArmor\" Backpack1", "VampireView.ClickClose"));
+		o.WriteLine(Play.Taps("AreaManager.InteractWithActiveInteractable", "ShopView.SetSellList", "tap \"Linen Shirt\"", "screen", "ShopView.Sell", "ShopView.CloseShop", "screen"));
 		o.WriteLine(string.Join(",", CharacterInventory.Instance.GetItems().Select(i => i.ID + " " + i.Name + " " + Character.Instance.characterEquipment.GetSlotEquipedTo(i))));
 	}
 }

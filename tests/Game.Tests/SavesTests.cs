@@ -72,18 +72,16 @@ public class SavesTests
 	public void WhatChangesInPlayIsSavedWhereItChangesAndIsThereAfterARestart()
 	{
 		NewCharacter();
-		// The village store: buy two axes, sell one, close (saved).
-		GameObject store = Place<ShopArea>(WorldObjectId.VampireStoreOwner, a => a.specialItems = new[] { 5, 5 }).gameObject;
-		Play.Taps("AreaManager.InteractWithActiveInteractable", "tap \"Rusty Axe\"", "ShopView.Buy", "tap \"Rusty Axe\"", "ShopView.Buy");
-		int bought = Character.Instance.Gold;
-		Play.Taps("ShopView.SetSellList", "tap \"Rusty Axe\"", "ShopView.Sell", "ShopView.CloseShop");
-		int gold = Character.Instance.Gold;
-		Assert.True(gold > bought);
-		Assert.Equal(gold, Saved().Gold);
-		Object.Destroy(store);
-		// The axe in the right hand, the vampire view closed (saved).
-		Play.Taps("Hud.ShowVampireView", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "VampireView.ClickClose");
+		// Buy an axe at the village store; in the vampire view put it in the right hand and take the shirt off (saved on close).
+		Place<ShopArea>(WorldObjectId.VampireStoreOwner, a => a.specialItems = new[] { 5 });
+		Play.Taps("AreaManager.InteractWithActiveInteractable", "tap \"Rusty Axe\"", "ShopView.Buy", "ShopView.CloseShop",
+			"Hud.ShowVampireView", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "drag \"Linen Shirt ChestArmor\" Backpack1", "VampireView.ClickClose");
 		Assert.Contains(Saved().inventoryItems, i => i.Id == 5 && i.equipiedSlot == (int)ItemSlotType.HandRight);
+		// Sell the shirt (saved when the shop closes).
+		int before = Character.Instance.Gold;
+		Play.Taps("AreaManager.InteractWithActiveInteractable", "ShopView.SetSellList", "tap \"Linen Shirt\"", "ShopView.Sell", "ShopView.CloseShop");
+		int gold = Character.Instance.Gold;
+		Assert.Equal((before + 1, gold), (gold, Saved().Gold));
 		// Deputy Maria gives the package quest, and takes the package (its part finished, saved).
 		Dialog ask = new Dialog { text = "Take this package.", answers = { new DialogAnswer { type = DialogType.StartQuest, questId = QuestId.PackageForGrandma } } };
 		ask.requirement.DisquActiveOrFinishedeQuest = QuestId.PackageForGrandma;

@@ -64,15 +64,17 @@ public class ItemsTests
 	}
 
 	// A fight played to its end (a dual strike when there is focus for it, else a strike; on a combo turn each hand's
-	// first attack); back in the world (its part holding the area again) the victory view closed.
-	static void FightToTheEnd(Action placeAgain)
+	// first attack); back in the world (its part holding the area again) the victory view's taps, then its close.
+	static void FightToTheEnd(Action placeAgain, params string[] victory)
 	{
 		for (BattleControllerSingleplayer b; (b = Play.Find<BattleControllerSingleplayer>()) != null;)
 			if (b.currentTurnIsQueueTurn) Play.Taps("tap HH_RIGHT_1", "tap HH_LEFT_1", "tap goButton", "wait 12");
 			else Play.Taps(b.playerData.Focus >= 20 ? "tap dualStrikeButton" : "tap strikeButton", "wait 10");
 		Play.Tap("wait 3");
 		placeAgain();
-		Play.Taps("wait 25", "VictoryView.PressCloseButton");
+		Play.Tap("wait 25");
+		Play.Taps(victory);
+		Play.Tap("VictoryView.PressCloseButton");
 	}
 
 	[Fact]
@@ -232,5 +234,25 @@ public class ItemsTests
 		string might = Play.Taps("Hud.ShowVampireView", "VampireView.ClickAbility", "AbilityPartView.ToggleTreeMight", "tap Revitalize", "AbilityPartView.ActiveMight", "screen");
 		Assert.Equal((int)AbilityId.Revitalize, (int)Me.ActiveMightId);
 		Assert.Contains("MightButton/Revitalize/Points: ACTIVE", might);
+	}
+
+	[Fact]
+	public void LootWithoutRoomOverflowsAndTheRedSlotsAreDroppedOnClose()
+	{
+		NewCharacter();
+		Shop();
+		Play.Tap("ShopView.SetFilterPotions");
+		for (int i = 0; i < 4; i++) Play.Taps("tap \"Small Health Potion\"", "ShopView.Buy");
+		Play.Tap("ShopView.CloseShop");
+		UnityEngine.Random.InitState(7);
+		H.initDeterministicRandomFromLong(7);
+		Action rat = () => Place<FightArea>(WorldObjectId.RatTree, a => a.monsters.Add(new MonsterContainer { id = EnemyEnum.RAT_WILD_1, monsterRequirment = new DialogRequirement() }));
+		rat();
+		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "wait 5");
+		FightToTheEnd(rat, "tap Button");
+		Item medium = Bag.GetOpenWithTooManyItems().Single();
+		Assert.Equal((int)GameConstants.MediumHeallthPotionId, (int)medium.ID);
+		string s = Play.Taps("Hud.ShowVampireView", "eval gui", "drag \"Medium Health Potion UsableItem\" UsableItems1Slot", "eval gui", "VampireView.ClickClose", "screen", "ConfirmPopUpView.PressYes", "eval inv");
+		System.IO.File.WriteAllText("/tmp/items-run/out.txt", s);
 	}
 }

@@ -80,8 +80,7 @@ public class SavesTests
 		// Sell the shirt (saved when the shop closes).
 		int before = Character.Instance.Gold;
 		Play.Taps("AreaManager.InteractWithActiveInteractable", "ShopView.SetSellList", "tap \"Linen Shirt\"", "ShopView.Sell", "ShopView.CloseShop");
-		int gold = Character.Instance.Gold;
-		Assert.Equal((before + 1, gold), (gold, Saved().Gold));
+		Assert.Equal((before + 1, before + 1), ((int)Character.Instance.Gold, Saved().Gold));
 		// Deputy Maria gives the package quest, and takes the package (its part finished, saved).
 		Dialog ask = new Dialog { text = "Take this package.", answers = { new DialogAnswer { type = DialogType.StartQuest, questId = QuestId.PackageForGrandma } } };
 		ask.requirement.DisquActiveOrFinishedeQuest = QuestId.PackageForGrandma;
@@ -91,6 +90,7 @@ public class SavesTests
 		Place<TalkArea>(WorldObjectId.DeputyMaria, t => { t.talkerName = "Maria"; t.dialogs = new() { ask, handIn }; t.questionMark = null; });
 		Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "wait 1", "AreaManager.InteractWithActiveInteractable", "wait 2", "tap Option1", "wait 1");
 		Assert.Contains(Saved().quests, q => q.QuestPartId == 151 && q.QuestStatus == (int)QuestStatus.Finished);
+		int gold = Character.Instance.Gold; // with the quest's reward
 
 		Restart();
 		Play.Taps("StartScreenController.slotClicked Slot0", "wait 10");

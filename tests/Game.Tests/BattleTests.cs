@@ -84,7 +84,7 @@ public class BattleTests
 
 	// Mira armed, at the level the ability asks for, the ability learned in the ability view, facing a dragonling (of half
 	// her level): strikes until there is focus for the ability, then its button on the abilities tab.
-	static Ability UseAbility(AbilityId id, bool vampire = false)
+	static void UseAbility(AbilityId id, bool vampire = false)
 	{
 		NewCharacter();
 		if (vampire) BecomeVampire();
@@ -96,7 +96,6 @@ public class BattleTests
 		Fight(EnemyEnum.LEPRICONGOLD);
 		while (Player().Focus < ability.FocusCost) Play.Taps("tap strikeButton", "wait 10");
 		Play.Taps("tap abilitiesButton", "tap " + id);
-		return ability;
 	}
 
 	// The story's first defeat: the Witchmaster cannot be fled from, and Mira wakes up a vampire.
@@ -129,7 +128,7 @@ public class BattleTests
 		var dialog = Filled(new Dialog { text = "Your coins or your life!" });
 		dialog.answers.Add(Filled(new DialogAnswer { buttonAnswer = "Let's fight", type = DialogType.Fight, enemy = EnemyEnum.SOLDIER_WILD_1 }));
 		talker.dialogs.Add(dialog);
-		Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3");
+		WalkInAndInteract();
 		Assert.Contains("Let's fight", Play.Screen());
 		Play.Taps("tap Option1", "wait 5");
 		Assert.Equal("BattleScene", Scene());
@@ -204,15 +203,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void BatSwarmHurtsTheEnemyOverFiveTurns()
-	{
-		UseAbility(AbilityId.BatSwarm);
-		Assert.Contains("Bat Swarm", Play.Taps("wait 1", "screen"));
-		Assert.Contains(Enemy().dots, d => d is DOTBatSwarm);
-	}
-
-	[Fact]
-	public void FractureThrowsTheWeaponAndReducesArmor()
+	public void FractureReducesTheEnemysArmor()
 	{
 		UseAbility(AbilityId.Fracture);
 		Assert.Contains("Armor reduced by", Play.Taps("wait 2", "screen"));
@@ -226,14 +217,6 @@ public class BattleTests
 		int health = Enemy().Health;
 		Assert.Contains(" DARK", Play.Taps("wait 2", "screen"));
 		Assert.True(Enemy().Health < health);
-	}
-
-	[Fact]
-	public void FortifyRaisesArmorForSomeTurns()
-	{
-		UseAbility(AbilityId.Fortify);
-		Assert.Contains("Armor +", Play.Taps("wait 1", "screen"));
-		Assert.Contains(Player().dots, d => d is IncreaseArmorEffect);
 	}
 
 	[Fact]
@@ -265,10 +248,11 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void EffectsOverTurnsTickEachTurn()
+	public void BatSwarmHurtsTheEnemyEachTurn()
 	{
 		UseAbility(AbilityId.BatSwarm);
-		Play.Tap("wait 12");
+		Assert.Contains("Bat Swarm", Play.Taps("wait 1", "screen"));
+		Play.Tap("wait 11");
 		var swarm = (DOTBatSwarm)Enemy().dots.Single(d => d is DOTBatSwarm);
 		int turns = swarm.turnsLeft, health = Enemy().Health;
 		Play.Taps("tap goButton", "wait 12");
@@ -283,7 +267,7 @@ public class BattleTests
 		NewCharacter();
 		Fight();
 		while (!Battle().currentTurnIsQueueTurn) Play.Taps("tap strikeButton", "wait 10");
-		int focus = Player().Focus, health = Enemy().Health;
+		int health = Enemy().Health;
 		Play.Taps("tap abilitiesButton", "tap Sharpen", "tap Sharpen", "tap Sharpen");
 		Assert.Equal(3, Battle().actsQueuePlayer.Count);
 		Assert.Contains("NOT ENOUGH FOCUS!", Play.Taps("tap Sharpen", "screen"));
@@ -428,7 +412,8 @@ public class BattleTests
 	public void FortifyArmorLastsItsTurnsThenIsGone()
 	{
 		UseAbility(AbilityId.Fortify);
-		Play.Tap("wait 12");
+		Assert.Contains("Armor +", Play.Taps("wait 1", "screen"));
+		Play.Tap("wait 11");
 		var fortify = (IncreaseArmorEffect)Player().dots.Single(d => d is IncreaseArmorEffect);
 		Assert.All(Player().GetResistances(), r => Assert.Equal((int)fortify.increaseBy, (int)r.Offset));
 		for (int turn = 0; turn < fortify.overTurns && Player().dots.Count > 0; turn++) Play.Taps("tap goButton", "wait 12");
@@ -438,6 +423,7 @@ public class BattleTests
 
 	// The rules under the fights, on a new run's fight data.
 	static AttackData Blow(DamageType type = DamageType.Slashing) { return new AttackData { damage = 100, damageType = type, isBlockable = true, isDodgeable = true }; }
+	static AttackData Crit(int critDamage) { return new AttackData { damage = 100, damageType = DamageType.Fire, critChance = 100, CriticalHitDamage = critDamage }; }
 
 	static EnemyData Foe()
 	{
@@ -476,19 +462,12 @@ public class BattleTests
 	public void CriticalHitMultipliesTheDamageButNeverLowersIt()
 	{
 		EnemyData foe = Foe();
-		AttackData crit = Blow(DamageType.Fire);
-		crit.critChance = 100;
-		crit.CriticalHitDamage = 150;
+		AttackData crit = Crit(150);
 		Assert.Equal(135, Hit(foe, crit));
 		Assert.True(crit.didCrit);
-		crit = Blow(DamageType.Fire);
-		crit.critChance = 100;
-		crit.CriticalHitDamage = 50;
-		Assert.Equal(90, Hit(foe, crit));
+		Assert.Equal(90, Hit(foe, Crit(50)));
 		foe.isCrittable = false;
-		crit = Blow(DamageType.Fire);
-		crit.critChance = 100;
-		crit.CriticalHitDamage = 150;
+		crit = Crit(150);
 		Assert.Equal(90, Hit(foe, crit));
 		Assert.False(crit.didCrit);
 	}

@@ -102,12 +102,12 @@ public class ItemsTests
 	}
 
 	[Fact]
-	public void InventoryEquipsComparesMovesDrinksAndHidesTheHelmet()
+	public void InventoryEquipsComparesMovesAndHidesTheHelmet()
 	{
 		NewCharacter();
 		OpenChest(1000, ChestType.Big);
 		Shop("Rusty Axe", "Iron Sword");
-		Play.Taps("ShopView.SetFilterPotions", "tap \"Small Health Potion\"", "ShopView.Buy", "ShopView.CloseShop", "Hud.ShowVampireView");
+		Play.Taps("ShopView.CloseShop", "Hud.ShowVampireView");
 		Play.Tap("drag \"Rusty Axe HandHeld\" WeaponRightSlot");
 		string compare = Play.Taps("tap \"Iron Sword HandHeld\"", "screen", "CompareItemsView.HidePopUps");
 		Assert.Contains("CompareItemsView/nameLabelLeft: [356A4C]Iron Sword[-]", compare);
@@ -121,9 +121,6 @@ public class ItemsTests
 		Assert.Contains("characterPartView/armorLabel: 2", sheet);
 		Assert.Contains("characterPartView/leftHandAttack: [356A4C]Iron Sword[-] | Dmg: 14-17", sheet);
 		Assert.Contains("characterPartView/weightLabel: 4/45", sheet);
-		Assert.Contains("drinkInfoLabel: HP: 50/50", Play.Taps("VampireView.ClickInventory", "tap \"Small Health Potion UsableItem\"", "screen", "CompareItemsView.Drink"));
-		Assert.False(Bag.HasItemWithId(GameConstants.SmallHealthPotionId));
-		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<GUIItem>(), g => g.Item.ID == GameConstants.SmallHealthPotionId);
 		// A helmet (bought with shards of a paid pack) can be hidden from the vampire view.
 		Play.Taps("VampireView.ClickClose", "Hud.ShowCosmeticsView", "CosmeticsView.PressMoreShards");
 		UnityEngine.Purchasing.CodelessIAPStoreListener.CompleteForTest(GameConstants.IAP_ID_SHARDS2, new UnityEngine.Purchasing.ProductMetadata("", "500 Dark Shards", "", "", 0));
@@ -252,7 +249,82 @@ public class ItemsTests
 		FightToTheEnd(rat, "tap Button");
 		Item medium = Bag.GetOpenWithTooManyItems().Single();
 		Assert.Equal((int)GameConstants.MediumHeallthPotionId, (int)medium.ID);
-		string s = Play.Taps("Hud.ShowVampireView", "eval gui", "drag \"Medium Health Potion UsableItem\" UsableItems1Slot", "eval gui", "VampireView.ClickClose", "screen", "ConfirmPopUpView.PressYes", "eval inv");
-		System.IO.File.WriteAllText("/tmp/items-run/out.txt", s);
+		Play.Tap("Hud.ShowVampireView");
+		Assert.Equal("Overflow1", UnityEngine.Object.FindObjectsOfType<GUIItem>().Single(g => g.Item == medium).transform.parent.name);
+		// The found potion kept in place of a small one, which goes to the red slot and is dropped on close.
+		Assert.Contains("Drop items in the red slots?", Play.Taps("drag \"Medium Health Potion UsableItem\" UsableItems1Slot", "VampireView.ClickClose", "screen", "ConfirmPopUpView.PressYes"));
+		Assert.Empty(Bag.GetOpenWithTooManyItems());
+		Assert.Equal(3, Bag.GetItems().Count(i => i.ID == GameConstants.SmallHealthPotionId));
+		Assert.Equal(ItemSlotType.UsableItem1, Me.characterEquipment.GetSlotEquipedTo(medium));
+		// Drunk from the inventory, it heals 39% of the max health.
+		Assert.Contains("drinkInfoLabel: HP: 17/50", Play.Taps("Hud.ShowVampireView", "tap \"Medium Health Potion UsableItem\"", "screen", "CompareItemsView.Drink"));
+		Assert.Equal(37, (int)Me.Health);
+		Assert.False(Bag.HasItem(medium));
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<GUIItem>(), g => g.Item == medium);
+	}
+
+	// The rules: a new game started in mainscene ("The tester"), items taken from the table as the game takes them.
+	static Item Table(int id) { return ItemRepository.Instance.GetItem(id); }
+
+	[Fact]
+	public void SetBonusesAddUpOnlyWithEnoughItemsOfTheSet()
+	{
+		Play.Start("mainscene");
+		CharacterEquipment eq = Me.characterEquipment;
+		eq.EquipItem(Table(294), ItemSlotType.FingerRight); // Dequan's ring: crit chance 4
+		Assert.Equal(2 + 4, Me.CriticalChance);
+		eq.EquipItem(Table(233), ItemSlotType.Neck); // amulet: crit damage 26; two of the set: crit chance 7
+		Assert.Equal(2 + 4 + 7, Me.CriticalChance);
+		Assert.Equal(150 + 26, Me.CriticalHitDamage);
+		eq.EquipItem(Table(244), ItemSlotType.Glove); // gloves: crit chance 4; all three: crit damage 65
+		Assert.Equal(2 + 4 + 4 + 7, Me.CriticalChance);
+		Assert.Equal(150 + 26 + 65, Me.CriticalHitDamage);
+		eq.EquipItem(Table(300), ItemSlotType.FingerLeft); // one of another set (max health 71): not its set bonus
+		Assert.Equal(50 + 71, Me.MaxHealth);
+	}
+
+	[Fact]
+	public void CostsAndSellValuesFollowLevelQualityAndBloodStones()
+	{
+		Play.Start("mainscene");
+		Assert.Equal(new[] { 4, 5, 8, 22, 28 }, new[] { 33, 118, 119, 144, 124 }.Select(id => (int)Table(id).Cost)); // potions by the level
+		Assert.Equal(0, Table(33).GetSellValue());
+		Assert.Equal(1, Table(5).GetSellValue()); // the least an item sells for
+		Item sword = Table(20);
+		Assert.Equal(147, (int)sword.Cost);
+		Assert.Equal(17, sword.GetSellValue());
+		sword.SetItemUpgrades(2, ItemQuality.Improved);
+		Assert.Equal(157 + 22, (int)sword.Cost); // 3.5% a stone, then 15% of the base for the quality
+		Assert.Equal(38, sword.Bonuses.Single(b => b.itemBonusType == ItemBonusType.MaxHealth && b.ItemQuality == ItemQuality.Improved).GetBonusValue());
+		Assert.Equal(147, (int)Table(20).Cost); // the table's item stays as it was
+	}
+
+	[Fact]
+	public void ForgeChanceFallsWithEachStoneAndQualityIsGatedByStonesAndResets()
+	{
+		Play.Start("mainscene");
+		ForgeManager forge = ForgeManager.Instance;
+		Assert.Equal(new[] { 70, 45, 1, 0 }, new[] { 0, 1, 9, 10 }.Select(n => forge.GetForgeChance(PrimaryType.HandHeld, n)));
+		Assert.Equal(new[] { 75, 60, 2, 0 }, new[] { 0, 1, 9, 10 }.Select(n => forge.GetForgeChance(PrimaryType.ChestArmor, n)));
+		Item full = Table(20);
+		full.SetItemUpgrades(10, ItemQuality.Basic);
+		Assert.False(forge.TryForgeItem(full));
+		Assert.Equal(160, forge.GetBloodStonesForMelting(PrimaryType.HandHeld, 10));
+		// Quality: after a reset, up to the quality of the reset, with the stones the next quality asks and its price.
+		Me.ResetCount = 1;
+		Me.AddBloodStones(10);
+		Item shirt = Me.characterEquipment.GetEquipedItem(ItemSlotType.Body);
+		shirt.SetItemUpgrades(2, ItemQuality.Basic);
+		ForgeView view = ViewManager.Instance.ForgeView;
+		ViewManager.Instance.ActivateView(ViewType.ForgeView);
+		forge.SelectItemForForgeing(shirt);
+		Assert.False(view.UpgradeItemQualityButton.GetComponent<UIButton>().isEnabled); // 3 stones needed
+		shirt.SetItemUpgrades(3, ItemQuality.Basic);
+		forge.SelectItemForForgeing(shirt);
+		Assert.True(view.UpgradeItemQualityButton.GetComponent<UIButton>().isEnabled);
+		Play.Tap("ForgeView.UpgradeQuality");
+		Assert.Equal(ItemQuality.Improved, shirt.Quality);
+		Assert.Equal(10 - 8, (int)Me.BloodStones);
+		Assert.False(view.UpgradeItemQualityButton.activeSelf); // Improved is the first reset's quality
 	}
 }

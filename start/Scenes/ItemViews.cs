@@ -1,5 +1,6 @@
 // mainscene's item and character views: the vampire view (its character preview, inventory slots and equipment
-// slots, cosmetic toggles, menu buttons, skill trees and ability buttons), the item prefab of the inventory grid.
+// slots, cosmetic toggles, menu buttons, skill trees and ability buttons) and its item prefab, the shop's list row and
+// panels, the HUD's crafting panel with its recipes, the forge's quality parts.
 // Widgets are added by hand, not through Host.Child's scripts: a script the table adds stands in for every
 // placeholder field of its type in the scene.
 using System.Linq;
@@ -72,7 +73,6 @@ public static partial class SceneTable
 		// Crafting (on the HUD, by its toggle button): three craft slots (the third unlocked by a skill), each with its
 		// time, finish-now (price) and pick-up buttons, and the recipes with their brewing times.
 		Hud hud = Object.FindObjectOfType<Hud>();
-		hud.CraftToggleButton.AddComponent<BrewToggleButton>();
 		GameObject craftingGo = Host.Inactive(Host.Child(hud.crafting, "CraftingManager"));
 		var crafting = craftingGo.AddComponent<CraftingManager>();
 		crafting.craftingParent = Host.Child(craftingGo, "CraftingParent");
@@ -103,6 +103,7 @@ public static partial class SceneTable
 		Host.Fill(crafting);
 		crafting.activeCraftingObject = null; // no slot chosen yet
 		craftingGo.SetActive(true);
+		hud.CraftToggleButton.AddComponent<BrewToggleButton>(); // knows the places with a brewing table
 		hud.CraftToggleButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(crafting.ToggleCrafting));
 
 		// The forge: the chosen item's quality frame and the quality upgrade button.

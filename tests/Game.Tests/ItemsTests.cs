@@ -42,14 +42,11 @@ public class ItemsTests
 		return area;
 	}
 
-	static void Interact() { Play.Tap("AreaManager.InteractWithActiveInteractable"); }
-
 	// Treasure chests of the world: gold (a TreasureChest world information), or dark shards (a DarkShardChest one).
 	static void OpenChest(int worldInformationId, ChestType type)
 	{
 		var chest = Place<TreasureChest>(set: c => { c.WorldInformationId = worldInformationId; c.ChestType = type; });
-		Play.Tap("wait 1");
-		Interact();
+		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable");
 		UnityEngine.Object.Destroy(chest.gameObject);
 		Play.Tap("wait 1");
 	}
@@ -61,6 +58,15 @@ public class ItemsTests
 		H.initDeterministicRandomFromLong(4);
 		Shop("Rusty Axe");
 		Play.Taps("ShopView.CloseShop", "Hud.ShowVampireView", "drag \"Rusty Axe HandHeld\" WeaponRightSlot", "VampireView.ClickClose");
+	}
+
+	// A fight area (its monster) where the player stands, placed; the fight started by Interact.
+	static Action Fight(EnemyEnum enemy)
+	{
+		Action place = () => Place<FightArea>(WorldObjectId.RatTree, a => a.monsters.Add(new MonsterContainer { id = enemy, monsterRequirment = new DialogRequirement() }));
+		place();
+		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "wait 5");
+		return place;
 	}
 
 	// A fight played to its end (a dual strike when there is focus for it, else a strike; on a combo turn each hand's
@@ -185,10 +191,7 @@ public class ItemsTests
 	{
 		NewCharacter();
 		ArmWithTheAxe();
-		Action dragonling = () => Place<FightArea>(WorldObjectId.RatTree, a => a.monsters.Add(new MonsterContainer { id = EnemyEnum.LEPRICONXP, monsterRequirment = new DialogRequirement() }));
-		dragonling();
-		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "wait 5");
-		FightToTheEnd(dragonling);
+		FightToTheEnd(Fight(EnemyEnum.LEPRICONXP));
 		Assert.Equal(2, (int)Me.Level);
 		Assert.Contains("skillPartView/unUsedSkillPoints: 4", Play.Taps("Hud.GoToLevelupView", "screen"));
 		string skill = Play.Taps("SkillPartView.ToogleTreeDarkness", "tap LesserHealth", "SkillPartView.UpgradeSkill", "screen");
@@ -243,10 +246,7 @@ public class ItemsTests
 		Play.Tap("ShopView.CloseShop");
 		UnityEngine.Random.InitState(7);
 		H.initDeterministicRandomFromLong(7);
-		Action rat = () => Place<FightArea>(WorldObjectId.RatTree, a => a.monsters.Add(new MonsterContainer { id = EnemyEnum.RAT_WILD_1, monsterRequirment = new DialogRequirement() }));
-		rat();
-		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "wait 5");
-		FightToTheEnd(rat, "tap Button");
+		FightToTheEnd(Fight(EnemyEnum.RAT_WILD_1), "tap Button"); // its loot: a medium potion
 		Item medium = Bag.GetOpenWithTooManyItems().Single();
 		Assert.Equal((int)GameConstants.MediumHeallthPotionId, (int)medium.ID);
 		Play.Tap("Hud.ShowVampireView");
@@ -310,7 +310,8 @@ public class ItemsTests
 		full.SetItemUpgrades(10, ItemQuality.Basic);
 		Assert.False(forge.TryForgeItem(full));
 		Assert.Equal(160, forge.GetBloodStonesForMelting(PrimaryType.HandHeld, 10));
-		// Quality: after a reset, up to the quality of the reset, with the stones the next quality asks and its price.
+		// Quality, for a character after its first reset: up to the reset's quality, with the stones the next quality
+		// asks and its price.
 		Me.ResetCount = 1;
 		Me.AddBloodStones(10);
 		Item shirt = Me.characterEquipment.GetEquipedItem(ItemSlotType.Body);

@@ -15,9 +15,7 @@ public class BattleTests
 	// Mira, a new character, in the world (title screen, terms, creation, the intro skipped); the rolls seeded.
 	static void NewCharacter(int seed = 1)
 	{
-		Play.Start();
-		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 5", "UIInput.Set Mira", "tap isFemale",
-			"CreateCharacterController.NextButtonClicked", "CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 3");
+		Play.NewCharacter();
 		Random.InitState(seed);
 		H.initDeterministicRandomFromLong(seed);
 	}
@@ -68,10 +66,10 @@ public class BattleTests
 		FightArea(enemy);
 	}
 
-	// The Rusty Axe bought (10 of Mira's 25 gold) and taken in the right hand, as the shop and the inventory do it.
-	static void Arm()
+	// A weapon (the Rusty Axe) bought (10 of Mira's 25 gold) and taken in the right hand, as the shop and the inventory do it.
+	static void Arm(int id = 5)
 	{
-		Item axe = ItemRepository.Instance.GetItem(5);
+		Item axe = ItemRepository.Instance.GetItem(id);
 		Assert.True(CharacterInventory.Instance.TryBuyItem(axe));
 		Character.Instance.characterEquipment.EquipItem(axe, ItemSlotType.HandRight);
 	}
@@ -180,6 +178,18 @@ public class BattleTests
 		Assert.Equal(10, (int)Player().Focus);
 		Play.Tap("wait 10");
 		Assert.True(Enemy().Health < 25);
+	}
+
+	[Fact]
+	public void ThrownAxeHitsAndLeavesTheHandItsFists()
+	{
+		NewCharacter();
+		Arm(6); // the Throwing Axe
+		Fight();
+		Assert.Contains("HH_RIGHT_1: Throw - 10 Focus", Play.Screen());
+		Play.Taps("tap HH_RIGHT_1", "wait 10");
+		Assert.True(Enemy().Health < 25);
+		Assert.Contains("HH_RIGHT_1: Punch - 10 Focus", Play.Screen());
 	}
 
 	[Fact]

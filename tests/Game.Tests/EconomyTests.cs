@@ -10,12 +10,7 @@ using Xunit;
 public class EconomyTests
 {
 	// A new character (Mira) through the title screen, character creation and the skipped intro, in mainscene.
-	static void NewCharacter()
-	{
-		Play.Start();
-		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 5", "UIInput.Set Mira", "tap isFemale",
-			"CreateCharacterController.NextButtonClicked", "CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 3");
-	}
+	static void NewCharacter() { Play.NewCharacter(); }
 
 	// An area as a world part's scene held it (script and fields, id, tag, a 2x2 trigger), `dx` right of the player.
 	static T Place<T>(WorldObjectId id, float dx, Action<T> set = null) where T : AreaInteractable

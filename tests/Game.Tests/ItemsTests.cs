@@ -11,12 +11,7 @@ public class ItemsTests
 	static CharacterInventory Bag { get { return CharacterInventory.Instance; } }
 
 	// Mira, a new character, in the world (title screen, terms, creation, the intro skipped).
-	static void NewCharacter()
-	{
-		Play.Start();
-		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 5", "UIInput.Set Mira", "tap isFemale",
-			"CreateCharacterController.NextButtonClicked", "CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 3");
-	}
+	static void NewCharacter() { Play.NewCharacter(); }
 
 	// The village store (an axe, a sword, small potions) where the player stands; its buy taps for each name given.
 	static void Shop(params string[] buy)

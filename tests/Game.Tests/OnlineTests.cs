@@ -11,12 +11,7 @@ public class OnlineTests
 	const string RivalJson = "{\"level\":3,\"onlineName\":\"Rival\",\"characterName\":\"Ann\",\"isFemale\":true,\"equippedItems\":{\"2\":1,\"4\":3,\"3\":2}}";
 
 	// A new character (Bob) in the world.
-	static void NewCharacter()
-	{
-		Play.Start();
-		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 3", "UIInput.Set Bob", "tap isMale",
-			"CreateCharacterController.NextButtonClicked", "CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 3");
-	}
+	static void NewCharacter() { Play.NewCharacter("Bob", "isMale"); }
 
 	// The online window opened (a new character unless `newCharacter` is false), its rules accepted and `mpName` given.
 	static OnlineManager Online(string mpName = "Vlad", bool newCharacter = true)

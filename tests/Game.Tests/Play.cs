@@ -31,6 +31,16 @@ public static class Play
 		return Screen();
 	}
 
+	// A new player from the title screen into the world: terms, a character (name, gender, lineage), the intro skipped.
+	public static void NewCharacter(string name = "Mira", string gender = "isFemale", bool nextLineage = false)
+	{
+		Start();
+		Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 5", "UIInput.Set " + name, "tap " + gender,
+			"CreateCharacterController.NextButtonClicked");
+		if (nextLineage) Tap("LineageSelector.changeToNext");
+		Taps("CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 5");
+	}
+
 	// One tap as the start takes it (Type.Method args, wait N, screen); returns what the game printed.
 	public static string Tap(string line) { return global::Taps.Run(line); }
 	public static string Taps(params string[] lines) { return string.Concat(lines.Select(Tap)); }

@@ -8,13 +8,7 @@ using Xunit;
 public class SavesTests
 {
 	// A new user's first run: title screen, terms, a new character (Bob, male, the second lineage), the intro skipped, play until saved.
-	static void NewCharacter()
-	{
-		Play.Start();
-		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 3", "UIInput.Set Bob",
-			"tap isMale", "CreateCharacterController.NextButtonClicked", "LineageSelector.changeToNext",
-			"CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 5");
-	}
+	static void NewCharacter() { Play.NewCharacter("Bob", "isMale", nextLineage: true); }
 
 	// The same install started again, its start button pressed: the title screen with the saved slots.
 	static string Restart()

@@ -10,12 +10,7 @@ using Xunit;
 public class WorldTests
 {
 	// A new character (Mira) through the title screen, character creation and the skipped intro, in mainscene at (-3.42, 2.11).
-	static void NewWorld()
-	{
-		Play.Start();
-		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 5", "UIInput.Set Mira", "tap isFemale",
-			"CreateCharacterController.NextButtonClicked", "CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 3");
-	}
+	static void NewWorld() { Play.NewCharacter(); }
 
 	// An area at (x, 2.11) as a world part's scene held it: its script with its fields, id, tag and a 1.8 x 1.8 trigger.
 	// A push of the joystick to the right walks the player 3 units: into the area at 0, then 3, 6, ...

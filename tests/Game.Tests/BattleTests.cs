@@ -181,13 +181,16 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void ThrownAxeHitsAndLeavesTheHandItsFists()
+	public void ThrownAxeHitsOnceAndLeavesTheHandItsFists()
 	{
 		NewCharacter();
-		Arm(6); // the Throwing Axe
+		Arm(499); // the Throwing Axe
 		Fight();
+		while (!Battle().currentTurnIsQueueTurn) Play.Taps("tap goButton", "wait 8");
 		Assert.Contains("HH_RIGHT_1: Throw - 10 Focus", Play.Screen());
-		Play.Taps("tap HH_RIGHT_1", "wait 10");
+		Assert.Contains("CANNOT DO THAT!", Play.Taps("tap HH_RIGHT_1", "tap HH_RIGHT_1", "screen"));
+		Assert.Single(Battle().actsQueuePlayer);
+		Play.Taps("tap goButton", "wait 12");
 		Assert.True(Enemy().Health < 25);
 		Assert.Contains("HH_RIGHT_1: Punch - 10 Focus", Play.Screen());
 	}
@@ -344,9 +347,9 @@ public class BattleTests
 		NewCharacter(3);
 		Fight();
 		FightToTheEnd();
-		Assert.Contains("VictoryView/1/Label: [E5E5E5]Rusty Axe[-]", Play.Taps("wait 20", "screen"));
+		Assert.Contains("VictoryView/1/Label: [E5E5E5]Rat Tooth Necklace[-]", Play.Taps("wait 20", "screen"));
 		Play.Taps("tap Button", "VictoryView.PressCloseButton");
-		Assert.Contains(CharacterInventory.Instance.GetItems(), i => i.Name == "Rusty Axe");
+		Assert.Contains(CharacterInventory.Instance.GetItems(), i => i.Name == "Rat Tooth Necklace");
 	}
 
 	[Fact]

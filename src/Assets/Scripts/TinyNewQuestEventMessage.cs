@@ -1,16 +1,13 @@
 using System.Collections.Generic;
 using TinyMessenger;
 
-// Sent when parts of a quest were finished.
+// Sent when a quest starts or parts of it are finished.
 public class TinyNewQuestEventMessage : TinyMessageBase
 {
 	public TinyNewQuestEventMessage(QuestId questId, List<QuestPart> finishedParts) : base(null)
 	{
 		QuestId = questId;
-		FinishedParts = finishedParts;
 	}
 
 	public QuestId QuestId { get; private set; }
-
-	public List<QuestPart> FinishedParts { get; private set; }
 }

@@ -4,31 +4,31 @@ using System;
 [Serializable]
 public class PersistenceItem
 {
-    public int Id { get; set; }
+	public int Id { get; set; }
 
-    public int InventorySlotPlace { get; set; }
+	public int InventorySlotPlace { get; set; }
 
-    public int equipiedSlot { get; set; }
+	public int equipiedSlot { get; set; }
 
-    public int Quality { get; set; }
+	public int Quality { get; set; }
 
-    public int bloodStones { get; set; }
+	public int bloodStones { get; set; }
 
-    //Place in the saved list
-    public int Index { get; set; }
+	//Place in the saved list
+	public int Index { get; set; }
 
-    public PersistenceItem()
-    {
-    }
+	public PersistenceItem()
+	{
+	}
 
-    public PersistenceItem(Item item, int slot)
-    {
-        Id = item.ID;
-        InventorySlotPlace = item.InventorySlotPlace;
-        CharacterEquipment equipment = Singleton<Character>.Instance.characterEquipment;
-        equipiedSlot = equipment == null ? 0 : (int)equipment.GetSlotEquipedTo(item);
-        Quality = (int)item.Quality;
-        bloodStones = item.BloodStones;
-        Index = slot;
-    }
+	public PersistenceItem(Item item, int slot)
+	{
+		Id = item.ID;
+		InventorySlotPlace = item.InventorySlotPlace;
+		CharacterEquipment equipment = Singleton<Character>.Instance.characterEquipment;
+		equipiedSlot = equipment == null ? 0 : (int)equipment.GetSlotEquipedTo(item);
+		Quality = (int)item.Quality;
+		bloodStones = item.BloodStones;
+		Index = slot;
+	}
 }

@@ -5,16 +5,16 @@ using System.Collections.Generic;
 [Serializable]
 public class PersistenceStore
 {
-    public int storeId { get; set; }
+	public int storeId { get; set; }
 
-    public List<PersistenceItem> items { get; set; }
+	public List<PersistenceItem> items { get; set; }
 
-    public int lastLevelChange { get; set; }
+	public int lastLevelChange { get; set; }
 
-    public int lastQuestChange { get; set; }
+	public int lastQuestChange { get; set; }
 
-    public PersistenceStore()
-    {
-        items = new List<PersistenceItem>();
-    }
+	public PersistenceStore()
+	{
+		items = new List<PersistenceItem>();
+	}
 }

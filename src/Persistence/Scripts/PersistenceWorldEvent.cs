@@ -4,17 +4,17 @@ using System;
 [Serializable]
 public class PersistenceWorldEvent
 {
-    public int Id { get; set; }
+	public int Id { get; set; }
 
-    public WorldEventStatus Status { get; set; }
+	public WorldEventStatus Status { get; set; }
 
-    public PersistenceWorldEvent()
-    {
-    }
+	public PersistenceWorldEvent()
+	{
+	}
 
-    public PersistenceWorldEvent(int id, WorldEventStatus status)
-    {
-        Id = id;
-        Status = status;
-    }
+	public PersistenceWorldEvent(int id, WorldEventStatus status)
+	{
+		Id = id;
+		Status = status;
+	}
 }

@@ -4,14 +4,14 @@ using System;
 [Serializable]
 public class PersistenceWorldInformation
 {
-    public int Id { get; set; }
+	public int Id { get; set; }
 
-    public PersistenceWorldInformation()
-    {
-    }
+	public PersistenceWorldInformation()
+	{
+	}
 
-    public PersistenceWorldInformation(int id)
-    {
-        Id = id;
-    }
+	public PersistenceWorldInformation(int id)
+	{
+		Id = id;
+	}
 }

@@ -12,8 +12,6 @@ public class HandHeldGUIElements : MonoBehaviour
     [HideInInspector]
     public BattleAct defaultBattleAct;
     [HideInInspector]
-    public List<BattleAct> battleActs = new List<BattleAct>();
-    [HideInInspector]
     public bool isPrimaryHand;
 
     // Called when one of the weapon action buttons is clicked (set by PlayerController.InitController).
@@ -30,7 +28,6 @@ public class HandHeldGUIElements : MonoBehaviour
             DestroyImmediate(go);
         }
         created.Clear();
-        battleActs.Clear();
 
         HandHeld weapon = handHeld != null && handHeld.defaultAction != null ? handHeld : GetFists();
         string side = inHand == HeldInHand.Left ? "LEFT" : "RIGHT";
@@ -52,7 +49,6 @@ public class HandHeldGUIElements : MonoBehaviour
                     actionClicked(act, button);
                 }
             });
-            battleActs.Add(act);
         }
     }
 

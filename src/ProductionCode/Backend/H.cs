@@ -191,20 +191,16 @@ public static class H
 
     public static float GetJsonFloat(JSONObject data, string key, float defaultValue)
     {
-        if (!data.HasField(key) || data[key].IsNull)
-        {
-            return defaultValue;
-        }
-        JSONObject field = data[key];
-        float value;
-        if (field.IsString)
-        {
-            return float.TryParse(field.str, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
-        }
-        return field.f;
+        return (float)GetJsonNumber(data, key, defaultValue);
     }
 
     public static int GetJsonInt(JSONObject data, string key, int defaultValue)
+    {
+        return (int)Math.Round(GetJsonNumber(data, key, defaultValue));
+    }
+
+    // A number field, or one written as text; whole numbers stay exact (item ids pass 2^24).
+    static double GetJsonNumber(JSONObject data, string key, double defaultValue)
     {
         if (!data.HasField(key) || data[key].IsNull)
         {
@@ -214,9 +210,9 @@ public static class H
         double value;
         if (field.IsString)
         {
-            return double.TryParse(field.str, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? (int)Math.Round(value) : defaultValue;
+            return double.TryParse(field.str, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
         }
-        return (int)Math.Round(field.n);
+        return field.n;
     }
 
     // Keeps letters, digits and underscores: for names used as keys.

@@ -32,6 +32,14 @@ public static partial class SceneTable
 		return ui;
 	}
 
+	// A view's character preview, which sets itself up for the player when shown.
+	static void Preview(CharacterAppearanceController preview)
+	{
+		preview.gameObject.AddComponent<GenderMainSwitch>();
+		preview.gameObject.AddComponent<Animator>();
+		preview.gameObject.AddComponent<CharacterAppearenceActivator>().characterAppearanceController = preview;
+	}
+
 	// `count` children of `parent`, named name0, name1, ..., each holding `script`.
 	static T[] Children<T>(UnityEngine.Object parent, string name, int count) where T : Component
 	{

@@ -14,10 +14,7 @@ public static partial class SceneTable
 		CosmeticsView c = vm.CosmeticView;
 		IAPView iap = vm.IapView;
 
-		// The preview sets itself up for the player when shown.
-		c.characterAppearanceController.gameObject.AddComponent<GenderMainSwitch>();
-		c.characterAppearanceController.gameObject.AddComponent<Animator>();
-		c.characterAppearanceController.gameObject.AddComponent<CharacterAppearenceActivator>().characterAppearanceController = c.characterAppearanceController;
+		Preview(c.characterAppearanceController);
 		c.grid.transform.SetParent(c.scrollView.transform, false);
 		// One cosmetic of the list (kept in a hidden holder as the prefab): price, name, picture, the dummies of colour items,
 		// the helmet's bonus and the wings' bonus marks; pressing it previews the cosmetic.

@@ -13,11 +13,7 @@ public static partial class SceneTable
 	{
 		ViewManager views = Object.FindObjectOfType<ViewManager>();
 		VampireView v = views.vampireView;
-		// The character preview sets itself up for the player when shown.
-		CharacterAppearanceController preview = v.characterAppearanceController;
-		preview.gameObject.AddComponent<GenderMainSwitch>();
-		preview.gameObject.AddComponent<Animator>();
-		preview.gameObject.AddComponent<CharacterAppearenceActivator>().characterAppearanceController = preview;
+		Preview(v.characterAppearanceController);
 		v.helmetToggle.onChange.Add(new EventDelegate(v.ToogleDisplayHelmet)); // hides the helmet
 		foreach (UIButton b in new[] { v.inventory, v.character, v.bloodlines, v.abilites, v.quests }) ItemWidget<UILabel>(b, "Label");
 		// The cosmetics panel (shown instead of the grid) holds the cosmetic toggles.

@@ -1,7 +1,6 @@
-// CharacterCreateScreen: CreateCharacterController, the character's appearance (a male and a female head, each
-// with its hair, head shape, eyes, nose and lips), the lineage selector (one child a lineage), BasicUI.
+// CharacterCreateScreen: CreateCharacterController, the character's appearance (its hair, head shape, eyes, nose and
+// lips, each a male and a female kind), the lineage selector (one child a lineage), BasicUI.
 using System;
-using System.Linq;
 using UnityEngine;
 
 public static partial class SceneTable
@@ -26,21 +25,19 @@ public static partial class SceneTable
 		UnityEngine.Object.DestroyImmediate(a.leftHandCharacterActions.gameObject); // no hand-held actions shown here
 		UnityEngine.Object.DestroyImmediate(a.rightHandCharacterActions.gameObject);
 		a.gameObject.AddComponent<GenderMainSwitch>();
-		var head = Host.Child(a, "Head", typeof(GenderChild)).GetComponent<GenderChild>();
-		var parts = new AppearanceCustomization[2][];
-		foreach (bool female in new[] { false, true })
+		GameObject head = Host.Child(a, "Head");
+		Func<Type, AppearanceCustomization[]> both = t => // a part's male and female kind, each pair switched by its own GenderChild
 		{
-			GameObject g = Host.Child(head, female ? "Female" : "Male");
-			if (female) head.femaleChild = g; else head.maleChild = g;
-			parts[female ? 1 : 0] = new[] { typeof(AppearanceHair), typeof(AppearanceHeadShape), typeof(AppearanceFace), typeof(AppearanceNose), typeof(AppearanceLips) }
-				.Select(t => (AppearanceCustomization)Host.Child(g, t.Name.Substring(10), t).GetComponent(t)).ToArray();
-			foreach (AppearanceCustomization p in parts[female ? 1 : 0]) p.isFemale = female;
-		}
-		Func<int, AppearanceCustomization[]> both = i => new[] { parts[0][i], parts[1][i] };
-		c.hairstyles = a.hairCustomizations = both(0);
-		c.faces = c.faceComplexions = a.faceComplexionCustomizations = both(1);
-		c.faceEyes = a.faceEyesCustomizations = both(2);
-		c.faceNoses = a.faceNoseCustomizations = both(3);
-		c.faceLips = a.faceLipsCustomizations = both(4);
+			var s = Host.Child(head, t.Name.Substring(10), typeof(GenderChild)).GetComponent<GenderChild>();
+			s.maleChild = Host.Child(s, "Male", t);
+			s.femaleChild = Host.Child(s, "Female", t);
+			s.femaleChild.GetComponent<AppearanceCustomization>().isFemale = true;
+			return new[] { s.maleChild.GetComponent<AppearanceCustomization>(), s.femaleChild.GetComponent<AppearanceCustomization>() };
+		};
+		c.hairstyles = a.hairCustomizations = both(typeof(AppearanceHair));
+		c.faces = c.faceComplexions = a.faceComplexionCustomizations = both(typeof(AppearanceHeadShape));
+		c.faceEyes = a.faceEyesCustomizations = both(typeof(AppearanceFace));
+		c.faceNoses = a.faceNoseCustomizations = both(typeof(AppearanceNose));
+		c.faceLips = a.faceLipsCustomizations = both(typeof(AppearanceLips));
 	}
 }

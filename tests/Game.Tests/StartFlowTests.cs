@@ -1,3 +1,4 @@
+using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using GameSparks.Core;
 using UnityEngine.SceneManagement;
@@ -15,12 +16,13 @@ public class StartFlowTests
 		Assert.True(Scene() == "CharacterCreateScreen", log);
 	}
 
-	// Mira, female, the second lineage; then the intro.
-	static void CreateCharacter()
+	// Mira, female, her looks changed by the selectors' `looks` (CreateCharacterController's methods), the second lineage; then the intro.
+	static void CreateCharacter(params string[] looks)
 	{
 		ToCharacterCreation();
-		Play.Taps("UIInput.Set Mira", "tap isFemale", "CreateCharacterController.NextButtonClicked", "LineageSelector.changeToNext",
-			"CreateCharacterController.StartGame", "wait 2");
+		Play.Taps("UIInput.Set Mira", "tap isFemale");
+		Play.Taps(looks.Select(x => "CreateCharacterController." + x).ToArray());
+		Play.Taps("CreateCharacterController.NextButtonClicked", "LineageSelector.changeToNext", "CreateCharacterController.StartGame", "wait 2");
 	}
 
 	[Fact]
@@ -67,6 +69,14 @@ public class StartFlowTests
 		Character c = Character.Instance;
 		Assert.Equal(("Mira", true, LineageEnum.Magistrav, 1), ((string)c.Name, c.IsFemale, c.Lineage, (int)c.Level));
 		Assert.Equal("newintro", Scene());
+	}
+
+	[Fact]
+	public void FemaleLooksAreKeptAsChosen()
+	{
+		CreateCharacter("complexionNext", "eyesNext", "eyesNext", "noseNext", "lipsNext", "hairstyleNext");
+		Character c = Character.Instance;
+		Assert.Equal((true, 1, 2, 1, 1, 1), (c.IsFemale, c.FaceComplexion, c.FaceEyes, c.FaceNose, c.FaceLips, c.HairStyle));
 	}
 
 	[Fact]

@@ -10,7 +10,7 @@ public static partial class SceneTable
 	{
 		BasicUIRoot();
 		var c = Host.SceneObject("CreateCharacterController", typeof(CreateCharacterController)).GetComponent<CreateCharacterController>();
-		c.skinColors = c.hairColors = c.eyeColors = new[] { Color.white }; // the palettes are not known: the character's default colour
+		c.skinColors = c.hairColors = c.eyeColors = new[] { Color.white, Color.gray, Color.black, Color.red }; // the palettes are missing: placeholders, the first the character's default
 		c.maleToggle = c.isMale;
 		c.femaleToggle = c.isFemale;
 		c.isMale.onChange.Add(new EventDelegate(c.GenderMaleToggle));

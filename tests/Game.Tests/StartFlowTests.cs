@@ -80,6 +80,14 @@ public class StartFlowTests
 	}
 
 	[Fact]
+	public void ColourPickersChangeTheColours()
+	{
+		CreateCharacter("skinColorNext", "hairColorNext", "eyeColorNext");
+		Character c = Character.Instance;
+		Assert.DoesNotContain("FFFFFF", new[] { c.SkinColor, c.HairColor, c.EyeColor });
+	}
+
+	[Fact]
 	public void IntroSkippedLoadsTheWorldWithTheNewCharacterOnTheHud()
 	{
 		CreateCharacter();

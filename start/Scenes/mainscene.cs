@@ -51,5 +51,6 @@ public static partial class SceneTable
 		WorldViews();
 		BattleViews();
 		OnlineWindow();
+		SettingsMenu();
 	}
 }

@@ -94,6 +94,18 @@ public class SavesTests
 	}
 
 	[Fact]
+	public void SettingsMenuTogglesChangeTheSettingsAndShowThemAfterARestart()
+	{
+		NewCharacter();
+		Play.Taps("Hud.ShowMenuView", "tap MusicToggle", "tap ChatGlobalToggle");
+		Assert.False(H.getSoundSetting() || H.getChatGlobalSetting());
+		Restart();
+		Play.Taps("StartScreenController.slotClicked Slot0", "wait 10", "Hud.ShowMenuView");
+		MenuView m = Play.Find<MenuView>();
+		Assert.Equal((false, false, true), (m.MusicToggle.value, m.ChatGlobalToggle.value, m.ChatMentionToggle.value));
+	}
+
+	[Fact]
 	public void DeletingASlotAsksAndOnlyYesRemovesTheSave()
 	{
 		NewCharacter();

@@ -24,7 +24,8 @@ namespace UnityEngine
 		public static bool genuineCheckAvailable { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+		// A phone without network: GAME_OFFLINE=1 (the server stand-in is then unavailable too).
+		public static NetworkReachability internetReachability { get { return Environment.GetEnvironmentVariable("GAME_OFFLINE") == "1" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static string version { get { return "1.0"; } }
 		public static string identifier { get { return "com.syvito.vampiresfall2"; } }
 		public static bool runInBackground { get; set; }

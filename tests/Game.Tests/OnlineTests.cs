@@ -121,6 +121,22 @@ public class OnlineTests
 	}
 
 	[Fact]
+	public void WithoutNetworkPlayGoesOfflineAndTheOnlineFunctionsSaySo()
+	{
+		System.Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
+		try
+		{
+			NewCharacter();
+			Assert.True(H.OfflineMode);
+			const string offline = "messageText: You cannot access online functions in Offline Mode.";
+			Assert.Contains(offline, Play.Taps("OnlineManager.toggleChatWindow", "screen"));
+			Play.Tap("BasicUI.closeMessage");
+			Assert.Contains(offline, Chest(10));
+		}
+		finally { System.Environment.SetEnvironmentVariable("GAME_OFFLINE", null); }
+	}
+
+	[Fact]
 	public void RankChestOpensOnlyForTheRankItNeeds()
 	{
 		Online();

@@ -35,8 +35,9 @@ public static class Play
 	public static void NewCharacter(string name = "Mira", string gender = "isFemale", bool nextLineage = false)
 	{
 		Start();
-		Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 5", "UIInput.Set " + name, "tap " + gender,
-			"CreateCharacterController.NextButtonClicked");
+		Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 5");
+		if (Find<StartScreenController>()?.offlineModeWindow.activeSelf == true) Taps("StartScreenController.offlineModeOKClicked", "wait 3"); // no network: play offline
+		Taps("UIInput.Set " + name, "tap " + gender, "CreateCharacterController.NextButtonClicked");
 		if (nextLineage) Tap("LineageSelector.changeToNext");
 		Taps("CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 5");
 	}

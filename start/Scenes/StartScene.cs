@@ -10,6 +10,8 @@ public static partial class SceneTable
 		var c = Host.SceneObject("StartScreenController", typeof(StartScreenController)).GetComponent<StartScreenController>();
 		Children<GameSlotGUIElenent>(c.profilesGrid, "Slot", c.slots);
 		c.deleteTextLabel.transform.SetParent(c.deleteConfirmWindow.transform, false);
+		foreach (UILabel l in new[] { c.TranslationLabel, c.TranslationHeaderLabel, c.TranslationPickedAnswer, c.TranslationDefaultAnswer })
+			l.transform.SetParent(c.pickLangauge.transform, false);
 		foreach (GameObject g in new[] { c.savedGamesTween.gameObject, c.ppAndToSWindow, c.offlineModeWindow, c.cloudConnectDialogue, c.cloudDisconnectDialogue,
 			c.pickLangauge, c.creditScreen, c.getNewVersion, c.getNewVersionLabelAndroid, c.getNewVersionLabeliOS, c.deleteConfirmWindow })
 			Host.Inactive(g);

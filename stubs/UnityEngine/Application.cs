@@ -1,5 +1,6 @@
 // Stand-in for Unity's Application, Screen and Input (UnityEngine): a desktop player with no touches.
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -23,7 +24,19 @@ namespace UnityEngine
 		public static bool genuine { get { return true; } }
 		public static bool genuineCheckAvailable { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+		// The device's language: the code of LANG (de_DE.UTF-8: German), English when unset; one not listed is Unknown.
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				string code = (Environment.GetEnvironmentVariable("LANG") ?? "").Split('_', '.', '@')[0].ToLowerInvariant();
+				return languages.TryGetValue(code, out SystemLanguage l) ? l : SystemLanguage.Unknown;
+			}
+		}
+		static readonly Dictionary<string, SystemLanguage> languages = new Dictionary<string, SystemLanguage> {
+			{ "", SystemLanguage.English }, { "c", SystemLanguage.English }, { "posix", SystemLanguage.English }, { "en", SystemLanguage.English },
+			{ "zh", SystemLanguage.Chinese }, { "fr", SystemLanguage.French }, { "de", SystemLanguage.German }, { "it", SystemLanguage.Italian },
+			{ "ja", SystemLanguage.Japanese }, { "pt", SystemLanguage.Portuguese }, { "ru", SystemLanguage.Russian }, { "es", SystemLanguage.Spanish } };
 		// A phone without network: GAME_OFFLINE=1 (the server stand-in is then unavailable too).
 		public static NetworkReachability internetReachability { get { return Environment.GetEnvironmentVariable("GAME_OFFLINE") == "1" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static string version { get { return "1.0"; } }

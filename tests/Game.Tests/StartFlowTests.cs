@@ -33,6 +33,20 @@ public class StartFlowTests
 	}
 
 	[Fact]
+	public void PhoneInGermanIsOfferedTheTranslationAndPickingItClosesThePicker()
+	{
+		string lang = System.Environment.GetEnvironmentVariable("LANG");
+		System.Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
+		try
+		{
+			Assert.Contains("pickLangauge/TranslationPickedAnswer: Deutsch (Beta)", Play.Start());
+			Assert.DoesNotContain("Translation", Play.Taps("StartScreenController.PickTranslation", "screen"));
+			Assert.Equal(Language.German, LanguageManager.ActiveLanguage);
+		}
+		finally { System.Environment.SetEnvironmentVariable("LANG", lang); }
+	}
+
+	[Fact]
 	public void PlayAsksForTheTermsAndOkAcceptsThem()
 	{
 		Play.Start();

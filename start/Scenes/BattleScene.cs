@@ -12,6 +12,17 @@ public static partial class SceneTable
 	static void BattleScene()
 	{
 		BasicUIRoot();
+		// Played by itself in the editor: the game with its items, and a match as the server starts it (the injector's mock).
+		if (Application.isEditor)
+		{
+			GameInitilizerWithItems();
+			Host.SceneObject("PVPMockDataInjector", typeof(PVPMockDataInjector)).GetComponent<PVPMockDataInjector>().matchStartedJSON = new TextAsset(
+				"{\"challengerId\":\"rival\",\"challengedId\":\"me\",\"random_seed\":4242," +
+				"\"challengerCharData\":{\"_id\":\"rival\",\"level\":7,\"onlineName\":\"Rival\",\"characterName\":\"Rival\",\"pvpRank\":3}," +
+				"\"challengedCharData\":{\"_id\":\"me\",\"level\":5,\"onlineName\":\"Tester\",\"characterName\":\"The tester\",\"pvpRank\":4}," +
+				"\"challengerCharJsonData\":{\"level\":7,\"onlineName\":\"Rival\",\"characterName\":\"Rival\",\"equippedItems\":{\"6\":5}}," +
+				"\"challengedCharJsonData\":{\"level\":5,\"onlineName\":\"Tester\",\"characterName\":\"The tester\"}}");
+		}
 		Host.SceneObject("BattleBackgroundManager", typeof(BattleBackgroundManager)).GetComponent<BattleBackgroundManager>().loadDynamically = true;
 		var anchors = Host.SceneObject("GlobalAnchorManager", typeof(GlobalAnchorManager)).GetComponent<GlobalAnchorManager>();
 		anchors.playerStartPosition.position = new Vector3(-3f, 0f, 0f);

@@ -1,5 +1,5 @@
 // The game makers' tool scenes, one a tool host: TexturePackager, WorldSceneCreation, ItemPrefabDataManager (with the
-// camera's ScreenRecorder and the blueprints), EnemyTestingScene, GearTest, PVPMockDataInjector, AdminManager, Tests,
+// camera's ScreenRecorder and the blueprints), EnemyTestingScene, GearTest, AdminManager, Tests,
 // CheatDetecter. The art they work on is missing: each scene holds the plainest form of what its tool reads.
 using System.IO;
 using System.Linq;
@@ -126,18 +126,6 @@ public static partial class SceneTable
 		c.characterAppearance.leftHand = c.leftHand;
 		c.characterAppearance.rightHand = c.rightHand;
 		c.characterAnimationController.creatureController = null;
-	}
-
-	// A match as the server starts it, for testing a PVP fight in the editor.
-	[Scene("PVPMockDataInjector")]
-	static void PVPMockDataInjectorScene()
-	{
-		Host.SceneObject("PVPMockDataInjector", typeof(PVPMockDataInjector)).GetComponent<PVPMockDataInjector>().matchStartedJSON = new TextAsset(
-			"{\"challengerId\":\"rival\",\"challengedId\":\"me\",\"random_seed\":4242," +
-			"\"challengerCharData\":{\"_id\":\"rival\",\"level\":7,\"characterName\":\"Rival\",\"pvpRank\":3}," +
-			"\"challengedCharData\":{\"_id\":\"me\",\"level\":5,\"characterName\":\"The tester\",\"pvpRank\":4}," +
-			"\"challengerCharJsonData\":{\"level\":7,\"characterName\":\"Rival\",\"equippedItems\":{\"1\":5}}," +
-			"\"challengedCharJsonData\":{\"level\":5,\"characterName\":\"The tester\"}}");
 	}
 
 	[Scene("AdminManager")]

@@ -118,14 +118,17 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void PVPMockDataInjectorSetsUpAMockMatchInTheEditor()
+	public void PVPMockDataInjectorStartsAMockFightInTheEditorsBattleScene()
 	{
 		Host.Editor = true;
 		try
 		{
-			Play.Start("PVPMockDataInjector");
-			PVPMatch m = Singleton<PVPMatch>.Instance;
-			Assert.Equal(("me", "rival", "Rival", 4242L, true), ((string)m.myID, (string)m.opponentID, m.opponentPVPCharData.characterName, (long)m.seed, (bool)m.testing));
+			Play.Start("BattleScene");
+			string screen = Play.Taps("wait 10", "tap strikeButton", "wait 20", "screen");
+			Assert.Contains("opponentNameLabel: Rival", screen);
+			Assert.Contains("Opponent/RightHandActions/HH_RIGHT_1: Chop", screen);
+			BattleControllerPVP pvp = Play.Find<BattleControllerPVP>();
+			Assert.True(pvp.opponentData.Health < pvp.opponentData.maxHealth && pvp.playerData.Health < pvp.playerData.maxHealth);
 		}
 		finally { Host.Editor = false; }
 	}

@@ -1,5 +1,6 @@
 // Stand-in for the game's GameSparks server (gone, not rebuilt): runs in this process with this one player (and the
-// players a test adds), answers each request from what the client has sent it and keeps its data in memory for the run.
+// players a test adds), answers each request from what the client has sent it and keeps its data in a file of the install
+// (gamesparks.json under persistentDataPath), so a device signs in again as the player it was.
 // Tests reach it here: Reset, AddPlayer, PlayerSays, StartChallenge, OpponentTurn, OpponentForfeits.
 using System;
 using System.Collections.Generic;
@@ -18,7 +19,7 @@ namespace GameSparks
 		public const int BottomRank = 254;      // a new player's total rank: rank 50 (5 teeth a rank), no tooth won; a loss never goes past it
 		public const float SearchSeconds = 30f; // how long matchmaking looks for another player
 
-		class Player { public string Id, Name, CharJsonData, Supporter; public JObject CharData; public int Rank = BottomRank, Wins, Losses; public bool InPVP; }
+		class Player { public string Id, DeviceId, Name, CharJsonData, Supporter; public JObject CharData; public int Rank = BottomRank, Wins, Losses; public bool InPVP; }
 		class Pending { public int frame; public float due; public Action run; }
 
 		static readonly List<Player> players = new List<Player>();
@@ -33,6 +34,8 @@ namespace GameSparks
 		static GameSparksUnity pump;
 		internal static Action resets;
 
+		static GameSparksServer() { Load(); }
+
 		// Forgets every player, message, save and match, the client's session and the message listeners.
 		public static void Reset()
 		{
@@ -41,7 +44,19 @@ namespace GameSparks
 			random = new System.Random(1);
 			GS.Reset();
 			if (resets != null) resets();
+			Load();
 		}
+
+		// The server's data: read at the start (and each reset) from the install's file, written after each change.
+		static string DataFile { get { return Path.Combine(Application.persistentDataPath, "gamesparks.json"); } }
+		static void Load()
+		{
+			if (!File.Exists(DataFile)) return;
+			JObject d = Parse(File.ReadAllText(DataFile));
+			players.AddRange(d["players"].ToObject<List<Player>>()); messages.AddRange(d["messages"].ToObject<List<JObject>>());
+			purchases.AddRange(d["purchases"].ToObject<List<JObject>>()); saves = d["saves"] as JObject;
+		}
+		static void Save() { File.WriteAllText(DataFile, JsonConvert.SerializeObject(new { players, messages, purchases, saves })); }
 
 		// Another player that the server knows (an opponent; its name is taken). Returns the player's id.
 		public static string AddPlayer(string displayName, string pvpCharDataJson = null, string pvpCharJsonDataJson = null)
@@ -50,6 +65,7 @@ namespace GameSparks
 			p.Name = displayName;
 			p.CharData = pvpCharDataJson == null ? null : Parse(pvpCharDataJson);
 			p.CharJsonData = pvpCharJsonDataJson;
+			Save();
 			return p.Id;
 		}
 
@@ -89,17 +105,21 @@ namespace GameSparks
 				["skullIndex"] = skullIndex, ["hasPVPCharJson"] = p.CharJsonData != null };
 			if (p.Supporter != null) m["supporter"] = p.Supporter;
 			messages.Add(m);
+			Save();
 			Deliver<ScriptMessage>(new JObject { ["extCode"] = "globalMessage", ["data"] = m });
 			return m;
 		}
 
-		internal static JObject Handle(JObject r)
+		internal static JObject Handle(JObject r) { JObject a = Respond(r); Save(); return a; }
+
+		static JObject Respond(JObject r)
 		{
 			string type = (string)r["@class"];
 			if (type == ".DeviceAuthenticationRequest")
 			{
+				me = players.FirstOrDefault(p => p.DeviceId == (string)r["deviceId"]);
 				bool created = me == null;
-				if (created) me = NewPlayer();
+				if (created) { me = NewPlayer(); me.DeviceId = (string)r["deviceId"]; }
 				GS.Authenticated = true;
 				return Answer(null, new JObject { ["userId"] = me.Id, ["displayName"] = me.Name, ["newPlayer"] = created });
 			}
@@ -197,6 +217,7 @@ namespace GameSparks
 			Player winner = playerWon ? me : opponent, loser = playerWon ? opponent : me;
 			if (ranked) { winner.Rank = Math.Max(0, winner.Rank - 1); loser.Rank = Math.Min(BottomRank, loser.Rank + 1); }
 			winner.Wins++; loser.Losses++;
+			Save();
 			JObject sd = new JObject();
 			if (forfeited) sd["forfeited"] = true;
 			JObject m = new JObject { ["challenge"] = Challenge(sd), ["scriptData"] = new JObject { ["newrank"] = me.Rank } };

@@ -24,7 +24,8 @@ namespace GameSparks.Api.Requests
 {
 	public class DeviceAuthenticationRequest : GSTypedRequest<DeviceAuthenticationRequest, AuthenticationResponse>
 	{
-		public DeviceAuthenticationRequest() : base(".DeviceAuthenticationRequest") { }
+		// The SDK sends the device's id (Unity's SystemInfo.deviceUniqueIdentifier; here the machine's name).
+		public DeviceAuthenticationRequest() : base(".DeviceAuthenticationRequest") { Set("deviceId", Environment.MachineName); }
 	}
 	public class FacebookConnectRequest : GSTypedRequest<FacebookConnectRequest, AuthenticationResponse>
 	{

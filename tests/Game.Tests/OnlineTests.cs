@@ -132,6 +132,30 @@ public class OnlineTests
 		Assert.Equal(125, (int)Character.Instance.Gold);
 	}
 
+	// The server keeps its data in the install's file: after a restart the device signs in as the same player.
+	[Fact]
+	public void ARestartFindsThePlayersNameChatRankChestAndSavesAgain()
+	{
+		Online("NightOwl77");
+		Play.Taps("UIInput.Set Hi", "OnlineManager.sendMessageButtonClicked", "OnlineManager.toggleChatWindow");
+		var backup = new SavedData();
+		backup.addSavedData();
+		Backend.Instance.SavePlayerSaves(ok => { }, backup);
+		Chest(50);
+		Play.Tap("ChestView.OpenChest");
+		Play.Start(keepData: true);
+		Play.Taps("StartScreenController.StartButtonClicked", "wait 3", "StartScreenController.slotClicked Slot0", "wait 10");
+		Assert.Contains("chestText: 24 hours until chest reset!", Chest(50));
+		string screen = Play.Taps("ChestView.Close", "OnlineManager.toggleChatWindow", "wait 1", "UIInput.Set Again", "OnlineManager.sendMessageButtonClicked", "screen");
+		Assert.Contains("playerMPName: Online name: NightOwl77", screen);
+		Assert.Contains("messageLabel: Hi", screen);
+		Assert.Contains("messageLabel: Again", screen);
+		SavedData got = null;
+		Backend.Instance.GetPlayerSaves((ok, saves) => got = saves);
+		Play.Tap("wait 1");
+		Assert.NotNull(got);
+	}
+
 	[Fact]
 	public void SupporterStatusIsSentToTheServerAndShowsInTheChat()
 	{

@@ -142,7 +142,9 @@ namespace GameSparks
 			switch (key)
 			{
 				case "currenttime": return Answer(new JObject { ["currenttime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
-				case "isVersionOK": return Answer();   // no minimum version to refuse
+				case "isVersionOK": // the lowest version accepted is the server's setting SERVER_MIN_VERSION (unset: every version)
+					string min = Environment.GetEnvironmentVariable("SERVER_MIN_VERSION");
+					return string.IsNullOrEmpty(min) || new Version(s("version")) >= new Version(min) ? Answer() : Error("version", "OUTDATED");
 				case "getDevNews": return Answer();    // no news
 				case "redeemCode": return Answer(new JObject { ["codeError"] = "Invalid code!" }); // knows no code
 				case "sendglobalmessage":

@@ -36,6 +36,22 @@ public class OnlineTests
 		Assert.Equal("CharacterCreateScreen", SceneManager.GetActiveScene().name);
 	}
 
+	// The server's lowest version (SERVER_MIN_VERSION) above the game's: the PVP search and the title screen ask for an update.
+	[Fact]
+	public void AVersionBelowTheServersLowestIsAskedToUpdate()
+	{
+		Online();
+		System.Environment.SetEnvironmentVariable("SERVER_MIN_VERSION", "1.1");
+		try
+		{
+			Assert.Contains("messageTitle: Please update", Play.Taps("tap pvpTabButton", "OnlineManager.findMatch", "wait 1", "screen"));
+			Play.Start();
+			Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 3");
+			Assert.True(Play.Find<StartScreenController>().getNewVersion.activeSelf);
+		}
+		finally { System.Environment.SetEnvironmentVariable("SERVER_MIN_VERSION", null); }
+	}
+
 	[Fact]
 	public void FirstVisitAsksForAnOnlineNameAndKeepsIt()
 	{

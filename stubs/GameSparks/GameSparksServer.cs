@@ -25,6 +25,7 @@ namespace GameSparks
 		static readonly List<Player> players = new List<Player>();
 		static readonly List<JObject> messages = new List<JObject>(), purchases = new List<JObject>();
 		static readonly List<Pending> queue = new List<Pending>();
+		static readonly List<string> redeemed = new List<string>(); // the codes already used
 		static System.Random random = new System.Random(1); // the match seeds: the same from each reset, so a run repeats
 		static Player me, opponent;
 		static JObject saves;
@@ -39,7 +40,7 @@ namespace GameSparks
 		// Forgets every player, message, save and match, the client's session and the message listeners.
 		public static void Reset()
 		{
-			players.Clear(); messages.Clear(); purchases.Clear(); queue.Clear();
+			players.Clear(); messages.Clear(); purchases.Clear(); queue.Clear(); redeemed.Clear();
 			me = opponent = null; saves = null; challengeId = nextPlayer = null; searching = 0;
 			random = new System.Random(1);
 			GS.Reset();
@@ -54,9 +55,9 @@ namespace GameSparks
 			if (!File.Exists(DataFile)) return;
 			JObject d = Parse(File.ReadAllText(DataFile));
 			players.AddRange(d["players"].ToObject<List<Player>>()); messages.AddRange(d["messages"].ToObject<List<JObject>>());
-			purchases.AddRange(d["purchases"].ToObject<List<JObject>>()); saves = d["saves"] as JObject;
+			purchases.AddRange(d["purchases"].ToObject<List<JObject>>()); saves = d["saves"] as JObject; redeemed.AddRange(d["redeemed"].ToObject<List<string>>());
 		}
-		static void Save() { File.WriteAllText(DataFile, JsonConvert.SerializeObject(new { players, messages, purchases, saves })); }
+		static void Save() { File.WriteAllText(DataFile, JsonConvert.SerializeObject(new { players, messages, purchases, saves, redeemed })); }
 
 		// Another player that the server knows (an opponent; its name is taken). Returns the player's id.
 		public static string AddPlayer(string displayName, string pvpCharDataJson = null, string pvpCharJsonDataJson = null)
@@ -146,7 +147,13 @@ namespace GameSparks
 					string min = Environment.GetEnvironmentVariable("SERVER_MIN_VERSION");
 					return string.IsNullOrEmpty(min) || new Version(s("version")) >= new Version(min) ? Answer() : Error("version", "OUTDATED");
 				case "getDevNews": return Answer();    // no news
-				case "redeemCode": return Answer(new JObject { ["codeError"] = "Invalid code!" }); // knows no code
+				case "redeemCode": // the makers' codes: lines "CODE TYPE AMOUNT" of redeemcodes.txt in the install's folder; each is used once
+					string codes = Path.Combine(Application.persistentDataPath, "redeemcodes.txt");
+					string[] line = File.Exists(codes) ? File.ReadAllLines(codes).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).FirstOrDefault(w => w.Length == 3 && w[0] == s("code")) : null;
+					if (line == null) return Answer(new JObject { ["codeError"] = "Invalid code!" });
+					if (redeemed.Contains(line[0])) return Answer(new JObject { ["codeError"] = "Code already used!" });
+					redeemed.Add(line[0]);
+					return Answer(new JObject { ["redeemObject"] = new JObject { ["type"] = line[1], ["amount"] = int.Parse(line[2]) } });
 				case "sendglobalmessage":
 					if (string.IsNullOrEmpty(me.Name)) return Error("player", "NO_NAME");
 					JObject m = Say(me, s("message"), r["skullIndex"]);

@@ -200,4 +200,17 @@ public class EconomyTests
 		Assert.Contains("ConfirmPopUpView/label: Invalid code!", Play.Taps("Hud.ShowRedeem", "UIInput.Set abcd1234", "tap sendButton", "screen"));
 		Assert.Empty(Character.Instance.getRedeemCodesList());
 	}
+
+	// The makers' codes (redeemcodes.txt in the install's folder): a known code grants its reward once, then is refused.
+	[Fact]
+	public void RedeemGrantsAKnownCodeOnce()
+	{
+		NewCharacter();
+		System.IO.File.WriteAllText(System.IO.Path.Combine(Play.DataPath, "redeemcodes.txt"), "GOLD2024 GOLD 500\n");
+		Assert.Contains("ConfirmPopUpView/label: 500 Gold Received!", Play.Taps("Hud.ShowRedeem", "UIInput.Set gold2024", "tap sendButton", "screen"));
+		Assert.Equal(525, (int)Character.Instance.Gold);
+		Play.Tap("tap OkButton");
+		Assert.Contains("ConfirmPopUpView/label: Code already used!", Play.Taps("Hud.ShowRedeem", "UIInput.Set gold2024", "tap sendButton", "screen"));
+		Assert.Equal(new[] { "GOLD 500" }, Character.Instance.getRedeemCodesList());
+	}
 }

@@ -37,7 +37,7 @@ namespace GameSparks
 
 		static GameSparksServer() { Load(); }
 
-		// Forgets every player, message, save and match, the client's session and the message listeners.
+		// Forgets every player, message, save and match, the client's session and the message listeners, then reads the install's file.
 		public static void Reset()
 		{
 			players.Clear(); messages.Clear(); purchases.Clear(); queue.Clear(); redeemed.Clear();

@@ -1,5 +1,6 @@
 // Stand-in for the game's GameSparks server (gone, not rebuilt): runs in this process with this one player (and the
-// players a test adds), answers each request from what the client has sent it and keeps its data in memory for the run.
+// players a test adds), answers each request from what the client has sent it and keeps its data in a file of the install
+// (gamesparks.json under persistentDataPath), so a device signs in again as the player it was.
 // Tests reach it here: Reset, AddPlayer, PlayerSays, StartChallenge, OpponentTurn, OpponentForfeits.
 using System;
 using System.Collections.Generic;
@@ -18,12 +19,13 @@ namespace GameSparks
 		public const int BottomRank = 254;      // a new player's total rank: rank 50 (5 teeth a rank), no tooth won; a loss never goes past it
 		public const float SearchSeconds = 30f; // how long matchmaking looks for another player
 
-		class Player { public string Id, Name, CharJsonData, Supporter; public JObject CharData; public int Rank = BottomRank, Wins, Losses; public bool InPVP; }
+		class Player { public string Id, DeviceId, Name, CharJsonData, Supporter; public JObject CharData; public int Rank = BottomRank, Wins, Losses; public bool InPVP; }
 		class Pending { public int frame; public float due; public Action run; }
 
 		static readonly List<Player> players = new List<Player>();
 		static readonly List<JObject> messages = new List<JObject>(), purchases = new List<JObject>();
 		static readonly List<Pending> queue = new List<Pending>();
+		static readonly List<string> redeemed = new List<string>(); // the codes already used
 		static System.Random random = new System.Random(1); // the match seeds: the same from each reset, so a run repeats
 		static Player me, opponent;
 		static JObject saves;
@@ -33,15 +35,29 @@ namespace GameSparks
 		static GameSparksUnity pump;
 		internal static Action resets;
 
-		// Forgets every player, message, save and match, the client's session and the message listeners.
+		static GameSparksServer() { Load(); }
+
+		// Forgets every player, message, save and match, the client's session and the message listeners, then reads the install's file.
 		public static void Reset()
 		{
-			players.Clear(); messages.Clear(); purchases.Clear(); queue.Clear();
+			players.Clear(); messages.Clear(); purchases.Clear(); queue.Clear(); redeemed.Clear();
 			me = opponent = null; saves = null; challengeId = nextPlayer = null; searching = 0;
 			random = new System.Random(1);
 			GS.Reset();
 			if (resets != null) resets();
+			Load();
 		}
+
+		// The server's data: read at the start (and each reset) from the install's file, written after each change.
+		static string DataFile { get { return Path.Combine(Application.persistentDataPath, "gamesparks.json"); } }
+		static void Load()
+		{
+			if (!File.Exists(DataFile)) return;
+			JObject d = Parse(File.ReadAllText(DataFile));
+			players.AddRange(d["players"].ToObject<List<Player>>()); messages.AddRange(d["messages"].ToObject<List<JObject>>());
+			purchases.AddRange(d["purchases"].ToObject<List<JObject>>()); saves = d["saves"] as JObject; redeemed.AddRange(d["redeemed"].ToObject<List<string>>());
+		}
+		static void Save() { File.WriteAllText(DataFile, JsonConvert.SerializeObject(new { players, messages, purchases, saves, redeemed })); }
 
 		// Another player that the server knows (an opponent; its name is taken). Returns the player's id.
 		public static string AddPlayer(string displayName, string pvpCharDataJson = null, string pvpCharJsonDataJson = null)
@@ -50,6 +66,7 @@ namespace GameSparks
 			p.Name = displayName;
 			p.CharData = pvpCharDataJson == null ? null : Parse(pvpCharDataJson);
 			p.CharJsonData = pvpCharJsonDataJson;
+			Save();
 			return p.Id;
 		}
 
@@ -89,17 +106,21 @@ namespace GameSparks
 				["skullIndex"] = skullIndex, ["hasPVPCharJson"] = p.CharJsonData != null };
 			if (p.Supporter != null) m["supporter"] = p.Supporter;
 			messages.Add(m);
+			Save();
 			Deliver<ScriptMessage>(new JObject { ["extCode"] = "globalMessage", ["data"] = m });
 			return m;
 		}
 
-		internal static JObject Handle(JObject r)
+		internal static JObject Handle(JObject r) { JObject a = Respond(r); Save(); return a; }
+
+		static JObject Respond(JObject r)
 		{
 			string type = (string)r["@class"];
 			if (type == ".DeviceAuthenticationRequest")
 			{
+				me = players.FirstOrDefault(p => p.DeviceId == (string)r["deviceId"]);
 				bool created = me == null;
-				if (created) me = NewPlayer();
+				if (created) { me = NewPlayer(); me.DeviceId = (string)r["deviceId"]; }
 				GS.Authenticated = true;
 				return Answer(null, new JObject { ["userId"] = me.Id, ["displayName"] = me.Name, ["newPlayer"] = created });
 			}
@@ -122,9 +143,17 @@ namespace GameSparks
 			switch (key)
 			{
 				case "currenttime": return Answer(new JObject { ["currenttime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
-				case "isVersionOK": return Answer();   // no minimum version to refuse
+				case "isVersionOK": // the lowest version accepted is the server's setting SERVER_MIN_VERSION (unset: every version)
+					string min = Environment.GetEnvironmentVariable("SERVER_MIN_VERSION");
+					return string.IsNullOrEmpty(min) || new Version(s("version")) >= new Version(min) ? Answer() : Error("version", "OUTDATED");
 				case "getDevNews": return Answer();    // no news
-				case "redeemCode": return Answer(new JObject { ["codeError"] = "Invalid code!" }); // knows no code
+				case "redeemCode": // the makers' codes: lines "CODE TYPE AMOUNT" of redeemcodes.txt in the install's folder; each is used once
+					string codes = Path.Combine(Application.persistentDataPath, "redeemcodes.txt");
+					string[] line = File.Exists(codes) ? File.ReadAllLines(codes).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).FirstOrDefault(w => w.Length == 3 && w[0] == s("code")) : null;
+					if (line == null) return Answer(new JObject { ["codeError"] = "Invalid code!" });
+					if (redeemed.Contains(line[0])) return Answer(new JObject { ["codeError"] = "Code already used!" });
+					redeemed.Add(line[0]);
+					return Answer(new JObject { ["redeemObject"] = new JObject { ["type"] = line[1], ["amount"] = int.Parse(line[2]) } });
 				case "sendglobalmessage":
 					if (string.IsNullOrEmpty(me.Name)) return Error("player", "NO_NAME");
 					JObject m = Say(me, s("message"), r["skullIndex"]);
@@ -197,6 +226,7 @@ namespace GameSparks
 			Player winner = playerWon ? me : opponent, loser = playerWon ? opponent : me;
 			if (ranked) { winner.Rank = Math.Max(0, winner.Rank - 1); loser.Rank = Math.Min(BottomRank, loser.Rank + 1); }
 			winner.Wins++; loser.Losses++;
+			Save();
 			JObject sd = new JObject();
 			if (forfeited) sd["forfeited"] = true;
 			JObject m = new JObject { ["challenge"] = Challenge(sd), ["scriptData"] = new JObject { ["newrank"] = me.Rank } };

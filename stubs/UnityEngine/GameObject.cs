@@ -79,11 +79,12 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
-			// As Unity: the object itself is searched whether or not it is active, its children by includeInactive.
-			T found = GetComponents<T>().Concat(GetComponentsInChildren<T>(includeInactive)).FirstOrDefault();
+			// As Unity: the object itself is searched whether or not it is active, below it the children active themselves (all by includeInactive).
+			T found = Below<T>(this, includeInactive).FirstOrDefault();
 			if (found == null && placeholder && Addable(typeof(T))) return GetComponent<T>();
 			return found;
 		}
+		static IEnumerable<T> Below<T>(GameObject go, bool all) { return go.GetComponents<T>().Concat(go.transform.children.ToArray().Where(c => all || c.gameObject.activeSelf).SelectMany(c => Below<T>(c.gameObject, all))); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{

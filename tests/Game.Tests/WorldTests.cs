@@ -403,4 +403,16 @@ public class WorldTests
 		Play.Tap("wait 1");
 		Assert.Equal((name, monster), (brutals.NameDailyMonster, (int)brutals.DailyMonsterId));
 	}
+
+	[Fact]
+	public void TheTutorialAnswersOpenTheQuestLogAndTheInventoryWithTheFirstQuestChosen()
+	{
+		NewWorld();
+		Quest(QuestId.Thirst).StartQuest(); // Sava's first words
+		Talker(WorldObjectId.FirstSava, 0, "Sava", Say("Look in your quest log.", A(DialogType.OpenQuestLog)));
+		Talker(WorldObjectId.NoneImportant, 3, "Sava", Say("Look in your bag.", A(DialogType.OpenInventory)));
+		Assert.Contains("VampireView/questPartView/headerLabel: =The First Recruit=", Play.Taps(Walk, Stop, Interact, "wait 2", "tap Option1", "screen"));
+		Assert.Contains("VampireView/inventoryPartView/weightLabel: 3/45", Play.Taps("VampireView.ClickClose", Walk, Stop, Interact, "wait 2", "tap Option1", "screen"));
+		Assert.True(ViewManager.Instance.vampireView.tutLabel.activeSelf);
+	}
 }

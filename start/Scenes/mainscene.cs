@@ -1,5 +1,6 @@
 // mainscene: the world. GameInitilizer (with the items table), Hud, ViewManager, BasicUI, AreaManager, the player,
-// the world parts' loaders under WorldSceneLoader, and the animation sequences (the new game's "Intro").
+// the world parts' loaders under WorldSceneLoader, and the animation sequences that the code plays by name (the new game's "Intro",
+// the Witchmaster's defeat's "WakeUpVampire").
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -27,7 +28,8 @@ public static partial class SceneTable
 		var views = Host.SceneObject("ViewManager", typeof(ViewManager)).GetComponent<ViewManager>();
 		foreach (FieldInfo f in typeof(ViewManager).GetFields().Where(f => typeof(View).IsAssignableFrom(f.FieldType)))
 			Host.Inactive(((View)f.GetValue(views)).gameObject).name = f.FieldType.Name;
-		Host.Child(Host.SceneObject("AnimationSequenceHandler", typeof(AnimationSequenceHandler)), "Intro", typeof(AnimationSequencePlayer));
+		GameObject sequences = Host.SceneObject("AnimationSequenceHandler", typeof(AnimationSequenceHandler));
+		foreach (string name in new[] { "Intro", "WakeUpVampire" }) Host.Child(sequences, name, typeof(AnimationSequencePlayer));
 
 		// World parts "x.y" as WorldSceneCreation lays them out: an "In" trigger that loads the part's scene, an "Out" one that unloads.
 		GameObject loader = Host.SceneObject("WorldSceneLoader");

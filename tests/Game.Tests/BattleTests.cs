@@ -527,4 +527,14 @@ public class BattleTests
 		Assert.NotEmpty(loot);
 		Assert.All(loot, i => Assert.True(i.Rarity == ItemRarity.Common && i.ItemLevel <= 4, i.Name));
 	}
+
+	[Fact]
+	public void TheWitchmastersDefeatPlaysTheWakeUpAndEndsTheFight()
+	{
+		NewCharacter();
+		Fight(EnemyEnum.WITCHMASTER_01);
+		string said = Play.Taps("tap forfeitButton", "wait 8");
+		Assert.DoesNotContain("Could not find animationSequence", said);
+		Assert.Contains("EndPVPFight. Status: NONE", said); // the rest of the fight's end in the world ran
+	}
 }

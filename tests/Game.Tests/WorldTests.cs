@@ -415,4 +415,13 @@ public class WorldTests
 		Assert.Contains("VampireView/inventoryPartView/weightLabel: 3/45", Play.Taps("VampireView.ClickClose", Walk, Stop, Interact, "wait 2", "tap Option1", "screen"));
 		Assert.True(ViewManager.Instance.vampireView.tutLabel.activeSelf);
 	}
+
+	[Fact]
+	public void ANewCharactersBrutalChestWaitsForAWeeksStreak()
+	{
+		NewWorld();
+		int gold = Me.Gold;
+		Assert.DoesNotContain("BrutalsView/coin/Amount", Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "BrutalsView.OpenChest", "screen"));
+		Assert.Equal((gold, 0, 7), ((int)Me.Gold, (int)Me.DarkShards, (int)Saved().collectRewardAt));
+	}
 }

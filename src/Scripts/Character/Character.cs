@@ -48,7 +48,7 @@ public class Character : Singleton<Character>
 	public CharacterEquipment characterEquipment = new CharacterEquipment();
 	public SkillManager skillManager = new SkillManager();
 	public AbilityManager abilityManager = new AbilityManager();
-	public BrutalStatus brutalStatus = new BrutalStatus();
+	public BrutalStatus brutalStatus = new BrutalStatus { CollectRewardAt = 7 }; // the chest after a week's streak, as a new save starts it
 
 	public Character()
 	{

@@ -108,6 +108,7 @@ namespace UnityEngine
 			if (obj == null) return;
 			if (obj is GameObject go)
 			{
+				Physics2D.Destroying(go);
 				foreach (Component c in go.components) if (c is Behaviour b) Sleep(b);
 				foreach (Transform ch in go.transform.children.ToArray()) DestroyNow(ch.gameObject);
 				foreach (Component c in go.components.ToArray()) Gone(c);

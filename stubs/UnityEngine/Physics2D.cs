@@ -103,6 +103,11 @@ namespace UnityEngine
 			touching.Clear();
 			touching.UnionWith(now);
 		}
+		// An object destroyed while touching gets its exits then, while it still holds its components (as Unity's callbacksOnDisable).
+		internal static void Destroying(GameObject go)
+		{
+			foreach (var p in touching.Where(p => p.Item1.gameObject == go || p.Item2.gameObject == go).ToList()) { touching.Remove(p); Send(p.Item1, p.Item2, false); }
+		}
 		static void Send(Collider2D a, Collider2D b, bool enter)
 		{
 			if (a.isTrigger || b.isTrigger)

@@ -100,6 +100,7 @@ namespace UnityEngine.SceneManagement
 		{
 			if (mode == LoadSceneMode.Single)
 			{
+				Physics2D.Reset(); // the old world goes whole: no exits into its teardown
 				DestroyRoots(g => g.sceneName != Engine.DontDestroyScene);
 				loaded.Clear();
 				activeName = name;

@@ -184,8 +184,10 @@ public class WorldTests
 	public void FastTravelTakesTheCharacterToATownVisited()
 	{
 		NewWorld();
+		SceneManager.SetActiveScene(SceneManager.GetSceneByName("0.0")); // the areas are part 0.0's scene data
 		Region(WorldPartId.Kamengrad, 0);
 		Place<ShopArea>(WorldObjectId.KamengradPotionShop, 3, s => s.specialItems = new[] { (int)GameConstants.TravelPotionId });
+		SceneManager.SetActiveScene(SceneManager.GetSceneByName("mainscene"));
 		Play.Taps(Walk, Stop, Walk, Stop, Interact, "ShopView.SetFilterPotions", "tap \"Bat Travel Potion\"", "ShopView.Buy", "ShopView.CloseShop",
 			"Hud.ShowVampireView", "tap \"Bat Travel Potion UsableItem\"", "CompareItemsView.Drink");
 		TravelView travel = ViewManager.Instance.travelView;
@@ -197,6 +199,7 @@ public class WorldTests
 		Assert.Equal(WorldPartId.Kamengrad, CharacterMovement.Instance.GetCurrenWorldPartId());
 		Assert.False(ViewManager.Instance.IsActive(ViewType.Travel));
 		Assert.DoesNotContain(CharacterInventory.Instance.GetItems(), x => x.ID == GameConstants.TravelPotionId);
+		Assert.Null(AreaManager.Instance.GetActiveInteractable()); // the shop, unloaded with its part under the player, let go of it
 	}
 
 	[Fact]

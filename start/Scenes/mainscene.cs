@@ -7,7 +7,9 @@ using UnityEngine;
 
 public static partial class SceneTable
 {
-	const int WorldPartsInX = 4, WorldPartsInY = 4, WorldPartSize = 40; // 4 x 4: the travel points lie in 1.1, 0.3 and 3.3
+	// 4 x 4: the travel points lie in 1.1, 0.3 and 3.3. Wider than 40 and the player's 1, so that walking on, the player leaves a
+	// part's "Out" before it meets the "In" of the part two over (at 40 it meets that first, and the unload drops the part just loaded).
+	const int WorldPartsInX = 4, WorldPartsInY = 4, WorldPartSize = 42;
 
 	// The game's start-up object with the items table (GameInitilizer.asset); the tool scenes hold it too.
 	static void GameInitilizerWithItems() { Host.SceneObject("GameInitilizer", typeof(GameInitilizer)).GetComponent<GameInitilizer>().asset = Resources.Load<TextAsset>("Items"); }

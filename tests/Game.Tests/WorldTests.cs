@@ -70,6 +70,16 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void WalkingNorthEastThePartWhereThePlayerStandsStaysLoaded()
+	{
+		NewWorld();
+		Play.Taps("Joystick.Push 1 0.9", "wait 36", Stop);
+		Assert.Equal((79, 76), ((int)At().x, (int)At().y));
+		Assert.Equal(new[] { "1.1", "1.2", "2.1", "2.2" }, WorldSceneLoader.WorldPartInScope.OrderBy(x => x).ToArray());
+		Assert.True(Loaded("2.2"));
+	}
+
+	[Fact]
 	public void WalkingIntoAnAreaMakesItActiveAndInteractRunsIt()
 	{
 		NewWorld();

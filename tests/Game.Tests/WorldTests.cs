@@ -191,6 +191,18 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void TheMinimapArrowTurnsAsThePlayerWalks()
+	{
+		NewWorld();
+		UICamera.lastWorldPosition = new Vector3(1, 1); // a tap on the map, up and to the right
+		Play.Taps("Hud.ShowMap", "MapView.mapClicked", "MapView.Close");
+		Transform arrow = Hud.Instance.MiniMap.transform.Find("WaypointArrow");
+		Assert.Equal(313, arrow.eulerAngles.z, 0);
+		Play.Taps("Joystick.Push 0 1", "wait 3", Stop); // 12 units north
+		Assert.Equal(310, arrow.eulerAngles.z, 0);
+	}
+
+	[Fact]
 	public void FastTravelTakesTheCharacterToATownVisited()
 	{
 		NewWorld();

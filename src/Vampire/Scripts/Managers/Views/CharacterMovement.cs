@@ -63,6 +63,7 @@ public class CharacterMovement : MonoSingleton<CharacterMovement>
 		}
 		HaveMoved = true;
 		transform.position += new Vector3(direction.x, direction.y, 0f) * speed * Time.deltaTime;
+		MonoSingleton<ViewManager>.Instance.mapView.updatePlayerMarkerPosition(transform.position); // the map's marker, which the minimap reads, walks along
 		if (direction.x != 0f)
 		{
 			transform.eulerAngles = new Vector3(0f, direction.x < 0f ? 180f : 0f, 0f);

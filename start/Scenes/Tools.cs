@@ -150,12 +150,4 @@ public static partial class SceneTable
 		GameInitilizerWithItems();
 		Host.SceneObject("Tests", typeof(Tests));
 	}
-
-	// The cheat detector beside the game: it watches the character's gold.
-	[Scene("CheatDetecter")]
-	static void CheatDetecterScene()
-	{
-		GameInitilizerWithItems();
-		Host.SceneObject("CheatDetecter", typeof(CheatDetecter));
-	}
 }

@@ -1,4 +1,4 @@
-// mainscene: the world. GameInitilizer (with the items table), Hud, ViewManager, BasicUI, AreaManager, the player,
+// mainscene: the world. GameInitilizer (with the items table), the cheat check, Hud, ViewManager, BasicUI, AreaManager, the player,
 // the world parts' loaders under WorldSceneLoader, and the animation sequences that the code plays by name (the new game's "Intro",
 // the Witchmaster's defeat's "WakeUpVampire").
 using System.Linq;
@@ -19,6 +19,7 @@ public static partial class SceneTable
 	{
 		BasicUIRoot();
 		GameInitilizerWithItems();
+		Host.SceneObject("CheatDetecter", typeof(CheatDetecter)); // watches the gold once the game is loaded
 		// No interactable is active at the start (its serialized field held none).
 		var areas = Host.SceneObject("AreaManager", typeof(AreaManager)).GetComponent<AreaManager>();
 		FieldInfo active = typeof(AreaManager).GetField("activeInteractable", BindingFlags.Instance | BindingFlags.NonPublic);

@@ -142,7 +142,7 @@ public class ToolsTests
 	[Fact]
 	public void CheatDetecterFlagsGoldThatRoseWithoutTheGame()
 	{
-		Play.Start("CheatDetecter");
+		Play.NewCharacter(); // in the world, where the check runs
 		Character.Instance.AddGold(100);
 		Play.Tap("wait 1");
 		Assert.False(ObscuredPrefs.GetBool("IsDisallowed", false));

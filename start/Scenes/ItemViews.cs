@@ -3,7 +3,9 @@
 // panels, the HUD's crafting panel with its recipes, the forge's quality parts.
 // Widgets are added by hand, not through Host.Child's scripts: a script the table adds stands in for every
 // placeholder field of its type in the scene.
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -107,16 +109,18 @@ public static partial class SceneTable
 		forge.ItemQualityObject.AddComponent<UISprite>();
 		forge.UpgradeItemQualityButton.AddComponent<UIButton>();
 
-		// Skill trees (a button per skill of the tree, with its rank and requirement labels) and ability buttons.
+		// Skill trees (a button per skill of the tree, with its rank and requirement labels, and a line from each skill
+		// that SkillFactory makes it depend on, lit once its requirement is met) and ability buttons.
 		SkillPartView sk = v.skillPartView;
 		ItemWidget<UILabel>(sk.pointsDataSkills, "Label");
 		var skills = new SkillManager();
 		skills.InitSkills();
+		FieldInfo dependsOn = typeof(Skill).GetField("DependentSkills", BindingFlags.Instance | BindingFlags.NonPublic);
 		var trees = new[] { (sk.SkillTreeAnger, SkillCategory.Anger), (sk.SkillTreeVitality, SkillCategory.Vitality), (sk.SkillTreeDeciet, SkillCategory.Deceit) };
 		foreach (var (tree, category) in trees)
 		{
 			GameObject buttons = Host.Child(tree, "Buttons");
-			Host.Child(tree, "Lines");
+			GameObject lines = Host.Child(tree, "Lines");
 			foreach (Skill s in skills.GetSkills().Where(s => s.Category == category))
 			{
 				SkillId id = (SkillId)(int)s.Id;
@@ -125,6 +129,8 @@ public static partial class SceneTable
 				b.gameObject.AddComponent<UIButton>();
 				b.gameObject.AddComponent<SkillButton>().skillId = id;
 				ItemWidget<UILabel>(b, "SkillRank"); ItemWidget<UILabel>(b, "LevelReq");
+				foreach (Skill from in (List<Skill>)dependsOn.GetValue(s))
+					ItemWidget<UISprite>(lines, (SkillId)(int)from.Id + "-" + id).gameObject.AddComponent<SkillLine>().UnlockedBy = new[] { id };
 			}
 		}
 		AbilityPartView ab = v.abilityPartView;

@@ -215,6 +215,18 @@ public class ItemsTests
 	}
 
 	[Fact]
+	public void ASkillTreesLinesLightToTheSkillsThatUnlock()
+	{
+		NewCharacter();
+		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(2)); // a victory's XP: 4 skill points
+		Play.Taps("Hud.GoToLevelupView", "SkillPartView.ToogleTreeDarkness", "tap LesserHealth", "SkillPartView.UpgradeSkill", "SkillPartView.UpgradeSkill", "SkillPartView.UpgradeSkill");
+		Transform lines = ViewManager.Instance.vampireView.skillPartView.SkillTreeVitality.transform.Find("Lines");
+		Assert.Equal(new Color32(255, 103, 88, 255), (Color32)lines.Find("LesserHealth-MinorHealth").GetComponent<UISprite>().color);
+		Assert.Equal(Color.white, lines.Find("MinorHealth-MajorHealth").GetComponent<UISprite>().color);
+		Assert.Equal(4, lines.GetComponentsInChildren<SkillLine>().Count(l => l.UnlockedBy.Single() == SkillId.VampiricTouch));
+	}
+
+	[Fact]
 	public void PillarFightWonGivesAMightThatCanBeActivated()
 	{
 		NewCharacter();

@@ -1,12 +1,15 @@
-// mainscene: the world. GameInitilizer (with the items table), Hud, ViewManager, BasicUI, AreaManager, the player,
-// the world parts' loaders under WorldSceneLoader, and the animation sequences (the new game's "Intro").
+// mainscene: the world. GameInitilizer (with the items table), the cheat check, Hud, ViewManager, BasicUI, AreaManager, the player,
+// the world parts' loaders under WorldSceneLoader, and the animation sequences that the code plays by name (the new game's "Intro",
+// the Witchmaster's defeat's "WakeUpVampire").
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
 public static partial class SceneTable
 {
-	const int WorldPartsInX = 4, WorldPartsInY = 4, WorldPartSize = 40; // 4 x 4: the travel points lie in 1.1, 0.3 and 3.3
+	// 4 x 4: the travel points lie in 1.1, 0.3 and 3.3. Wider than 40 and the player's 1, so that walking on, the player leaves a
+	// part's "Out" before it meets the "In" of the part two over (at 40 it meets that first, and the unload drops the part just loaded).
+	const int WorldPartsInX = 4, WorldPartsInY = 4, WorldPartSize = 42;
 
 	// The game's start-up object with the items table (GameInitilizer.asset); the tool scenes hold it too.
 	static void GameInitilizerWithItems() { Host.SceneObject("GameInitilizer", typeof(GameInitilizer)).GetComponent<GameInitilizer>().asset = Resources.Load<TextAsset>("Items"); }
@@ -16,6 +19,7 @@ public static partial class SceneTable
 	{
 		BasicUIRoot();
 		GameInitilizerWithItems();
+		Host.SceneObject("CheatDetecter", typeof(CheatDetecter)); // watches the gold once the game is loaded
 		// No interactable is active at the start (its serialized field held none).
 		var areas = Host.SceneObject("AreaManager", typeof(AreaManager)).GetComponent<AreaManager>();
 		FieldInfo active = typeof(AreaManager).GetField("activeInteractable", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -27,7 +31,8 @@ public static partial class SceneTable
 		var views = Host.SceneObject("ViewManager", typeof(ViewManager)).GetComponent<ViewManager>();
 		foreach (FieldInfo f in typeof(ViewManager).GetFields().Where(f => typeof(View).IsAssignableFrom(f.FieldType)))
 			Host.Inactive(((View)f.GetValue(views)).gameObject).name = f.FieldType.Name;
-		Host.Child(Host.SceneObject("AnimationSequenceHandler", typeof(AnimationSequenceHandler)), "Intro", typeof(AnimationSequencePlayer));
+		GameObject sequences = Host.SceneObject("AnimationSequenceHandler", typeof(AnimationSequenceHandler));
+		foreach (string name in new[] { "Intro", "WakeUpVampire" }) Host.Child(sequences, name, typeof(AnimationSequencePlayer));
 
 		// World parts "x.y" as WorldSceneCreation lays them out: an "In" trigger that loads the part's scene, an "Out" one that unloads.
 		GameObject loader = Host.SceneObject("WorldSceneLoader");

@@ -70,6 +70,16 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void WalkingNorthEastThePartWhereThePlayerStandsStaysLoaded()
+	{
+		NewWorld();
+		Play.Taps("Joystick.Push 1 0.9", "wait 36", Stop);
+		Assert.Equal((79, 76), ((int)At().x, (int)At().y));
+		Assert.Equal(new[] { "1.1", "1.2", "2.1", "2.2" }, WorldSceneLoader.WorldPartInScope.OrderBy(x => x).ToArray());
+		Assert.True(Loaded("2.2"));
+	}
+
+	[Fact]
 	public void WalkingIntoAnAreaMakesItActiveAndInteractRunsIt()
 	{
 		NewWorld();
@@ -181,11 +191,25 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void TheMinimapArrowTurnsAsThePlayerWalks()
+	{
+		NewWorld();
+		UICamera.lastWorldPosition = new Vector3(1, 1); // a tap on the map, up and to the right
+		Play.Taps("Hud.ShowMap", "MapView.mapClicked", "MapView.Close");
+		Transform arrow = Hud.Instance.MiniMap.transform.Find("WaypointArrow");
+		Assert.Equal(313, arrow.eulerAngles.z, 0);
+		Play.Taps("Joystick.Push 0 1", "wait 3", Stop); // 12 units north
+		Assert.Equal(310, arrow.eulerAngles.z, 0);
+	}
+
+	[Fact]
 	public void FastTravelTakesTheCharacterToATownVisited()
 	{
 		NewWorld();
+		SceneManager.SetActiveScene(SceneManager.GetSceneByName("0.0")); // the areas are part 0.0's scene data
 		Region(WorldPartId.Kamengrad, 0);
 		Place<ShopArea>(WorldObjectId.KamengradPotionShop, 3, s => s.specialItems = new[] { (int)GameConstants.TravelPotionId });
+		SceneManager.SetActiveScene(SceneManager.GetSceneByName("mainscene"));
 		Play.Taps(Walk, Stop, Walk, Stop, Interact, "ShopView.SetFilterPotions", "tap \"Bat Travel Potion\"", "ShopView.Buy", "ShopView.CloseShop",
 			"Hud.ShowVampireView", "tap \"Bat Travel Potion UsableItem\"", "CompareItemsView.Drink");
 		TravelView travel = ViewManager.Instance.travelView;
@@ -197,6 +221,7 @@ public class WorldTests
 		Assert.Equal(WorldPartId.Kamengrad, CharacterMovement.Instance.GetCurrenWorldPartId());
 		Assert.False(ViewManager.Instance.IsActive(ViewType.Travel));
 		Assert.DoesNotContain(CharacterInventory.Instance.GetItems(), x => x.ID == GameConstants.TravelPotionId);
+		Assert.Null(AreaManager.Instance.GetActiveInteractable()); // the shop, unloaded with its part under the player, let go of it
 	}
 
 	[Fact]
@@ -402,5 +427,26 @@ public class WorldTests
 		DailyBrutalsManager.Instance.CheckForDailyBrutalReset(() => { });
 		Play.Tap("wait 1");
 		Assert.Equal((name, monster), (brutals.NameDailyMonster, (int)brutals.DailyMonsterId));
+	}
+
+	[Fact]
+	public void TheTutorialAnswersOpenTheQuestLogAndTheInventoryWithTheFirstQuestChosen()
+	{
+		NewWorld();
+		Quest(QuestId.Thirst).StartQuest(); // Sava's first words
+		Talker(WorldObjectId.FirstSava, 0, "Sava", Say("Look in your quest log.", A(DialogType.OpenQuestLog)));
+		Talker(WorldObjectId.NoneImportant, 3, "Sava", Say("Look in your bag.", A(DialogType.OpenInventory)));
+		Assert.Contains("VampireView/questPartView/headerLabel: =The First Recruit=", Play.Taps(Walk, Stop, Interact, "wait 2", "tap Option1", "screen"));
+		Assert.Contains("VampireView/inventoryPartView/weightLabel: 3/45", Play.Taps("VampireView.ClickClose", Walk, Stop, Interact, "wait 2", "tap Option1", "screen"));
+		Assert.True(ViewManager.Instance.vampireView.tutLabel.activeSelf);
+	}
+
+	[Fact]
+	public void ANewCharactersBrutalChestWaitsForAWeeksStreak()
+	{
+		NewWorld();
+		int gold = Me.Gold;
+		Assert.DoesNotContain("BrutalsView/coin/Amount", Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "BrutalsView.OpenChest", "screen"));
+		Assert.Equal((gold, 0, 7), ((int)Me.Gold, (int)Me.DarkShards, (int)Saved().collectRewardAt));
 	}
 }

@@ -1,6 +1,6 @@
 // The game makers' tool scenes, one a tool host: TexturePackager, WorldSceneCreation, ItemPrefabDataManager (with the
-// camera's ScreenRecorder and the blueprints), EnemyTestingScene, GearTest, AdminManager, Tests,
-// CheatDetecter. The art they work on is missing: each scene holds the plainest form of what its tool reads.
+// camera's ScreenRecorder and the blueprints), EnemyTestingScene, GearTest, AdminManager, Tests.
+// The art they work on is missing: each scene holds the plainest form of what its tool reads.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -18,9 +18,7 @@ namespace UnityEngine
 			Task[] due;
 			lock (scheduler.queue) { due = scheduler.queue.ToArray(); scheduler.queue.Clear(); }
 			foreach (Task t in due) scheduler.TryExecuteTask(t);
-			var f = new Task(frame);
-			f.RunSynchronously(scheduler);
-			if (f.IsFaulted) ExceptionDispatchInfo.Capture(f.Exception.InnerException).Throw();
+			Call(frame);
 		}
 
 		// Runs one call (a tap) on this thread as game code, so its continuations also come back to the main thread.

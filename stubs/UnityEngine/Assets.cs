@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -127,10 +128,9 @@ namespace UnityEngine
 			byte[] t = Encoding.ASCII.GetBytes(type);
 			s.Write(BE((uint)data.Length), 0, 4); s.Write(t, 0, 4); s.Write(data, 0, data.Length);
 			uint crc = 0xffffffff;
-			foreach (byte b in Concat(t, data)) { crc ^= b; for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xedb88320 ^ (crc >> 1) : crc >> 1; }
+			foreach (byte b in t.Concat(data)) { crc ^= b; for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xedb88320 ^ (crc >> 1) : crc >> 1; }
 			s.Write(BE(~crc), 0, 4);
 		}
-		static IEnumerable<byte> Concat(byte[] a, byte[] b) { foreach (byte x in a) yield return x; foreach (byte x in b) yield return x; }
 		static byte[] BE(uint v) { return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
 	}
 

@@ -62,7 +62,6 @@ namespace UnityEngine
 		}
 
 		public static void LoadScene(string name) { MainThread.Call(() => SceneManager.Load(name, LoadSceneMode.Single)); }
-		public static void Frame() { Engine.Frame(); }
 		// Runs a call into the game (a tap) on the main thread, as a frame's code runs.
 		public static void OnMainThread(Action call) { MainThread.Call(call); }
 		public static void Run(float seconds)
@@ -152,12 +151,6 @@ namespace UnityEngine
 		{
 			for (; t != null; t = t.BaseType) if (t.IsGenericType && t.Name.StartsWith("MonoSingleton")) return true;
 			return false;
-		}
-
-		// Sends OnApplicationPause(paused) to every live script, as Unity does when the app goes to or comes back from the background.
-		public static void Pause(bool paused)
-		{
-			foreach (MonoBehaviour mb in Engine.Live.ToArray()) if (mb.live) Engine.CallMessage(mb, "OnApplicationPause", paused);
 		}
 
 		// After a scene's table ran: a field left on a placeholder whose type is a script the scene holds gets that script.

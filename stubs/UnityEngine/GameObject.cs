@@ -43,7 +43,6 @@ namespace UnityEngine
 			if (activeInHierarchy != was) Engine.ActivationChanged(this, !was);
 		}
 		internal void SetActiveRaw(bool value) { active = value; }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
@@ -104,13 +103,6 @@ namespace UnityEngine
 				if (t.gameObject.activeInHierarchy) { T c = t.gameObject.GetComponents<T>().FirstOrDefault(); if (c != null) return c; }
 			return default(T);
 		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var list = new List<T>();
-			for (Transform t = transform; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
-			return list.ToArray();
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -129,7 +121,6 @@ namespace UnityEngine
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }

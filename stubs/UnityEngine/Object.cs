@@ -13,7 +13,6 @@ namespace UnityEngine
 		readonly int id = ++nextId;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() { return id; }
 		public override string ToString() { return (name ?? "") + " (" + GetType().Name + ")"; }
 		public override int GetHashCode() { return id; }
@@ -54,6 +53,4 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 	}
-
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
 		public Vector2 velocity { get; set; }
 		public float angularVelocity { get; set; }
 		public float mass { get; set; } = 1f;
-		public float gravityScale { get; set; } = 1f;
-		public bool isKinematic { get; set; }
 		public bool simulated { get; set; } = true;
 		public Vector2 worldCenterOfMass { get { return transform.position; } }
 		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) { velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f); }
@@ -23,7 +21,6 @@ namespace UnityEngine
 	{
 		public bool isTrigger { get; set; }
 		public Vector2 offset { get; set; }
-		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 		internal virtual Vector2 Size { get { return Vector2.zero; } }
 		public Bounds bounds
 		{
@@ -45,27 +42,19 @@ namespace UnityEngine
 	public class BoxCollider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
-		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = Vector3.one;
 	}
 
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
-		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Vector2 relativeVelocity { get; internal set; }
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Vector2 point { get; set; }
-		public float distance { get; set; }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
@@ -119,8 +108,8 @@ namespace UnityEngine
 			else
 			{
 				string m = enter ? "OnCollisionEnter2D" : "OnCollisionExit2D";
-				a.gameObject.SendMessage(m, new Collision2D { collider = b, otherCollider = a }, SendMessageOptions.DontRequireReceiver);
-				b.gameObject.SendMessage(m, new Collision2D { collider = a, otherCollider = b }, SendMessageOptions.DontRequireReceiver);
+				a.gameObject.SendMessage(m, new Collision2D { collider = b }, SendMessageOptions.DontRequireReceiver);
+				b.gameObject.SendMessage(m, new Collision2D { collider = a }, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		internal static void Reset() { touching.Clear(); }

@@ -18,8 +18,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 		public override Bounds bounds
 		{
 			get
@@ -39,15 +37,11 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public bool isStopped { get { return !isPlaying; } }
 		public Color startColor { get; set; } = Color.white;
-		public float duration { get; set; } = 5f;
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { isPlaying = true; if (withChildren) foreach (ParticleSystem p in Children()) p.isPlaying = true; }
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { isPlaying = false; if (withChildren) foreach (ParticleSystem p in Children()) p.isPlaying = false; }
-		public void Clear() { }
-		public void Clear(bool withChildren) { }
 		ParticleSystem[] Children() { return GetComponentsInChildren<ParticleSystem>(true).Where(p => p != this).ToArray(); }
 	}
 
@@ -67,22 +61,14 @@ namespace UnityEngine
 		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
-		public float depth { get; set; }
-		public float aspect { get { return Screen.width / (float)Screen.height; } set { } }
+		public float aspect { get { return Screen.width / (float)Screen.height; } }
 		public RenderTexture targetTexture { get; set; }
-		public Color backgroundColor { get; set; }
 		public void Render() { }
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			float unit = orthographicSize * 2f / Screen.height;
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, c.z + p.z);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			float unit = orthographicSize * 2f / Screen.height;
-			Vector3 c = transform.position;
-			return new Vector3((p.x - c.x) / unit + Screen.width / 2f, (p.y - c.y) / unit + Screen.height / 2f, p.z - c.z);
 		}
 	}
 }

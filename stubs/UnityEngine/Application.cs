@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static bool isEditor { get { return Host.Editor; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return false; } }
 		public static bool genuine { get { return true; } }
 		public static bool genuineCheckAvailable { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
@@ -42,7 +41,6 @@ namespace UnityEngine
 		public static string version { get { return "1.0"; } }
 		public static string identifier { get { return "com.syvito.vampiresfall2"; } }
 		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; } = -1;
 		public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL: " + url); }
 		public static void Quit() { Host.QuitRequested = true; }
 	}
@@ -61,20 +59,17 @@ namespace UnityEngine
 	public static class AudioListener
 	{
 		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
@@ -86,7 +81,5 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
 	}
 }

@@ -8,9 +8,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0.9f; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 		public event Action<AsyncOperation> completed;
 		internal void Finish() { isDone = true; completed?.Invoke(this); }
 	}
@@ -27,7 +24,6 @@ namespace UnityEngine.SceneManagement
 		public string name { get { return sceneName; } }
 		public bool isLoaded { get { return sceneName != null && SceneManager.loaded.Contains(sceneName); } }
 		public int buildIndex { get { return isLoaded ? SceneManager.Index(sceneName) : -1; } }
-		public bool IsValid() { return isLoaded; }
 		public GameObject[] GetRootGameObjects()
 		{
 			string n = sceneName;
@@ -50,10 +46,8 @@ namespace UnityEngine.SceneManagement
 			return known.IndexOf(name);
 		}
 
-		public static int sceneCount { get { return loaded.Count; } }
 		public static Scene GetActiveScene() { return new Scene(activeName); }
 		public static Scene GetSceneByName(string name) { return new Scene(loaded.Contains(name) ? name : null); }
-		public static Scene GetSceneAt(int index) { return new Scene(loaded[index]); }
 		public static bool SetActiveScene(Scene scene) { if (!scene.isLoaded) return false; activeName = scene.name; return true; }
 
 		public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName, LoadSceneMode.Single); }

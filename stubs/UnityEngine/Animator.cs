@@ -66,7 +66,6 @@ namespace UnityEngine
 		}
 
 		public void SetTrigger(string name) { Enter(name, true); }
-		public void ResetTrigger(string name) { }
 		public void Play(string stateName) { Enter(stateName, true); }
 		public void Play(string stateName, int layer) { Enter(stateName, true); }
 		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName, true); time = normalizedTime * state.length; }
@@ -74,13 +73,11 @@ namespace UnityEngine
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
 		public static int StringToHash(string name) { unchecked { int h = 17; foreach (char c in name) h = h * 31 + c; return h; } }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			return new AnimatorStateInfo { name = state.name, length = state.length, normalizedTime = state.length > 0 ? time / state.length : 1f, speed = speed };
+			return new AnimatorStateInfo { name = state.name, length = state.length, normalizedTime = state.length > 0 ? time / state.length : 1f };
 		}
 
 		void Step()
@@ -105,9 +102,7 @@ namespace UnityEngine
 		internal string name;
 		public float length { get; internal set; }
 		public float normalizedTime { get; internal set; }
-		public float speed { get; internal set; }
 		public int shortNameHash { get { return Animator.StringToHash(name ?? ""); } }
-		public int fullPathHash { get { return Animator.StringToHash("Base Layer." + name); } }
 		public bool IsName(string n) { return n == name || n == "Base Layer." + name; }
 	}
 }

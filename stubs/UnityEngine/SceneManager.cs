@@ -100,7 +100,7 @@ namespace UnityEngine.SceneManagement
 				activeName = name;
 			}
 			if (!loaded.Contains(name)) loaded.Add(name);
-			if (!Host.Scenes.TryGetValue(name, out Action build)) build = null;
+			Host.Scenes.TryGetValue(name, out Action build);
 			Engine.buildingScene = name;
 			Engine.suspendWake = true;
 			try { build?.Invoke(); }

@@ -41,7 +41,7 @@ namespace UnityEngine
 				foreach (Component c in added) Fill(c);
 			}
 			finally { Engine.suspendWake = was; inSceneObject = false; }
-			if (!was) { LinkScene(null); if (go.activeInHierarchy) Engine.WakeTree(go); }
+			if (!was) { LinkScene(null); Engine.WakeTree(go); }
 			return go;
 		}
 

@@ -151,7 +151,7 @@ namespace UnityEngine
 		{
 			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture == null ? "" : texture.name };
 		}
-		internal static Sprite Blank(string name) { var t = new Texture2D(64, 64) { name = name }; Sprite s = Create(t, new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f)); s.name = name; return s; }
+		internal static Sprite Blank(string name) { return Create(new Texture2D(64, 64) { name = name }, new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f)); }
 	}
 
 	public class Material : Object

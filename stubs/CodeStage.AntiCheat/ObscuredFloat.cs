@@ -15,8 +15,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat(value); }
 		public static implicit operator float(ObscuredFloat value) { return value.GetDecrypted(); }
-		public static ObscuredFloat operator ++(ObscuredFloat input) { return input.GetDecrypted() + 1f; }
-		public static ObscuredFloat operator --(ObscuredFloat input) { return input.GetDecrypted() - 1f; }
 
 		public bool Equals(ObscuredFloat other) { return GetDecrypted().Equals(other.GetDecrypted()); }
 		public override bool Equals(object obj) { return obj is ObscuredFloat o && Equals(o); }

@@ -19,8 +19,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		// Lets an id kept as ObscuredInt be compared with the enum member that it stands for (x.enemyId != EnemyEnum.WOLF1).
 		public static bool operator ==(ObscuredInt a, Enum b) { return b is object && a.GetDecrypted() == Convert.ToInt32(b); }
 		public static bool operator !=(ObscuredInt a, Enum b) { return !(a == b); }
-		public static ObscuredInt operator ++(ObscuredInt input) { return input.GetDecrypted() + 1; }
-		public static ObscuredInt operator --(ObscuredInt input) { return input.GetDecrypted() - 1; }
 
 		public bool Equals(ObscuredInt other) { return GetDecrypted() == other.GetDecrypted(); }
 		public override bool Equals(object obj) { return obj is ObscuredInt o && Equals(o); }

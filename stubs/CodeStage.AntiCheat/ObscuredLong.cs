@@ -15,8 +15,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredLong(long value) { return new ObscuredLong(value); }
 		public static implicit operator long(ObscuredLong value) { return value.GetDecrypted(); }
-		public static ObscuredLong operator ++(ObscuredLong input) { return input.GetDecrypted() + 1; }
-		public static ObscuredLong operator --(ObscuredLong input) { return input.GetDecrypted() - 1; }
 
 		public bool Equals(ObscuredLong other) { return GetDecrypted() == other.GetDecrypted(); }
 		public override bool Equals(object obj) { return obj is ObscuredLong o && Equals(o); }

@@ -7,23 +7,20 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	[Serializable, JsonConverter(typeof(ObscuredJsonConverter))]
 	public sealed class ObscuredString : IEquatable<ObscuredString>
 	{
-		const string cryptoKey = "4441";
 		string currentCryptoKey, hiddenValue;
 
 		// Public so that the host can fill a serialized field as Unity does (an empty string).
 		public ObscuredString() : this("") { }
 		ObscuredString(string value) { currentCryptoKey = ObscuredJsonConverter.NewKey().ToString("x"); hiddenValue = EncryptDecrypt(value, currentCryptoKey); }
 
-		/// <summary>XORs each char of value with the key's chars, cycling through the key (the default key when key is empty).</summary>
+		/// <summary>XORs each char of value with the key's chars, cycling through the key.</summary>
 		public static string EncryptDecrypt(string value, string key)
 		{
 			if (string.IsNullOrEmpty(value)) return "";
-			if (string.IsNullOrEmpty(key)) key = cryptoKey;
 			char[] result = new char[value.Length];
 			for (int i = 0; i < value.Length; i++) result[i] = (char)(value[i] ^ key[i % key.Length]);
 			return new string(result);
 		}
-		public static string EncryptDecrypt(string value) { return EncryptDecrypt(value, ""); }
 
 		public string GetDecrypted() { return EncryptDecrypt(hiddenValue, currentCryptoKey); }
 

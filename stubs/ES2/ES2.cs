@@ -1,7 +1,6 @@
 // Stand-in for Easy Save 2's ES2 static class (global namespace): saves and loads values by name in files under Application.persistentDataPath.
 // A file is one JSON object of tag -> value ("name?tag=x" names a tag; a name without a tag holds one value under the tag "").
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Newtonsoft.Json;
@@ -25,7 +24,7 @@ public static class ES2
 		return Path.IsPathRooted(path) ? path : Path.Combine(Application.persistentDataPath, path);
 	}
 
-	internal static JObject ReadFile(string identifier)
+	static JObject ReadFile(string identifier)
 	{
 		string tag, path = FilePath(identifier, out tag);
 		if (!File.Exists(path)) return null;
@@ -38,7 +37,7 @@ public static class ES2
 	}
 
 	/// <summary>Replaces the file whole (through a temporary file, so a failed write leaves the old one).</summary>
-	internal static void WriteFile(string identifier, JObject data) { SaveRaw(Encoding.UTF8.GetBytes(data.ToString(Formatting.None)), identifier); }
+	static void WriteFile(string identifier, JObject data) { SaveRaw(Encoding.UTF8.GetBytes(data.ToString(Formatting.None)), identifier); }
 
 	/// <summary>Writes param under the identifier's tag, keeping the file's other tags; without a tag the file holds only param.</summary>
 	public static void Save<T>(T param, string identifier)
@@ -58,10 +57,6 @@ public static class ES2
 		if (file == null) throw new FileNotFoundException("Easy Save 2: no file for " + identifier);
 		return new ES2Reader(file).Read<T>(tag);
 	}
-
-	public static List<T> LoadList<T>(string identifier) { return Load<List<T>>(identifier); }
-	public static T[] LoadArray<T>(string identifier) { return Load<T[]>(identifier); }
-	public static Dictionary<TKey, TValue> LoadDictionary<TKey, TValue>(string identifier) { return Load<Dictionary<TKey, TValue>>(identifier); }
 
 	/// <summary>With a tag: whether the file holds it; without: whether the file (or folder) exists.</summary>
 	public static bool Exists(string identifier)

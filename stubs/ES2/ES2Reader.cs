@@ -1,22 +1,13 @@
 // Stand-in for Easy Save 2's ES2Reader (global namespace): reads values, by tag or in the order written, from one JSON object.
-using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
-public class ES2Reader : IDisposable
+public class ES2Reader
 {
 	readonly JObject data;
 	int next;
 
-	internal ES2Reader(JObject data) { this.data = data ?? new JObject(); }
-
-	/// <summary>A reader over the tags of the file that identifier names.</summary>
-	public static ES2Reader Create(string identifier)
-	{
-		JObject file = ES2.ReadFile(identifier);
-		if (file == null) throw new System.IO.FileNotFoundException("Easy Save 2: no file for " + identifier);
-		return new ES2Reader(file);
-	}
+	internal ES2Reader(JObject data) { this.data = data; }
 
 	public bool TagExists(string tag) { return data.ContainsKey(tag); }
 
@@ -32,10 +23,6 @@ public class ES2Reader : IDisposable
 	public T Read<T>(string tag) { return (T)ES2Value.FromToken(Get(tag), typeof(T)); }
 	public List<T> ReadList<T>() { return Read<List<T>>(); }
 	public List<T> ReadList<T>(string tag) { return Read<List<T>>(tag); }
-	public T[] ReadArray<T>() { return Read<T[]>(); }
 	public T[] ReadArray<T>(string tag) { return Read<T[]>(tag); }
-	public Dictionary<TKey, TValue> ReadDictionary<TKey, TValue>() { return Read<Dictionary<TKey, TValue>>(); }
 	public Dictionary<TKey, TValue> ReadDictionary<TKey, TValue>(string tag) { return Read<Dictionary<TKey, TValue>>(tag); }
-
-	public void Dispose() { }
 }

@@ -7,7 +7,7 @@ using Newtonsoft.Json.Linq;
 
 public class JSONObject
 {
-	public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL, BAKED }
+	public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL }
 
 	public Type type = Type.NULL;
 	/// <summary>The elements of an array, or the values of an object (parallel to keys).</summary>
@@ -19,8 +19,6 @@ public class JSONObject
 	public long i;
 	public bool useInt;
 	public bool b;
-
-	public JSONObject() { }
 
 	/// <summary>Parses str; text that is not JSON gives a NULL object (strict: an error), as the package does.</summary>
 	public JSONObject(string str, int maxDepth = -2, bool storeExcessLevels = false, bool strict = false)
@@ -75,13 +73,9 @@ public class JSONObject
 	}
 
 	public float f { get { return (float)n; } }
-	public int Count { get { return list == null ? -1 : list.Count; } }
-	public bool IsNumber { get { return type == Type.NUMBER; } }
 	public bool IsNull { get { return type == Type.NULL; } }
 	public bool IsString { get { return type == Type.STRING; } }
-	public bool IsBool { get { return type == Type.BOOL; } }
-	public bool IsArray { get { return type == Type.ARRAY; } }
-	public bool IsObject { get { return type == Type.OBJECT || type == Type.BAKED; } }
+	public bool IsObject { get { return type == Type.OBJECT; } }
 
 	public bool HasField(string name) { return IsObject && keys.Contains(name); }
 
@@ -89,11 +83,6 @@ public class JSONObject
 	{
 		if (IsObject) for (int k = 0; k < keys.Count; k++) if (keys[k] == name) return list[k];
 		return null;
-	}
-
-	public JSONObject this[int index]
-	{
-		get { return list != null && index >= 0 && index < list.Count ? list[index] : null; }
 	}
 
 	public JSONObject this[string name]
@@ -121,5 +110,4 @@ public class JSONObject
 	}
 
 	public override string ToString() { return ToToken().ToString(Formatting.None); }
-	public string ToString(bool pretty) { return ToToken().ToString(pretty ? Formatting.Indented : Formatting.None); }
 }

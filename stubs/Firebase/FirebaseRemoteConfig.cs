@@ -10,7 +10,7 @@ namespace Firebase.RemoteConfig
 		/// <summary>The keys of the remote values: none.</summary>
 		public static IEnumerable<string> Keys { get { return new string[0]; } }
 
-		/// <summary>A key that is not set gives the static default value ("", false, 0).</summary>
+		/// <summary>A key that is not set gives the static default value ("", false).</summary>
 		public static ConfigValue GetValue(string key) { return new ConfigValue(); }
 
 		public static Task FetchAsync(TimeSpan cacheExpiration) { return Task.CompletedTask; }
@@ -19,14 +19,9 @@ namespace Firebase.RemoteConfig
 		public static bool ActivateFetched() { return false; }
 	}
 
-	public enum ValueSource { StaticValue, DefaultValue, RemoteValue }
-
 	public struct ConfigValue
 	{
 		public string StringValue { get { return ""; } }
 		public bool BooleanValue { get { return false; } }
-		public long LongValue { get { return 0; } }
-		public double DoubleValue { get { return 0; } }
-		public ValueSource Source { get { return ValueSource.StaticValue; } }
 	}
 }

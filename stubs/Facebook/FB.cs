@@ -22,7 +22,6 @@ namespace Facebook.Unity
 		{
 			public string Error { get { return "Facebook is not available"; } }
 			public bool Cancelled { get { return true; } }
-			public string RawResult { get { return ""; } }
 			public AccessToken AccessToken { get { return null; } }
 		}
 	}
@@ -31,7 +30,6 @@ namespace Facebook.Unity
 	{
 		string Error { get; }
 		bool Cancelled { get; }
-		string RawResult { get; }
 	}
 
 	public interface ILoginResult : IResult

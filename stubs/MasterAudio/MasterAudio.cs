@@ -42,6 +42,5 @@ namespace DarkTonic.MasterAudio
 	/// <summary>What PlaySound reports; no sound is ever played here, so PlaySound gives null as Master Audio does when nothing plays.</summary>
 	public class PlaySoundResult
 	{
-		public bool SoundPlayed;
 	}
 }

@@ -9,7 +9,6 @@ namespace GameSparks.Core
 	public class GSData
 	{
 		internal readonly JObject data;
-		public GSData() : this(new JObject()) { }
 		internal GSData(JObject data) { this.data = data; }
 
 		public bool ContainsKey(string key) { return data.ContainsKey(key); }

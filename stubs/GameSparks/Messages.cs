@@ -34,7 +34,6 @@ namespace GameSparks.Api.Messages
 			readonly GSData data;
 			internal _PlayerDetail(GSData data) { this.data = data; }
 			public string Id { get { return data.GetString("id"); } }
-			public string Name { get { return data.GetString("name"); } }
 		}
 	}
 

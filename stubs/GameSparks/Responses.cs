@@ -15,10 +15,7 @@ namespace GameSparks.Core
 
 namespace GameSparks.Api.Responses
 {
-	public class AuthenticationResponse : GSTypedResponse
-	{
-		public string UserId { get { return BaseData.GetString("userId"); } }
-	}
+	public class AuthenticationResponse : GSTypedResponse { }
 	public class AccountDetailsResponse : GSTypedResponse
 	{
 		public string DisplayName { get { return BaseData.GetString("displayName"); } }

@@ -83,12 +83,11 @@ namespace GameSparks
 			Deliver<ChallengeStartedMessage>(new JObject { ["playerId"] = me.Id, ["challenge"] = Challenge(sd) });
 		}
 
-		// The opponent's client sends its turn (pvpTurn): its commands as JSON, or its outcome ("win" or "lose") that ends the match.
-		public static void OpponentTurn(string actionsJson, string outcome = "")
+		// The opponent's client sends its turn (pvpTurn): its commands as JSON.
+		public static void OpponentTurn(string actionsJson)
 		{
 			if (challengeId == null || nextPlayer != opponent.Id) throw new InvalidOperationException("It is not the opponent's turn.");
-			if (outcome == "win" || outcome == "lose") End(outcome == "lose", false);
-			else TurnTaken(actionsJson, me.Id);
+			TurnTaken(actionsJson, me.Id);
 		}
 
 		public static void OpponentForfeits()

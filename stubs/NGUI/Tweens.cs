@@ -32,8 +32,6 @@ public class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
 	protected virtual void Start() { Update(); }
 
 	protected void Update()

@@ -29,12 +29,7 @@ public static class NGUITools
 
 	public static void DestroyChildren(Transform t)
 	{
-		while (t.childCount != 0)
-		{
-			Transform child = t.GetChild(0);
-			child.parent = null;
-			Object.Destroy(child.gameObject);
-		}
+		while (t.childCount != 0) Destroy(t.GetChild(0).gameObject);
 	}
 }
 

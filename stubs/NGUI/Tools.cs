@@ -81,12 +81,6 @@ public class UIGrid : MonoBehaviour
 
 public class UITable : MonoBehaviour
 {
-	[System.NonSerialized] bool mReposition;
-
-	public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
-
-	void Update() { if (mReposition) Reposition(); }
-
 	// Would place the children in columns by their sizes; with nothing drawn it places none.
-	public void Reposition() { mReposition = false; }
+	public void Reposition() { }
 }

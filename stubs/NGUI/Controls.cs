@@ -163,10 +163,9 @@ public class UIDragScrollView : MonoBehaviour
 public class UIDragDropItem : MonoBehaviour
 {
 	[System.NonSerialized] protected GameObject clone;
-	[System.NonSerialized] protected bool mPressed;
 	[System.NonSerialized] protected bool mDragging;
 
-	protected virtual void OnPress(bool isDown) { mPressed = isDown; }
+	protected virtual void OnPress(bool isDown) { }
 
 	// Starts a drag: a copy of the item is made beside it, and the copy is what moves.
 	public virtual void StartDragging()
@@ -174,9 +173,7 @@ public class UIDragDropItem : MonoBehaviour
 		if (mDragging) return;
 		clone = NGUITools.AddChild(transform.parent != null ? transform.parent.gameObject : null, gameObject);
 		clone.transform.position = transform.position;
-		UIDragDropItem item = clone.GetComponent<UIDragDropItem>();
-		item.mPressed = true;
-		item.mDragging = true;
+		clone.GetComponent<UIDragDropItem>().mDragging = true;
 	}
 
 	// Ends the drag over the given surface (null: over nothing), as the touch's release does.

@@ -12,7 +12,6 @@ namespace UnityEngine.Purchasing
 		{
 			event Action<Product> calls;
 			public void AddListener(Action<Product> call) { calls += call; }
-			public void RemoveListener(Action<Product> call) { calls -= call; }
 			public void Invoke(Product product) { calls?.Invoke(product); }
 		}
 
@@ -21,7 +20,6 @@ namespace UnityEngine.Purchasing
 		{
 			event Action<Product, PurchaseFailureReason> calls;
 			public void AddListener(Action<Product, PurchaseFailureReason> call) { calls += call; }
-			public void RemoveListener(Action<Product, PurchaseFailureReason> call) { calls -= call; }
 			public void Invoke(Product product, PurchaseFailureReason reason) { calls?.Invoke(product, reason); }
 		}
 

@@ -1,8 +1,6 @@
 using System;
-using UnityEngine;
 
-// One shared instance of T, made when first asked for. For a Component type it is the live one in the
-// scenes, else a new GameObject carrying it.
+// One shared instance of T, made when first asked for.
 public class Singleton<T> where T : class
 {
 	static T instance;
@@ -11,19 +9,7 @@ public class Singleton<T> where T : class
 	{
 		get
 		{
-			if (!typeof(Component).IsAssignableFrom(typeof(T)))
-			{
-				return instance ?? (instance = (T)Activator.CreateInstance(typeof(T), true));
-			}
-			if ((instance as UnityEngine.Object) == null)
-			{
-				instance = UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
-				if ((instance as UnityEngine.Object) == null)
-				{
-					instance = new GameObject(typeof(T).Name).AddComponent(typeof(T)) as T;
-				}
-			}
-			return instance;
+			return instance ?? (instance = (T)Activator.CreateInstance(typeof(T), true));
 		}
 	}
 }

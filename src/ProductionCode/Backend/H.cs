@@ -129,20 +129,15 @@ public static class H
     #region Colours
     public static string ColorToHex(Color color)
     {
-        return ToByte(color.r).ToString("X2") + ToByte(color.g).ToString("X2") + ToByte(color.b).ToString("X2");
+        return ColorUtility.ToHtmlStringRGB(color);
     }
 
     // RRGGBB or RRGGBBAA.
     public static Color hexStringToColor(string hex)
     {
-        hex = hex.TrimStart('#');
-        Func<int, float> part = i => int.Parse(hex.Substring(i, 2), NumberStyles.HexNumber) / 255f;
-        return new Color(part(0), part(2), part(4), hex.Length >= 8 ? part(6) : 1f);
-    }
-
-    private static int ToByte(float value)
-    {
-        return Mathf.RoundToInt(Mathf.Clamp01(value) * 255f);
+        Color color;
+        ColorUtility.TryParseHtmlString("#" + hex.TrimStart('#'), out color);
+        return color;
     }
 
     // Shows the renderer with its own copy of the material in the colour and texture; without a texture it keeps

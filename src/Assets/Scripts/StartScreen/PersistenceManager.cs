@@ -16,8 +16,11 @@ public static class PersistenceManager
     //A cloud-connected player's save goes to the server every this many saves (and when asked to)
     const int CloudSaveEvery = 10;
 
-    public static string[] profiles = new string[0];
     public static ProfileBasicData[] profilesData = new ProfileBasicData[0];
+    public static string[] profiles
+    {
+        get { return profilesData.Select(x => x.profileID).ToArray(); }
+    }
     public static bool hasBeenInitialized;
     public static string currentProfile;
     static bool isCreatingNewGame;
@@ -74,7 +77,6 @@ public static class PersistenceManager
             }
         }
         profilesData = found.ToArray();
-        profiles = found.Select(x => x.profileID).ToArray();
         hasBeenInitialized = true;
     }
 

@@ -25,8 +25,7 @@ public class PersistenceItem
 	{
 		Id = item.ID;
 		InventorySlotPlace = item.InventorySlotPlace;
-		CharacterEquipment equipment = Singleton<Character>.Instance.characterEquipment;
-		equipiedSlot = equipment == null ? 0 : (int)equipment.GetSlotEquipedTo(item);
+		equipiedSlot = (int)Singleton<Character>.Instance.characterEquipment.GetSlotEquipedTo(item);
 		Quality = (int)item.Quality;
 		bloodStones = item.BloodStones;
 		Index = slot;

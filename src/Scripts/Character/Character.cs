@@ -241,7 +241,7 @@ public class Character : Singleton<Character>
 
 	public bool IsMightActive(AbilityId id)
 	{
-		return ActiveMightId == (int)id || (characterEquipment != null && characterEquipment.HasCosmeticWithBonus(id));
+		return ActiveMightId == (int)id || characterEquipment.HasCosmeticWithBonus(id);
 	}
 
 	public bool IsDisallowed()

@@ -46,6 +46,17 @@ public static partial class SceneTable
 		return Enumerable.Range(0, count).Select(i => Host.Child(parent, name + i, typeof(T)).GetComponent<T>()).ToArray();
 	}
 
+	// A scene object whose scripts keep the values they are given (widgets, acts): not placeholders, nor stand-ins for other fields.
+	static GameObject Widget(UnityEngine.Object parent, string name, params Type[] scripts)
+	{
+		GameObject go = Host.Child(parent, name);
+		foreach (Type t in scripts) go.AddComponent(t);
+		return go;
+	}
+
+	// The same with one script, which it returns.
+	static T Widget<T>(UnityEngine.Object parent, string name) where T : Component { return Host.Child(parent, name).AddComponent<T>(); }
+
 	public static Type[] GameTypes()
 	{
 		try { return Assembly.Load("Game").GetTypes(); }

@@ -4,7 +4,6 @@
 using System;
 using Puppet2D;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public static partial class SceneTable
 {
@@ -92,13 +91,5 @@ public static partial class SceneTable
 			return b.GetComponent<UIButton>();
 		});
 		PvpBattle(bc, acts);
-	}
-
-	// A scene object whose scripts keep the values they are given (widgets, acts): not placeholders, nor stand-ins for other fields.
-	static GameObject Widget(Object parent, string name, params Type[] scripts)
-	{
-		GameObject go = Host.Child(parent, name);
-		foreach (Type t in scripts) go.AddComponent(t);
-		return go;
 	}
 }

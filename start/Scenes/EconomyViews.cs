@@ -21,11 +21,11 @@ public static partial class SceneTable
 		GameObject item = c.cosmeticsPrefab;
 		item.transform.SetParent(Host.Inactive(Host.Child(c, "Prefabs")).transform, false);
 		item.AddComponent<CosmeticButton>();
-		foreach (string n in new[] { "CostLabel", "Name", "helmetbonus" }) ItemWidget<UILabel>(item, n);
-		ItemWidget<UITexture>(item, "Sprite");
+		foreach (string n in new[] { "CostLabel", "Name", "helmetbonus" }) Widget<UILabel>(item, n);
+		Widget<UITexture>(item, "Sprite");
 		foreach (string n in new[] { "dummy_f", "dummy_m" }) Host.Inactive(Host.Child(item, n));
-		for (int i = 1; i <= 5; i++) ItemWidget<UILabel>(ItemWidget<UISprite>(item, "bonus" + i), "Label");
-		foreach (GameObject b in new[] { c.Bonus1, c.Bonus2, c.Bonus3, c.Bonus4, c.Bonus5 }) ItemWidget<UILabel>(b, "Label");
+		for (int i = 1; i <= 5; i++) Widget<UILabel>(Widget<UISprite>(item, "bonus" + i), "Label");
+		foreach (GameObject b in new[] { c.Bonus1, c.Bonus2, c.Bonus3, c.Bonus4, c.Bonus5 }) Widget<UILabel>(b, "Label");
 		c.buyButton.onClick.Add(new EventDelegate(c.BuyItem));
 		// The vampire view's cosmetic toggles: their arrows equip the previous / next owned cosmetic (or none).
 		VampireView vv = vm.vampireView;

@@ -17,13 +17,13 @@ public static partial class SceneTable
 		VampireView v = views.vampireView;
 		Preview(v.characterAppearanceController);
 		v.helmetToggle.onChange.Add(new EventDelegate(v.ToogleDisplayHelmet)); // hides the helmet
-		foreach (UIButton b in new[] { v.inventory, v.character, v.bloodlines, v.abilites, v.quests }) ItemWidget<UILabel>(b, "Label");
+		foreach (UIButton b in new[] { v.inventory, v.character, v.bloodlines, v.abilites, v.quests }) Widget<UILabel>(b, "Label");
 		// The cosmetics panel (shown instead of the grid) holds the cosmetic toggles.
 		foreach (CosmeticToogle t in new[] { v.hairToogle, v.helmetToogle, v.wingsToogle, v.faceTatooToggle, v.beardToogle })
 		{
 			t.transform.SetParent(v.cosmetics.transform, false);
-			foreach (string n in new[] { "LeftButton", "RightButton" }) ItemWidget<UISprite>(t, n).gameObject.AddComponent<UIButton>();
-			ItemWidget<UILabel>(t, "Name"); ItemWidget<UITexture>(t, "Sprite"); ItemWidget<UILabel>(t, "NoneLabel");
+			foreach (string n in new[] { "LeftButton", "RightButton" }) Widget<UISprite>(t, n).gameObject.AddComponent<UIButton>();
+			Widget<UILabel>(t, "Name"); Widget<UITexture>(t, "Sprite"); Widget<UILabel>(t, "NoneLabel");
 		}
 
 		// Inventory: the backpack's slots, the red slots of the overflow (dropped on close), the equipment slots
@@ -45,9 +45,9 @@ public static partial class SceneTable
 		GameObject item = new GameObject("GUIItem");
 		var gui = item.AddComponent<GUIItem>();
 		item.AddComponent<BoxCollider>();
-		ItemWidget<UITexture>(item, "PicObject");
-		gui.bsUpgradeSprite = ItemWidget<UISprite>(item, "BsUpgrade");
-		gui.itemQualitySprite = ItemWidget<UISprite>(item, "Quality");
+		Widget<UITexture>(item, "PicObject");
+		gui.bsUpgradeSprite = Widget<UISprite>(item, "BsUpgrade");
+		gui.itemQualitySprite = Widget<UISprite>(item, "Quality");
 		Host.Asset("GUIItem", item);
 		inv.guiItemPrefab = item;
 
@@ -57,11 +57,11 @@ public static partial class SceneTable
 		GameObject row = new GameObject("ShopItem");
 		row.AddComponent<StoreButton>();
 		row.AddComponent<BoxCollider>();
-		ItemWidget<UILabel>(row, "CostLabel"); ItemWidget<UILabel>(row, "Name"); ItemWidget<UITexture>(row, "PicObject"); ItemWidget<UISprite>(row, "Background");
+		Widget<UILabel>(row, "CostLabel"); Widget<UILabel>(row, "Name"); Widget<UITexture>(row, "PicObject"); Widget<UISprite>(row, "Background");
 		Host.Asset("ShopItem", row);
 		shop.shopItemPrefab = row;
-		ItemWidget<UILabel>(shop.ActiveItem, "Info");
-		ItemWidget<UITexture>(ItemWidget<UILabel>(shop.ActiveItem, "Name"), "PicObject");
+		Widget<UILabel>(shop.ActiveItem, "Info");
+		Widget<UITexture>(Widget<UILabel>(shop.ActiveItem, "Name"), "PicObject");
 		shop.weight.transform.SetParent(Host.Child(shop, "Weight").transform, false);
 		shop.buyLabel.transform.SetParent(shop.BuyButton.transform, false);
 		shop.sellLabel.transform.SetParent(shop.SellButton.transform, false);
@@ -78,10 +78,10 @@ public static partial class SceneTable
 		{
 			GameObject slot = Host.Child(crafting.craftingParent, "Craft" + (i + 1));
 			slot.AddComponent<CraftButton>().craftButtonId = i;
-			ItemWidget<UILabel>(slot, "TimeLabel"); Host.Child(slot, "DoneButtons"); Host.Child(slot, "BloodstonePickUp");
-			ItemWidget<UILabel>(Host.Child(slot, "InstaFinish"), "CostLabel");
-			ItemWidget<UITexture>(slot, "Sprite");
-			ItemWidget<UILabel>(ItemWidget<UISprite>(slot, "craftUiSprite"), "Label");
+			Widget<UILabel>(slot, "TimeLabel"); Host.Child(slot, "DoneButtons"); Host.Child(slot, "BloodstonePickUp");
+			Widget<UILabel>(Host.Child(slot, "InstaFinish"), "CostLabel");
+			Widget<UITexture>(slot, "Sprite");
+			Widget<UILabel>(Widget<UISprite>(slot, "craftUiSprite"), "Label");
 			crafting.craftingObjects.Add(slot);
 		}
 		crafting.UnlockableCraftingObject = crafting.craftingObjects[2];
@@ -92,7 +92,7 @@ public static partial class SceneTable
 		{
 			GameObject recipe = Host.Child(crafting.craftingParent, name);
 			recipe.AddComponent<UIButton>();
-			ItemWidget<UILabel>(recipe, "time"); ItemWidget<UILabel>(recipe, "Label");
+			Widget<UILabel>(recipe, "time"); Widget<UILabel>(recipe, "Label");
 			var r = recipe.AddComponent<ChooseRecepitButton>();
 			r.itemId = id;
 			r.secondsToCraft = seconds;
@@ -112,7 +112,7 @@ public static partial class SceneTable
 		// Skill trees (a button per skill of the tree, with its rank and requirement labels, and a line from each skill
 		// that SkillFactory makes it depend on, lit once its requirement is met) and ability buttons.
 		SkillPartView sk = v.skillPartView;
-		ItemWidget<UILabel>(sk.pointsDataSkills, "Label");
+		Widget<UILabel>(sk.pointsDataSkills, "Label");
 		var skills = new SkillManager();
 		skills.InitSkills();
 		FieldInfo dependsOn = typeof(Skill).GetField("DependentSkills", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -124,17 +124,17 @@ public static partial class SceneTable
 			foreach (Skill s in skills.GetSkills().Where(s => s.Category == category))
 			{
 				SkillId id = (SkillId)(int)s.Id;
-				UISprite b = ItemWidget<UISprite>(buttons, id.ToString());
+				UISprite b = Widget<UISprite>(buttons, id.ToString());
 				b.spriteName = id.ToString().ToLower();
 				b.gameObject.AddComponent<UIButton>();
 				b.gameObject.AddComponent<SkillButton>().skillId = id;
-				ItemWidget<UILabel>(b, "SkillRank"); ItemWidget<UILabel>(b, "LevelReq");
+				Widget<UILabel>(b, "SkillRank"); Widget<UILabel>(b, "LevelReq");
 				foreach (Skill from in (List<Skill>)dependsOn.GetValue(s))
-					ItemWidget<UISprite>(lines, (SkillId)(int)from.Id + "-" + id).gameObject.AddComponent<SkillLine>().UnlockedBy = new[] { id };
+					Widget<UISprite>(lines, (SkillId)(int)from.Id + "-" + id).gameObject.AddComponent<SkillLine>().UnlockedBy = new[] { id };
 			}
 		}
 		AbilityPartView ab = v.abilityPartView;
-		ItemWidget<UILabel>(ab.pointsDataAbility, "Label");
+		Widget<UILabel>(ab.pointsDataAbility, "Label");
 		var abilities = new AbilityManager();
 		abilities.InitAbilites();
 		var groups = new[] { (ab.InspireButtonsButtons, AbilityType.Control), (ab.InstinctButtonsButtons, AbilityType.Instinct), (ab.MightButton, AbilityType.Might) };
@@ -144,7 +144,7 @@ public static partial class SceneTable
 				GameObject b = Host.Child(group, a.Id.ToString());
 				b.AddComponent<UIButton>();
 				b.AddComponent<AbilityButton>().AbilityId = a.Id;
-				foreach (string n in new[] { "Name", "Points", "ReqLevel" }) ItemWidget<UILabel>(b, n);
+				foreach (string n in new[] { "Name", "Points", "ReqLevel" }) Widget<UILabel>(b, n);
 				foreach (string n in new[] { "Lock", "TextureUnlocked", "TextureLocked" }) Host.Child(b, n);
 			}
 	}
@@ -160,6 +160,4 @@ public static partial class SceneTable
 		s.itemSlotType = slot;
 		return s;
 	}
-
-	static T ItemWidget<T>(Object parent, string name) where T : Component { return Host.Child(parent, name).AddComponent<T>(); }
 }

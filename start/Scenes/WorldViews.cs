@@ -13,7 +13,7 @@ public static partial class SceneTable
 	static void WorldViews()
 	{
 		Hud hud = Object.FindObjectOfType<Hud>();
-		WorldWidget<UILabel>(hud.interactButton, "Label");
+		Widget<UILabel>(hud.interactButton, "Label");
 		// The map's fog clears around the player as it walks the world's parts.
 		hud.PlayerInMap = Object.FindObjectOfType<CharacterMovement>().gameObject;
 		hud.fow.mapMin = -Vector2.one * WorldPartSize / 2;
@@ -28,15 +28,15 @@ public static partial class SceneTable
 		for (int i = 0; i < 4; i++)
 		{
 			int answer = i;
-			WorldWidget<UILabel>(d, "Option" + (i + 1)).gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => d.PressButton(answer)));
+			Widget<UILabel>(d, "Option" + (i + 1)).gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => d.PressButton(answer)));
 		}
-		WorldWidget<UILabel>(Host.Child(d, "Sprite"), "Name");
-		WorldWidget<UIButton>(d, "NextButton").onClick.Add(new EventDelegate(d.ShowNext));
-		WorldWidget<UIButton>(d, "CloseButton").onClick.Add(new EventDelegate(d.Close));
+		Widget<UILabel>(Host.Child(d, "Sprite"), "Name");
+		Widget<UIButton>(d, "NextButton").onClick.Add(new EventDelegate(d.ShowNext));
+		Widget<UIButton>(d, "CloseButton").onClick.Add(new EventDelegate(d.Close));
 
 		// The quest log's row: title, the button that shows the quest's parts, the marks of the chosen one.
 		GameObject quest = new GameObject("Quest");
-		WorldWidget<UILabel>(quest, "Title");
+		Widget<UILabel>(quest, "Title");
 		GameObject button = Host.Child(quest, "Button");
 		button.AddComponent<UIButton>();
 		button.AddComponent<QuestButton>();
@@ -55,14 +55,14 @@ public static partial class SceneTable
 		for (int i = 0; i < 7; i++)
 		{
 			GameObject trophy = Host.Child(brutals.DBContent, "Trophy" + (i + 1));
-			WorldWidget<UISprite>(trophy, "Dark");
-			WorldWidget<UISprite>(trophy, "Lit");
+			Widget<UISprite>(trophy, "Dark");
+			Widget<UISprite>(trophy, "Lit");
 			brutals.tropheys.Add(trophy);
 		}
 		foreach (GameObject reward in new[] { brutals.coin, brutals.shard })
 		{
 			reward.AddComponent<UISprite>();
-			WorldWidget<UILabel>(reward, "Amount");
+			Widget<UILabel>(reward, "Amount");
 		}
 
 		// The tutorials: each a prefab shown under the tutorial parent, the arrow that points at a HUD button.
@@ -88,14 +88,14 @@ public static partial class SceneTable
 		{
 			QuestLocation marker = Host.Child(map.locations, q.Id.ToString()).AddComponent<QuestLocation>();
 			marker.questPartIds = q.GetQuestSegments().SelectMany(x => x.parts).Select(x => (int)x.Id).ToList();
-			WorldWidget<UILabel>(marker, "questLabel");
+			Widget<UILabel>(marker, "questLabel");
 		}
 		foreach (WorldPartId w in Enum.GetValues(typeof(WorldPartId)))
 		{
 			MapLocation place = Host.Child(map.locations, w.ToString()).AddComponent<MapLocation>();
 			place.worldPartId = w;
-			WorldWidget<UISprite>(place, "visited");
-			WorldWidget<UISprite>(place, "notvisited");
+			Widget<UISprite>(place, "visited");
+			Widget<UISprite>(place, "notvisited");
 		}
 		map.marker.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(map.marker.markerClicked));
 		var minimap = hud.MiniMap.AddComponent<MinimapController>();
@@ -113,12 +113,10 @@ public static partial class SceneTable
 		t.KamengradTravelPoint.position = new Vector3(0f, 120f);
 		t.EasthavenTravelPoint.position = new Vector3(120f, 120f);
 		GameObject smoke = new GameObject("TravelParticles");
-		WorldWidget<ParticleSystem>(smoke, "black");
-		WorldWidget<ParticleSystem>(smoke, "purple");
+		Widget<ParticleSystem>(smoke, "black");
+		Widget<ParticleSystem>(smoke, "purple");
 		Host.Asset("TravelParticles", smoke);
 		t.particlesPrefab = smoke;
 		Host.Inactive(t.bat);
 	}
-
-	static T WorldWidget<T>(Object parent, string name) where T : Component { return Host.Child(parent, name).AddComponent<T>(); }
 }

@@ -36,7 +36,7 @@ public static partial class SceneTable
 			var mark = new GameObject("mark");
 			var element = mark.AddComponent<OverTimeEffectElement>();
 			element.ability = id;
-			element.turnsLeftLabel = Widget(mark, "turnsLeft", typeof(UILabel)).GetComponent<UILabel>();
+			element.turnsLeftLabel = Widget<UILabel>(mark, "turnsLeft");
 			Host.Asset("OverTimeEffectElement" + id, mark);
 		}
 
@@ -47,11 +47,11 @@ public static partial class SceneTable
 		Host.Inactive(gui.bigMessageLabelGameObject);
 		GameObject weaponActs = Host.Child(gui.weaponActionsMenu, "WeaponActions");
 		GameObject abilities = Host.Child(gui.weaponActionsMenu, "Abilities");
-		var abilitiesButton = Widget(gui.weaponActionsMenu, "abilitiesButton", typeof(UIButton)).GetComponent<UIButton>();
+		var abilitiesButton = Widget<UIButton>(gui.weaponActionsMenu, "abilitiesButton");
 		gui.skillsbuttons = new[] { new SkillsButton { button = gui.weaponButton, childButtons = weaponActs }, new SkillsButton { button = abilitiesButton, childButtons = abilities } };
 		foreach (SkillsButton tab in gui.skillsbuttons) tab.button.onClick.Add(new EventDelegate(() => gui.skillsButtonClicked(tab.button)));
-		var left = Widget(weaponActs, "LeftHand", typeof(HandHeldGUIElements)).GetComponent<HandHeldGUIElements>();
-		var right = Widget(weaponActs, "RightHand", typeof(HandHeldGUIElements)).GetComponent<HandHeldGUIElements>();
+		var left = Widget<HandHeldGUIElements>(weaponActs, "LeftHand");
+		var right = Widget<HandHeldGUIElements>(weaponActs, "RightHand");
 		left.inHand = HeldInHand.Left;
 		gui.leftHandGUI = left;
 		gui.rightHandGUI = right;

@@ -18,7 +18,7 @@ public static partial class SceneTable
 			Widget(view, "PicObject", typeof(UITexture));
 			Widget(view, "IQ", typeof(UISprite));
 			view.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => v.ViewItem(place)));
-			Widget(place, "Button", typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(() => v.PickUpItem(place)));
+			Widget<UIButton>(place, "Button").onClick.Add(new EventDelegate(() => v.PickUpItem(place)));
 		}
 	}
 }

@@ -14,9 +14,9 @@ public static partial class SceneTable
 		GameObject controller = bc.gameObject;
 		var pvp = controller.AddComponent<BattleControllerPVP>();
 		pvp.enabled = false;
-		pvp.follow2DEnemy = Widget(controller, "follow2DEnemy", typeof(Follow2D)).GetComponent<Follow2D>();
-		pvp.timeLeftLabel = Widget(controller, "timeLeftLabel", typeof(UILabel)).GetComponent<UILabel>();
-		pvp.forfeitPVPButton = Widget(controller, "forfeitPVPButton", typeof(UIButton)).GetComponent<UIButton>();
+		pvp.follow2DEnemy = Widget<Follow2D>(controller, "follow2DEnemy");
+		pvp.timeLeftLabel = Widget<UILabel>(controller, "timeLeftLabel");
+		pvp.forfeitPVPButton = Widget<UIButton>(controller, "forfeitPVPButton");
 		pvp.playerEntryInfo = Host.Child(controller, "playerEntryInfo", typeof(PVPPlayerEntryInfo)).GetComponent<PVPPlayerEntryInfo>();
 		pvp.opponentEntryInfo = Host.Child(controller, "opponentEntryInfo", typeof(PVPPlayerEntryInfo)).GetComponent<PVPPlayerEntryInfo>();
 		(pvp.playerController, pvp.gui, pvp.oteManager, pvp.owaeManager, pvp.playerActsGameObjectParent, pvp.goButton, pvp.forfeitButton, pvp.playerAbilityButtons)
@@ -43,8 +43,8 @@ public static partial class SceneTable
 		var animation = oc.characterAnimationController;
 		(animation.playerTransform, animation.runToEnemySpeed) = (opponent.transform, 0.5f);
 		CharacterAppearanceController appearance = oc.characterAppearanceController;
-		appearance.leftHandCharacterActions = animation.leftHandCharacterActions = Widget(opponent, "LeftHandActions", typeof(HandHeldGUIElements)).GetComponent<HandHeldGUIElements>();
-		appearance.rightHandCharacterActions = animation.rightHandCharacterActions = Widget(opponent, "RightHandActions", typeof(HandHeldGUIElements)).GetComponent<HandHeldGUIElements>();
+		appearance.leftHandCharacterActions = animation.leftHandCharacterActions = Widget<HandHeldGUIElements>(opponent, "LeftHandActions");
+		appearance.rightHandCharacterActions = animation.rightHandCharacterActions = Widget<HandHeldGUIElements>(opponent, "RightHandActions");
 		appearance.leftHandCharacterActions.inHand = HeldInHand.Left;
 		appearance.leftHand = Host.Child(opponent, "LeftHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
 		appearance.rightHand = Host.Child(opponent, "RightHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
@@ -63,9 +63,9 @@ public static partial class SceneTable
 		});
 
 		// The command table: each command presses a button of its side; a hand's weapon actions are the hand's named buttons.
-		var commands = Widget(controller, "PVPBattleCommandManager", typeof(PVPBattleCommandManager)).GetComponent<PVPBattleCommandManager>();
+		var commands = Widget<PVPBattleCommandManager>(controller, "PVPBattleCommandManager");
 		pvp.pvpBattleCommandManager = commands;
-		var opponentGo = Widget(opponent, "GoButton", typeof(UIButton)).GetComponent<UIButton>();
+		var opponentGo = Widget<UIButton>(opponent, "GoButton");
 		opponentGo.onClick.Add(new EventDelegate(pvp.opponentGoPressed));
 		Func<PlayerController, UIButton[], UIButton, Connection[]> side = (pc, abilities, go) =>
 		{
@@ -73,7 +73,7 @@ public static partial class SceneTable
 			var list = new[] { (PVPBattleCommand.STRIKE, pc.strikeButton), (PVPBattleCommand.DUAL_STRIKE, pc.dualStrikeButton), (PVPBattleCommand.GO, go) }.ToList();
 			foreach (var (hand, name) in new[] { (right, "RIGHT"), (left, "LEFT") })
 				for (int i = 1; i <= 2; i++)
-					list.Add(((PVPBattleCommand)Enum.Parse(typeof(PVPBattleCommand), "HH_" + name + "_" + i), Widget(hand, "HH_" + name + "_" + i, typeof(UIButton)).GetComponent<UIButton>()));
+					list.Add(((PVPBattleCommand)Enum.Parse(typeof(PVPBattleCommand), "HH_" + name + "_" + i), Widget<UIButton>(hand, "HH_" + name + "_" + i)));
 			foreach (UIButton b in abilities)
 				list.Add(((PVPBattleCommand)Enum.Parse(typeof(PVPBattleCommand), "ABILITY_" + b.name.Replace("BatSwarm", "Bat_Swarm").ToUpperInvariant()), b));
 			return list.Select(c => new Connection { command = c.Item1, button = c.Item2 }).ToArray();

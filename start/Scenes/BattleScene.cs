@@ -71,11 +71,7 @@ public static partial class SceneTable
 		animation.runToEnemySpeed = 0.5f;
 		appearance.leftHandCharacterActions = animation.leftHandCharacterActions = left;
 		appearance.rightHandCharacterActions = animation.rightHandCharacterActions = right;
-		appearance.leftHand = Host.Child(player, "LeftHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
-		appearance.rightHand = Host.Child(player, "RightHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
-		appearance.leftHand.inHand = HeldInHand.Left;
-		appearance.rightHand.inHand = HeldInHand.Right;
-		animation.characterHands = new[] { appearance.leftHand, appearance.rightHand };
+		Hands(player, appearance, animation);
 
 		// The controller: its effect managers, the enemy's container, and a button for each ability (name and cost labels).
 		GameObject controller = Host.SceneObject("BattleController", typeof(BattleControllerSingleplayer), typeof(OverTurnsEffectManager), typeof(OverWeaponActionsEffectManager));
@@ -83,13 +79,29 @@ public static partial class SceneTable
 		bc.enemyContainerTransform = Host.SceneObject("EnemyContainer").transform;
 		bc.playerActsGameObjectParent = abilities;
 		Type[] acts = { typeof(Conjure), typeof(Bite), typeof(Fracture), typeof(Petrify), typeof(Fortify), typeof(Sharpen), typeof(BatSwarm), typeof(Backstab) };
-		bc.playerAbilityButtons = Array.ConvertAll(acts, t =>
+		bc.playerAbilityButtons = AbilityButtons(abilities, acts);
+		PvpBattle(bc, acts);
+	}
+
+	// A fighter's two hands (the player's, the PVP opponent's), each holding its weapon, which its animation moves.
+	static void Hands(GameObject fighter, CharacterAppearanceController appearance, CharacterAnimationController animation)
+	{
+		appearance.leftHand = Host.Child(fighter, "LeftHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
+		appearance.rightHand = Host.Child(fighter, "RightHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
+		appearance.leftHand.inHand = HeldInHand.Left;
+		appearance.rightHand.inHand = HeldInHand.Right;
+		animation.characterHands = new[] { appearance.leftHand, appearance.rightHand };
+	}
+
+	// A fighter's button for each ability act, under `parent`, with its name and cost labels.
+	static UIButton[] AbilityButtons(GameObject parent, Type[] acts)
+	{
+		return Array.ConvertAll(acts, t =>
 		{
-			GameObject b = Widget(abilities, t.Name, typeof(UIButton), t);
+			GameObject b = Widget(parent, t.Name, typeof(UIButton), t);
 			Widget(b, "name", typeof(UILabel));
 			Widget(b, "cost", typeof(UILabel));
 			return b.GetComponent<UIButton>();
 		});
-		PvpBattle(bc, acts);
 	}
 }

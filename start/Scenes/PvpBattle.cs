@@ -46,21 +46,11 @@ public static partial class SceneTable
 		appearance.leftHandCharacterActions = animation.leftHandCharacterActions = Widget<HandHeldGUIElements>(opponent, "LeftHandActions");
 		appearance.rightHandCharacterActions = animation.rightHandCharacterActions = Widget<HandHeldGUIElements>(opponent, "RightHandActions");
 		appearance.leftHandCharacterActions.inHand = HeldInHand.Left;
-		appearance.leftHand = Host.Child(opponent, "LeftHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
-		appearance.rightHand = Host.Child(opponent, "RightHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
-		appearance.leftHand.inHand = HeldInHand.Left;
-		appearance.rightHand.inHand = HeldInHand.Right;
-		animation.characterHands = new[] { appearance.leftHand, appearance.rightHand };
+		Hands(opponent, appearance, animation);
 		bc.opponentGameobject = opponent;
 		pvp.opponentController = oc;
 		pvp.opponentActsGameObjectParent = Host.Child(opponent, "Abilities");
-		pvp.opponentAbilityButtons = Array.ConvertAll(acts, t =>
-		{
-			GameObject b = Widget(pvp.opponentActsGameObjectParent, t.Name, typeof(UIButton), t);
-			Widget(b, "name", typeof(UILabel));
-			Widget(b, "cost", typeof(UILabel));
-			return b.GetComponent<UIButton>();
-		});
+		pvp.opponentAbilityButtons = AbilityButtons(pvp.opponentActsGameObjectParent, acts);
 
 		// The command table: each command presses a button of its side; a hand's weapon actions are the hand's named buttons.
 		var commands = Widget<PVPBattleCommandManager>(controller, "PVPBattleCommandManager");

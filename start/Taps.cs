@@ -81,15 +81,12 @@ public static class Taps
 	// NGUI's drag of an item: pressed, a copy of it starts to move (StartDragging), and the copy is let go over the surface.
 	static void Drag(GameObject item, GameObject surface)
 	{
-		Component d = item.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetMethod("StartDragging") != null);
+		UIDragDropItem d = item.GetComponent<UIDragDropItem>();
 		if (d == null) throw new ArgumentException(item.name + " is not a draggable item");
 		item.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		d.GetType().GetMethod("StartDragging").Invoke(d, null);
-		Type t = d.GetType();
-		while (t.GetField("clone", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly) == null) t = t.BaseType;
-		var clone = (GameObject)t.GetField("clone", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d);
-		Component c = clone.GetComponent(d.GetType());
-		c.GetType().GetMethod("StopDragging").Invoke(c, new object[] { surface });
+		d.StartDragging();
+		var clone = (GameObject)typeof(UIDragDropItem).GetField("clone", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d);
+		clone.GetComponent<UIDragDropItem>().StopDragging(surface);
 	}
 
 	// The active object of that name; else what a touch on the words s hits: the nearest object with a collider under
@@ -98,7 +95,7 @@ public static class Taps
 	{
 		GameObject go = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(x => x.gameObject).FirstOrDefault(g => g.name == s);
 		Component label = go != null ? null : Object.FindObjectsOfType(typeof(Component)).Cast<Component>()
-			.FirstOrDefault(c => IsLabel(c.GetType()) && Regex.Replace(c.GetType().GetProperty("text")?.GetValue(c) as string ?? "", @"\[[0-9A-Fa-f-]*\]", "") == s);
+			.FirstOrDefault(c => LabelText(c) is string text && Regex.Replace(text, @"\[[0-9A-Fa-f-]*\]", "") == s);
 		for (Transform t = label?.transform; t != null && go == null; t = t.parent) if (t.GetComponent<BoxCollider>() != null) go = t.gameObject;
 		return go ?? throw new ArgumentException("no active object named " + s);
 	}
@@ -118,21 +115,17 @@ public static class Taps
 		return words;
 	}
 
-	// The screen's words: active labels (found by type name, so the start builds with or without NGUI).
+	// The screen's words: active labels.
 	static void Screen()
 	{
 		foreach (Component c in Object.FindObjectsOfType(typeof(Component)).Cast<Component>())
 		{
-			if (!IsLabel(c.GetType()) || (c is Behaviour b && !b.enabled)) continue;
-			string text = c.GetType().GetProperty("text")?.GetValue(c) as string;
-			if (string.IsNullOrEmpty(text)) continue;
+			string text = LabelText(c);
+			if (string.IsNullOrEmpty(text) || (c is Behaviour b && !b.enabled)) continue;
 			Console.WriteLine(Path(c.transform) + ": " + text.Replace("\n", " | "));
 		}
 	}
-	static bool IsLabel(Type t)
-	{
-		for (; t != null; t = t.BaseType) if (t.Name == "UILabel" || t == typeof(UnityEngine.UI.Text)) return true;
-		return false;
-	}
+	// A label's text (NGUI's UILabel or UI Text); null for any other component.
+	static string LabelText(Component c) { return (c as UILabel)?.text ?? (c as UnityEngine.UI.Text)?.text; }
 	static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 }

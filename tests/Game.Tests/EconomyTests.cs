@@ -15,17 +15,7 @@ public class EconomyTests
 	// An area as a world part's scene held it (script and fields, id, tag, a 2x2 trigger), `dx` right of the player.
 	static T Place<T>(WorldObjectId id, float dx, Action<T> set = null) where T : AreaInteractable
 	{
-		GameObject g = Host.Inactive(Host.SceneObject(typeof(T).Name + dx));
-		T area = g.AddComponent<T>();
-		Host.Fill(area);
-		area.id = id;
-		set?.Invoke(area);
-		g.tag = "CityInteractable";
-		g.AddComponent<BoxCollider2D>().isTrigger = true;
-		g.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
-		g.transform.position = CharacterMovement.Instance.GetPosition() + new Vector3(dx, 0);
-		g.SetActive(true);
-		return area;
+		return Play.Place<T>(typeof(T).Name + dx, CharacterMovement.Instance.GetPosition() + new Vector3(dx, 0), a => { a.id = id; set?.Invoke(a); }, size: new Vector2(2, 2));
 	}
 
 	// A won fight's end as FightInitializer shows it (a rat beaten), its boost event rolled from `seed` (16: gold).

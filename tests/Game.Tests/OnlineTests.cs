@@ -308,15 +308,7 @@ public class OnlineTests
 	// A place of the world as its scene held it (an area or a region's border), where the player stands.
 	static T PlaceHere<T>(string tag, System.Action<T> set) where T : Component
 	{
-		GameObject g = Host.Inactive(Host.SceneObject(typeof(T).Name));
-		T area = g.AddComponent<T>();
-		Host.Fill(area);
-		set(area);
-		g.tag = tag;
-		g.AddComponent<BoxCollider2D>().isTrigger = true;
-		g.transform.position = CharacterMovement.Instance.GetPosition();
-		g.SetActive(true);
-		return area;
+		return Play.Place(typeof(T).Name, CharacterMovement.Instance.GetPosition(), set, tag);
 	}
 
 	[Fact]

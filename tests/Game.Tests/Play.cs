@@ -48,6 +48,24 @@ public static class Play
 	public static string Screen() { return Tap("screen"); }
 	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
+	// A place of the world as a world part's scene held it (an area, a region's border): an object `name` with the script
+	// T, its fields filled as the scene's and then `set`, its tag and trigger (of `size`, else the collider's own), at
+	// `position`; it wakes there, as its part's loading wakes it.
+	public static T Place<T>(string name, Vector3 position, Action<T> set, string tag = "CityInteractable", Vector2? size = null) where T : Component
+	{
+		GameObject g = Host.Inactive(Host.SceneObject(name));
+		T area = g.AddComponent<T>();
+		Host.Fill(area);
+		set?.Invoke(area);
+		g.tag = tag;
+		var trigger = g.AddComponent<BoxCollider2D>();
+		trigger.isTrigger = true;
+		if (size != null) trigger.size = size.Value;
+		g.transform.position = position;
+		g.SetActive(true);
+		return area;
+	}
+
 	// Static state of the game's classes back to what a new process has: fields to their defaults, then each
 	// class's static initializer again; every Singleton<T>/MonoSingleton<T> forgets its instance.
 	static void ResetStatics()

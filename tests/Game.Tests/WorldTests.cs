@@ -16,17 +16,7 @@ public class WorldTests
 	// A push of the joystick to the right walks the player 3 units: into the area at 0, then 3, 6, ...
 	static T Place<T>(WorldObjectId id, float x, Action<T> set = null, string tag = "CityInteractable") where T : Component
 	{
-		GameObject g = Host.Inactive(Host.SceneObject(id.ToString()));
-		T area = g.AddComponent<T>();
-		Host.Fill(area);
-		if (area is AreaInteractable a) a.id = id;
-		set?.Invoke(area);
-		g.tag = tag;
-		g.AddComponent<BoxCollider2D>().isTrigger = true;
-		g.GetComponent<BoxCollider2D>().size = new Vector2(1.8f, 1.8f);
-		g.transform.position = new Vector3(x, 2.11f);
-		g.SetActive(true);
-		return area;
+		return Play.Place<T>(id.ToString(), new Vector3(x, 2.11f), area => { if (area is AreaInteractable a) a.id = id; set?.Invoke(area); }, tag, new Vector2(1.8f, 1.8f));
 	}
 	static void Region(WorldPartId id, float x) { Place<WorldPartCollision>(WorldObjectId.None, x, w => { w.worldPartId = id; w.WorldPartName = id.ToString(); }, "WorldPart"); }
 

@@ -27,13 +27,6 @@ public static partial class SceneTable
 		for (int i = 1; i <= 5; i++) Widget<UILabel>(Widget<UISprite>(item, "bonus" + i), "Label");
 		foreach (GameObject b in new[] { c.Bonus1, c.Bonus2, c.Bonus3, c.Bonus4, c.Bonus5 }) Widget<UILabel>(b, "Label");
 		c.buyButton.onClick.Add(new EventDelegate(c.BuyItem));
-		// The vampire view's cosmetic toggles: their arrows equip the previous / next owned cosmetic (or none).
-		VampireView vv = vm.vampireView;
-		foreach (CosmeticToogle t in new[] { vv.hairToogle, vv.helmetToogle, vv.wingsToogle, vv.faceTatooToggle, vv.beardToogle })
-		{
-			t.transform.Find("LeftButton").GetComponent<UIButton>().onClick.Add(new EventDelegate(t.PressLeft));
-			t.transform.Find("RightButton").GetComponent<UIButton>().onClick.Add(new EventDelegate(t.PressRight));
-		}
 		foreach (GameObject g in new[] { c.notEnoigh, c.purchaseDialog, c.moreShards }) Host.Inactive(g);
 
 		// The more-shards panel: the four shard packs; the support tab: the three tiers (their results go to the support view).

@@ -18,11 +18,13 @@ public static partial class SceneTable
 		Preview(v.characterAppearanceController);
 		v.helmetToggle.onChange.Add(new EventDelegate(v.ToogleDisplayHelmet)); // hides the helmet
 		foreach (UIButton b in new[] { v.inventory, v.character, v.bloodlines, v.abilites, v.quests }) Widget<UILabel>(b, "Label");
-		// The cosmetics panel (shown instead of the grid) holds the cosmetic toggles.
+		// The cosmetics panel (shown instead of the grid) holds the cosmetic toggles: their arrows equip the previous / next
+		// owned cosmetic (or none).
 		foreach (CosmeticToogle t in new[] { v.hairToogle, v.helmetToogle, v.wingsToogle, v.faceTatooToggle, v.beardToogle })
 		{
 			t.transform.SetParent(v.cosmetics.transform, false);
-			foreach (string n in new[] { "LeftButton", "RightButton" }) Widget<UISprite>(t, n).gameObject.AddComponent<UIButton>();
+			Widget<UISprite>(t, "LeftButton").gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(t.PressLeft));
+			Widget<UISprite>(t, "RightButton").gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(t.PressRight));
 			Widget<UILabel>(t, "Name"); Widget<UITexture>(t, "Sprite"); Widget<UILabel>(t, "NoneLabel");
 		}
 

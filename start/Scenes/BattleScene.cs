@@ -4,7 +4,6 @@
 using System;
 using Puppet2D;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public static partial class SceneTable
 {
@@ -37,7 +36,7 @@ public static partial class SceneTable
 			var mark = new GameObject("mark");
 			var element = mark.AddComponent<OverTimeEffectElement>();
 			element.ability = id;
-			element.turnsLeftLabel = Widget(mark, "turnsLeft", typeof(UILabel)).GetComponent<UILabel>();
+			element.turnsLeftLabel = Widget<UILabel>(mark, "turnsLeft");
 			Host.Asset("OverTimeEffectElement" + id, mark);
 		}
 
@@ -48,11 +47,11 @@ public static partial class SceneTable
 		Host.Inactive(gui.bigMessageLabelGameObject);
 		GameObject weaponActs = Host.Child(gui.weaponActionsMenu, "WeaponActions");
 		GameObject abilities = Host.Child(gui.weaponActionsMenu, "Abilities");
-		var abilitiesButton = Widget(gui.weaponActionsMenu, "abilitiesButton", typeof(UIButton)).GetComponent<UIButton>();
+		var abilitiesButton = Widget<UIButton>(gui.weaponActionsMenu, "abilitiesButton");
 		gui.skillsbuttons = new[] { new SkillsButton { button = gui.weaponButton, childButtons = weaponActs }, new SkillsButton { button = abilitiesButton, childButtons = abilities } };
 		foreach (SkillsButton tab in gui.skillsbuttons) tab.button.onClick.Add(new EventDelegate(() => gui.skillsButtonClicked(tab.button)));
-		var left = Widget(weaponActs, "LeftHand", typeof(HandHeldGUIElements)).GetComponent<HandHeldGUIElements>();
-		var right = Widget(weaponActs, "RightHand", typeof(HandHeldGUIElements)).GetComponent<HandHeldGUIElements>();
+		var left = Widget<HandHeldGUIElements>(weaponActs, "LeftHand");
+		var right = Widget<HandHeldGUIElements>(weaponActs, "RightHand");
 		left.inHand = HeldInHand.Left;
 		gui.leftHandGUI = left;
 		gui.rightHandGUI = right;
@@ -72,11 +71,7 @@ public static partial class SceneTable
 		animation.runToEnemySpeed = 0.5f;
 		appearance.leftHandCharacterActions = animation.leftHandCharacterActions = left;
 		appearance.rightHandCharacterActions = animation.rightHandCharacterActions = right;
-		appearance.leftHand = Host.Child(player, "LeftHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
-		appearance.rightHand = Host.Child(player, "RightHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
-		appearance.leftHand.inHand = HeldInHand.Left;
-		appearance.rightHand.inHand = HeldInHand.Right;
-		animation.characterHands = new[] { appearance.leftHand, appearance.rightHand };
+		Hands(player, appearance, animation);
 
 		// The controller: its effect managers, the enemy's container, and a button for each ability (name and cost labels).
 		GameObject controller = Host.SceneObject("BattleController", typeof(BattleControllerSingleplayer), typeof(OverTurnsEffectManager), typeof(OverWeaponActionsEffectManager));
@@ -84,21 +79,29 @@ public static partial class SceneTable
 		bc.enemyContainerTransform = Host.SceneObject("EnemyContainer").transform;
 		bc.playerActsGameObjectParent = abilities;
 		Type[] acts = { typeof(Conjure), typeof(Bite), typeof(Fracture), typeof(Petrify), typeof(Fortify), typeof(Sharpen), typeof(BatSwarm), typeof(Backstab) };
-		bc.playerAbilityButtons = Array.ConvertAll(acts, t =>
+		bc.playerAbilityButtons = AbilityButtons(abilities, acts);
+		PvpBattle(bc, acts);
+	}
+
+	// A fighter's two hands (the player's, the PVP opponent's), each holding its weapon, which its animation moves.
+	static void Hands(GameObject fighter, CharacterAppearanceController appearance, CharacterAnimationController animation)
+	{
+		appearance.leftHand = Host.Child(fighter, "LeftHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
+		appearance.rightHand = Host.Child(fighter, "RightHand", typeof(CharacterHand)).GetComponent<CharacterHand>();
+		appearance.leftHand.inHand = HeldInHand.Left;
+		appearance.rightHand.inHand = HeldInHand.Right;
+		animation.characterHands = new[] { appearance.leftHand, appearance.rightHand };
+	}
+
+	// A fighter's button for each ability act, under `parent`, with its name and cost labels.
+	static UIButton[] AbilityButtons(GameObject parent, Type[] acts)
+	{
+		return Array.ConvertAll(acts, t =>
 		{
-			GameObject b = Widget(abilities, t.Name, typeof(UIButton), t);
+			GameObject b = Widget(parent, t.Name, typeof(UIButton), t);
 			Widget(b, "name", typeof(UILabel));
 			Widget(b, "cost", typeof(UILabel));
 			return b.GetComponent<UIButton>();
 		});
-		PvpBattle(bc, acts);
-	}
-
-	// A scene object whose scripts keep the values they are given (widgets, acts): not placeholders, nor stand-ins for other fields.
-	static GameObject Widget(Object parent, string name, params Type[] scripts)
-	{
-		GameObject go = Host.Child(parent, name);
-		foreach (Type t in scripts) go.AddComponent(t);
-		return go;
 	}
 }

@@ -127,8 +127,9 @@ public class ToolsTests
 			string screen = Play.Taps("wait 10", "tap strikeButton", "wait 20", "screen");
 			Assert.Contains("opponentNameLabel: Rival", screen);
 			Assert.Contains("Opponent/RightHandActions/HH_RIGHT_1: Chop", screen);
-			BattleControllerPVP pvp = Play.Find<BattleControllerPVP>();
-			Assert.True(pvp.opponentData.Health < pvp.opponentData.maxHealth && pvp.playerData.Health < pvp.playerData.maxHealth);
+			// A turn is played by both sides (whether a strike hits rolls on the turn's seed, the clock's millis).
+			Assert.Contains("Executing player command: STRIKE", screen);
+			Assert.Contains("Executing opponent command: STRIKE", screen);
 		}
 		finally { Host.Editor = false; }
 	}

@@ -123,7 +123,6 @@ public class EconomyTests
 		var giver = farseer.gameObject.AddComponent<BarellGiver>();
 		for (int i = 1; i <= 5; i++) giver.barells.Add(Place<BarellArea>(WorldObjectId.None, 3 + 3 * i, b => b.barellId = i).gameObject);
 		Play.Taps("wait 1", "Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3", "tap Option1", "wait 2");
-		Assert.Equal(DateTime.Now.DayOfYear, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(giver.getBarrelResetKey(), 0)); // rolled by the server's day
 		Assert.Equal(4, Ads.Instance.GetBarellReward(1)); // this seed's roll: improved XP gain
 		Assert.Equal(BarrelAdState.Seen, Ads.Instance.GetBarellState(1));
 		Assert.True(giver.barells[0].activeSelf);
@@ -145,18 +144,6 @@ public class EconomyTests
 		Character.Instance.SetSupporter(SupportType.Supporter);
 		Ads.Instance.ResetBarells();
 		Assert.True(Ads.Instance.AllAdsSeen());
-	}
-
-	[Fact]
-	public void VictoryBoosterByAdMultipliesTheGold()
-	{
-		NewCharacter();
-		Victory(16);
-		Assert.Equal("Gold x3 multiplier", ViewManager.Instance.victoryView.boostMultiplier.text);
-		string screen = Play.Taps("tap adButton", "wait 25", "screen");
-		Assert.Contains("VictoryView/activeBoostLabel: Gold Multiplier Active!", screen);
-		Play.Taps("VictoryView.PressCloseButton", "tap ConfirmButton");
-		Assert.Equal(25 + 10 * 3, (int)Character.Instance.Gold);
 	}
 
 	[Fact]

@@ -24,18 +24,6 @@ public class OnlineTests
 
 	static string Rival() { return GameSparksServer.AddPlayer("Rival", "{\"level\":3,\"totalGearLevel\":6}", RivalJson); }
 
-	[Fact]
-	public void PlayAuthenticatesChecksTheVersionLoadsSettingsAndGoesOnline()
-	{
-		Play.Start();
-		Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 3");
-		Assert.True(Backend.Instance.PlayerIsAuthenticated());
-		Assert.True(Backend.Instance.versionIsOK);
-		Assert.Equal(new GameSettings().HealthPvPBuff, GameSettings.get().HealthPvPBuff);
-		Assert.False(H.OfflineMode);
-		Assert.Equal("CharacterCreateScreen", SceneManager.GetActiveScene().name);
-	}
-
 	// The server's lowest version (SERVER_MIN_VERSION) above the game's: the PVP search and the title screen ask for an update.
 	[Fact]
 	public void AVersionBelowTheServersLowestIsAskedToUpdate()
@@ -301,7 +289,8 @@ public class OnlineTests
 		var giver = g.AddComponent<BarellGiver>();
 		g.SetActive(true);
 		Play.Tap("wait 1");
-		Assert.Equal(System.DateTime.Now.DayOfYear, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(giver.getBarrelResetKey(), 0));
+		int day = H.MillisToDateTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()).ToLocalTime().DayOfYear; // as the game reads the server's clock
+		Assert.Equal(day, CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(giver.getBarrelResetKey(), 0));
 		Assert.Equal(BarrelAdState.NotSeen, Ads.Instance.GetBarellState(1));
 	}
 

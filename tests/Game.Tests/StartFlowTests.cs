@@ -58,10 +58,12 @@ public class StartFlowTests
 	}
 
 	[Fact]
-	public void PlayAuthenticatesTheDeviceAndOpensCharacterCreation()
+	public void PlayAuthenticatesChecksTheVersionLoadsSettingsAndOpensCharacterCreation()
 	{
 		ToCharacterCreation();
 		Assert.True(GS.Authenticated);
+		Assert.True(Backend.Instance.versionIsOK);
+		Assert.Equal(new GameSettings().HealthPvPBuff, GameSettings.get().HealthPvPBuff);
 		Assert.False(H.OfflineMode);
 		Assert.Equal("CharacterCreateScreen", Scene());
 	}

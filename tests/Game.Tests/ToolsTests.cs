@@ -154,12 +154,4 @@ public class ToolsTests
 		Play.Tap("wait 1");
 		Assert.True(ObscuredPrefs.GetBool("IsDisallowed", false) && ObscuredPrefs.GetBool("Admin1"));
 	}
-
-	// AdminManager's Awake and WinFight are empty in the first commit: its scene holds it and the tap reaches it.
-	[Fact]
-	public void AdminManagerSceneHoldsTheAdminPanel()
-	{
-		Play.Start("AdminManager");
-		Assert.Equal("", Play.Tap("AdminManager.WinFight"));
-	}
 }

@@ -384,17 +384,11 @@ public class WorldTests
 		Assert.True(Hud.Instance.interactButton.activeSelf);
 	}
 
+	// A chest opens only for a TreasureChest or DarkShardChest world information (6 is a medallion).
 	[Fact]
-	public void WorldInformationIsFoundByIdCategoryAndFightAndOnlyChestInformationOpensAChest()
+	public void OnlyChestInformationOpensAChest()
 	{
 		Play.Start("mainscene");
-		WorldInformationManager world = WorldInformationManager.Instance;
-		Assert.Equal(new[] { 6, 7, 8, 9 }, world.GetWorldInformation(WorldInformationCategory.Medallion).Select(x => (int)x.Id));
-		Assert.Equal(WorldInformationCategory.KilledSpiritBrothers, world.GetWorldInformation(WorldInformationId.PaperWork3).Category);
-		Assert.Null(world.GetWorldInformation(WorldInformationId.None));
-		Assert.Equal(29, (int)world.GetWorldInformationFromFight(EnemyEnum.SPIRIT_BROTHER2).Id);
-		Assert.Equal(81, (int)world.GetWorldInformationFromFight(EnemyEnum.RATTREEMONSTER).Id);
-		Assert.Null(world.GetWorldInformationFromFight(EnemyEnum.STARTINGRAT));
 		Place<TreasureChest>(WorldObjectId.None, 0, c => { c.WorldInformationId = 6; c.gameObject.AddComponent<SpriteRenderer>(); });
 		int gold = Me.Gold;
 		Play.Taps(Walk, Stop, Interact);

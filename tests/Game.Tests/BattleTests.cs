@@ -296,7 +296,7 @@ public class BattleTests
 	[Fact]
 	public void FleeFromAWildMonsterSucceedsAsRolled()
 	{
-		NewCharacter(2);
+		NewCharacter(6);
 		MeetAWildMonster();
 		Play.Taps("tap forfeitButton", "wait 5");
 		Assert.Equal("mainscene", Scene());
@@ -388,6 +388,7 @@ public class BattleTests
 		dialog.answers.Add(Filled(new DialogAnswer { buttonAnswer = "I accept", type = DialogType.StartQuest, questId = QuestId.KillingSolidersOutsideVampireVillage }));
 		maria.dialogs.Add(dialog);
 		Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "wait 3", "tap Option1", "wait 2", "DialogView.Close");
+		Arm();
 		Fight(EnemyEnum.HUNGRY_PEASANT_01);
 		FightToTheEnd(EnemyEnum.HUNGRY_PEASANT_01);
 		Play.Taps("wait 20", "VictoryView.PressCloseButton", "ConfirmPopUpView.PressYes");
@@ -399,6 +400,7 @@ public class BattleTests
 	{
 		NewCharacter(2);
 		Arm();
+		LevelTo(35); // a brutal of level 3 against the Rusty Axe
 		Fight(EnemyEnum.RATTREEMONSTER);
 		FightToTheEnd(EnemyEnum.RATTREEMONSTER);
 		Play.Taps("wait 25", "VictoryView.PressCloseButton", "ConfirmPopUpView.PressYes");
@@ -536,5 +538,29 @@ public class BattleTests
 		string said = Play.Taps("tap forfeitButton", "wait 8");
 		Assert.DoesNotContain("Could not find animationSequence", said);
 		Assert.Contains("EndPVPFight. Status: NONE", said); // the rest of the fight's end in the world ran
+	}
+
+	// The monsters table: a wild wolf of level 2 lets a level-40 Mira flee for sure (at her level it would be 1%); each
+	// kind of act, held by a monster, plays its turn in a fight from the world, and the fight goes on (a phased act's
+	// second phase, then the enemy acts again).
+	[Fact]
+	public void MonstersFightAtTheirLevelAndPlayEachKindOfAct()
+	{
+		NewCharacter();
+		LevelTo(40);
+		MeetAWildMonster();
+		Assert.Contains("forfeitLabel: Flee (100%)", Play.Screen());
+		foreach (var (enemy, act) in new[] { (EnemyEnum.GRIMBEAST, "Maul"), (EnemyEnum.VAMPIRE_HUNTER_VASO, "Crossbow"), (EnemyEnum.SOLDIER_HUNTERKILLER, "Volley"),
+			(EnemyEnum.XAPHXANTHEINVISBLE, "Gaze"), (EnemyEnum.KEEPEROFSHADE, "Shade Bolt"), (EnemyEnum.DEATHSADVOCATE, "Doom"), (EnemyEnum.FULACKSTHEUGLY, "Eat"), (EnemyEnum.LERNAEAN, "Regrow") })
+		{
+			NewCharacter();
+			LevelTo(40);
+			Fight(enemy);
+			string turns = "";
+			for (int turn = 0; turn < 8 && !turns.Contains("Performing act " + act + "!"); turn++) turns += Play.Taps("tap goButton", "wait 10");
+			Assert.Contains("Performing act " + act + "!", turns);
+			Play.Taps("tap goButton", "wait 10");
+			Assert.Contains("Performing act ", Play.Taps("tap goButton", "wait 10"));
+		}
 	}
 }

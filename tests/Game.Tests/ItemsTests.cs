@@ -231,6 +231,7 @@ public class ItemsTests
 	{
 		NewCharacter();
 		ArmWithTheAxe();
+		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(20)); // for the guard of level 3
 		// The sacred bush circle: standing in it shows the pillar, whose guard fights.
 		Action circle = () => Place<HiddenPillarArea>(WorldObjectId.Pillar1, a => { a.pillarWorldEvent = WorldEventId.ShowPillar1; a.pillar.AddComponent<BoxCollider2D>(); }, "DynamicInteractable");
 		circle();

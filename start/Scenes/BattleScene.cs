@@ -60,6 +60,7 @@ public static partial class SceneTable
 		GameObject player = Host.SceneObject("Player", typeof(PlayerController), typeof(CharacterAnimationController), typeof(CharacterAppearanceController),
 			typeof(CharacterAppearenceActivator), typeof(GenderMainSwitch), typeof(Animator), typeof(Rigidbody2D), typeof(Puppet2D_GlobalControl));
 		player.transform.position = anchors.playerStartPosition.position;
+		player.GetComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animators/Player");
 		var pc = player.GetComponent<PlayerController>();
 		pc.creatureTransform = player.transform;
 		pc.frontAnchor.localPosition = new Vector3(1.5f, 0f, 0f);

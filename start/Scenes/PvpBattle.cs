@@ -33,6 +33,7 @@ public static partial class SceneTable
 		foreach (Type t in new[] { typeof(PlayerController), typeof(CharacterAnimationController), typeof(CharacterAppearanceController), typeof(GenderMainSwitch),
 			typeof(Animator), typeof(Rigidbody2D), typeof(Puppet2D_GlobalControl) }) Host.Fill(opponent.AddComponent(t));
 		opponent.transform.position = anchors.enemyPVPStartPosition.position;
+		opponent.GetComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animators/Player");
 		var oc = opponent.GetComponent<PlayerController>();
 		(oc.creatureTransform, oc.characterAnimationController, oc.characterAppearanceController) = (opponent.transform, opponent.GetComponent<CharacterAnimationController>(), opponent.GetComponent<CharacterAppearanceController>());
 		oc.frontAnchor.localPosition = new Vector3(-1.5f, 0f, 0f);

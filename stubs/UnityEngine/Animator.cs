@@ -1,11 +1,13 @@
 // Stand-in for Unity's Animator (UnityEngine): plays states by trigger or name and sends their clip events.
 // The clips are missing art; their plainest working form is the project's table Resources/animations.txt
-// (under Host.ResourcesPath). Format, one line per state or trigger, '#' starts a comment:
+// (under Host.ResourcesPath), grouped by the animator controllers that hold them. Format, '#' starts a comment:
+// "[<controller> ...]" starts clips that those controllers hold, then one line per state or trigger:
 //   <name> <length-seconds> [<event>@<time> ...]
 // e.g. "attack 1.2 animationMainEvent1@0.5 jumpUp@0.9". An event may carry one argument: <event>(<arg>)@<time>
-// (an int, a float or else a string). SetTrigger/Play of a name starts that state for its length, then the
-// animator returns to "Idle"; each event is sent to the GameObject by SendMessage when the state's time passes it.
-// A name missing from the table plays for 0 seconds and sends nothing.
+// (an int, a float or else a string). An Animator plays the clips of its runtimeAnimatorController (the group of
+// that controller's name; none while it has no controller, as in Unity). SetTrigger/Play of a name starts that
+// state for its length, then the animator returns to "Idle"; each event is sent to the GameObject by SendMessage
+// when the state's time passes it. A name missing from the controller plays for 0 seconds and sends nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,7 +19,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		internal class Clip { public string name; public float length; public List<(float time, string name, object arg)> events = new List<(float, string, object)>(); }
-		static Dictionary<string, Clip> table;
+		static Dictionary<string, Dictionary<string, Clip>> table;
 		static readonly List<Animator> all = new List<Animator>();
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		Clip state;
@@ -26,17 +28,31 @@ namespace UnityEngine
 
 		public Animator() { all.Add(this); Enter("Idle", false); }
 		public float speed { get; set; } = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-		static Dictionary<string, Clip> Table()
+		// The clips of a controller, by the controller's name.
+		static Dictionary<string, Clip> Table(string controller)
 		{
-			if (table != null) return table;
-			table = new Dictionary<string, Clip>();
-			string f = Path.Combine(Host.ResourcesPath, "animations.txt");
-			if (!File.Exists(f)) return table;
-			foreach (string raw in File.ReadAllLines(f))
+			if (table == null)
+			{
+				table = new Dictionary<string, Dictionary<string, Clip>>();
+				string f = Path.Combine(Host.ResourcesPath, "animations.txt");
+				if (File.Exists(f)) Read(File.ReadAllLines(f));
+			}
+			return controller != null && table.TryGetValue(controller, out Dictionary<string, Clip> clips) ? clips : new Dictionary<string, Clip>();
+		}
+
+		static void Read(string[] lines)
+		{
+			var controllers = new List<Dictionary<string, Clip>>();
+			foreach (string raw in lines)
 			{
 				string[] w = raw.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				if (w.Length > 0 && w[0].StartsWith("["))
+				{
+					controllers = w.Select(n => n.Trim('[', ']')).Select(n => table.TryGetValue(n, out var clips) ? clips : table[n] = new Dictionary<string, Clip>()).ToList();
+					continue;
+				}
 				if (w.Length < 2) continue;
 				var c = new Clip { name = w[0], length = float.Parse(w[1], CultureInfo.InvariantCulture) };
 				foreach (string e in w.Skip(2))
@@ -52,16 +68,15 @@ namespace UnityEngine
 					}
 					c.events.Add((float.Parse(e.Substring(at + 1), CultureInfo.InvariantCulture), n, arg));
 				}
-				table[c.name] = c;
+				foreach (var clips in controllers) clips[c.name] = c;
 			}
-			return table;
 		}
 		internal static void ResetTable() { table = null; all.Clear(); }
-		internal static AnimationClip[] ClipTable() { return Table().Values.Select(c => new AnimationClip { name = c.name, length = c.length }).ToArray(); }
+		internal static AnimationClip[] ClipTable(string controller) { return Table(controller).Values.Select(c => new AnimationClip { name = c.name, length = c.length }).ToArray(); }
 
 		void Enter(string name, bool once)
 		{
-			if (!Table().TryGetValue(name, out state)) state = new Clip { name = name, length = once ? 0f : 1f };
+			if (!Table(runtimeAnimatorController?.name).TryGetValue(name, out state)) state = new Clip { name = name, length = once ? 0f : 1f };
 			time = 0f; prev = -1f; oneShot = once;
 		}
 

@@ -192,6 +192,6 @@ namespace UnityEngine
 
 	public class RuntimeAnimatorController : Object
 	{
-		public AnimationClip[] animationClips { get { return Animator.ClipTable(); } }
+		public AnimationClip[] animationClips { get { return Animator.ClipTable(name); } }
 	}
 }

@@ -8,9 +8,9 @@ using UnityEngine;
 
 // The enemies of the fights. The monster art is missing, so an enemy's prefab is the placeholder that Resources gives
 // for "Monsters/<enemy>", set up once in the plainest form that lets a fight run: its EnemyController with the EnemyData
-// (id, enum, name) and its acts. The monsters table (Resources/monsters.txt) gives an enemy its level, health offset, rig
-// and acts; an enemy missing from it fights at the player's level with one melee act. Also the rolls for wild brutals
-// and lepricons.
+// (id, enum, name), its Animator with the clips of its rig's controller, and its acts. The monsters table
+// (Resources/monsters.txt) gives an enemy its level, health offset, rig and acts; an enemy missing from it fights at the
+// player's level with one melee act. Also the rolls for wild brutals and lepricons.
 public class MonsterManager : Singleton<MonsterManager>
 {
     private static readonly EnemyEnum[] lepricons = { EnemyEnum.LEPRICONGOLD, EnemyEnum.LEPRICONXP, EnemyEnum.LEPRICONITEMS };
@@ -83,6 +83,7 @@ public class MonsterManager : Singleton<MonsterManager>
                 acts = line.Substring(line.IndexOf(':') + 1).Split(';');
             }
         }
+        prefab.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animators/" + controller.enemyData.rigType);
         foreach (string act in acts)
         {
             AddAct(prefab, act);

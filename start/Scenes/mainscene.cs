@@ -12,6 +12,12 @@ public static partial class SceneTable
 	const int WorldPartsInX = 4, WorldPartsInY = 4, WorldPartSize = 42;
 
 	// The game's start-up object with the items table (GameInitilizer.asset); the tool scenes hold it too.
+	// The table (src/Resources/Items.bytes: the items' JSON XORed with ItemsPersistance's key) holds, beside the first items,
+	// items 500-506 and the brutals' capes 510-527 (AchivementsFactory), whose numbers are chosen: levels and rarities so that
+	// each of LootManager's level bands has a Common, a Rare and a Unique item, and a Mythic one for the Gold Chest; armor,
+	// weight and damage per 10 SP near the table's items of the same level (the acts' modifier 1, spread 0.1, focus 10 as
+	// theirs); the plate's weight 21, so that the first gear with it (23 of 45) is past the Light load (half); the capes'
+	// level 15, armor 5 and weight 1 as the Brutal Cape's. Their bonuses' values come from GameConstants by the item's level.
 	static void GameInitilizerWithItems() { Host.SceneObject("GameInitilizer", typeof(GameInitilizer)).GetComponent<GameInitilizer>().asset = Resources.Load<TextAsset>("Items"); }
 
 	[Scene("mainscene")]

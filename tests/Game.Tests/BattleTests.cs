@@ -344,7 +344,7 @@ public class BattleTests
 	[Fact]
 	public void VictoryLootIsPickedUpIntoTheInventory()
 	{
-		NewCharacter(3);
+		NewCharacter(6);
 		Fight();
 		FightToTheEnd();
 		Assert.Contains("VictoryView/1/Label: [E5E5E5]Rat Tooth Necklace[-]", Play.Taps("wait 20", "screen"));

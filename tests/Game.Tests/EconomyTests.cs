@@ -180,6 +180,23 @@ public class EconomyTests
 		Assert.DoesNotContain("-----", rolls);
 	}
 
+	// A victory over a level-20 monster (its loot's item levels 3 to 8) that dropped a Gold Chest, opened for shards: the
+	// chest's Common item of those levels, its Unique and its Mythic item.
+	[Fact]
+	public void GoldChestGivesACommonAUniqueAndAMythicItem()
+	{
+		NewCharacter();
+		Paid(GameConstants.IAP_ID_SHARDS2, "500 Dark Shards");
+		Play.Tap("tap OkButton");
+		UnityEngine.Random.InitState(372);
+		ViewManager.Instance.ActivateView(ViewType.Victory, new BattleResult { enemyDefeated = { new EnemyData { enemyId = (int)EnemyEnum.RAT_WILD_1, Level = 20 } }, Gold = 10, Xp = 8 });
+		string loot = Play.Taps("wait 1", "tap buyBoostButton", "wait 25", "screen");
+		Assert.Contains("VictoryView/activeBoostLabel: Gold Chest Opened!", loot);
+		Assert.Contains("VictoryView/1/Label: [E5E5E5]Iron Helm[-]", loot);
+		Assert.Contains("VictoryView/2/Label: [A22E3C]Tower Shield[-]", loot);
+		Assert.Contains("VictoryView/3/Label: [E9811F]Blood Knight's Plate[-]", loot);
+	}
+
 	[Fact]
 	public void RedeemRefusesAMalformedCodeAndShowsTheServersAnswer()
 	{

@@ -251,8 +251,8 @@ public class ItemsTests
 		Play.Tap("ShopView.SetFilterPotions");
 		for (int i = 0; i < 4; i++) Play.Taps("tap \"Small Health Potion\"", "ShopView.Buy");
 		Play.Tap("ShopView.CloseShop");
-		UnityEngine.Random.InitState(7);
-		H.initDeterministicRandomFromLong(7);
+		UnityEngine.Random.InitState(3);
+		H.initDeterministicRandomFromLong(3);
 		FightToTheEnd(Fight(EnemyEnum.RAT_WILD_1), "tap Button"); // its loot: a medium potion
 		Item medium = Bag.GetOpenWithTooManyItems().Single();
 		Assert.Equal((int)GameConstants.MediumHeallthPotionId, (int)medium.ID);
@@ -264,10 +264,64 @@ public class ItemsTests
 		Assert.Equal(3, Bag.GetItems().Count(i => i.ID == GameConstants.SmallHealthPotionId));
 		Assert.Equal(ItemSlotType.UsableItem1, Me.characterEquipment.GetSlotEquipedTo(medium));
 		// Drunk from the inventory, it heals 39% of the max health.
-		Assert.Contains("drinkInfoLabel: HP: 17/50", Play.Taps("Hud.ShowVampireView", "tap \"Medium Health Potion UsableItem\"", "screen", "CompareItemsView.Drink"));
-		Assert.Equal(37, (int)Me.Health);
+		Assert.Contains("drinkInfoLabel: HP: 16/50", Play.Taps("Hud.ShowVampireView", "tap \"Medium Health Potion UsableItem\"", "screen", "CompareItemsView.Drink"));
+		Assert.Equal(36, (int)Me.Health);
 		Assert.False(Bag.HasItem(medium));
 		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<GUIItem>(), g => g.Item == medium);
+	}
+
+	// Gear outside sets, as a player has it: a store of helmets and gloves; a plate heavy enough (21) that the first gear
+	// with it is a Medium load (dodge -5%) until a rank of Strong Back (+2) makes it Light; a weapon in each hand, so that
+	// the compare view offers the left hand; a shield there, which gives its block chance.
+	[Fact]
+	public void HelmetsGlovesShieldsAndHeavyArmorAreSoldWornAndCompared()
+	{
+		NewCharacter();
+		var helmsAndGloves = new[] { PrimaryType.HeadArmor, PrimaryType.GloveArmor }.Select(t => new ShopItemsAmountAndType { PrimaryType = t, Rarity = ItemRarity.None, Amount = 1, TierMin = 1, TierMax = 10 }).ToArray();
+		Place<ShopArea>(WorldObjectId.VampireStoreOwner, a => { a.maxItems = 2; a.criterias = helmsAndGloves; });
+		string store = Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "screen", "ShopView.CloseShop");
+		Assert.Contains("Name: [E5E5E5]Iron Helm[-]", store);
+		Assert.Contains("Name: [356A4C]Leather Gloves[-]", store);
+		foreach (int id in new[] { 500, 501, 504, 506 }) Bag.TryAddItem(Table(id)); // found: the knife, the venom dagger, the shield, the plate
+		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(2)); // a victory's XP: 4 skill points
+		string heavy = Play.Taps("Hud.ShowVampireView", "drag \"Blood Knight's Plate ChestArmor\" BodySlot", "VampireView.ClickCharacter", "screen");
+		Assert.Contains("weightLabel: 23/45", heavy);
+		Assert.Contains("weightPeneltyLabel: Dodge -5%", heavy);
+		Play.Taps("VampireView.ClickClose", "Hud.GoToLevelupView", "SkillPartView.ToogleTreeBlood", "tap LesserDodge", "SkillPartView.UpgradeSkill", "SkillPartView.UpgradeSkill", "SkillPartView.UpgradeSkill");
+		Assert.Contains("weightLabel: 23/47", Play.Taps("tap StrongBack", "SkillPartView.UpgradeSkill", "VampireView.ClickCharacter", "screen"));
+		Assert.Equal(EquipLoad.Light, Me.EquipLoad);
+		Play.Taps("VampireView.ClickInventory", "drag \"Serrated Knife HandHeld\" WeaponRightSlot", "drag \"Venom Dagger HandHeld\" WeaponLeftSlot", "tap \"Tower Shield HandHeld\"");
+		string left = Play.Taps("CompareItemsView.PressCompareLeft", "screen");
+		Assert.Contains("equipeHandLabel: Equipped left hand", left);
+		Assert.Contains("nameLabelRight: [356A4C]Venom Dagger[-]", left);
+		Assert.Contains("shieldBlockLabel: 17.0%", Play.Taps("CompareItemsView.HidePopUps", "drag \"Tower Shield HandHeld\" WeaponLeftSlot", "VampireView.ClickCharacter", "screen"));
+	}
+
+	// The knife (its act bleeds, with a stun chance) and the venom dagger (its act poisons) in Mira's hands: a dual strike
+	// fills the rat's bleed and poison meters and (this seed's roll) stuns it; on its turn it stands stunned and the poison ticks.
+	[Fact]
+	public void BleedPoisonAndStunWeaponsTakeEffectInAFight()
+	{
+		NewCharacter();
+		foreach (var (id, hand) in new[] { (500, ItemSlotType.HandRight), (501, ItemSlotType.HandLeft) })
+		{
+			Item weapon = Table(id);
+			Bag.TryAddItem(weapon);
+			Me.characterEquipment.EquipItem(weapon, hand);
+		}
+		UnityEngine.Random.InitState(49);
+		H.initDeterministicRandomFromLong(49);
+		Fight(EnemyEnum.RAT_WILD_1);
+		BattleControllerSingleplayer battle = Play.Find<BattleControllerSingleplayer>();
+		EnemyData rat = battle.enemyController.enemyData;
+		Play.Taps("tap dualStrikeButton", "wait 2");
+		Assert.True(rat.stunned);
+		Assert.True(rat.bleedMeter > 0);
+		int poison = rat.poisonMeter, health = rat.Health;
+		Play.Tap("wait 8");
+		Assert.True(rat.poisonMeter < poison);
+		Assert.True(rat.Health < health);
+		Assert.Equal(50, (int)battle.playerData.Health);
 	}
 
 	// The rules: a new game started in mainscene ("The tester"), items taken from the table as the game takes them.

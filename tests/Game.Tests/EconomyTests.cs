@@ -197,6 +197,24 @@ public class EconomyTests
 		Assert.Contains("VictoryView/3/Label: [E9811F]Blood Knight's Plate[-]", loot);
 	}
 
+	// A brutal's victory after two brutal resets: its loot ends in the brutal's own cape, of the resets' quality (Superior).
+	// Each brutal has its cape; the God of Brutal's is the Brutal Cape, always Pristine.
+	[Fact]
+	public void BrutalsVictoryGivesItsOwnCapeOfTheResetsQuality()
+	{
+		NewCharacter();
+		Character.Instance.UpdateWorldProgress(WorldProgressId.BrutalReset, 2);
+		UnityEngine.Random.InitState(1);
+		ViewManager.Instance.ActivateView(ViewType.Victory, new BattleResult(new List<ObscuredInt> { (int)EnemyEnum.RATTREEMONSTER }) { Gold = 10, Xp = 8 });
+		Assert.Contains("VictoryView/3/Label: [3B6592]Cape of the Rat Tree[-]", Play.Taps("wait 1", "tap skipButton", "wait 25", "screen"));
+		Play.Tap("VictoryView.PickUpItem 3");
+		Assert.Equal(ItemQuality.Superior, CharacterInventory.Instance.GetItems().Single(i => i.PrimaryType == PrimaryType.BackArmor).Quality);
+		List<Item> capes = AchivementsManager.Instance.GetAchivementsOfCategory(AchivementCategory.Brutal).Select(a => LootManager.Instance.GetLoot(new List<EnemyData> { new EnemyData { enemyId = a.enemyId } }).Last()).ToList();
+		Assert.All(capes, c => Assert.Equal(PrimaryType.BackArmor, c.PrimaryType));
+		Assert.Equal(19, capes.Select(c => (int)c.ID).Distinct().Count());
+		Assert.Equal(("Brutal Cape", ItemQuality.Pristine), (capes.Last().Name, capes.Last().Quality));
+	}
+
 	[Fact]
 	public void RedeemRefusesAMalformedCodeAndShowsTheServersAnswer()
 	{

@@ -21,12 +21,13 @@ public class Achivement
 	public ObscuredInt RewardItemId3;
 	public ObscuredInt RewardItemId4;
 
-	public Achivement(int id, string name, EnemyEnum enemyId, bool isWildMonster, params int[] worldInformationIds)
+	public Achivement(int id, string name, EnemyEnum enemyId, bool isWildMonster, int rewardItemId, params int[] worldInformationIds)
 	{
 		Id = id;
 		Name = name;
 		this.enemyId = (int)enemyId;
 		IsWildMonster = isWildMonster;
+		RewardItemId = rewardItemId;
 		foreach (int worldInformationId in worldInformationIds)
 		{
 			WorldInformationId.Add(worldInformationId);

@@ -21,7 +21,6 @@ namespace UnityEngine
 		internal class Clip { public string name; public float length; public List<(float time, string name, object arg)> events = new List<(float, string, object)>(); }
 		static Dictionary<string, Dictionary<string, Clip>> table;
 		static readonly List<Animator> all = new List<Animator>();
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		Clip state;
 		float time, prev;
 		bool oneShot;
@@ -84,10 +83,9 @@ namespace UnityEngine
 		public void Play(string stateName) { Enter(stateName, true); }
 		public void Play(string stateName, int layer) { Enter(stateName, true); }
 		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName, true); time = normalizedTime * state.length; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
+		// No state here waits on a parameter (a state starts by trigger or name) and nothing reads them back.
+		public void SetBool(string name, bool value) { }
+		public void SetInteger(string name, int value) { }
 		public static int StringToHash(string name) { unchecked { int h = 17; foreach (char c in name) h = h * 31 + c; return h; } }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

@@ -71,7 +71,7 @@ namespace UnityEngine
 			}
 		}
 		internal static void ResetTable() { table = null; all.Clear(); }
-		internal static AnimationClip[] ClipTable(string controller) { return Table(controller).Values.Select(c => new AnimationClip { name = c.name, length = c.length }).ToArray(); }
+		internal static AnimationClip[] ClipTable(string controller) { return Table(controller).Values.Select(c => new AnimationClip { name = c.name }).ToArray(); }
 
 		void Enter(string name, bool once)
 		{

@@ -185,10 +185,7 @@ namespace UnityEngine
 
 	public class Font : Object { }
 
-	public class AnimationClip : Object
-	{
-		public float length { get; set; }
-	}
+	public class AnimationClip : Object { }
 
 	public class RuntimeAnimatorController : Object
 	{

@@ -4,17 +4,17 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode2D { Force, Impulse }
+	public enum ForceMode2D { Force }
 
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
-		public float angularVelocity { get; set; }
 		public float mass { get; set; } = 1f;
 		public bool simulated { get; set; } = true;
 		public Vector2 worldCenterOfMass { get { return transform.position; } }
-		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) { velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f); }
-		public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force) { angularVelocity += torque / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f) * Mathf.Rad2Deg; }
+		// No forces here: nothing moves a body, and nothing reads its velocity.
+		public void AddForce(Vector2 force) { }
+		public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force) { }
 	}
 
 	public class Collider2D : Behaviour

@@ -7,7 +7,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float deltaTime { get { return Step * timeScale; } }
-		public static float fixedDeltaTime { get { return Step; } }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }

@@ -20,7 +20,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger { get; set; }
-		public Vector2 offset { get; set; }
 		internal virtual Vector2 Size { get { return Vector2.zero; } }
 		public Bounds bounds
 		{
@@ -28,7 +27,7 @@ namespace UnityEngine
 			{
 				Vector3 s = transform.lossyScale;
 				Vector2 size = Size;
-				return new Bounds(transform.TransformPoint(offset), new Vector3(size.x * Mathf.Abs(s.x), size.y * Mathf.Abs(s.y), 0));
+				return new Bounds(transform.position, new Vector3(size.x * Mathf.Abs(s.x), size.y * Mathf.Abs(s.y), 0));
 			}
 		}
 	}

@@ -10,7 +10,7 @@ namespace UnityEngine
 		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
 		public Material sharedMaterial { get { return shared = shared ?? new Material { name = "Default-Material" }; } set { shared = value; } }
-		public Material material { get { return sharedMaterial; } set { shared = value; } }
+		public Material material { get { return sharedMaterial; } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 

@@ -166,11 +166,11 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		readonly byte[] data;
+		readonly string content;
 		public TextAsset() : this("") { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
-		internal TextAsset(byte[] bytes) { data = bytes; }
-		public string text { get { return Encoding.UTF8.GetString(data); } }
+		public TextAsset(string text) { content = text ?? ""; }
+		internal TextAsset(byte[] bytes) : this(Encoding.UTF8.GetString(bytes)) { }
+		public string text { get { return content; } }
 		public override string ToString() { return text; }
 	}
 

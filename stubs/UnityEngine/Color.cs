@@ -1,4 +1,4 @@
-// Stand-in for Unity's Color, Color32 and ColorUtility (UnityEngine): colour values, conversions, HTML parsing.
+// Stand-in for Unity's Color, Color32 and ColorUtility (UnityEngine): colour values, conversions, HTML hex parsing.
 using System;
 using System.Globalization;
 
@@ -44,22 +44,10 @@ namespace UnityEngine
 	{
 		public static bool TryParseHtmlString(string s, out Color color)
 		{
+			// The game passes #RRGGBB or #RRGGBBAA only (H.hexStringToColor, the cosmetics' palette): no colour names or short forms.
 			color = Color.black;
-			if (string.IsNullOrEmpty(s)) return false;
-			switch (s.ToLowerInvariant())
-			{
-				case "red": color = Color.red; return true;
-				case "green": color = Color.green; return true;
-				case "blue": color = Color.blue; return true;
-				case "white": color = Color.white; return true;
-				case "black": color = Color.black; return true;
-				case "yellow": color = Color.yellow; return true;
-				case "magenta": color = Color.magenta; return true;
-				case "grey": case "gray": color = Color.gray; return true;
-			}
-			if (s[0] != '#') return false;
+			if (string.IsNullOrEmpty(s) || s[0] != '#') return false;
 			string h = s.Substring(1);
-			if (h.Length == 3 || h.Length == 4) { string x = ""; foreach (char ch in h) x += new string(ch, 2); h = x; }
 			if ((h.Length != 6 && h.Length != 8) || !uint.TryParse(h, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out uint v)) return false;
 			if (h.Length == 6) v = (v << 8) | 0xff;
 			color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);

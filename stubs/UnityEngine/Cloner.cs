@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
+			GameObject src = Object.GameObjectOf(original);
 			if (src == null)
 			{
 				var copy = (Object)memberwise.Invoke(original, null);

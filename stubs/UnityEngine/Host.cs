@@ -31,7 +31,7 @@ namespace UnityEngine
 			Engine.suspendWake = true;
 			inSceneObject = true;
 			var go = new GameObject(name);
-			Transform p = (parent as GameObject)?.transform ?? (parent as Component)?.transform;
+			Transform p = Object.GameObjectOf(parent)?.transform;
 			if (p != null) go.transform.SetParent(p, false);
 			var added = new List<Component>();
 			try
@@ -57,7 +57,7 @@ namespace UnityEngine
 		// Marks a placeholder (or any object) inactive, for views the code shows with SetActive(true).
 		public static T Inactive<T>(T obj) where T : Object
 		{
-			(obj as GameObject ?? (obj as Component)?.gameObject)?.SetActive(false);
+			Object.GameObjectOf(obj)?.SetActive(false);
 			return obj;
 		}
 

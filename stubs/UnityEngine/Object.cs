@@ -34,9 +34,11 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target is Component c ? c.gameObject : target as GameObject;
+			GameObject go = GameObjectOf(target);
 			if (go != null) go.transform.root.gameObject.sceneName = Engine.DontDestroyScene;
 		}
+		// The GameObject that an object is, or that a component sits on.
+		internal static GameObject GameObjectOf(Object obj) { return obj as GameObject ?? (obj as Component)?.gameObject; }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }

@@ -29,7 +29,7 @@ namespace UnityEngine
 			if (!Values.TryGetValue(key, out object v) || v == null) return d;
 			try { return (T)System.Convert.ChangeType(v, typeof(T), System.Globalization.CultureInfo.InvariantCulture); } catch { return d; }
 		}
-		public static void Save() { File.WriteAllText(Path.Combine(Application.persistentDataPath, "prefs.json"), JsonConvert.SerializeObject(Values, Formatting.Indented)); }
+		public static void Save() { string json = JsonConvert.SerializeObject(Values, Formatting.Indented); File.WriteAllText(file, json); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }

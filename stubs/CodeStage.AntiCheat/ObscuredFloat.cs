@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable, JsonConverter(typeof(ObscuredJsonConverter))]
-	public struct ObscuredFloat : IEquatable<ObscuredFloat>, IComparable<ObscuredFloat>, IComparable, IFormattable
+	public struct ObscuredFloat : IEquatable<ObscuredFloat>
 	{
 		int currentCryptoKey, hiddenValue;
 
@@ -19,11 +19,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public bool Equals(ObscuredFloat other) { return GetDecrypted().Equals(other.GetDecrypted()); }
 		public override bool Equals(object obj) { return obj is ObscuredFloat o && Equals(o); }
 		public override int GetHashCode() { return GetDecrypted().GetHashCode(); }
-		public int CompareTo(ObscuredFloat other) { return GetDecrypted().CompareTo(other.GetDecrypted()); }
-		public int CompareTo(object obj) { return obj is ObscuredFloat o ? CompareTo(o) : GetDecrypted().CompareTo(obj); }
 		public override string ToString() { return GetDecrypted().ToString(); }
 		public string ToString(string format) { return GetDecrypted().ToString(format); }
-		public string ToString(IFormatProvider provider) { return GetDecrypted().ToString(provider); }
-		public string ToString(string format, IFormatProvider provider) { return GetDecrypted().ToString(format, provider); }
 	}
 }

@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable, JsonConverter(typeof(ObscuredJsonConverter))]
-	public struct ObscuredInt : IEquatable<ObscuredInt>, IComparable<ObscuredInt>, IComparable, IFormattable
+	public struct ObscuredInt : IEquatable<ObscuredInt>
 	{
 		int currentCryptoKey, hiddenValue;
 
@@ -23,11 +23,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public bool Equals(ObscuredInt other) { return GetDecrypted() == other.GetDecrypted(); }
 		public override bool Equals(object obj) { return obj is ObscuredInt o && Equals(o); }
 		public override int GetHashCode() { return GetDecrypted().GetHashCode(); }
-		public int CompareTo(ObscuredInt other) { return GetDecrypted().CompareTo(other.GetDecrypted()); }
-		public int CompareTo(object obj) { return obj is ObscuredInt o ? CompareTo(o) : GetDecrypted().CompareTo(obj); }
 		public override string ToString() { return GetDecrypted().ToString(); }
 		public string ToString(string format) { return GetDecrypted().ToString(format); }
-		public string ToString(IFormatProvider provider) { return GetDecrypted().ToString(provider); }
-		public string ToString(string format, IFormatProvider provider) { return GetDecrypted().ToString(format, provider); }
 	}
 }

@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable, JsonConverter(typeof(ObscuredJsonConverter))]
-	public struct ObscuredLong : IEquatable<ObscuredLong>, IComparable<ObscuredLong>, IComparable, IFormattable
+	public struct ObscuredLong : IEquatable<ObscuredLong>
 	{
 		long currentCryptoKey, hiddenValue;
 
@@ -19,11 +19,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public bool Equals(ObscuredLong other) { return GetDecrypted() == other.GetDecrypted(); }
 		public override bool Equals(object obj) { return obj is ObscuredLong o && Equals(o); }
 		public override int GetHashCode() { return GetDecrypted().GetHashCode(); }
-		public int CompareTo(ObscuredLong other) { return GetDecrypted().CompareTo(other.GetDecrypted()); }
-		public int CompareTo(object obj) { return obj is ObscuredLong o ? CompareTo(o) : GetDecrypted().CompareTo(obj); }
 		public override string ToString() { return GetDecrypted().ToString(); }
-		public string ToString(string format) { return GetDecrypted().ToString(format); }
-		public string ToString(IFormatProvider provider) { return GetDecrypted().ToString(provider); }
-		public string ToString(string format, IFormatProvider provider) { return GetDecrypted().ToString(format, provider); }
 	}
 }

@@ -43,14 +43,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
 		public static void SetByteArray(string key, byte[] value) { Set(key, 'a', Convert.ToBase64String(value ?? new byte[0])); }
-		public static byte[] GetByteArray(string key, byte defaultValue = 0, int defaultLength = 0)
-		{
-			string s = Get(key, 'a');
-			if (s != null) return Convert.FromBase64String(s);
-			byte[] result = new byte[defaultLength];
-			for (int i = 0; i < defaultLength; i++) result[i] = defaultValue;
-			return result;
-		}
+		public static byte[] GetByteArray(string key) { string s = Get(key, 'a'); return s == null ? new byte[0] : Convert.FromBase64String(s); }
 
 		public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
 		public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }

@@ -55,6 +55,5 @@ namespace GameSparks.Api.Requests
 		public LogChallengeEventRequest() : base(".LogChallengeEventRequest") { }
 		public LogChallengeEventRequest SetEventKey(string key) { return Set("eventKey", key); }
 		public LogChallengeEventRequest SetEventAttribute(string key, string value) { return Set(key, value); }
-		public LogChallengeEventRequest SetEventAttribute(string key, long value) { return Set(key, value); }
 	}
 }

@@ -23,24 +23,16 @@ namespace DarkTonic.MasterAudio
 			}
 		}
 
-		public static bool PlaySoundAndForget(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null) { return false; }
+		public static bool PlaySoundAndForget(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f) { return false; }
 
-		public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f, string variationName = null, bool isChaining = false, bool isSingleSubscribedPlay = false) { return null; }
+		public static void PlaySound(string sType) { }
 
 		public static bool IsSoundGroupPlaying(string sType) { return false; }
 
 		public static void TriggerPlaylistClip(string clipName) { }
 
-		public static void FadePlaylistToVolume(float targetVolume, float fadeTime) { OnlyPlaylistController.FadeToVolume(targetVolume, fadeTime); }
+		public static void FadePlaylistToVolume(float targetVolume, float fadeTime) { }
 
-		public static void FadeAllPlaylistsToVolume(float targetVolume, float fadeTime)
-		{
-			foreach (PlaylistController p in FindObjectsOfType<PlaylistController>()) p.FadeToVolume(targetVolume, fadeTime);
-		}
-	}
-
-	/// <summary>What PlaySound reports; no sound is ever played here, so PlaySound gives null as Master Audio does when nothing plays.</summary>
-	public class PlaySoundResult
-	{
+		public static void FadeAllPlaylistsToVolume(float targetVolume, float fadeTime) { }
 	}
 }

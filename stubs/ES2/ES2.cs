@@ -39,19 +39,12 @@ public static class ES2
 		return new ES2Reader(file).Read<T>("");
 	}
 
-	/// <summary>Whether the file (or folder) exists.</summary>
-	public static bool Exists(string identifier)
-	{
-		string path = FilePath(identifier);
-		return File.Exists(path) || Directory.Exists(path);
-	}
+	public static bool Exists(string identifier) { return File.Exists(FilePath(identifier)); }
 
-	/// <summary>Deletes the file (or folder).</summary>
 	public static void Delete(string identifier)
 	{
 		string path = FilePath(identifier);
 		if (File.Exists(path)) File.Delete(path);
-		else if (Directory.Exists(path)) Directory.Delete(path, true);
 	}
 
 	/// <summary>The file's bytes as they are on disk.</summary>

@@ -41,7 +41,7 @@ static class ES2Value
 		if (value == null) return JValue.CreateNull();
 		Type t = value.GetType();
 		if (t.IsEnum) return new JValue(Convert.ToInt64(value));
-		if (t.IsPrimitive || value is string || value is decimal) return new JValue(value);
+		if (t.IsPrimitive || value is string) return new JValue(value);
 		ES2Type user = UserType(t);
 		if (user != null)
 		{
@@ -60,8 +60,8 @@ static class ES2Value
 	internal static object FromToken(JToken token, Type t)
 	{
 		if (token == null || token.Type == JTokenType.Null) return t.IsValueType ? Activator.CreateInstance(t) : null;
-		if (t.IsEnum) return token.Type == JTokenType.String ? Enum.Parse(t, (string)token) : Enum.ToObject(t, (long)token);
-		if (t.IsPrimitive || t == typeof(string) || t == typeof(decimal)) return token.ToObject(t);
+		if (t.IsEnum) return Enum.ToObject(t, (long)token);
+		if (t.IsPrimitive || t == typeof(string)) return token.ToObject(t);
 		ES2Type user = UserType(t);
 		if (user != null) return user.Read(new ES2Reader((JObject)token));
 		if (t.IsArray)

@@ -17,13 +17,12 @@ public class JSONObject
 	public string str;
 	public double n;
 	public long i;
-	public bool useInt;
 	public bool b;
+	readonly JToken token; // what was parsed, which ToString writes back
 
 	/// <summary>Parses str; text that is not JSON gives a NULL object (strict: an error), as the package does.</summary>
 	public JSONObject(string str, int maxDepth = -2, bool storeExcessLevels = false, bool strict = false)
 	{
-		JToken token;
 		try
 		{
 			using (var reader = new JsonTextReader(new StringReader(str ?? "")) { DateParseHandling = DateParseHandling.None })
@@ -35,12 +34,12 @@ public class JSONObject
 			UnityEngine.Debug.LogWarning("Improper JSON formatting: " + e.Message);
 			token = JValue.CreateNull();
 		}
-		Load(token);
+		Load();
 	}
 
-	JSONObject(JToken token) { Load(token); }
+	JSONObject(JToken token) { this.token = token; Load(); }
 
-	void Load(JToken token)
+	void Load()
 	{
 		switch (token.Type)
 		{
@@ -53,7 +52,7 @@ public class JSONObject
 				foreach (JToken t in (JArray)token) list.Add(new JSONObject(t));
 				break;
 			case JTokenType.Integer:
-				type = Type.NUMBER; useInt = true;
+				type = Type.NUMBER;
 				i = token.Value<long>(); n = i;
 				break;
 			case JTokenType.Float:
@@ -90,24 +89,5 @@ public class JSONObject
 		get { return GetField(name); }
 	}
 
-	JToken ToToken()
-	{
-		switch (type)
-		{
-			case Type.OBJECT:
-				var o = new JObject();
-				for (int k = 0; k < list.Count; k++) o[keys[k]] = list[k].ToToken();
-				return o;
-			case Type.ARRAY:
-				var a = new JArray();
-				foreach (JSONObject e in list) a.Add(e.ToToken());
-				return a;
-			case Type.NUMBER: return useInt ? new JValue(i) : new JValue(n);
-			case Type.STRING: return new JValue(str);
-			case Type.BOOL: return new JValue(b);
-			default: return JValue.CreateNull();
-		}
-	}
-
-	public override string ToString() { return ToToken().ToString(Formatting.None); }
+	public override string ToString() { return token.ToString(Formatting.None); }
 }

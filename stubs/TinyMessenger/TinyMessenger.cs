@@ -5,18 +5,15 @@ using System.Linq;
 
 namespace TinyMessenger
 {
-	/// <summary>A message that the hub delivers; Sender may be null.</summary>
+	/// <summary>A message that the hub delivers.</summary>
 	public interface ITinyMessage
 	{
-		object Sender { get; }
 	}
 
-	/// <summary>Base class for messages, holding a weak reference to the sender.</summary>
+	/// <summary>Base class for messages. The game's messages pass no sender (null), and nothing asks for one, so none is kept.</summary>
 	public abstract class TinyMessageBase : ITinyMessage
 	{
-		readonly WeakReference _Sender;
-		public object Sender { get { return _Sender == null ? null : _Sender.Target; } }
-		protected TinyMessageBase(object sender) { _Sender = sender == null ? null : new WeakReference(sender); }
+		protected TinyMessageBase(object sender) { }
 	}
 
 	/// <summary>Names one subscription, to unsubscribe it.</summary>

@@ -7,7 +7,6 @@ public class TypewriterEffect : MonoBehaviour
 {
 	public int charsPerSecond = 20;
 	public float delayOnPeriod;
-	public float delayOnNewLine;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	[System.NonSerialized] UILabel mLabel;
@@ -62,8 +61,7 @@ public class TypewriterEffect : MonoBehaviour
 				if (end > last && end - last <= 10) { mCurrentOffset = end + 1; continue; }
 			}
 			++mCurrentOffset;
-			if (c == '\n') delay += delayOnNewLine;
-			else if (mCurrentOffset == mFullText.Length || mFullText[mCurrentOffset] <= ' ')
+			if (mCurrentOffset == mFullText.Length || mFullText[mCurrentOffset] <= ' ')
 			{
 				if (c == '.' || c == '!' || c == '?') delay += delayOnPeriod;
 			}

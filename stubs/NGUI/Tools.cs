@@ -67,16 +67,13 @@ public class UICamera : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	[System.NonSerialized] bool mReposition;
-
-	public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
+	// Would have Reposition run on the next frame; Reposition places nothing.
+	public bool repositionNow { set { } }
 
 	public Transform GetChild(int index) { return index >= 0 && index < transform.childCount ? transform.GetChild(index) : null; }
 
-	void Update() { if (mReposition) Reposition(); }
-
 	// Would place the children in rows of cells; with nothing drawn it places none.
-	public void Reposition() { mReposition = false; }
+	public void Reposition() { }
 }
 
 public class UITable : MonoBehaviour

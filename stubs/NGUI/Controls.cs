@@ -124,7 +124,6 @@ public class UIScrollView : MonoBehaviour
 {
 	[System.NonSerialized] bool mStartSaved;
 	[System.NonSerialized] Vector3 mStartPosition;
-	[System.NonSerialized] Vector2 mStartClip;
 
 	public bool isDragging { get; private set; }
 
@@ -135,8 +134,6 @@ public class UIScrollView : MonoBehaviour
 		if (mStartSaved) return;
 		mStartSaved = true;
 		mStartPosition = transform.localPosition;
-		UIPanel p = GetComponent<UIPanel>();
-		if (p != null) mStartClip = p.clipOffset;
 	}
 
 	// Scrolls back to where the view began: its first content in sight.
@@ -144,8 +141,6 @@ public class UIScrollView : MonoBehaviour
 	{
 		SaveStart();
 		transform.localPosition = mStartPosition;
-		UIPanel p = GetComponent<UIPanel>();
-		if (p != null) p.clipOffset = mStartClip;
 	}
 }
 

@@ -222,17 +222,14 @@ public class SpringPanel : MonoBehaviour
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
 
-	// Moves the panel a spring's step toward its target each frame, sliding the clip the other way so the contents scroll.
+	// Moves the panel a spring's step toward its target each frame.
 	void Update()
 	{
-		Vector3 before = transform.localPosition;
 		float k = 1f - (float)Math.Pow(1.0 - 0.001 * strength, Mathf.RoundToInt(Mathf.Min(Time.deltaTime, 1f) * 1000f));
-		Vector3 after = Vector3.Lerp(before, target, k);
+		Vector3 after = Vector3.Lerp(transform.localPosition, target, k);
 		bool done = (target - after).sqrMagnitude < 0.01f;
 		if (done) after = target;
 		transform.localPosition = after;
-		UIPanel p = GetComponent<UIPanel>();
-		if (p != null) { Vector3 d = after - before; p.clipOffset = new Vector2(p.clipOffset.x - d.x, p.clipOffset.y - d.y); }
 		if (done) enabled = false;
 	}
 

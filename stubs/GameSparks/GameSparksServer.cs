@@ -19,11 +19,11 @@ namespace GameSparks
 		public const int BottomRank = 254;      // a new player's total rank: rank 50 (5 teeth a rank), no tooth won; a loss never goes past it
 		public const float SearchSeconds = 30f; // how long matchmaking looks for another player
 
-		class Player { public string Id, DeviceId, Name, CharJsonData, Supporter; public JObject CharData; public int Rank = BottomRank, Wins, Losses; public bool InPVP; }
+		class Player { public string Id, DeviceId, Name, CharJsonData, Supporter; public JObject CharData; public int Rank = BottomRank, Wins, Losses; }
 		class Pending { public int frame; public float due; public Action run; }
 
 		static readonly List<Player> players = new List<Player>();
-		static readonly List<JObject> messages = new List<JObject>(), purchases = new List<JObject>();
+		static readonly List<JObject> messages = new List<JObject>();
 		static readonly List<Pending> queue = new List<Pending>();
 		static readonly List<string> redeemed = new List<string>(); // the codes already used
 		static System.Random random = new System.Random(1); // the match seeds: the same from each reset, so a run repeats
@@ -40,7 +40,7 @@ namespace GameSparks
 		// Forgets every player, message, save and match, the client's session and the message listeners, then reads the install's file.
 		public static void Reset()
 		{
-			players.Clear(); messages.Clear(); purchases.Clear(); queue.Clear(); redeemed.Clear();
+			players.Clear(); messages.Clear(); queue.Clear(); redeemed.Clear();
 			me = opponent = null; saves = null; challengeId = nextPlayer = null; searching = 0;
 			random = new System.Random(1);
 			GS.Reset();
@@ -55,9 +55,9 @@ namespace GameSparks
 			if (!File.Exists(DataFile)) return;
 			JObject d = Parse(File.ReadAllText(DataFile));
 			players.AddRange(d["players"].ToObject<List<Player>>()); messages.AddRange(d["messages"].ToObject<List<JObject>>());
-			purchases.AddRange(d["purchases"].ToObject<List<JObject>>()); saves = d["saves"] as JObject; redeemed.AddRange(d["redeemed"].ToObject<List<string>>());
+			saves = d["saves"] as JObject; redeemed.AddRange(d["redeemed"].ToObject<List<string>>());
 		}
-		static void Save() { File.WriteAllText(DataFile, JsonConvert.SerializeObject(new { players, messages, purchases, saves, redeemed })); }
+		static void Save() { File.WriteAllText(DataFile, JsonConvert.SerializeObject(new { players, messages, saves, redeemed })); }
 
 		// Another player that the server knows (an opponent; its name is taken). Returns the player's id.
 		public static string AddPlayer(string displayName, string pvpCharDataJson = null, string pvpCharJsonDataJson = null)
@@ -164,7 +164,7 @@ namespace GameSparks
 					me.CharJsonData = s("pvpCharJsonData");
 					me.CharData = Parse(s("pvpCharData"));
 					return Answer();
-				case "updatePlayerPVPStatus": me.InPVP = s("status") == "True"; return Answer();
+				case "updatePlayerPVPStatus": return Answer(); // whether the player is in a fight: no other player asks
 				case "findMatch":
 					int id = searching = ++searches;
 					string code = s("match_shortCode");
@@ -207,7 +207,7 @@ namespace GameSparks
 					return Answer();
 				case "deletePlayerSaves": saves = null; return Answer();
 				case "deletePlayerCharacter": (saves?["characters"] as JObject)?.Remove(s("profile")); return Answer();
-				case "playerPurchase": purchases.Add(r); return Answer();
+				case "playerPurchase": return Answer(); // the purchase log: no request reads it back
 				default: return Error("eventKey", "INVALID");
 			}
 		}

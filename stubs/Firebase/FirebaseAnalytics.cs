@@ -18,19 +18,15 @@ namespace Firebase.Analytics
 		public static void LogEvent(string name) { }
 		public static void LogEvent(string name, string parameterName, string parameterValue) { }
 		public static void LogEvent(string name, string parameterName, long parameterValue) { }
-		public static void LogEvent(string name, string parameterName, double parameterValue) { }
 		public static void LogEvent(string name, params Parameter[] parameters) { }
 		public static void SetUserProperty(string name, string property) { }
 		public static void SetCurrentScreen(string screenName, string screenClass) { }
 	}
 
-	/// <summary>One named value of an event.</summary>
+	/// <summary>One named value of an event (recorded nowhere, so not kept).</summary>
 	public class Parameter
 	{
-		public readonly string Name;
-		public readonly object Value;
-		public Parameter(string parameterName, string parameterValue) { Name = parameterName; Value = parameterValue; }
-		public Parameter(string parameterName, long parameterValue) { Name = parameterName; Value = parameterValue; }
-		public Parameter(string parameterName, double parameterValue) { Name = parameterName; Value = parameterValue; }
+		public Parameter(string parameterName, string parameterValue) { }
+		public Parameter(string parameterName, long parameterValue) { }
 	}
 }

@@ -3,18 +3,16 @@ namespace Kochava
 {
 	public enum EventType { Purchase }
 
-	/// <summary>One event with the fields the game fills.</summary>
+	/// <summary>One event with the fields the game fills (sent nowhere, so the kind and the receipt are not kept).</summary>
 	public class Event
 	{
-		public readonly EventType type;
 		public double price;
 		public string name;
-		public string receipt, receiptSignature;
 
-		public Event(EventType standardEventType) { type = standardEventType; }
+		public Event(EventType standardEventType) { }
 
-		public void setReceiptFromGooglePlayStore(string receiptData, string receiptDataSignature) { receipt = receiptData; receiptSignature = receiptDataSignature; }
-		public void setReceiptFromAppleAppStoreBase64EncodedString(string receiptData) { receipt = receiptData; }
+		public void setReceiptFromGooglePlayStore(string receiptData, string receiptDataSignature) { }
+		public void setReceiptFromAppleAppStoreBase64EncodedString(string receiptData) { }
 	}
 
 	public static class Tracker

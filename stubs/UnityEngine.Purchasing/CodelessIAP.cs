@@ -60,7 +60,7 @@ namespace UnityEngine.Purchasing
 		/// <summary>Starts a purchase: billing is unavailable, so it fails at once with PurchasingUnavailable and nothing is paid.</summary>
 		public void InitiatePurchase(string productID)
 		{
-			var product = new Product(new ProductDefinition(productID, ProductType.Consumable), new ProductMetadata(), null, null);
+			var product = new Product(new ProductDefinition(productID), new ProductMetadata(), null, null);
 			Dispatch(productID, b => b.onPurchaseFailed.Invoke(product, PurchaseFailureReason.PurchasingUnavailable),
 				l => l.onPurchaseFailed.Invoke(product, PurchaseFailureReason.PurchasingUnavailable));
 		}
@@ -73,7 +73,7 @@ namespace UnityEngine.Purchasing
 		{
 			string transactionID = "TEST-" + Guid.NewGuid().ToString("N");
 			string receipt = "{\"Store\":\"TestStore\",\"TransactionID\":\"" + transactionID + "\",\"Payload\":\"\"}";
-			var product = new Product(new ProductDefinition(productID, ProductType.Consumable), metadata ?? new ProductMetadata(), receipt, transactionID);
+			var product = new Product(new ProductDefinition(productID), metadata ?? new ProductMetadata(), receipt, transactionID);
 			Instance.Dispatch(productID, b => b.onPurchaseComplete.Invoke(product), l => l.onPurchaseComplete.Invoke(product));
 			return product;
 		}

@@ -2,7 +2,6 @@
 using System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using UnityEngine;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
@@ -13,7 +12,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public override bool CanConvert(Type t)
 		{
 			return t == typeof(ObscuredInt) || t == typeof(ObscuredLong) || t == typeof(ObscuredFloat) || t == typeof(ObscuredBool)
-				|| t == typeof(ObscuredString) || t == typeof(ObscuredVector3);
+				|| t == typeof(ObscuredString);
 		}
 
 		public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
@@ -26,10 +25,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 				case ObscuredFloat v: writer.WriteValue(v.GetDecrypted()); break;
 				case ObscuredBool v: writer.WriteValue(v.GetDecrypted()); break;
 				case ObscuredString v: writer.WriteValue(v.GetDecrypted()); break;
-				case ObscuredVector3 v:
-					Vector3 p = v.GetDecrypted();
-					new JObject { ["x"] = p.x, ["y"] = p.y, ["z"] = p.z }.WriteTo(writer);
-					break;
 			}
 		}
 
@@ -41,8 +36,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			if (t == typeof(ObscuredLong)) return (ObscuredLong)token.Value<long>();
 			if (t == typeof(ObscuredFloat)) return (ObscuredFloat)token.Value<float>();
 			if (t == typeof(ObscuredBool)) return (ObscuredBool)token.Value<bool>();
-			if (t == typeof(ObscuredString)) return (ObscuredString)token.Value<string>();
-			return (ObscuredVector3)new Vector3((float)token["x"], (float)token["y"], (float)token["z"]);
+			return (ObscuredString)token.Value<string>();
 		}
 	}
 }

@@ -1,11 +1,10 @@
 // Stand-in for Anti-Cheat Toolkit's ObscuredVector3 (CodeStage.AntiCheat.ObscuredTypes): a Vector3 whose parts are kept XOR-encrypted.
 using System;
-using Newtonsoft.Json;
 using UnityEngine;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-	[Serializable, JsonConverter(typeof(ObscuredJsonConverter))]
+	[Serializable]
 	public struct ObscuredVector3 : IEquatable<ObscuredVector3>
 	{
 		int currentCryptoKey, x, y, z;

@@ -24,10 +24,6 @@ public class SceneLoader : MonoSingleton<SceneLoader>
 
     public void LoadSceneAsync(string sceneName)
     {
-        if (SceneManager.GetSceneByName(sceneName).isLoaded)
-        {
-            return;
-        }
         if (!worldParts.Contains(sceneName))
         {
             worldParts.Add(sceneName);

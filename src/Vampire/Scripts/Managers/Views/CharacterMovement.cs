@@ -17,7 +17,7 @@ public class CharacterMovement : MonoSingleton<CharacterMovement>
 	[HideInInspector]
 	public long StepsSinceDynamicFight;
 
-	private static readonly Dictionary<WorldPartId, Vector3> deathTravelPoints = new Dictionary<WorldPartId, Vector3>() { { WorldPartId.Vampire, StartPosition } };
+	private static readonly Dictionary<WorldPartId, Vector3> deathTravelPoints = new Dictionary<WorldPartId, Vector3>();
 	private WorldPartId currentWorldPartId;
 	private bool placed;
 

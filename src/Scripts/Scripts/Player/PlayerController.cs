@@ -17,7 +17,7 @@ public class PlayerController : CreatureController
 
     private Animator animator
     {
-        get { return characterAnimationController != null ? characterAnimationController.animator : null; }
+        get { return characterAnimationController.animator; }
     }
 
     // Takes the battle controller's effect managers and wires the strike, dual strike and weapon action buttons to it.
@@ -28,10 +28,6 @@ public class PlayerController : CreatureController
         oteManager = bc.oteManager;
         owaeManager = bc.owaeManager;
         rigidBody2D = GetComponent<Rigidbody2D>();
-        if (creatureTransform == null)
-        {
-            creatureTransform = transform;
-        }
         playerData.transformAnchor = creatureTransform;
 
         Character character = pd.GetCharacter();
@@ -137,17 +133,13 @@ public class PlayerController : CreatureController
 
     public override float timeLeftOnCurrentAnimation()
     {
-        if (animator == null)
-        {
-            return 0;
-        }
         AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
         return stateInfo.length * (1 - stateInfo.normalizedTime);
     }
 
     public override float timeLeftOnSavedAnimation()
     {
-        if (animator != null && lastAnimationNameHash == animator.GetCurrentAnimatorStateInfo(0).shortNameHash)
+        if (lastAnimationNameHash == animator.GetCurrentAnimatorStateInfo(0).shortNameHash)
         {
             return timeLeftOnCurrentAnimation();
         }
@@ -156,7 +148,7 @@ public class PlayerController : CreatureController
 
     public override void setCurrentAnimationNameHash()
     {
-        lastAnimationNameHash = animator != null ? animator.GetCurrentAnimatorStateInfo(0).shortNameHash : 0;
+        lastAnimationNameHash = animator.GetCurrentAnimatorStateInfo(0).shortNameHash;
     }
 
     public override void turnAround()
@@ -186,10 +178,7 @@ public class PlayerController : CreatureController
 
     public override void resetVelocity()
     {
-        if (rigidBody2D != null)
-        {
-            rigidBody2D.velocity = Vector2.zero;
-        }
+        rigidBody2D.velocity = Vector2.zero;
     }
 
     public override void setEarthDomeEffect(bool visible)

@@ -39,7 +39,7 @@ public class Fow : MonoBehaviour
     //Clears the cells within revealRadius of the player's marker
     public void updateFog()
     {
-        if (fog == null || player == null || mapMax.x <= mapMin.x || mapMax.y <= mapMin.y)
+        if (fog == null)
         {
             return;
         }

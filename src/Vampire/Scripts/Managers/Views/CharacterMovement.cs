@@ -90,10 +90,7 @@ public class CharacterMovement : MonoSingleton<CharacterMovement>
 
 	public void StopMovement()
 	{
-		if (leftJoystick != null)
-		{
-			leftJoystick.Release();
-		}
+		leftJoystick.Release();
 		IsMoving = false;
 	}
 

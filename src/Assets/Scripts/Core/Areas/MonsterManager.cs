@@ -23,10 +23,6 @@ public class MonsterManager : Singleton<MonsterManager>
             return null;
         }
         GameObject prefab = Resources.Load<GameObject>("Monsters/" + enemy);
-        if (prefab == null)
-        {
-            return null;
-        }
         EnemyController controller = prefab.GetComponents<EnemyController>().FirstOrDefault();
         if (controller == null)
         {

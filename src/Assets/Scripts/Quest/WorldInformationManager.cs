@@ -33,7 +33,7 @@ public class WorldInformationManager : Singleton<WorldInformationManager>
 			return GetWorldInformation (WorldInformationId.PaperWork3);
 		}
 		Achivement achivement = Singleton<AchivementsManager>.Instance.GetAchivement (enemy);
-		if (achivement == null || achivement.WorldInformationId == null) {
+		if (achivement == null) {
 			return null;
 		}
 		List<int> ids = achivement.WorldInformationId.Select (x => (int)x).ToList ();

@@ -26,10 +26,7 @@ public static class DisplayCosmeticsHelper
 				lines.Add("Bonus " + (i + 1) + ": +" + bonuses[i]);
 			}
 		}
-		if (explanationLabel != null)
-		{
-			explanationLabel.text = string.Join("\n", lines.ToArray());
-		}
+		explanationLabel.text = string.Join("\n", lines.ToArray());
 	}
 
 	// The bonus sprites ("bonus1".."bonus5") on a cosmetic's button in the store list.
@@ -53,10 +50,6 @@ public static class DisplayCosmeticsHelper
 
 	static void SetBonusObject(GameObject bonusObject, int value)
 	{
-		if (bonusObject == null)
-		{
-			return;
-		}
 		bonusObject.SetActive(value != 0);
 		UILabel label = bonusObject.GetComponentInChildren<UILabel>(true);
 		if (label != null && value != 0)

@@ -21,15 +21,7 @@ public class SavesTests
 	// An area of the world where the player stands, as its world part's scene held it (script, fields, id, tag, trigger).
 	static T Place<T>(WorldObjectId id, System.Action<T> set) where T : AreaInteractable
 	{
-		GameObject go = Host.Inactive(Host.SceneObject(id.ToString(), typeof(BoxCollider2D)));
-		T area = go.AddComponent<T>();
-		Host.Fill(area);
-		area.id = id;
-		set(area);
-		go.tag = "CityInteractable";
-		go.GetComponent<BoxCollider2D>().isTrigger = true;
-		go.transform.position = Play.Find<CharacterMovement>().transform.position;
-		go.SetActive(true);
+		T area = Play.Place<T>(id.ToString(), Play.Find<CharacterMovement>().transform.position, a => { a.id = id; set(a); });
 		Play.Tap("wait 1");
 		return area;
 	}
@@ -136,12 +128,7 @@ public class SavesTests
 	{
 		NewCharacter();
 		// The region border of Avan (world-part scene data) beside the start: walking in records the place.
-		GameObject avan = Host.SceneObject("Avan", typeof(WorldPartCollision), typeof(BoxCollider2D));
-		avan.GetComponent<WorldPartCollision>().worldPartId = WorldPartId.Avan;
-		avan.tag = "WorldPart";
-		avan.GetComponent<BoxCollider2D>().isTrigger = true;
-		avan.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
-		avan.transform.position = new Vector3(0, 2.11f);
+		Play.Place<WorldPartCollision>("Avan", new Vector3(0, 2.11f), w => w.worldPartId = WorldPartId.Avan, "WorldPart", new Vector2(2, 2));
 		Play.Taps("Joystick.Push 1 0", "Joystick.Release");
 		Assert.Contains(WorldPartId.Avan, Character.Instance.placesVisited);
 		// The reset NPC's answer shows the reset view (ShowResetAction); its button resets the world.

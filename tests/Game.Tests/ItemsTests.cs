@@ -25,22 +25,13 @@ public class ItemsTests
 	// walks into it and can tap Interact.
 	static T Place<T>(WorldObjectId id = WorldObjectId.None, Action<T> set = null, string tag = "CityInteractable") where T : AreaInteractable
 	{
-		GameObject go = Host.Inactive(Host.SceneObject(typeof(T).Name, typeof(BoxCollider2D), typeof(SpriteRenderer)));
-		var area = go.AddComponent<T>();
-		Host.Fill(area);
-		area.id = id;
-		set?.Invoke(area);
-		go.tag = tag;
-		go.GetComponent<BoxCollider2D>().isTrigger = true;
-		go.transform.position = Play.Find<CharacterMovement>().transform.position;
-		go.SetActive(true);
-		return area;
+		return Play.Place<T>(typeof(T).Name, Play.Find<CharacterMovement>().transform.position, a => { a.id = id; set?.Invoke(a); }, tag);
 	}
 
 	// Treasure chests of the world: gold (a TreasureChest world information), or dark shards (a DarkShardChest one).
 	static void OpenChest(int worldInformationId, ChestType type)
 	{
-		var chest = Place<TreasureChest>(set: c => { c.WorldInformationId = worldInformationId; c.ChestType = type; });
+		var chest = Place<TreasureChest>(set: c => { c.WorldInformationId = worldInformationId; c.ChestType = type; c.gameObject.AddComponent<SpriteRenderer>(); });
 		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable");
 		UnityEngine.Object.Destroy(chest.gameObject);
 		Play.Tap("wait 1");
@@ -134,11 +125,7 @@ public class ItemsTests
 	public void CraftingStartsCancelsFinishesAtOnceAndCollects()
 	{
 		NewCharacter();
-		GameObject farm = Host.SceneObject("WestwoodFarm", typeof(WorldPartCollision), typeof(BoxCollider2D));
-		farm.tag = "WorldPart";
-		farm.GetComponent<BoxCollider2D>().isTrigger = true;
-		farm.GetComponent<WorldPartCollision>().worldPartId = WorldPartId.WestwoodFarm;
-		farm.transform.position = Play.Find<CharacterMovement>().transform.position;
+		Play.Place<WorldPartCollision>("WestwoodFarm", Play.Find<CharacterMovement>().transform.position, w => w.worldPartId = WorldPartId.WestwoodFarm, "WorldPart");
 		OpenChest(2000, ChestType.Small);
 		string started = Play.Taps("tap CraftToggleButton", "CraftingManager.PressCraftButton Craft1", "CraftingManager.AddCraft SmallHealthPotion", "screen");
 		Assert.Contains("Craft1/TimeLabel: 04:5", started);

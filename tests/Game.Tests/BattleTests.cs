@@ -20,17 +20,10 @@ public class BattleTests
 		H.initDeterministicRandomFromLong(seed);
 	}
 
-	// An area of the world part Mira stands in, as its scene held it (tag, trigger, id), awake when its part is loaded.
+	// An area of the world part Mira stands in, a step (3) to her right, as its scene held it (tag, trigger, id).
 	static T Area<T>(WorldObjectId id, string tag = "CityInteractable") where T : AreaInteractable
 	{
-		GameObject part = Host.Inactive(Host.SceneObject("WorldPart"));
-		var area = Host.Child(part, typeof(T).Name, typeof(T), typeof(BoxCollider2D)).GetComponent<T>();
-		area.id = id;
-		area.tag = tag;
-		area.GetComponent<BoxCollider2D>().isTrigger = true;
-		area.transform.position = Play.Find<CharacterMovement>().transform.position + new Vector3(3f, 0f, 0f);
-		part.SetActive(true);
-		return area;
+		return Play.Place<T>(typeof(T).Name, Play.Find<CharacterMovement>().transform.position + new Vector3(3f, 0f, 0f), area => area.id = id, tag);
 	}
 
 	// Scene data as Unity's loader leaves it: lists empty, not null.

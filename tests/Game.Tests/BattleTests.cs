@@ -48,14 +48,10 @@ public class BattleTests
 		WalkInAndInteract();
 	}
 
-	// Mira's turns until the fight is over: on a combo turn both hands' first weapon act and Go, else a dual strike when
-	// there is focus for it, else a strike. Back in the world, the fight's area is there again as its world part holds it.
+	// Mira's turns until the fight is over. Back in the world, the fight's area is there again as its world part holds it.
 	static void FightToTheEnd(EnemyEnum enemy = EnemyEnum.RAT_WILD_1)
 	{
-		for (int turn = 0; turn < 40 && Scene() == "BattleScene"; turn++)
-			if (Battle().currentTurnIsQueueTurn) Play.Taps("tap HH_RIGHT_1", "tap HH_LEFT_1", "tap goButton", "wait 12");
-			else Play.Taps(Player().Focus >= 20 ? "tap dualStrikeButton" : "tap strikeButton", "wait 10");
-		Play.Tap("wait 3");
+		Play.FightToTheEnd();
 		FightArea(enemy);
 	}
 

@@ -55,14 +55,10 @@ public class ItemsTests
 		return place;
 	}
 
-	// A fight played to its end (a dual strike when there is focus for it, else a strike; on a combo turn each hand's
-	// first attack); back in the world (its part holding the area again) the victory view's taps, then its close.
+	// A fight played to its end; back in the world (its part holding the area again) the victory view's taps, then its close.
 	static void FightToTheEnd(Action placeAgain, params string[] victory)
 	{
-		for (BattleControllerSingleplayer b; (b = Play.Find<BattleControllerSingleplayer>()) != null;)
-			if (b.currentTurnIsQueueTurn) Play.Taps("tap HH_RIGHT_1", "tap HH_LEFT_1", "tap goButton", "wait 12");
-			else Play.Taps(b.playerData.Focus >= 20 ? "tap dualStrikeButton" : "tap strikeButton", "wait 10");
-		Play.Tap("wait 3");
+		Play.FightToTheEnd();
 		placeAgain();
 		Play.Tap("wait 25");
 		Play.Taps(victory);

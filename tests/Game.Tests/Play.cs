@@ -42,6 +42,16 @@ public static class Play
 		Taps("CreateCharacterController.StartGame", "wait 2", "Intro.PressSkip", "wait 1", "Intro.PressSkip", "wait 5");
 	}
 
+	// A fight played to its end (at most 40 turns): on a combo turn both hands' first weapon act and Go, else a dual strike
+	// when there is focus for it, else a strike; then the way back into the world.
+	public static void FightToTheEnd()
+	{
+		for (int turn = 0; turn < 40 && Find<BattleControllerSingleplayer>() is BattleControllerSingleplayer b; turn++)
+			if (b.currentTurnIsQueueTurn) Taps("tap HH_RIGHT_1", "tap HH_LEFT_1", "tap goButton", "wait 12");
+			else Taps(b.playerData.Focus >= 20 ? "tap dualStrikeButton" : "tap strikeButton", "wait 10");
+		Tap("wait 3");
+	}
+
 	// One tap as the start takes it (Type.Method args, wait N, screen); returns what the game printed.
 	public static string Tap(string line) { return global::Taps.Run(line); }
 	public static string Taps(params string[] lines) { return string.Concat(lines.Select(Tap)); }

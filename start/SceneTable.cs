@@ -46,15 +46,8 @@ public static partial class SceneTable
 		return Enumerable.Range(0, count).Select(i => Host.Child(parent, name + i, typeof(T)).GetComponent<T>()).ToArray();
 	}
 
-	// A scene object whose scripts keep the values they are given (widgets, acts): not placeholders, nor stand-ins for other fields.
-	static GameObject Widget(UnityEngine.Object parent, string name, params Type[] scripts)
-	{
-		GameObject go = Host.Child(parent, name);
-		foreach (Type t in scripts) go.AddComponent(t);
-		return go;
-	}
-
-	// The same with one script, which it returns.
+	// A scene object with a script that keeps the values it is given (a widget, an act), which it returns: not a placeholder,
+	// nor a stand-in for other fields.
 	static T Widget<T>(UnityEngine.Object parent, string name) where T : Component { return Host.Child(parent, name).AddComponent<T>(); }
 
 	public static Type[] GameTypes()

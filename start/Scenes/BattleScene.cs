@@ -42,7 +42,7 @@ public static partial class SceneTable
 
 		// The GUI: health bars (each with its "healthbar" sprite), the weapon and ability tabs, the queue.
 		var gui = Host.SceneObject("BattleGui", typeof(BattleGui)).GetComponent<BattleGui>();
-		foreach (UISlider s in new[] { gui.playerHealthSlider, gui.opponentHealthSlider }) Widget(s, "healthbar", typeof(UISprite));
+		foreach (UISlider s in new[] { gui.playerHealthSlider, gui.opponentHealthSlider }) Widget<UISprite>(s, "healthbar");
 		Host.Inactive(gui.comboLabelGameObject);
 		Host.Inactive(gui.bigMessageLabelGameObject);
 		GameObject weaponActs = Host.Child(gui.weaponActionsMenu, "WeaponActions");
@@ -99,10 +99,11 @@ public static partial class SceneTable
 	{
 		return Array.ConvertAll(acts, t =>
 		{
-			GameObject b = Widget(parent, t.Name, typeof(UIButton), t);
-			Widget(b, "name", typeof(UILabel));
-			Widget(b, "cost", typeof(UILabel));
-			return b.GetComponent<UIButton>();
+			UIButton b = Widget<UIButton>(parent, t.Name);
+			b.gameObject.AddComponent(t);
+			Widget<UILabel>(b, "name");
+			Widget<UILabel>(b, "cost");
+			return b;
 		});
 	}
 }

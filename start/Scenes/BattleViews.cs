@@ -13,11 +13,11 @@ public static partial class SceneTable
 		{
 			GameObject place = places[i];
 			place.name = (i + 1).ToString();
-			Widget(place, "Label", typeof(UILabel));
-			GameObject view = Widget(place, "ViewButton", typeof(UIButton));
-			Widget(view, "PicObject", typeof(UITexture));
-			Widget(view, "IQ", typeof(UISprite));
-			view.GetComponent<UIButton>().onClick.Add(new EventDelegate(() => v.ViewItem(place)));
+			Widget<UILabel>(place, "Label");
+			UIButton view = Widget<UIButton>(place, "ViewButton");
+			Widget<UITexture>(view, "PicObject");
+			Widget<UISprite>(view, "IQ");
+			view.onClick.Add(new EventDelegate(() => v.ViewItem(place)));
 			Widget<UIButton>(place, "Button").onClick.Add(new EventDelegate(() => v.PickUpItem(place)));
 		}
 	}

@@ -75,7 +75,7 @@ public static partial class SceneTable
 		b.productId = productId;
 		b.onPurchaseComplete.AddListener(completed);
 		b.onPurchaseFailed.AddListener(failed);
-		UIButton ui = go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>();
+		UIButton ui = go.AddComponent<UIButton>();
 		ui.onClick.Add(new EventDelegate(start));
 		ui.onClick.Add(new EventDelegate(b.PurchaseProduct));
 	}

@@ -50,10 +50,6 @@ public static partial class SceneTable
 	// nor a stand-in for other fields.
 	static T Widget<T>(UnityEngine.Object parent, string name) where T : Component { return Host.Child(parent, name).AddComponent<T>(); }
 
-	public static Type[] GameTypes()
-	{
-		try { return Assembly.Load("Game").GetTypes(); }
-		catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
-		catch (Exception) { return new Type[0]; }
-	}
+	// The game's types (src/), for the taps' script names and the tests' fresh static state.
+	public static Type[] GameTypes() { return typeof(GameInitilizer).Assembly.GetTypes(); }
 }

@@ -20,17 +20,10 @@ public class BattleTests
 		H.initDeterministicRandomFromLong(seed);
 	}
 
-	// An area of the world part Mira stands in, as its scene held it (tag, trigger, id), awake when its part is loaded.
+	// An area of the world part Mira stands in, a step (3) to her right, as its scene held it (tag, trigger, id).
 	static T Area<T>(WorldObjectId id, string tag = "CityInteractable") where T : AreaInteractable
 	{
-		GameObject part = Host.Inactive(Host.SceneObject("WorldPart"));
-		var area = Host.Child(part, typeof(T).Name, typeof(T), typeof(BoxCollider2D)).GetComponent<T>();
-		area.id = id;
-		area.tag = tag;
-		area.GetComponent<BoxCollider2D>().isTrigger = true;
-		area.transform.position = Play.Find<CharacterMovement>().transform.position + new Vector3(3f, 0f, 0f);
-		part.SetActive(true);
-		return area;
+		return Play.Place<T>(typeof(T).Name, Play.Find<CharacterMovement>().transform.position + new Vector3(3f, 0f, 0f), area => area.id = id, tag);
 	}
 
 	// Scene data as Unity's loader leaves it: lists empty, not null.
@@ -55,14 +48,10 @@ public class BattleTests
 		WalkInAndInteract();
 	}
 
-	// Mira's turns until the fight is over: on a combo turn both hands' first weapon act and Go, else a dual strike when
-	// there is focus for it, else a strike. Back in the world, the fight's area is there again as its world part holds it.
+	// Mira's turns until the fight is over. Back in the world, the fight's area is there again as its world part holds it.
 	static void FightToTheEnd(EnemyEnum enemy = EnemyEnum.RAT_WILD_1)
 	{
-		for (int turn = 0; turn < 40 && Scene() == "BattleScene"; turn++)
-			if (Battle().currentTurnIsQueueTurn) Play.Taps("tap HH_RIGHT_1", "tap HH_LEFT_1", "tap goButton", "wait 12");
-			else Play.Taps(Player().Focus >= 20 ? "tap dualStrikeButton" : "tap strikeButton", "wait 10");
-		Play.Tap("wait 3");
+		Play.FightToTheEnd();
 		FightArea(enemy);
 	}
 

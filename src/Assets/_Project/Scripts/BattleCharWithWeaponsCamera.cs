@@ -26,7 +26,7 @@ public class BattleCharWithWeaponsCamera : MonoBehaviour {
         snap.Apply();
         byte[] bytes = snap.GetRawTextureData();
         H.print("bytes lenght:" + bytes.Length);
-        ObscuredPrefs.SetByteArray(currentProfile + "battlepic", bytes);
+        ObscuredPrefs.SetByteArray(currentProfile + "pic", bytes);
         gameObject.SetActive(false);
     }
 

@@ -552,16 +552,4 @@ public class BattleTests
 			Assert.Contains("Performing act ", Play.Taps("tap goButton", "wait 10"));
 		}
 	}
-
-	// Each creature's Animator plays its own controller's clips: the enemy browser cycles the rat's three (its melee act,
-	// being hit, dodging), none of the player's.
-	[Fact]
-	public void TheEnemyBrowserCyclesTheRatsOwnClips()
-	{
-		Play.Start("EnemyTestingScene");
-		Play.Tap("EnemyTestingSceneController.nextEnemyClicked");
-		string[] clips = Enumerable.Range(0, 4).Select(_ => Play.Taps("EnemyTestingSceneController.nextAnimationClicked", "screen")
-			.Split('\n').Single(l => l.Contains("currentAnimationLabel")).Split(": ")[1].Trim()).ToArray();
-		Assert.Equal(new[] { "gethit", "dodge", "attack", "gethit" }, clips);
-	}
 }

@@ -98,11 +98,15 @@ public class ToolsTests
 		Assert.Contains("enemyNameLabel: Grimbeast", Play.Start("EnemyTestingScene"));
 		string screen = Play.Taps("EnemyTestingSceneController.nextEnemyClicked", "EnemyTestingSceneController.nextAnimationClicked", "screen");
 		Assert.Contains("enemyNameLabel: Rat Wild 1", screen);
-		string clip = screen.Split('\n').Single(l => l.Contains("currentAnimationLabel")).Split(": ")[1].Trim();
+		string Clip(string s) => s.Split('\n').Single(l => l.Contains("currentAnimationLabel")).Split(": ")[1].Trim();
+		string clip = Clip(screen);
 		var browser = Play.Find<EnemyTestingSceneController>();
 		browser.playCurrentAnimation();
 		Animator enemy = browser.EnemyHolderParent.GetComponentInChildren<Animator>();
 		Assert.True(enemy.GetCurrentAnimatorStateInfo(0).IsName(clip), clip);
+		// the rat's own clips (its melee act, being hit, dodging), none of the player's
+		var next = Enumerable.Range(0, 3).Select(_ => Clip(Play.Taps("EnemyTestingSceneController.nextAnimationClicked", "screen")));
+		Assert.Equal(new[] { "gethit", "dodge", "attack", "gethit" }, next.Prepend(clip));
 	}
 
 	[Fact]

@@ -13,6 +13,7 @@ public static partial class SceneTable
 		c.skinColors = c.hairColors = c.eyeColors = new[] { Color.white, Color.gray, Color.black, Color.red }; // the palettes are missing: placeholders, the first the character's default
 		c.maleToggle = c.isMale;
 		c.femaleToggle = c.isFemale;
+		c.isMale.group = c.isFemale.group = 1; // one toggle group: choosing one gender switches the other off
 		c.isMale.onChange.Add(new EventDelegate(c.GenderMaleToggle));
 		c.isFemale.onChange.Add(new EventDelegate(c.GenderFemaleToggle));
 		Host.Inactive(c.stepFace);

@@ -61,6 +61,7 @@ public class UIToggle : MonoBehaviour
 {
 	public static UIToggle current;
 	public bool startsActive;
+	public int group; // toggles of one nonzero group: switching one on switches the others off
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[System.NonSerialized] bool mIsActive = true;
@@ -85,6 +86,7 @@ public class UIToggle : MonoBehaviour
 	void Set(bool state)
 	{
 		if (mIsActive == state) return;
+		if (state && group != 0) foreach (UIToggle t in FindObjectsOfType<UIToggle>()) if (t != this && t.group == group) t.value = false;
 		mIsActive = state;
 		if (current != null) return;
 		current = this;

@@ -69,13 +69,15 @@ public class StartFlowTests
 	}
 
 	[Fact]
-	public void NameTooShortOrWithASpaceIsRefused()
+	public void NameTooShortOrWithASpaceIsRefusedAndTheLastGenderTappedIsKept()
 	{
 		ToCharacterCreation();
 		Assert.Contains("errorLabel: Name is must be min. 3 characters", Play.Taps("UIInput.Set ab", "CreateCharacterController.NextButtonClicked", "screen"));
 		Assert.Contains("errorLabel: Name cannot contain spaces", Play.Taps("UIInput.Set \"Mi ra\"", "CreateCharacterController.NextButtonClicked", "screen"));
 		Assert.Contains("errorLabel: Choose male or female", Play.Taps("UIInput.Set Mira", "CreateCharacterController.NextButtonClicked", "screen"));
 		Assert.False(Play.Find<CreateCharacterController>().stepLineage.activeSelf);
+		Play.Taps("tap isFemale", "tap isMale", "CreateCharacterController.NextButtonClicked", "CreateCharacterController.StartGame"); // a change of mind: male only
+		Assert.False(Character.Instance.IsFemale);
 	}
 
 	[Fact]

@@ -110,9 +110,10 @@ public class UIInput : MonoBehaviour
 
 public class UIPopupList : MonoBehaviour
 {
+	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] string mSelectedItem = "";
 
-	public string value { get { return mSelectedItem; } set { mSelectedItem = value; } }
+	public string value { get { return mSelectedItem; } set { if (mSelectedItem != value) { mSelectedItem = value; EventDelegate.Execute(onChange); } } }
 }
 
 public class UISlider : MonoBehaviour

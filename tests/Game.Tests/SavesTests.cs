@@ -89,8 +89,9 @@ public class SavesTests
 	public void SettingsMenuTogglesChangeTheSettingsAndShowThemAfterARestart()
 	{
 		NewCharacter();
-		Play.Taps("Hud.ShowMenuView", "tap MusicToggle", "tap ChatGlobalToggle");
+		Play.Taps("Hud.ShowMenuView", "tap MusicToggle", "tap ChatGlobalToggle", "UIPopupList.set_value \"Russian (Beta)\"");
 		Assert.False(H.getSoundSetting() || H.getChatGlobalSetting());
+		Assert.Equal(Language.Russian, LanguageManager.ActiveLanguage);
 		Restart();
 		Play.Taps("StartScreenController.slotClicked Slot0", "wait 10", "Hud.ShowMenuView");
 		MenuView m = Play.Find<MenuView>();

@@ -8,6 +8,7 @@ public static partial class SceneTable
 	{
 		BasicUIRoot();
 		var c = Host.SceneObject("StartScreenController", typeof(StartScreenController)).GetComponent<StartScreenController>();
+		c.profilesGrid.transform.SetParent(c.savedGamesTween.transform, false); // the slots are listed in the saved-games panel
 		Children<GameSlotGUIElenent>(c.profilesGrid, "Slot", c.slots);
 		c.deleteTextLabel.transform.SetParent(c.deleteConfirmWindow.transform, false);
 		foreach (UILabel l in new[] { c.TranslationLabel, c.TranslationHeaderLabel, c.TranslationPickedAnswer, c.TranslationDefaultAnswer })

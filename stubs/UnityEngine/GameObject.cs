@@ -84,18 +84,7 @@ namespace UnityEngine
 		}
 		static IEnumerable<T> Below<T>(GameObject go, bool all) { return go.GetComponents<T>().Concat(go.transform.children.ToArray().Where(c => all || c.gameObject.activeSelf).SelectMany(c => Below<T>(c.gameObject, all))); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			var list = new List<T>();
-			Collect(this, includeInactive, list);
-			return list.ToArray();
-		}
-		static void Collect<T>(GameObject go, bool all, List<T> list)
-		{
-			if (!all && !go.activeInHierarchy) return;
-			foreach (Component c in go.components) if (c is T t && !c.destroyed) list.Add(t);
-			foreach (Transform ch in go.transform.children.ToArray()) Collect(ch.gameObject, all, list);
-		}
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Below<T>(this, includeInactive).ToArray(); } // searched as GetComponentInChildren
 		public T GetComponentInParent<T>()
 		{
 			for (Transform t = transform; t != null; t = t.parent)

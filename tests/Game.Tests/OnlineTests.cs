@@ -33,9 +33,10 @@ public class OnlineTests
 		try
 		{
 			Assert.Contains("messageTitle: Please update", Play.Taps("tap pvpTabButton", "OnlineManager.findMatch", "wait 1", "screen"));
-			Play.Start();
-			Play.Taps("StartScreenController.StartButtonClicked", "StartScreenController.tosAndPPOKClicked", "wait 3");
+			Play.Start(keepData: true);
+			string screen = Play.Taps("StartScreenController.StartButtonClicked", "wait 3", "screen");
 			Assert.True(Play.Find<StartScreenController>().getNewVersion.activeSelf);
+			Assert.DoesNotContain("Slot0", screen); // the saved games' panel stays shut
 		}
 		finally { System.Environment.SetEnvironmentVariable("SERVER_MIN_VERSION", null); }
 	}

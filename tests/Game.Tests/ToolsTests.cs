@@ -151,6 +151,8 @@ public class ToolsTests
 	public void CheatDetecterFlagsGoldThatRoseWithoutTheGame()
 	{
 		Play.NewCharacter(); // in the world, where the check runs
+		Play.Start(keepData: true); // a returning player: the save's gold is loaded, not a cheat
+		Play.Taps("StartScreenController.StartButtonClicked", "wait 3", "StartScreenController.slotClicked Slot0", "wait 10");
 		Character.Instance.AddGold(100);
 		Play.Tap("wait 1");
 		Assert.False(ObscuredPrefs.GetBool("IsDisallowed", false));

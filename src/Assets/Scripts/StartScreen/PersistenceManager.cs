@@ -379,6 +379,7 @@ public static class PersistenceManager
     {
         Character c = Singleton<Character>.Instance;
         c.Gold = data.Gold;
+        CheatDetecter.IncreaseCheck(); // the save's gold is the game's own, as Character.AddGold's
         c.Xp = data.Xp;
         c.Level = data.Level;
         c.Health = data.Health;

@@ -145,7 +145,9 @@ namespace GameSparks
 				case "isVersionOK": // the lowest version accepted is the server's setting SERVER_MIN_VERSION (unset: every version)
 					string min = Environment.GetEnvironmentVariable("SERVER_MIN_VERSION");
 					return string.IsNullOrEmpty(min) || new Version(s("version")) >= new Version(min) ? Answer() : Error("version", "OUTDATED");
-				case "getDevNews": return Answer();    // no news
+				case "getDevNews": // the makers' news: the text of devnews.txt in the install's folder (none: no news)
+					string news = Path.Combine(Application.persistentDataPath, "devnews.txt");
+					return File.Exists(news) ? Answer(new JObject { ["DevNews"] = File.ReadAllText(news) }) : Answer();
 				case "redeemCode": // the makers' codes: lines "CODE TYPE AMOUNT" of redeemcodes.txt in the install's folder; each is used once
 					string codes = Path.Combine(Application.persistentDataPath, "redeemcodes.txt");
 					string[] line = File.Exists(codes) ? File.ReadAllLines(codes).Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).FirstOrDefault(w => w.Length == 3 && w[0] == s("code")) : null;

@@ -76,6 +76,9 @@ public class OnlineTests
 	{
 		Online();
 		Assert.Contains("DevNewsContent/devNews: Could not get developer news from server.", Play.Taps("tap \"Dev News\"", "screen"));
+		Online();
+		System.IO.File.WriteAllText(System.IO.Path.Combine(Play.DataPath, "devnews.txt"), "Patch 1.1: new quests in Avan");
+		Assert.Contains("DevNewsContent/devNews: Patch 1.1: new quests in Avan", Play.Taps("tap \"Dev News\"", "screen"));
 	}
 
 	[Fact]

@@ -190,6 +190,8 @@ public class WorldTests
 		Assert.Equal(313, arrow.eulerAngles.z, 0);
 		Play.Taps("Joystick.Push 0 1", "wait 3", Stop); // 12 units north
 		Assert.Equal(310, arrow.eulerAngles.z, 0);
+		Play.Taps("ViewManager.ActivateView Travel", "TravelView.TravelToAvan", "wait 10"); // a fast travel (the view a travel potion opens) sets the player down at Avan (40, 40)
+		Assert.Equal(315, arrow.eulerAngles.z, 0); // from there before any step: the tap is on the same diagonal
 	}
 
 	[Fact]

@@ -84,6 +84,7 @@ public class CharacterMovement : MonoSingleton<CharacterMovement>
 	{
 		StopMovement();
 		transform.position = position;
+		MonoSingleton<ViewManager>.Instance.mapView.updatePlayerMarkerPosition(position); // the map's marker, which the minimap reads, too
 		placed = true;
 		MonoSingleton<GameInitilizer>.Instance.IsCharacterPlaced = true;
 	}

@@ -58,7 +58,7 @@ public static partial class SceneTable
 	static void WorldSceneCreationScene()
 	{
 		var c = Host.SceneObject("WorldSceneCreation", typeof(WorldSceneCreation)).GetComponent<WorldSceneCreation>();
-		c.width = c.height = 40;
+		c.width = c.height = WorldPartSize; // as mainscene's parts
 		c.fogWidth = c.fogHeight = 20;
 		c.NumbersInX = c.fogNumbersInX = 2;
 		c.NumbersInY = c.fogNumbersInY = 1;

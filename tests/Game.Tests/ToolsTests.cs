@@ -46,6 +46,7 @@ public class ToolsTests
 		Play.Start("WorldSceneCreation");
 		Play.Taps("WorldSceneCreation.CreateWorldParts", "WorldSceneCreation.CreateFogParts");
 		Assert.Equal(4, GameObject.Find("WorldSceneLoader").transform.childCount);
+		Assert.Equal(new Vector3(42, 42), GameObject.Find("1.1").transform.position); // mainscene's part size
 		Assert.Equal(2003, (int)GameObject.Find("1.1fog").GetComponent<FogCollision>().fogWorldInformation);
 		Assert.Equal("0.0\n1.1\n", Play.Tap("WorldSceneCreation.PutInRightScene").Replace("\r", ""));
 		Transform barrel = GameObject.Find("Barrel").transform, well = GameObject.Find("Well").transform;

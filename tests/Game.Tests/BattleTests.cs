@@ -539,13 +539,22 @@ public class BattleTests
 		LevelTo(40);
 		MeetAWildMonster();
 		Assert.Contains("forfeitLabel: Flee (100%)", Play.Screen());
-		foreach (var (enemy, act) in new[] { (EnemyEnum.GRIMBEAST, "Maul"), (EnemyEnum.VAMPIRE_HUNTER_VASO, "Crossbow"), (EnemyEnum.SOLDIER_HUNTERKILLER, "Volley"),
-			(EnemyEnum.XAPHXANTHEINVISBLE, "Gaze"), (EnemyEnum.KEEPEROFSHADE, "Shade Bolt"), (EnemyEnum.DEATHSADVOCATE, "Doom"), (EnemyEnum.FULACKSTHEUGLY, "Eat"), (EnemyEnum.LERNAEAN, "Regrow") })
+		foreach (var (enemy, act, limit) in new[] { (EnemyEnum.GRIMBEAST, "Maul", 0), (EnemyEnum.VAMPIRE_HUNTER_VASO, "Crossbow", 0), (EnemyEnum.SOLDIER_HUNTERKILLER, "Volley", 0),
+			(EnemyEnum.XAPHXANTHEINVISBLE, "Gaze", 0), (EnemyEnum.KEEPEROFSHADE, "Shade Bolt", 0), (EnemyEnum.DEATHSADVOCATE, "Doom", 0), (EnemyEnum.FULACKSTHEUGLY, "Eat", 2), (EnemyEnum.LERNAEAN, "Regrow", 1) })
 		{
 			NewCharacter();
 			LevelTo(40);
 			Fight(enemy);
 			string turns = "";
+			if (limit > 0) // a healing act: never at full health; near death, as often as its limit a fight
+			{
+				for (int turn = 0; turn < 4; turn++) turns += Play.Taps("tap goButton", "wait 10");
+				Assert.DoesNotContain("Performing act " + act + "!", turns);
+				Enemy().Health = 1;
+				for (int turn = 0; turn < 6; turn++) turns += Play.Taps("tap goButton", "wait 10");
+				Assert.Equal(limit, turns.Split("Performing act " + act + "!").Length - 1);
+				continue;
+			}
 			for (int turn = 0; turn < 8 && !turns.Contains("Performing act " + act + "!"); turn++) turns += Play.Taps("tap goButton", "wait 10");
 			Assert.Contains("Performing act " + act + "!", turns);
 			Play.Taps("tap goButton", "wait 10");

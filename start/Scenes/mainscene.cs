@@ -18,6 +18,8 @@ public static partial class SceneTable
 	// weight and damage per 10 SP near the table's items of the same level (the acts' modifier 1, spread 0.1, focus 10 as
 	// theirs); the plate's weight 21, so that the first gear with it (23 of 45) is past the Light load (half); the capes'
 	// level 15, armor 5 and weight 1 as the Brutal Cape's. Their bonuses' values come from GameConstants by the item's level.
+	// The Rusty Axe's damage per 10 SP is chosen, 9: a new character with it, after the starting rat, wins Sava's beast at the
+	// Normal start funnel (level 2, health 100, between Easy's 90 and Hard's 115; with 5 no fight of twelve was won).
 	static void GameInitilizerWithItems() { Host.SceneObject("GameInitilizer", typeof(GameInitilizer)).GetComponent<GameInitilizer>().asset = Resources.Load<TextAsset>("Items"); }
 
 	[Scene("mainscene")]

@@ -341,6 +341,31 @@ public class BattleTests
 		Assert.Contains(CharacterInventory.Instance.GetItems(), i => i.Name == "Rat Tooth Necklace");
 	}
 
+	// The story's second fight (its part 103), as a new character comes to it: the smith's Rusty Axe, the starting rat beaten and
+	// its necklace worn, the rat wound healed by Sava; Sava's beast at the Normal start funnel. Sava and the mushrooms are
+	// areas of a world part, placed.
+	[Fact]
+	public void ANewCharacterBeatsSavasBeastAfterTheStartingRat()
+	{
+		NewCharacter();
+		Arm();
+		Fight(EnemyEnum.STARTINGRAT);
+		FightToTheEnd(EnemyEnum.STARTINGRAT);
+		Play.Taps("wait 20", "tap Button", "VictoryView.PressCloseButton", "Hud.ShowVampireView", "drag \"Rat Tooth Necklace Necklace\" AmuletSlot", "VampireView.ClickClose");
+		var sava = Area<TalkArea>(WorldObjectId.FirstSava);
+		var dialog = Filled(new Dialog { text = "That rat bit you." });
+		dialog.answers.Add(Filled(new DialogAnswer { buttonAnswer = "Heal me", type = DialogType.Heal }));
+		sava.dialogs.Add(dialog);
+		WalkInAndInteract();
+		Play.Taps("tap Option1", "wait 2");
+		Fight(EnemyEnum.BEAST_SAVAQUEST);
+		string screen = Play.Screen();
+		Assert.Contains("BattleGui/playerHealthSliderLabel: 61 / 61", screen);
+		Assert.Contains("BattleGui/opponentHealthSliderLabel: 100 / 100", screen);
+		FightToTheEnd(EnemyEnum.BEAST_SAVAQUEST);
+		Assert.Contains("VictoryView/xpLabel: 24 XP", Play.Taps("wait 20", "screen"));
+	}
+
 	[Fact]
 	public void VictoryOverADragonlingBringsALevelUp()
 	{

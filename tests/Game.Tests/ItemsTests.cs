@@ -271,6 +271,7 @@ public class ItemsTests
 		string heavy = Play.Taps("Hud.ShowVampireView", "drag \"Blood Knight's Plate ChestArmor\" BodySlot", "VampireView.ClickCharacter", "screen");
 		Assert.Contains("weightLabel: 23/45", heavy);
 		Assert.Contains("weightPeneltyLabel: Dodge -5%", heavy);
+		Assert.Contains("bluntResLabel: 17%", heavy); // the plate's 15 armor and the trousers' and shoes' 1 each block 17% of a blow, as in a fight
 		Play.Taps("VampireView.ClickClose", "Hud.GoToLevelupView", "SkillPartView.ToogleTreeBlood", "tap LesserDodge", "SkillPartView.UpgradeSkill", "SkillPartView.UpgradeSkill", "SkillPartView.UpgradeSkill");
 		Assert.Contains("weightLabel: 23/47", Play.Taps("tap StrongBack", "SkillPartView.UpgradeSkill", "VampireView.ClickCharacter", "screen"));
 		Assert.Equal(EquipLoad.Light, Me.EquipLoad);

@@ -69,10 +69,11 @@ public static class H
     #endregion
 
     #region Combat and ranks
-    // Armour points give a blocked share of damage with diminishing returns: 100 points block half.
+    // A resistance point blocks a percent of the damage, as in a fight (getDamageWithResistance) and in
+    // CharacterEquipment.GetTotalArmorPercentage.
     public static float getResistanceFraction(float resistancePoints)
     {
-        return resistancePoints <= 0f ? 0f : resistancePoints / (resistancePoints + 100f);
+        return Mathf.Clamp(resistancePoints, 0f, 100f) / 100f;
     }
 
     // resistance is the percent of the damage that is blocked.

@@ -72,12 +72,12 @@ namespace UnityEngine
 		// Destroys everything and clears loaded scenes, time, caches and the quit flag; the table (Scenes) stays.
 		public static void Reset()
 		{
+			Physics2D.Reset(); // the old world goes whole, as a single scene load's: no exits into its teardown
 			Engine.Clear();
 			SceneManager.Reset();
 			Time.Reset();
 			Resources.Reset();
 			Animator.ResetTable();
-			Physics2D.Reset();
 			sceneScripts.Clear(); links.Clear();
 			QuitRequested = false;
 		}

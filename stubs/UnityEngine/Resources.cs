@@ -35,7 +35,7 @@ namespace UnityEngine
 			if (file != null && type.IsAssignableFrom(typeof(TextAsset))) o = new TextAsset(File.ReadAllBytes(file));
 			else if (file != null && Image(type) && file.EndsWith(".png", StringComparison.OrdinalIgnoreCase))
 			{
-				var t = new Texture2D(1, 1) { name = Path.GetFileName(path) };
+				var t = new Texture2D(1, 1);
 				t.LoadImage(File.ReadAllBytes(file));
 				o = type == typeof(Sprite) ? Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f)) : (Object)t;
 			}

@@ -71,7 +71,7 @@ namespace UnityEngine
 				if (b is MonoBehaviour mb) Live.Add(mb);
 				Call(b, "OnEnable");
 				// Nothing is culled here: a script beside an enabled renderer is seen by the camera once it is live.
-				if (b.live && b.GetComponent<Renderer>() is Renderer r && r.enabled) Call(b, "OnBecameVisible");
+				if (b.live && b.gameObject.GetComponents<Renderer>().FirstOrDefault() is Renderer r && r.enabled) Call(b, "OnBecameVisible");
 			}
 		}
 		internal static void Sleep(Behaviour b)
@@ -80,7 +80,7 @@ namespace UnityEngine
 			b.live = false;
 			if (b is MonoBehaviour mb) Live.Remove(mb);
 			Call(b, "OnDisable");
-			if (b.GetComponent<Renderer>() is Renderer r && r.enabled) Call(b, "OnBecameInvisible");
+			if (b.gameObject.GetComponents<Renderer>().FirstOrDefault() is Renderer r && r.enabled) Call(b, "OnBecameInvisible");
 		}
 		internal static void ActivationChanged(GameObject go, bool now)
 		{

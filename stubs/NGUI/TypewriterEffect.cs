@@ -68,6 +68,6 @@ public class TypewriterEffect : MonoBehaviour
 			mNextChar = mNextChar == 0f ? Time.time + delay : mNextChar + delay;
 		}
 		mLabel.text = mFullText.Substring(0, mCurrentOffset);
-		if (mCurrentOffset >= mFullText.Length) { mLabel.text = mFullText; mActive = false; EventDelegate.Execute(onFinished); }
+		if (mCurrentOffset >= mFullText.Length) Finish();
 	}
 }

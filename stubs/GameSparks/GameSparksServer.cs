@@ -94,10 +94,11 @@ namespace GameSparks
 		{
 			if (challengeId == null) throw new InvalidOperationException("No match is running.");
 			End(true, true);
+			Save();
 		}
 
 		// Another player (AddPlayer) writes in the global chat: every client hears it (ScriptMessage) and it joins the history.
-		public static void PlayerSays(string playerId, string message) { Say(players.First(p => p.Id == playerId), message, 0); }
+		public static void PlayerSays(string playerId, string message) { Say(players.First(p => p.Id == playerId), message, 0); Save(); }
 
 		static JObject Say(Player p, string text, JToken skullIndex)
 		{
@@ -105,7 +106,6 @@ namespace GameSparks
 				["skullIndex"] = skullIndex, ["hasPVPCharJson"] = p.CharJsonData != null };
 			if (p.Supporter != null) m["supporter"] = p.Supporter;
 			messages.Add(m);
-			Save();
 			Deliver<ScriptMessage>(new JObject { ["extCode"] = "globalMessage", ["data"] = m });
 			return m;
 		}
@@ -227,7 +227,6 @@ namespace GameSparks
 			Player winner = playerWon ? me : opponent, loser = playerWon ? opponent : me;
 			if (ranked) { winner.Rank = Math.Max(0, winner.Rank - 1); loser.Rank = Math.Min(BottomRank, loser.Rank + 1); }
 			winner.Wins++; loser.Losses++;
-			Save();
 			JObject sd = new JObject();
 			if (forfeited) sd["forfeited"] = true;
 			JObject m = new JObject { ["challenge"] = Challenge(sd), ["scriptData"] = new JObject { ["newrank"] = me.Rank } };

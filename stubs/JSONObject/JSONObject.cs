@@ -17,7 +17,6 @@ public class JSONObject
 	public string str;
 	public double n;
 	public long i;
-	public bool b;
 	readonly JToken token; // what was parsed, which ToString writes back
 
 	/// <summary>Parses str; text that is not JSON gives a NULL object (strict: an error), as the package does.</summary>
@@ -60,7 +59,7 @@ public class JSONObject
 				n = token.Value<double>(); i = (long)n;
 				break;
 			case JTokenType.Boolean:
-				type = Type.BOOL; b = token.Value<bool>();
+				type = Type.BOOL;
 				break;
 			case JTokenType.Null: case JTokenType.Undefined:
 				type = Type.NULL;

@@ -19,7 +19,7 @@ public class JSONObject
 	public long i;
 	readonly JToken token; // what was parsed, which ToString writes back
 
-	/// <summary>Parses str; text that is not JSON gives a NULL object (strict: an error), as the package does.</summary>
+	/// <summary>Parses str; text that is not JSON gives a NULL object, as the package does when not strict.</summary>
 	public JSONObject(string str, int maxDepth = -2, bool storeExcessLevels = false, bool strict = false)
 	{
 		try
@@ -29,7 +29,6 @@ public class JSONObject
 		}
 		catch (JsonReaderException e)
 		{
-			if (strict) throw;
 			UnityEngine.Debug.LogWarning("Improper JSON formatting: " + e.Message);
 			token = JValue.CreateNull();
 		}

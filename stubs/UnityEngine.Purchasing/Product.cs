@@ -13,13 +13,12 @@ namespace UnityEngine.Purchasing
 	{
 		public string localizedPriceString { get; private set; }
 		public string localizedTitle { get; private set; }
-		public string localizedDescription { get; private set; }
 		public string isoCurrencyCode { get; private set; }
 		public decimal localizedPrice { get; private set; }
 
 		public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
 		{
-			localizedPriceString = priceString; localizedTitle = title; localizedDescription = description; isoCurrencyCode = currencyCode; this.localizedPrice = localizedPrice;
+			localizedPriceString = priceString; localizedTitle = title; isoCurrencyCode = currencyCode; this.localizedPrice = localizedPrice;
 		}
 		public ProductMetadata() : this("", "", "", "", 0) { }
 	}

@@ -71,13 +71,13 @@ namespace GameSparks
 		}
 
 		// Matchmaking pairs this player with a known one: ChallengeStartedMessage, with both players' PVP data.
-		public static void StartChallenge(string opponentId, bool playerStarts = true, bool rankedMatch = true, int turnTime = 30, int turnTimeGrace = 10)
+		public static void StartChallenge(string opponentId, bool playerStarts = true, bool rankedMatch = true)
 		{
 			Player o = players.First(p => p.Id == opponentId);
 			if (me == null || me.CharJsonData == null || o.CharJsonData == null) throw new InvalidOperationException("Both players need a PVP character on the server (updatePlayerPVPCharacter).");
 			searching = 0; opponent = o; ranked = rankedMatch;
 			challengeId = NewId(); nextPlayer = playerStarts ? me.Id : o.Id;
-			JObject sd = new JObject { ["random_seed"] = random.NextInt64(), ["pvp_turn_time"] = turnTime, ["pvp_turn_time_grace"] = turnTimeGrace,
+			JObject sd = new JObject { ["random_seed"] = random.NextInt64(), ["pvp_turn_time"] = 30, ["pvp_turn_time_grace"] = 10,
 				["challengerCharData"] = CharData(me), ["challengerCharJsonData"] = Parse(me.CharJsonData),
 				["challengedCharData"] = CharData(o), ["challengedCharJsonData"] = Parse(o.CharJsonData) };
 			Deliver<ChallengeStartedMessage>(new JObject { ["playerId"] = me.Id, ["challenge"] = Challenge(sd) });

@@ -71,13 +71,13 @@ namespace GameSparks
 		}
 
 		// Matchmaking pairs this player with a known one: ChallengeStartedMessage, with both players' PVP data.
-		public static void StartChallenge(string opponentId, bool playerStarts = true, bool rankedMatch = true, int turnTime = 30, int turnTimeGrace = 10)
+		public static void StartChallenge(string opponentId, bool playerStarts = true, bool rankedMatch = true)
 		{
 			Player o = players.First(p => p.Id == opponentId);
 			if (me == null || me.CharJsonData == null || o.CharJsonData == null) throw new InvalidOperationException("Both players need a PVP character on the server (updatePlayerPVPCharacter).");
 			searching = 0; opponent = o; ranked = rankedMatch;
 			challengeId = NewId(); nextPlayer = playerStarts ? me.Id : o.Id;
-			JObject sd = new JObject { ["random_seed"] = random.NextInt64(), ["pvp_turn_time"] = turnTime, ["pvp_turn_time_grace"] = turnTimeGrace,
+			JObject sd = new JObject { ["random_seed"] = random.NextInt64(), ["pvp_turn_time"] = 30, ["pvp_turn_time_grace"] = 10,
 				["challengerCharData"] = CharData(me), ["challengerCharJsonData"] = Parse(me.CharJsonData),
 				["challengedCharData"] = CharData(o), ["challengedCharJsonData"] = Parse(o.CharJsonData) };
 			Deliver<ChallengeStartedMessage>(new JObject { ["playerId"] = me.Id, ["challenge"] = Challenge(sd) });
@@ -94,10 +94,11 @@ namespace GameSparks
 		{
 			if (challengeId == null) throw new InvalidOperationException("No match is running.");
 			End(true, true);
+			Save();
 		}
 
 		// Another player (AddPlayer) writes in the global chat: every client hears it (ScriptMessage) and it joins the history.
-		public static void PlayerSays(string playerId, string message) { Say(players.First(p => p.Id == playerId), message, 0); }
+		public static void PlayerSays(string playerId, string message) { Say(players.First(p => p.Id == playerId), message, 0); Save(); }
 
 		static JObject Say(Player p, string text, JToken skullIndex)
 		{
@@ -105,7 +106,6 @@ namespace GameSparks
 				["skullIndex"] = skullIndex, ["hasPVPCharJson"] = p.CharJsonData != null };
 			if (p.Supporter != null) m["supporter"] = p.Supporter;
 			messages.Add(m);
-			Save();
 			Deliver<ScriptMessage>(new JObject { ["extCode"] = "globalMessage", ["data"] = m });
 			return m;
 		}
@@ -227,7 +227,6 @@ namespace GameSparks
 			Player winner = playerWon ? me : opponent, loser = playerWon ? opponent : me;
 			if (ranked) { winner.Rank = Math.Max(0, winner.Rank - 1); loser.Rank = Math.Min(BottomRank, loser.Rank + 1); }
 			winner.Wins++; loser.Losses++;
-			Save();
 			JObject sd = new JObject();
 			if (forfeited) sd["forfeited"] = true;
 			JObject m = new JObject { ["challenge"] = Challenge(sd), ["scriptData"] = new JObject { ["newrank"] = me.Rank } };

@@ -17,10 +17,9 @@ public class JSONObject
 	public string str;
 	public double n;
 	public long i;
-	public bool b;
 	readonly JToken token; // what was parsed, which ToString writes back
 
-	/// <summary>Parses str; text that is not JSON gives a NULL object (strict: an error), as the package does.</summary>
+	/// <summary>Parses str; text that is not JSON gives a NULL object, as the package does when not strict.</summary>
 	public JSONObject(string str, int maxDepth = -2, bool storeExcessLevels = false, bool strict = false)
 	{
 		try
@@ -30,7 +29,6 @@ public class JSONObject
 		}
 		catch (JsonReaderException e)
 		{
-			if (strict) throw;
 			UnityEngine.Debug.LogWarning("Improper JSON formatting: " + e.Message);
 			token = JValue.CreateNull();
 		}
@@ -60,7 +58,7 @@ public class JSONObject
 				n = token.Value<double>(); i = (long)n;
 				break;
 			case JTokenType.Boolean:
-				type = Type.BOOL; b = token.Value<bool>();
+				type = Type.BOOL;
 				break;
 			case JTokenType.Null: case JTokenType.Undefined:
 				type = Type.NULL;

@@ -79,7 +79,7 @@ public static class H
     // resistance is the percent of the damage that is blocked.
     public static int getDamageWithResistance(int damage, float resistance)
     {
-        return Mathf.RoundToInt(damage * (1f - Mathf.Clamp(resistance, 0f, 100f) / 100f));
+        return Mathf.RoundToInt(damage * (1f - getResistanceFraction(resistance)));
     }
 
     // Five teeth make a rank; a lower rank is a better one.

@@ -17,15 +17,6 @@ public class Fow : MonoBehaviour
     {
         this.width = width;
         this.height = height;
-        if (data == null || data.Length != width * height)
-        {
-            data = new byte[width * height];
-            for (int i = 0; i < data.Length; i++)
-            {
-                data[i] = 1;
-            }
-            Singleton<Character>.Instance.fogOfWarData = data;
-        }
         fog = data;
     }
 

@@ -16,14 +16,13 @@ public static partial class SceneTable
 			else if (t.gameObject != inner) t.SetParent(inner.transform, false);
 		om.chatInput.label = om.chatInputLabel;
 		// The tabs: chat, PVP (inside or outside the arena) and dev news, each button showing its content.
-		// (a UIButton added by hand: one added through the table would stand in for every placeholder button of the scene)
-		GameObject news = Host.Child(inner, "Dev News"), newsContent = Host.Child(inner, "DevNewsContent");
-		news.AddComponent<UIButton>();
+		UIButton news = Widget<UIButton>(inner, "Dev News");
+		GameObject newsContent = Host.Child(inner, "DevNewsContent");
 		om.devNews.transform.SetParent(newsContent.transform, false);
 		om.devNewsHeading.transform.SetParent(newsContent.transform, false);
 		om.pvpInsideArena.transform.SetParent(om.pvpFightTabContent.transform, false);
 		om.pvpOutsideArena.transform.SetParent(om.pvpFightTabContent.transform, false);
-		om.tabButtons = new[] { om.chatTabButton, om.pvpTabButton, news.GetComponent<UIButton>() };
+		om.tabButtons = new[] { om.chatTabButton, om.pvpTabButton, news };
 		om.tabContents = new[] { om.chatTabContent, om.pvpFightTabContent, newsContent };
 		for (int i = 0; i < om.tabButtons.Length; i++)
 		{

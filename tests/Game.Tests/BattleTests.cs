@@ -204,12 +204,16 @@ public class BattleTests
 		Assert.Equal(mira.anchors.creatureStartPosition.position.x, mira.transform.position.x);
 	}
 
+	// Fracture reduces the enemy's armor, Petrify lowers its dodge: each says so and leaves its effect on the enemy.
 	[Fact]
-	public void FractureReducesTheEnemysArmor()
+	public void FractureAndPetrifyLeaveTheirEffectOnTheEnemy()
 	{
-		UseAbility(AbilityId.Fracture);
-		Assert.Contains("Armor reduced by", Play.Taps("wait 2", "screen"));
-		Assert.Contains(Enemy().dots, d => d is ReduceResistancesFractureEffect);
+		foreach (var (id, wait, said, effect) in new[] { (AbilityId.Fracture, "wait 2", "Armor reduced by", typeof(ReduceResistancesFractureEffect)), (AbilityId.Petrify, "wait 1", "Petrified!", typeof(PetrifyEffect)) })
+		{
+			UseAbility(id);
+			Assert.Contains(said, Play.Taps(wait, "screen"));
+			Assert.Contains(Enemy().dots, d => effect.IsInstanceOfType(d));
+		}
 	}
 
 	[Fact]
@@ -219,14 +223,6 @@ public class BattleTests
 		int health = Enemy().Health;
 		Assert.Contains(" DARK", Play.Taps("wait 2", "screen"));
 		Assert.True(Enemy().Health < health);
-	}
-
-	[Fact]
-	public void PetrifyLowersTheEnemysDodge()
-	{
-		UseAbility(AbilityId.Petrify);
-		Assert.Contains("Petrified!", Play.Taps("wait 1", "screen"));
-		Assert.Contains(Enemy().dots, d => d is PetrifyEffect);
 	}
 
 	[Fact]

@@ -85,12 +85,13 @@ public class BattleTests
 		Play.Taps("tap abilitiesButton", "tap " + id);
 	}
 
-	// The story's first defeat: the Witchmaster cannot be fled from, and Mira wakes up a vampire.
-	static void BecomeVampire()
+	// The story's first defeat: the Witchmaster cannot be fled from, and Mira wakes up a vampire; what the game said meanwhile.
+	static string BecomeVampire()
 	{
 		Fight(EnemyEnum.WITCHMASTER_01);
-		Play.Taps("tap forfeitButton", "wait 8");
+		string said = Play.Taps("tap forfeitButton", "wait 8");
 		Assert.True(Character.Instance.HasWorldEvent(WorldEventId.TurnedIntoVampire));
+		return said;
 	}
 
 	[Fact]
@@ -544,8 +545,7 @@ public class BattleTests
 	public void TheWitchmastersDefeatPlaysTheWakeUpAndEndsTheFight()
 	{
 		NewCharacter();
-		Fight(EnemyEnum.WITCHMASTER_01);
-		string said = Play.Taps("tap forfeitButton", "wait 8");
+		string said = BecomeVampire();
 		Assert.DoesNotContain("Could not find animationSequence", said);
 		Assert.Contains("EndPVPFight. Status: NONE", said); // the rest of the fight's end in the world ran
 	}

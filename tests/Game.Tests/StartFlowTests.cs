@@ -81,27 +81,13 @@ public class StartFlowTests
 	}
 
 	[Fact]
-	public void CharacterIsCreatedWithNameGenderAndLineage()
+	public void CharacterIsCreatedWithNameGenderLineageAndTheLooksAndColoursChosen()
 	{
-		CreateCharacter();
+		CreateCharacter("complexionNext", "eyesNext", "eyesNext", "noseNext", "lipsNext", "hairstyleNext", "skinColorNext", "hairColorNext", "eyeColorNext");
 		Character c = Character.Instance;
 		Assert.Equal(("Mira", true, LineageEnum.Magistrav, 1), ((string)c.Name, c.IsFemale, c.Lineage, (int)c.Level));
 		Assert.Equal("newintro", Scene());
-	}
-
-	[Fact]
-	public void FemaleLooksAreKeptAsChosen()
-	{
-		CreateCharacter("complexionNext", "eyesNext", "eyesNext", "noseNext", "lipsNext", "hairstyleNext");
-		Character c = Character.Instance;
 		Assert.Equal((true, 1, 2, 1, 1, 1), (c.IsFemale, c.FaceComplexion, c.FaceEyes, c.FaceNose, c.FaceLips, c.HairStyle));
-	}
-
-	[Fact]
-	public void ColourPickersChangeTheColours()
-	{
-		CreateCharacter("skinColorNext", "hairColorNext", "eyeColorNext");
-		Character c = Character.Instance;
 		Assert.DoesNotContain("FFFFFF", new[] { c.SkinColor, c.HairColor, c.EyeColor });
 	}
 

@@ -9,9 +9,6 @@ using Xunit;
 // Cosmetics, real-money purchases (the store answers unpaid), ad barrels, the victory's boost events, redeem codes.
 public class EconomyTests
 {
-	// A new character (Mira) through the title screen, character creation and the skipped intro, in mainscene.
-	static void NewCharacter() { Play.NewCharacter(); }
-
 	// An area as a world part's scene held it (script and fields, id, tag, a 2x2 trigger), `dx` right of the player.
 	static T Place<T>(WorldObjectId id, float dx, Action<T> set = null) where T : AreaInteractable
 	{
@@ -34,7 +31,7 @@ public class EconomyTests
 	[Fact]
 	public void CosmeticIsPreviewedButNotSoldWithoutShards()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		string screen = Play.Taps("Hud.ShowCosmeticsView", "CosmeticsView.PressHelmetsCategory", "screen");
 		Assert.Contains("CosmeticsView/scrollView/grid/Nero's Mask/CostLabel: 500", screen);
 		Assert.Contains("CosmeticsView/HelmetBonus: Might Bonus: 25%", Play.Taps("tap \"Nero's Mask\"", "screen"));
@@ -47,7 +44,7 @@ public class EconomyTests
 	[Fact]
 	public void PaidShardsBuyACosmeticThatIsEquippedAndUnequipped()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Play.Taps("Hud.ShowCosmeticsView", "CosmeticsView.PressMoreShards");
 		Paid(GameConstants.IAP_ID_SHARDS2, "500 Dark Shards");
 		Assert.Equal("You have purchased 500 Shards.", Message());
@@ -64,7 +61,7 @@ public class EconomyTests
 	[Fact]
 	public void ShardPackIsUnpaidAndNothingIsGranted()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		string screen = Play.Taps("Hud.ShowCosmeticsView", "CosmeticsView.PressMoreShards", "tap Shards4", "screen");
 		Assert.Contains("ConfirmPopUpView/label: Purchasing not available", screen);
 		Assert.Equal(0, (int)Character.Instance.DarkShards);
@@ -74,7 +71,7 @@ public class EconomyTests
 	[Fact]
 	public void SupportTiersAreUnpaidAndTheSupportCheckStays()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		foreach (string tier in new[] { "supportButton", "patronButton", "guardianButton" })
 		{
 			Play.Taps("Hud.ShopSupportVf", "tap " + tier);
@@ -88,7 +85,7 @@ public class EconomyTests
 	[Fact]
 	public void FullVersionIsUnpaidAndTheVampiresLairStaysLocked()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Place<VampiresLairArea>(WorldObjectId.None, 3, a => a.ShowSupport = true);
 		Play.Taps("Joystick.Push 1 0", "Joystick.Release", "AreaManager.InteractWithActiveInteractable", "tap IAPButton");
 		Assert.False(UnlockedManager.HasFullVersion());
@@ -99,7 +96,7 @@ public class EconomyTests
 	[Fact]
 	public void PaidSupportAndFullVersionAreGranted()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Play.Tap("Hud.ShopSupportVf");
 		Paid(GameConstants.IAP_ID_PATRON);
 		Assert.Equal(SupportType.Patron, Character.Instance.GetSupportType());
@@ -111,7 +108,7 @@ public class EconomyTests
 	[Fact]
 	public void FarseersAdShowsABarrelThatGivesItsReward()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		TalkArea farseer = Place<TalkArea>(WorldObjectId.FarseerAvan, 3, t =>
 		{
 			var d = new Dialog { text = "Seek a vision?", answers = { new DialogAnswer { type = DialogType.ShowAds } } };
@@ -135,7 +132,7 @@ public class EconomyTests
 	[Fact]
 	public void BarrelsOfTheDayAreRolledAndNeedNoAdsForSupporters()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Ads.Instance.ResetBarells();
 		int[] rewards = Enumerable.Range(1, 5).Select(Ads.Instance.GetBarellReward).ToArray();
 		Assert.All(Enumerable.Range(1, 5), i => Assert.Equal(BarrelAdState.NotSeen, Ads.Instance.GetBarellState(i)));
@@ -149,7 +146,7 @@ public class EconomyTests
 	[Fact]
 	public void BoosterWithoutShardsOpensTheShardShopAndSkipGivesTheFightsGold()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Victory(16);
 		Play.Tap("tap buyBoostButton");
 		Assert.True(ViewManager.Instance.CosmeticView.moreShards.activeSelf);
@@ -161,7 +158,7 @@ public class EconomyTests
 	[Fact]
 	public void BoostEventComesAtTheLatestAfterFourFightsWithout()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		var rat = new List<EnemyData> { new EnemyData { enemyId = (int)EnemyEnum.RAT_WILD_1 } };
 		string rolls = string.Concat(Enumerable.Range(0, 60).Select(i => BoostEventManager.GetBoostEvent(rat) == BoostEventType.None ? "-" : "B"));
 		Assert.DoesNotContain("-----", rolls);
@@ -172,7 +169,7 @@ public class EconomyTests
 	[Fact]
 	public void GoldChestGivesACommonAUniqueAndAMythicItem()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Paid(GameConstants.IAP_ID_SHARDS2, "500 Dark Shards");
 		Play.Tap("tap OkButton");
 		UnityEngine.Random.InitState(372);
@@ -189,7 +186,7 @@ public class EconomyTests
 	[Fact]
 	public void BrutalsVictoryGivesItsOwnCapeOfTheResetsQuality()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Character.Instance.UpdateWorldProgress(WorldProgressId.BrutalReset, 2);
 		UnityEngine.Random.InitState(1);
 		ViewManager.Instance.ActivateView(ViewType.Victory, new BattleResult(new List<ObscuredInt> { (int)EnemyEnum.RATTREEMONSTER }) { Gold = 10, Xp = 8 });
@@ -205,7 +202,7 @@ public class EconomyTests
 	[Fact]
 	public void RedeemRefusesAMalformedCodeAndShowsTheServersAnswer()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Assert.Contains("ConfirmPopUpView/label: Wrong redeem code!", Play.Taps("Hud.ShowRedeem", "UIInput.Set abcdefgh", "tap sendButton", "screen"));
 		Play.Tap("tap OkButton");
 		Assert.False(ViewManager.Instance.IsActive(ViewType.RedeemCode));
@@ -217,7 +214,7 @@ public class EconomyTests
 	[Fact]
 	public void RedeemGrantsAKnownCodeOnce()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		System.IO.File.WriteAllText(System.IO.Path.Combine(Play.DataPath, "redeemcodes.txt"), "GOLD2024 GOLD 500\n");
 		Assert.Contains("ConfirmPopUpView/label: 500 Gold Received!", Play.Taps("Hud.ShowRedeem", "UIInput.Set gold2024", "tap sendButton", "screen"));
 		Assert.Equal(525, (int)Character.Instance.Gold);

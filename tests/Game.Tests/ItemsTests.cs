@@ -10,9 +10,6 @@ public class ItemsTests
 	static Character Me { get { return Character.Instance; } }
 	static CharacterInventory Bag { get { return CharacterInventory.Instance; } }
 
-	// Mira, a new character, in the world (title screen, terms, creation, the intro skipped).
-	static void NewCharacter() { Play.NewCharacter(); }
-
 	// The village store (an axe, a sword, small potions) where the player stands; its buy taps for each name given.
 	static void Shop(params string[] buy)
 	{
@@ -68,7 +65,7 @@ public class ItemsTests
 	[Fact]
 	public void ShopBuysSellsRefusesWithoutGoldOrRoomAndSavesOnClose()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		OpenChest(1000, ChestType.Small);
 		Assert.Equal(75, (int)Me.Gold);
 		Shop("Rusty Axe");
@@ -92,7 +89,7 @@ public class ItemsTests
 	[Fact]
 	public void InventoryEquipsComparesMovesAndHidesTheHelmet()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		OpenChest(1000, ChestType.Big);
 		Shop("Rusty Axe", "Iron Sword");
 		Play.Taps("ShopView.CloseShop", "Hud.ShowVampireView");
@@ -120,7 +117,7 @@ public class ItemsTests
 	[Fact]
 	public void CraftingStartsCancelsFinishesAtOnceAndCollects()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Play.Place<WorldPartCollision>("WestwoodFarm", Play.Find<CharacterMovement>().transform.position, w => w.worldPartId = WorldPartId.WestwoodFarm, "WorldPart");
 		OpenChest(2000, ChestType.Small);
 		string started = Play.Taps("tap CraftToggleButton", "CraftingManager.PressCraftButton Craft1", "CraftingManager.AddCraft SmallHealthPotion", "screen");
@@ -139,7 +136,7 @@ public class ItemsTests
 	[Fact]
 	public void ForgeForgesMeltsAndSellsBloodStonesButHidesQualityBeforeAReset()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		OpenChest(1000, ChestType.Huge);
 		OpenChest(2000, ChestType.Huge);
 		OpenChest(2001, ChestType.Small);
@@ -167,7 +164,7 @@ public class ItemsTests
 	[Fact]
 	public void SkillsAndAbilitiesSpendTheNewLevelsPointsAndRespecGivesThemBack()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		ArmWithTheAxe();
 		FightToTheEnd(Fight(EnemyEnum.LEPRICONXP));
 		Assert.Equal(2, (int)Me.Level);
@@ -200,7 +197,7 @@ public class ItemsTests
 	[Fact]
 	public void ASkillTreesLinesLightToTheSkillsThatUnlock()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(2)); // a victory's XP: 4 skill points
 		Play.Taps("Hud.GoToLevelupView", "SkillPartView.ToogleTreeDarkness", "tap LesserHealth", "SkillPartView.UpgradeSkill", "SkillPartView.UpgradeSkill", "SkillPartView.UpgradeSkill");
 		Transform lines = ViewManager.Instance.vampireView.skillPartView.SkillTreeVitality.transform.Find("Lines");
@@ -212,7 +209,7 @@ public class ItemsTests
 	[Fact]
 	public void PillarFightWonGivesAMightThatCanBeActivated()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		ArmWithTheAxe();
 		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(20)); // for the guard of level 3
 		// The sacred bush circle: standing in it shows the pillar, whose guard fights.
@@ -230,7 +227,7 @@ public class ItemsTests
 	[Fact]
 	public void LootWithoutRoomOverflowsAndTheRedSlotsAreDroppedOnClose()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		Shop();
 		Play.Tap("ShopView.SetFilterPotions");
 		for (int i = 0; i < 4; i++) Play.Taps("tap \"Small Health Potion\"", "ShopView.Buy");
@@ -260,7 +257,7 @@ public class ItemsTests
 	[Fact]
 	public void HelmetsGlovesShieldsAndHeavyArmorAreSoldWornAndCompared()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		var helmsAndGloves = new[] { PrimaryType.HeadArmor, PrimaryType.GloveArmor }.Select(t => new ShopItemsAmountAndType { PrimaryType = t, Rarity = ItemRarity.None, Amount = 1, TierMin = 1, TierMax = 10 }).ToArray();
 		Place<ShopArea>(WorldObjectId.VampireStoreOwner, a => { a.maxItems = 2; a.criterias = helmsAndGloves; });
 		string store = Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable", "screen", "ShopView.CloseShop");
@@ -287,7 +284,7 @@ public class ItemsTests
 	[Fact]
 	public void BleedPoisonAndStunWeaponsTakeEffectInAFight()
 	{
-		NewCharacter();
+		Play.NewCharacter();
 		foreach (var (id, hand) in new[] { (500, ItemSlotType.HandRight), (501, ItemSlotType.HandLeft) })
 		{
 			Item weapon = Table(id);

@@ -9,11 +9,8 @@ using Xunit;
 // The areas were world-part scene data: each test places the one it needs as its scene held it, in the player's way.
 public class WorldTests
 {
-	// A new character (Mira) through the title screen, character creation and the skipped intro, in mainscene at (-3.42, 2.11).
-	static void NewWorld() { Play.NewCharacter(); }
-
 	// An area at (x, 2.11) as a world part's scene held it: its script with its fields, id, tag and a 1.8 x 1.8 trigger.
-	// A push of the joystick to the right walks the player 3 units: into the area at 0, then 3, 6, ...
+	// A new character starts at (-3.42, 2.11); a push of the joystick to the right walks it 3 units: into the area at 0, then 3, 6, ...
 	static T Place<T>(WorldObjectId id, float x, Action<T> set = null, string tag = "CityInteractable") where T : Component
 	{
 		return Play.Place<T>(id.ToString(), new Vector3(x, 2.11f), area => { if (area is AreaInteractable a) a.id = id; set?.Invoke(area); }, tag, new Vector2(1.8f, 1.8f));
@@ -42,7 +39,7 @@ public class WorldTests
 	[Fact]
 	public void TheJoystickWalksThroughWorldPartsAndIntoARegion()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Region(WorldPartId.Avan, 0);
 		string screen = Play.Taps(Walk, Stop, "screen");
 		Assert.Equal(-0.42f, At().x, 2);
@@ -62,7 +59,7 @@ public class WorldTests
 	[Fact]
 	public void WalkingNorthEastThePartWhereThePlayerStandsStaysLoaded()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Play.Taps("Joystick.Push 1 0.9", "wait 36", Stop);
 		Assert.Equal((79, 76), ((int)At().x, (int)At().y));
 		Assert.Equal(new[] { "1.1", "1.2", "2.1", "2.2" }, WorldSceneLoader.WorldPartInScope.OrderBy(x => x).ToArray());
@@ -72,7 +69,7 @@ public class WorldTests
 	[Fact]
 	public void WalkingIntoAnAreaMakesItActiveAndInteractRunsIt()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		TalkArea guard = Place<TalkArea>(WorldObjectId.PackageGuard, 0, t => { t.talkerName = "Guard"; t.defaultDialog = new() { "Move along." }; t.questionMark = null; });
 		string screen = Play.Taps(Walk, Stop, "screen");
 		Assert.Same(guard, AreaManager.Instance.GetActiveInteractable());
@@ -90,7 +87,7 @@ public class WorldTests
 	[Fact]
 	public void TalkingOpensTheDialogAndTheAnswersRunTheirActions()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Me.SetHealthTo(10); // wounded in a fight
 		Talker(WorldObjectId.DeputyMaria, 0, "Maria", Say("Hello @. What do you need?", A(DialogType.Heal, get: "There you go."),
 			A(DialogType.WorldEventAccept, (int)WorldEventId.BuryMedallion), A(DialogType.AddWorldInformation, 5), A(DialogType.ExitDialog)));
@@ -121,7 +118,7 @@ public class WorldTests
 	[Fact]
 	public void AQuestStartsFromADialogItsPartsFinishOnTheirChecksAndTheLogShowsIt()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		// Arja gives the quest; once it is on she jumps to her second line, where the medallions are handed in.
 		Dialog ask = Say("Find my four medallions.", A(DialogType.StartQuest, quest: QuestId.FindingTheMedallions));
 		(ask.requirement.DisquActiveOrFinishedeQuest, ask.requirement.DisquActiveOrFinishJump) = (QuestId.FindingTheMedallions, 2);
@@ -159,7 +156,7 @@ public class WorldTests
 	[Fact]
 	public void TheMapShowsQuestAndPlaceMarkersAndTheMinimapPointsAtTheCustomMarker()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Talker(WorldObjectId.ArjaMedallions, 0, "Arja", Say("Find my four medallions.", A(DialogType.StartQuest, quest: QuestId.FindingTheMedallions)));
 		Region(WorldPartId.Avan, 3);
 		string map = Play.Taps(Walk, Stop, Interact, "wait 2", "tap Option1", Walk, Stop, "Hud.ShowMap", "screen");
@@ -183,7 +180,7 @@ public class WorldTests
 	[Fact]
 	public void TheMinimapArrowTurnsAsThePlayerWalks()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		UICamera.lastWorldPosition = new Vector3(1, 1); // a tap on the map, up and to the right
 		Play.Taps("Hud.ShowMap", "MapView.mapClicked", "MapView.Close");
 		Transform arrow = Hud.Instance.MiniMap.transform.Find("WaypointArrow");
@@ -197,7 +194,7 @@ public class WorldTests
 	[Fact]
 	public void FastTravelTakesTheCharacterToATownVisited()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		SceneManager.SetActiveScene(SceneManager.GetSceneByName("0.0")); // the areas are part 0.0's scene data
 		Region(WorldPartId.Kamengrad, 0);
 		Place<ShopArea>(WorldObjectId.KamengradPotionShop, 3, s => s.specialItems = new[] { (int)GameConstants.TravelPotionId });
@@ -219,7 +216,7 @@ public class WorldTests
 	[Fact]
 	public void ATreasureChestGivesItsGoldOrShardsOnce()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Action<TreasureChest> chest(int info) => c => { c.WorldInformationId = info; c.ChestType = ChestType.Small; c.gameObject.AddComponent<SpriteRenderer>(); };
 		Place(WorldObjectId.None, 0, chest(1000));
 		Place(WorldObjectId.NoneImportant, 3, chest(2000));
@@ -238,7 +235,7 @@ public class WorldTests
 	[Fact]
 	public void ATimedChestOpensAndWaitsForItsPeriod()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		// A rank chest of the circle of blood: the player takes an online name first (the online window).
 		Play.Taps("OnlineManager.toggleChatWindow", "OnlineManager.chatTermsAccept", "UIInput.Set Vlad", "ChangeNameUI.okClicked", "wait 1", "OnlineManager.toggleChatWindow");
 		Place<ChestArea>(WorldObjectId.None, 0, c => { (c.chestID, c.resetEachXHours, c.areaName, c.rankLevelRequired, c.goldReward) = (1, 24, "Blood Chest", 50, 300); c.gameObject.AddComponent<SpriteRenderer>(); });
@@ -254,7 +251,7 @@ public class WorldTests
 	[Fact]
 	public void AHiddenPillarWakesWhenStoodByAndStartsItsFight()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		HiddenPillarArea hidden = Place<HiddenPillarArea>(WorldObjectId.Pillar1, 0, p => p.pillarWorldEvent = WorldEventId.ShowPillar1, "DynamicInteractable");
 		hidden.pillar.AddComponent<BoxCollider2D>();
 		Assert.Contains("Hud/overLayText: Eram quod es, eris quod sum", Play.Taps(Walk, Stop, "wait 6", "screen"));
@@ -269,7 +266,7 @@ public class WorldTests
 	[Fact]
 	public void AWorldEventAreaAddsItsEventAndTheMapTutorialShowsOnceAndClosesWithTheMap()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Place<WorldEventArea>(WorldObjectId.None, 0, e => (e.WorldEventIdToGet, e.WorldEventStatus) = (WorldEventId.BuryMedallion, WorldEventStatus.No), "DynamicInteractable");
 		Place<TutorialStartArea>(WorldObjectId.NoneImportant, 3, tag: "DynamicInteractable");
 		Play.Taps(Walk, Stop);
@@ -287,7 +284,7 @@ public class WorldTests
 	[Fact]
 	public void DailyBrutalsShowInTheirViewAndANewDayBringsANewOneAndTheChestItsReward()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Assert.Contains("BrutalsView/levelRequirement: Requires Level 25", Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "screen"));
 		Play.Tap("BrutalsView.PressedClose");
 		// Many fights later: level 25, and a week of daily brutals killed, the last one yesterday.
@@ -401,7 +398,7 @@ public class WorldTests
 	[Fact]
 	public void AMissedDailyBrutalEndsTheStreakOnTheNextDayAndTheSameDayKeepsTheBrutal()
 	{
-		NewWorld(); // the server's clock answers a signed-in player
+		Play.NewCharacter(); // the server's clock answers a signed-in player
 		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(25));
 		BrutalStatus brutals = Me.brutalStatus;
 		int today = (int)(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 86400000L);
@@ -418,7 +415,7 @@ public class WorldTests
 	[Fact]
 	public void TheTutorialAnswersOpenTheQuestLogAndTheInventoryWithTheFirstQuestChosen()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Quest(QuestId.Thirst).StartQuest(); // Sava's first words
 		Talker(WorldObjectId.FirstSava, 0, "Sava", Say("Look in your quest log.", A(DialogType.OpenQuestLog)));
 		Talker(WorldObjectId.NoneImportant, 3, "Sava", Say("Look in your bag.", A(DialogType.OpenInventory)));
@@ -430,7 +427,7 @@ public class WorldTests
 	[Fact]
 	public void ANewCharactersBrutalChestWaitsForAWeeksStreak()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		int gold = Me.Gold;
 		Assert.DoesNotContain("BrutalsView/coin/Amount", Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "BrutalsView.OpenChest", "screen"));
 		Assert.Equal((gold, 0, 7), ((int)Me.Gold, (int)Me.DarkShards, (int)Saved().collectRewardAt));

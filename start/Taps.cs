@@ -40,7 +40,7 @@ public static class Taps
 		int dot = words[0].LastIndexOf('.');
 		if (dot <= 0 || dot == words[0].Length - 1)
 		{
-			Console.WriteLine("Unknown tap: " + line + " (taps: Type.Method arg..., tap Name, wait N, screen)");
+			Console.WriteLine("Unknown tap: " + line + " (taps: Type.Method arg..., tap Name, drag Item Surface, wait N, screen)");
 			return;
 		}
 		Call(words[0].Substring(0, dot), words[0].Substring(dot + 1), words.Skip(1).ToArray());

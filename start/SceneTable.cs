@@ -22,14 +22,13 @@ public static partial class SceneTable
 	}
 
 	// The screen's top layer each scene holds: fades, loading windows and message box, hidden until shown.
-	static BasicUI BasicUIRoot()
+	static void BasicUIRoot()
 	{
 		var ui = Host.SceneObject("BasicUI", typeof(BasicUI)).GetComponent<BasicUI>();
 		Host.Inactive(ui.black);
 		ui.messageTitle.transform.SetParent(ui.messageWindow.transform, false);
 		ui.messageText.transform.SetParent(ui.messageWindow.transform, false);
 		foreach (GameObject g in new[] { ui.normalBattleLoading, ui.brutalBattleLoading, ui.largeLoadingWindow, ui.smallLoadingWindow, ui.messageWindow, ui.inputBlocker }) Host.Inactive(g);
-		return ui;
 	}
 
 	// A view's character preview, which sets itself up for the player when shown.

@@ -213,13 +213,15 @@ public class WorldTests
 		Assert.Null(AreaManager.Instance.GetActiveInteractable()); // the shop, unloaded with its part under the player, let go of it
 	}
 
+	// A chest opens only for a TreasureChest or DarkShardChest world information (6 is a medallion).
 	[Fact]
-	public void ATreasureChestGivesItsGoldOrShardsOnce()
+	public void ATreasureChestGivesItsGoldOrShardsOnceAndOnlyForAChestsInformation()
 	{
 		Play.NewCharacter();
 		Action<TreasureChest> chest(int info) => c => { c.WorldInformationId = info; c.ChestType = ChestType.Small; c.gameObject.AddComponent<SpriteRenderer>(); };
 		Place(WorldObjectId.None, 0, chest(1000));
 		Place(WorldObjectId.NoneImportant, 3, chest(2000));
+		Place(WorldObjectId.None, 6, chest(6));
 		int gold = Me.Gold;
 		string screen = Play.Taps(Walk, Stop, Interact, "screen");
 		Assert.Contains("HUDMessageQueue/MessageBox/Message: Chest opened", screen);
@@ -230,6 +232,10 @@ public class WorldTests
 		Assert.Contains("HUDMessageQueue/MessageBox/Shards: +5 Dark Shards", Play.Taps(Walk, Stop, Interact, Interact, "screen"));
 		Assert.Equal(5, (int)Me.DarkShards);
 		Assert.Equal(new[] { 1000, 2000 }, Saved().worldInformation.Select(x => x.Id));
+		gold = Me.Gold;
+		Play.Taps(Walk, Stop, Interact);
+		Assert.Equal(gold, (int)Me.Gold);
+		Assert.False(Me.HasWorldInformation(6));
 	}
 
 	[Fact]
@@ -381,18 +387,6 @@ public class WorldTests
 		Quest(QuestId.KillingSolidersOutsideVampireVillage).StartQuest();
 		Play.Taps(Back, Stop, Walk, Stop);
 		Assert.True(Hud.Instance.interactButton.activeSelf);
-	}
-
-	// A chest opens only for a TreasureChest or DarkShardChest world information (6 is a medallion).
-	[Fact]
-	public void OnlyChestInformationOpensAChest()
-	{
-		Play.Start("mainscene");
-		Place<TreasureChest>(WorldObjectId.None, 0, c => { c.WorldInformationId = 6; c.gameObject.AddComponent<SpriteRenderer>(); });
-		int gold = Me.Gold;
-		Play.Taps(Walk, Stop, Interact);
-		Assert.Equal(gold, (int)Me.Gold);
-		Assert.False(Me.HasWorldInformation(6));
 	}
 
 	[Fact]

@@ -291,18 +291,22 @@ public class WorldTests
 	public void DailyBrutalsShowInTheirViewAndANewDayBringsANewOneAndTheChestItsReward()
 	{
 		Play.NewCharacter();
-		Assert.Contains("BrutalsView/levelRequirement: Requires Level 25", Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "screen"));
+		int gold = Me.Gold;
+		string screen = Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "BrutalsView.OpenChest", "screen");
+		Assert.Contains("BrutalsView/levelRequirement: Requires Level 25", screen);
+		Assert.DoesNotContain("BrutalsView/coin/Amount", screen); // a new character's chest waits for a week's streak
+		Assert.Equal((gold, 0, 7), ((int)Me.Gold, (int)Me.DarkShards, (int)Saved().collectRewardAt));
 		Play.Tap("BrutalsView.PressedClose");
 		// Many fights later: level 25, and a week of daily brutals killed, the last one yesterday.
 		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(25));
 		BrutalStatus brutals = Me.brutalStatus;
 		int today = (int)(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 86400000L);
 		(brutals.CurrentStreak, brutals.CollectRewardAt, brutals.HasKilledDailyMonster, brutals.DayForBrutalMonster) = (7, 7, true, today - 1);
-		string screen = Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "wait 1", "screen");
+		screen = Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "wait 1", "screen");
 		Assert.Equal((today, false), ((int)brutals.DayForBrutalMonster, (bool)brutals.HasKilledDailyMonster));
 		Assert.Contains("BrutalsView/streakLabel: 7", screen);
 		Assert.Contains("BrutalsView/currentBrutalDescription: " + brutals.NameDailyMonster + " |  | Last seen: | ", screen);
-		int gold = Me.Gold;
+		gold = Me.Gold;
 		Assert.Contains("BrutalsView/shard/Amount: +120", Play.Taps("BrutalsView.OpenChest", "screen"));
 		Assert.Equal(120, (int)Me.DarkShards);
 		Assert.True(Me.Gold >= gold + 1000);
@@ -416,14 +420,5 @@ public class WorldTests
 		Assert.Contains("VampireView/questPartView/headerLabel: =The First Recruit=", Play.Taps(Walk, Stop, Interact, "wait 2", "tap Option1", "screen"));
 		Assert.Contains("VampireView/inventoryPartView/weightLabel: 3/45", Play.Taps("VampireView.ClickClose", Walk, Stop, Interact, "wait 2", "tap Option1", "screen"));
 		Assert.True(ViewManager.Instance.vampireView.tutLabel.activeSelf);
-	}
-
-	[Fact]
-	public void ANewCharactersBrutalChestWaitsForAWeeksStreak()
-	{
-		Play.NewCharacter();
-		int gold = Me.Gold;
-		Assert.DoesNotContain("BrutalsView/coin/Amount", Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "BrutalsView.OpenChest", "screen"));
-		Assert.Equal((gold, 0, 7), ((int)Me.Gold, (int)Me.DarkShards, (int)Saved().collectRewardAt));
 	}
 }

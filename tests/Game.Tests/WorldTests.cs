@@ -9,11 +9,8 @@ using Xunit;
 // The areas were world-part scene data: each test places the one it needs as its scene held it, in the player's way.
 public class WorldTests
 {
-	// A new character (Mira) through the title screen, character creation and the skipped intro, in mainscene at (-3.42, 2.11).
-	static void NewWorld() { Play.NewCharacter(); }
-
 	// An area at (x, 2.11) as a world part's scene held it: its script with its fields, id, tag and a 1.8 x 1.8 trigger.
-	// A push of the joystick to the right walks the player 3 units: into the area at 0, then 3, 6, ...
+	// A new character starts at (-3.42, 2.11); a push of the joystick to the right walks it 3 units: into the area at 0, then 3, 6, ...
 	static T Place<T>(WorldObjectId id, float x, Action<T> set = null, string tag = "CityInteractable") where T : Component
 	{
 		return Play.Place<T>(id.ToString(), new Vector3(x, 2.11f), area => { if (area is AreaInteractable a) a.id = id; set?.Invoke(area); }, tag, new Vector2(1.8f, 1.8f));
@@ -42,7 +39,7 @@ public class WorldTests
 	[Fact]
 	public void TheJoystickWalksThroughWorldPartsAndIntoARegion()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Region(WorldPartId.Avan, 0);
 		string screen = Play.Taps(Walk, Stop, "screen");
 		Assert.Equal(-0.42f, At().x, 2);
@@ -62,7 +59,7 @@ public class WorldTests
 	[Fact]
 	public void WalkingNorthEastThePartWhereThePlayerStandsStaysLoaded()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Play.Taps("Joystick.Push 1 0.9", "wait 36", Stop);
 		Assert.Equal((79, 76), ((int)At().x, (int)At().y));
 		Assert.Equal(new[] { "1.1", "1.2", "2.1", "2.2" }, WorldSceneLoader.WorldPartInScope.OrderBy(x => x).ToArray());
@@ -72,7 +69,7 @@ public class WorldTests
 	[Fact]
 	public void WalkingIntoAnAreaMakesItActiveAndInteractRunsIt()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		TalkArea guard = Place<TalkArea>(WorldObjectId.PackageGuard, 0, t => { t.talkerName = "Guard"; t.defaultDialog = new() { "Move along." }; t.questionMark = null; });
 		string screen = Play.Taps(Walk, Stop, "screen");
 		Assert.Same(guard, AreaManager.Instance.GetActiveInteractable());
@@ -90,7 +87,7 @@ public class WorldTests
 	[Fact]
 	public void TalkingOpensTheDialogAndTheAnswersRunTheirActions()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Me.SetHealthTo(10); // wounded in a fight
 		Talker(WorldObjectId.DeputyMaria, 0, "Maria", Say("Hello @. What do you need?", A(DialogType.Heal, get: "There you go."),
 			A(DialogType.WorldEventAccept, (int)WorldEventId.BuryMedallion), A(DialogType.AddWorldInformation, 5), A(DialogType.ExitDialog)));
@@ -121,7 +118,7 @@ public class WorldTests
 	[Fact]
 	public void AQuestStartsFromADialogItsPartsFinishOnTheirChecksAndTheLogShowsIt()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		// Arja gives the quest; once it is on she jumps to her second line, where the medallions are handed in.
 		Dialog ask = Say("Find my four medallions.", A(DialogType.StartQuest, quest: QuestId.FindingTheMedallions));
 		(ask.requirement.DisquActiveOrFinishedeQuest, ask.requirement.DisquActiveOrFinishJump) = (QuestId.FindingTheMedallions, 2);
@@ -159,7 +156,7 @@ public class WorldTests
 	[Fact]
 	public void TheMapShowsQuestAndPlaceMarkersAndTheMinimapPointsAtTheCustomMarker()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Talker(WorldObjectId.ArjaMedallions, 0, "Arja", Say("Find my four medallions.", A(DialogType.StartQuest, quest: QuestId.FindingTheMedallions)));
 		Region(WorldPartId.Avan, 3);
 		string map = Play.Taps(Walk, Stop, Interact, "wait 2", "tap Option1", Walk, Stop, "Hud.ShowMap", "screen");
@@ -183,7 +180,7 @@ public class WorldTests
 	[Fact]
 	public void TheMinimapArrowTurnsAsThePlayerWalks()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		UICamera.lastWorldPosition = new Vector3(1, 1); // a tap on the map, up and to the right
 		Play.Taps("Hud.ShowMap", "MapView.mapClicked", "MapView.Close");
 		Transform arrow = Hud.Instance.MiniMap.transform.Find("WaypointArrow");
@@ -197,7 +194,7 @@ public class WorldTests
 	[Fact]
 	public void FastTravelTakesTheCharacterToATownVisited()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		SceneManager.SetActiveScene(SceneManager.GetSceneByName("0.0")); // the areas are part 0.0's scene data
 		Region(WorldPartId.Kamengrad, 0);
 		Place<ShopArea>(WorldObjectId.KamengradPotionShop, 3, s => s.specialItems = new[] { (int)GameConstants.TravelPotionId });
@@ -216,13 +213,15 @@ public class WorldTests
 		Assert.Null(AreaManager.Instance.GetActiveInteractable()); // the shop, unloaded with its part under the player, let go of it
 	}
 
+	// A chest opens only for a TreasureChest or DarkShardChest world information (6 is a medallion).
 	[Fact]
-	public void ATreasureChestGivesItsGoldOrShardsOnce()
+	public void ATreasureChestGivesItsGoldOrShardsOnceAndOnlyForAChestsInformation()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Action<TreasureChest> chest(int info) => c => { c.WorldInformationId = info; c.ChestType = ChestType.Small; c.gameObject.AddComponent<SpriteRenderer>(); };
 		Place(WorldObjectId.None, 0, chest(1000));
 		Place(WorldObjectId.NoneImportant, 3, chest(2000));
+		Place(WorldObjectId.None, 6, chest(6));
 		int gold = Me.Gold;
 		string screen = Play.Taps(Walk, Stop, Interact, "screen");
 		Assert.Contains("HUDMessageQueue/MessageBox/Message: Chest opened", screen);
@@ -233,12 +232,16 @@ public class WorldTests
 		Assert.Contains("HUDMessageQueue/MessageBox/Shards: +5 Dark Shards", Play.Taps(Walk, Stop, Interact, Interact, "screen"));
 		Assert.Equal(5, (int)Me.DarkShards);
 		Assert.Equal(new[] { 1000, 2000 }, Saved().worldInformation.Select(x => x.Id));
+		gold = Me.Gold;
+		Play.Taps(Walk, Stop, Interact);
+		Assert.Equal(gold, (int)Me.Gold);
+		Assert.False(Me.HasWorldInformation(6));
 	}
 
 	[Fact]
 	public void ATimedChestOpensAndWaitsForItsPeriod()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		// A rank chest of the circle of blood: the player takes an online name first (the online window).
 		Play.Taps("OnlineManager.toggleChatWindow", "OnlineManager.chatTermsAccept", "UIInput.Set Vlad", "ChangeNameUI.okClicked", "wait 1", "OnlineManager.toggleChatWindow");
 		Place<ChestArea>(WorldObjectId.None, 0, c => { (c.chestID, c.resetEachXHours, c.areaName, c.rankLevelRequired, c.goldReward) = (1, 24, "Blood Chest", 50, 300); c.gameObject.AddComponent<SpriteRenderer>(); });
@@ -254,7 +257,7 @@ public class WorldTests
 	[Fact]
 	public void AHiddenPillarWakesWhenStoodByAndStartsItsFight()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		HiddenPillarArea hidden = Place<HiddenPillarArea>(WorldObjectId.Pillar1, 0, p => p.pillarWorldEvent = WorldEventId.ShowPillar1, "DynamicInteractable");
 		hidden.pillar.AddComponent<BoxCollider2D>();
 		Assert.Contains("Hud/overLayText: Eram quod es, eris quod sum", Play.Taps(Walk, Stop, "wait 6", "screen"));
@@ -269,7 +272,7 @@ public class WorldTests
 	[Fact]
 	public void AWorldEventAreaAddsItsEventAndTheMapTutorialShowsOnceAndClosesWithTheMap()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Place<WorldEventArea>(WorldObjectId.None, 0, e => (e.WorldEventIdToGet, e.WorldEventStatus) = (WorldEventId.BuryMedallion, WorldEventStatus.No), "DynamicInteractable");
 		Place<TutorialStartArea>(WorldObjectId.NoneImportant, 3, tag: "DynamicInteractable");
 		Play.Taps(Walk, Stop);
@@ -287,19 +290,23 @@ public class WorldTests
 	[Fact]
 	public void DailyBrutalsShowInTheirViewAndANewDayBringsANewOneAndTheChestItsReward()
 	{
-		NewWorld();
-		Assert.Contains("BrutalsView/levelRequirement: Requires Level 25", Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "screen"));
+		Play.NewCharacter();
+		int gold = Me.Gold;
+		string screen = Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "BrutalsView.OpenChest", "screen");
+		Assert.Contains("BrutalsView/levelRequirement: Requires Level 25", screen);
+		Assert.DoesNotContain("BrutalsView/coin/Amount", screen); // a new character's chest waits for a week's streak
+		Assert.Equal((gold, 0, 7), ((int)Me.Gold, (int)Me.DarkShards, (int)Saved().collectRewardAt));
 		Play.Tap("BrutalsView.PressedClose");
 		// Many fights later: level 25, and a week of daily brutals killed, the last one yesterday.
 		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(25));
 		BrutalStatus brutals = Me.brutalStatus;
 		int today = (int)(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 86400000L);
 		(brutals.CurrentStreak, brutals.CollectRewardAt, brutals.HasKilledDailyMonster, brutals.DayForBrutalMonster) = (7, 7, true, today - 1);
-		string screen = Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "wait 1", "screen");
+		screen = Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "wait 1", "screen");
 		Assert.Equal((today, false), ((int)brutals.DayForBrutalMonster, (bool)brutals.HasKilledDailyMonster));
 		Assert.Contains("BrutalsView/streakLabel: 7", screen);
 		Assert.Contains("BrutalsView/currentBrutalDescription: " + brutals.NameDailyMonster + " |  | Last seen: | ", screen);
-		int gold = Me.Gold;
+		gold = Me.Gold;
 		Assert.Contains("BrutalsView/shard/Amount: +120", Play.Taps("BrutalsView.OpenChest", "screen"));
 		Assert.Equal(120, (int)Me.DarkShards);
 		Assert.True(Me.Gold >= gold + 1000);
@@ -386,22 +393,10 @@ public class WorldTests
 		Assert.True(Hud.Instance.interactButton.activeSelf);
 	}
 
-	// A chest opens only for a TreasureChest or DarkShardChest world information (6 is a medallion).
-	[Fact]
-	public void OnlyChestInformationOpensAChest()
-	{
-		Play.Start("mainscene");
-		Place<TreasureChest>(WorldObjectId.None, 0, c => { c.WorldInformationId = 6; c.gameObject.AddComponent<SpriteRenderer>(); });
-		int gold = Me.Gold;
-		Play.Taps(Walk, Stop, Interact);
-		Assert.Equal(gold, (int)Me.Gold);
-		Assert.False(Me.HasWorldInformation(6));
-	}
-
 	[Fact]
 	public void AMissedDailyBrutalEndsTheStreakOnTheNextDayAndTheSameDayKeepsTheBrutal()
 	{
-		NewWorld(); // the server's clock answers a signed-in player
+		Play.NewCharacter(); // the server's clock answers a signed-in player
 		Me.AddXP(CharacterXpHandler.GetXpRequiredToReachLevel(25));
 		BrutalStatus brutals = Me.brutalStatus;
 		int today = (int)(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 86400000L);
@@ -418,21 +413,12 @@ public class WorldTests
 	[Fact]
 	public void TheTutorialAnswersOpenTheQuestLogAndTheInventoryWithTheFirstQuestChosen()
 	{
-		NewWorld();
+		Play.NewCharacter();
 		Quest(QuestId.Thirst).StartQuest(); // Sava's first words
 		Talker(WorldObjectId.FirstSava, 0, "Sava", Say("Look in your quest log.", A(DialogType.OpenQuestLog)));
 		Talker(WorldObjectId.NoneImportant, 3, "Sava", Say("Look in your bag.", A(DialogType.OpenInventory)));
 		Assert.Contains("VampireView/questPartView/headerLabel: =The First Recruit=", Play.Taps(Walk, Stop, Interact, "wait 2", "tap Option1", "screen"));
 		Assert.Contains("VampireView/inventoryPartView/weightLabel: 3/45", Play.Taps("VampireView.ClickClose", Walk, Stop, Interact, "wait 2", "tap Option1", "screen"));
 		Assert.True(ViewManager.Instance.vampireView.tutLabel.activeSelf);
-	}
-
-	[Fact]
-	public void ANewCharactersBrutalChestWaitsForAWeeksStreak()
-	{
-		NewWorld();
-		int gold = Me.Gold;
-		Assert.DoesNotContain("BrutalsView/coin/Amount", Play.Taps("Hud.PressBrutalHudButton", "BrutalsView.PressDailyCategory", "BrutalsView.OpenChest", "screen"));
-		Assert.Equal((gold, 0, 7), ((int)Me.Gold, (int)Me.DarkShards, (int)Saved().collectRewardAt));
 	}
 }

@@ -156,7 +156,7 @@ public class TalkArea : AreaInteractable
                         return false;
                     }
                 }
-                if (dialogIterating.requirement.DisqFinishedQuest != QuestId.None && !dialogIterating.requirement.IsDisqFinishedQuestFinshed())
+                if (dialogIterating.requirement.DisqFinishedQuest != QuestId.None && dialogIterating.requirement.IsDisqFinishedQuestFinshed())
                 {
                     if (dialogIterating.requirement.DisqFinishedQuestQuestJump != 0)
                     {

@@ -20,7 +20,7 @@ public class VampiresLairArea : AreaInteractable
             popUP.OnConfirm = () =>
             {
                 MonoSingleton<ViewManager>.Instance.HideView(ViewType.ConfirmPopUp);
-                OnInteractionFinished();
+                OnInteractionFinished?.Invoke();
             };
             popUP.text = "It's locked.";
             MonoSingleton<ViewManager>.Instance.ActivateView(ViewType.ConfirmPopUp, popUP);
@@ -36,6 +36,6 @@ public class VampiresLairArea : AreaInteractable
         InitInventory init = new InitInventory();
         init.isStorage = true;
         MonoSingleton<ViewManager>.Instance.ActivateView(ViewType.UpgradeViewStorage, null, init);
-        OnInteractionFinished();    
+        OnInteractionFinished?.Invoke();    
     }
 }

@@ -112,6 +112,8 @@ public class ItemsTests
 		Play.Taps("tap OkButton", "CosmeticsView.PressHelmetsCategory", "tap \"Nero's Mask\"", "tap buyButton", "CosmeticsView.Close", "Hud.ShowVampireView", "tap helmetToggle");
 		Assert.True(Me.HideHelmet);
 		Assert.False(ViewManager.Instance.vampireView.characterAppearanceController.characterHeadGearObject.activeSelf);
+		ViewManager.Instance.vampireView.characterAppearanceController.setup(Me); // set up again: no beard shows under the hidden helmet
+		Assert.False(ViewManager.Instance.vampireView.characterAppearanceController.characterBeardObject.activeSelf);
 	}
 
 	[Fact]

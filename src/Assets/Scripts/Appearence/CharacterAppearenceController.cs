@@ -178,7 +178,13 @@ public class CharacterAppearanceController : MonoBehaviour
         characterHairObject.SetActive(!hasHeadGearEquipped);
 
         if (hasHeadGearEquipped || character.characterEquipment.HasEquipedCosmeticItemType(CosmeticType.Helmet) || character.HideHelmet)
-            characterBeardObject.SetActive(!hasHeadGearEquipped);
+            characterBeardObject.SetActive(!hasHeadGearEquipped && hasBeardEquipped());
+    }
+
+    private bool hasBeardEquipped()
+    {
+        CosmeticItem beardItem = character.characterEquipment.GetEquipedCosmeticItem(CosmeticType.Beard);
+        return beardItem != null && beardItem.Id != CosmeticId.none;
     }
 
     private void setupClothesAndHHItems()

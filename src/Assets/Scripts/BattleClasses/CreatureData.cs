@@ -265,7 +265,7 @@ public class CreatureData
 
         if (Singleton<PVPMatch>.Instance.pvpMatchIsActive())
         {
-            attackData.stunChance = attackData.stunChance - attackData.stunChance * (GameSettings.get().resilianceStunScalar / 100f) * ((float)Resiliance / 100f);
+            chance = chance - chance * (GameSettings.get().resilianceStunScalar / 100f) * ((float)Resiliance / 100f);
         }
 
         if (chance > 0)

@@ -98,7 +98,12 @@ public class BattleTests
 	public void FightAreaLoadsTheBattleWithPlayerAndEnemy()
 	{
 		NewCharacter();
-		Fight();
+		var rat = FightArea(EnemyEnum.RAT_WILD_1).monsters[0];
+		rat.monsterRequirment.RequiredActiveQuest = QuestId.FindTheBooze; // its only monster's quest not active: no fight
+		WalkInAndInteract();
+		Assert.Equal("mainscene", Scene());
+		rat.monsterRequirment.RequiredActiveQuest = QuestId.None;
+		Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 5");
 		Assert.Equal("BattleScene", Scene());
 		string screen = Play.Screen();
 		Assert.Contains("BattleGui/playerNameLabel: Mira", screen);

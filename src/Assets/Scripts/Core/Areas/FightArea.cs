@@ -104,7 +104,7 @@ public class FightArea : AreaInteractable
                 if (Singleton<MonsterManager>.Instance.TryRollForLepricon())
                     return Singleton<MonsterManager>.Instance.ReturnRandomLepricon();
         }
-        if (monsterContainer != null)
+        if (foundMonster && monsterContainer != null)
         {
             return monsterContainer.id;
         }

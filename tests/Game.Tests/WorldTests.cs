@@ -264,6 +264,7 @@ public class WorldTests
 		Assert.True(Me.HasWorldEvent(WorldEventId.ShowPillar1));
 		Assert.True(hidden.pillar.activeSelf);
 		Assert.True(hidden.system.isPlaying);
+		Play.Taps(Back, Stop, Walk, Stop); // out and back in before the fight starts: it still starts
 		Play.Tap("wait 6");
 		Assert.Equal(EnemyEnum.PILLARGUARD_1, GameInitilizer.Instance.GetCarryOverData().NextMonsterId);
 		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);

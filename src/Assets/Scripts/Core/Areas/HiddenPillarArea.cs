@@ -21,7 +21,7 @@ public class HiddenPillarArea : AreaInteractable
     }
     public override void OnEnter()
     {
-        CancelInvoke();
+        CancelInvoke("WaitDone");
         isOn = true;
         Invoke("WaitDone", _waitTime);
     }

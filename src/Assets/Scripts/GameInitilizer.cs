@@ -81,7 +81,7 @@ public class GameInitilizer : MonoSingleton<GameInitilizer> {
             if (PersistenceManager.currentProfile == null)
             {
                 var lastPlayedProfile = ObscuredPrefs.GetString("lastPlayedProfile");
-                if (lastPlayedProfile != null)
+                if (!string.IsNullOrEmpty(lastPlayedProfile))
                 {
                     PersistenceManager.currentProfile = lastPlayedProfile;
                 }

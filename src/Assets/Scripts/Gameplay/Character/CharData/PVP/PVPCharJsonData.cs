@@ -71,7 +71,7 @@ public class PVPCharJsonData
             title = character.Title,
             isFemale = character.IsFemale,
             skinColor = character.SkinColor,
-            hairColor = character.SkinColor,
+            hairColor = character.HairColor,
             eyeColor = character.EyeColor,
             hairStyle = character.HairStyle,
             hideHelmet = character.HideHelmet,

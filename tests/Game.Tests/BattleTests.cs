@@ -341,6 +341,12 @@ public class BattleTests
 		Assert.Contains("VictoryView/1/Label: [E5E5E5]Rat Tooth Necklace[-]", Play.Taps("wait 20", "screen"));
 		Play.Taps("tap Button", "VictoryView.PressCloseButton");
 		Assert.Contains(CharacterInventory.Instance.GetItems(), i => i.Name == "Rat Tooth Necklace");
+		Play.Tap("ConfirmPopUpView.PressYes"); // the rest of the loot left
+		Arm();
+		LevelTo(4);
+		Fight(EnemyEnum.HUNGRY_PEASANT_01);
+		FightToTheEnd(EnemyEnum.HUNGRY_PEASANT_01);
+		Assert.Contains("VictoryView/1/Label: [E5E5E5]Copper Ring[-]", Play.Taps("wait 20", "screen")); // the farm's one-time drop
 	}
 
 	// The story's second fight (its part 103), as a new character comes to it: the smith's Rusty Axe, the starting rat beaten and

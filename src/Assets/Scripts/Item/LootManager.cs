@@ -358,6 +358,10 @@ public class LootManager : Singleton<LootManager> {
             if(!CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool(@"FarmDrop"))
             {
                 Item farmItem = Singleton<ItemRepository>.Instance.GetItem(179);
+                if (farmItem != null)
+                {
+                    list.Add(farmItem);
+                }
                 CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool(@"FarmDrop", true);
                 CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
             }

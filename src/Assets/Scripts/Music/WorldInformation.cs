@@ -13,6 +13,7 @@ public class WorldInformation {
         this.Id = id;
         this.ItemWeight = itemWeight;
         this.Category = category;
+        this.Name = Name;
         this.IsRemovable = isRemovable;
     }
 }

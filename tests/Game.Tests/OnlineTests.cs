@@ -209,6 +209,9 @@ public class OnlineTests
 		Play.Tap("wait 1");
 		Assert.Equal(1, PersistenceManager.importSaves(got));
 		Assert.Equal("Bob", PersistenceManager.GetLoadedBasicProfileData(profile).playerName);
+		got.characters[profile] = new SavedCharacter { SaveCount = 999, data = System.Text.Encoding.UTF8.GetBytes("{not a save") }; // newer, unreadable
+		Assert.Equal(0, PersistenceManager.importSaves(got));
+		Assert.Equal("Bob", PersistenceManager.GetLoadedBasicProfileData(profile)?.playerName); // the local save is kept
 		Backend.Instance.DeletePlayerCharacter(ok => Assert.True(ok), profile);
 		Backend.Instance.GetPlayerSaves((ok, saves) => got = saves);
 		Play.Tap("wait 1");

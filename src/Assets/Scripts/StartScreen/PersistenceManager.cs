@@ -259,11 +259,19 @@ public static class PersistenceManager
         {
             return false;
         }
+        byte[] previous = ES2.Exists(SavePath(profileID)) ? ES2.LoadRaw(SavePath(profileID)) : null;
         ES2.SaveRaw(savedCharacter.data, SavePath(profileID));
         hasBeenInitialized = false;
         if (ReadData(profileID) == null)
         {
-            ES2.Delete(SavePath(profileID));
+            if (previous != null)
+            {
+                ES2.SaveRaw(previous, SavePath(profileID));
+            }
+            else
+            {
+                ES2.Delete(SavePath(profileID));
+            }
             return false;
         }
         return true;

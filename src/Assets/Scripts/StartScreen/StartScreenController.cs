@@ -792,6 +792,7 @@ public class StartScreenController : MonoBehaviour
             }
             if (!GS.Authenticated)
             {
+                registeredPlayerResponse = false;
                 Backend.Instance.RegisterPlayer(registeredPlayerCallback);
                 float timePassed = 0f;
                 while (!registeredPlayerResponse && timePassed < 20f)
@@ -877,6 +878,12 @@ public class StartScreenController : MonoBehaviour
 
                 }
             });
+        }
+        else if (!H.OfflineMode)
+        {
+            MonoSingleton<BasicUI>.Instance.hideAnyLoadingWindow();
+            MonoSingleton<BasicUI>.Instance.showMessage("Could not communicate with server, please try again later.");
+            isLoading = false;
         }
     }
 

@@ -54,7 +54,7 @@ public class TexturePackager : MonoBehaviour
                         {
                             spriteName = sprite.sprite.name;
 
-                            Sprite foundSprite = Sprites.Where(x => x.name == spriteName).FirstOrDefault();
+                            Sprite foundSprite = Sprites.Where(x => x.name == spriteName).First();
 
                             AtlasTextureResizer resizer = sprite.gameObject.GetComponent<AtlasTextureResizer>();
 

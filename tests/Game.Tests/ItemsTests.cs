@@ -104,7 +104,7 @@ public class ItemsTests
 		Assert.False(Me.characterEquipment.HasEquipedItemInSlot(ItemSlotType.Body));
 		string sheet = Play.Taps("VampireView.ClickCharacter", "screen");
 		Assert.Contains("characterPartView/armorLabel: 2", sheet);
-		Assert.Contains("characterPartView/leftHandAttack: [356A4C]Iron Sword[-] | Dmg: 14-17", sheet);
+		Assert.Contains("characterPartView/rightHandAttack: [356A4C]Iron Sword[-] | Dmg: 14-17", sheet);
 		Assert.Contains("characterPartView/weightLabel: 4/45", sheet);
 		// A helmet (bought with shards of a paid pack) can be hidden from the vampire view.
 		Play.Taps("VampireView.ClickClose", "Hud.ShowCosmeticsView", "CosmeticsView.PressMoreShards");

@@ -163,8 +163,8 @@ public class CharacterPartView : PartialView
         slashingBonusLabel.text = Character.Instance.SlashingDamageBonus.ToString("0.0#") + "%";
         damageBonusLabel.text = Character.Instance.WeaponDamageBonus.ToString("0.0#") + "%";
 
-        rightHandAttack.text = cs.GetDamageRangeStringLeft();
-        leftHandAttack.text = cs.GetDamageRangeStringRight();
+        rightHandAttack.text = cs.GetDamageRangeStringRight();
+        leftHandAttack.text = cs.GetDamageRangeStringLeft();
 
         levelLabel.text = "LEVEL: " + Character.Instance.Level;
         healthLabel.text = Character.Instance.Health + " HP / " + Character.Instance.MaxHealth + " HP";

@@ -72,6 +72,8 @@ public class CosmeticToogle : MonoBehaviour {
             texture.height = (int)(ratio * manTex.height);
             if (currentItem.ItemColor != null && currentItem.ItemColor != Color.white)
                 texture.color = currentItem.ItemColor.Value;
+            else
+                texture.color = Color.white;
             if (category == CosmeticType.Wings) vView.UpdateCosmeticsData(currentItem);
             if (category == CosmeticType.Helmet) vView.UpdateMightBonus(currentItem);
         }

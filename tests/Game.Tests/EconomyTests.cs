@@ -215,11 +215,14 @@ public class EconomyTests
 	public void RedeemGrantsAKnownCodeOnce()
 	{
 		Play.NewCharacter();
-		System.IO.File.WriteAllText(System.IO.Path.Combine(Play.DataPath, "redeemcodes.txt"), "GOLD2024 GOLD 500\n");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(Play.DataPath, "redeemcodes.txt"), "GOLD2024 GOLD 500\nMASK2005 ITEM 2005\n");
 		Assert.Contains("ConfirmPopUpView/label: 500 Gold Received!", Play.Taps("Hud.ShowRedeem", "UIInput.Set gold2024", "tap sendButton", "screen"));
 		Assert.Equal(525, (int)Character.Instance.Gold);
 		Play.Tap("tap OkButton");
 		Assert.Contains("ConfirmPopUpView/label: Code already used!", Play.Taps("Hud.ShowRedeem", "UIInput.Set gold2024", "tap sendButton", "screen"));
 		Assert.Equal(new[] { "GOLD 500" }, Character.Instance.getRedeemCodesList());
+		Assert.Contains("ConfirmPopUpView/label: Nero's Mask Received!", Play.Taps("tap OkButton", "Hud.ShowRedeem", "UIInput.Set mask2005", "tap sendButton", "screen"));
+		Assert.Equal(new[] { "GOLD 500", "ITEM 2005" }, Character.Instance.getRedeemCodesList());
+		Assert.Contains(2005, ES2.Load<PersistenceData>(System.IO.Directory.GetFiles(System.IO.Path.Combine(Play.DataPath, "saves")).Single()).cosmetics);
 	}
 }

@@ -55,7 +55,7 @@ public class RedeemView : View
 			        {
 			            Singleton<Character>.Instance.AddCosmetic(cosmetic.Id);
                         ShowOkMessage(cosmetic.Name + " Received!");
-                        return;
+                        break;
 			        }
 
                     Item item = Singleton<ItemRepository>.Instance.GetItem(redeem.amount);

@@ -56,12 +56,7 @@ public class ShopInWorld : MonoBehaviour
             itemsFromRarity = itemsFromRarity.Where((Item x) => ((HandHeld)x).weaponType.Equals(itemsAmountAndType.weaponType)).ToList<Item>();
         }
         var itemsFromTier = itemsFromRarity.Where((Item x) => ((int)x.ItemLevel) < itemsAmountAndType.tierMax && ((int)x.ItemLevel) > itemsAmountAndType.tierMin).ToList<Item>();
-        itemsFromTier.Sort(delegate (Item x, Item y)
-           {
-               return H.RangeRandom(-1, 2);
-           }
-
-           ); 
+        itemsFromTier = itemsFromTier.OrderBy((Item x) => UnityEngine.Random.value).ToList<Item>();
         return itemsFromTier.Take(itemsAmountAndType.amount).ToList<Item>();
     }
 

@@ -186,11 +186,7 @@ public class ShopManager : Singleton<ShopManager>
             itemsFromType = itemsFromType.Where((Item x) => ((HandHeld)x).weaponType.Equals(itemsAmountAndType.WeaponType)).ToList<Item>();
         }
         var itemsFromTier = itemsFromType.Where((Item x) => ((int)x.ItemLevel) <= itemsAmountAndType.TierMax && ((int)x.ItemLevel) >= itemsAmountAndType.TierMin).ToList<Item>();
-        itemsFromTier.Sort(delegate (Item x, Item y)
-           {
-               return H.RangeRandom(-1, 2);
-           }
-           );
+        itemsFromTier = itemsFromTier.OrderBy((Item x) => UnityEngine.Random.value).ToList<Item>();
         return itemsFromTier.Take(itemsAmountAndType.Amount).ToList<Item>();
     }
 

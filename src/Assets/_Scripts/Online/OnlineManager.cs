@@ -264,10 +264,10 @@ public class OnlineManager : MonoSingleton<OnlineManager> {
 		}
 
 		if (!pauseStatus) {
+			abortPVPSearchSilent ();
 			searchingForMatch = false;
 			searchMatchButtonLabel.text = "Find Match";
 			PvpSearchLabel.gameObject.SetActive (false);
-			abortPVPSearchSilent ();
         }
 	}
 
@@ -598,7 +598,9 @@ public class OnlineManager : MonoSingleton<OnlineManager> {
 			else // name already registered locally
 			{
 					yield return StartCoroutine (Backend.Instance.GetMPNameRoutine ());
-					Character.Instance.MPName = Backend.Instance.lastMPName;
+					if (Backend.Instance.lastMPName != null) {
+						Character.Instance.MPName = Backend.Instance.lastMPName;
+					}
 					openChatWithValues ();
 			}
 		}
@@ -673,6 +675,7 @@ public class OnlineManager : MonoSingleton<OnlineManager> {
 
 		if (insertedMessages.Count > maximumMessages) {
 			ChatEntryRow oldRow = insertedMessages.Dequeue ();
+			Destroy (oldRow.gameObject);
 		}
 
         // The same message may arrive more than once, so skip messages that are already shown.

@@ -656,7 +656,7 @@ public class BattleControllerPVP : BattleController {
                     if (currentTurnIsQueueTurn) {
                         if (actsQueuePlayer.Any(x => (x.act is HandHeldAct) && x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw))) {
                             if (battleAct.handHeld != null) {
-                                if (actsQueuePlayer.First(x => x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw)).act.handHeld.ID.Equals(battleAct.handHeld.ID)) {
+                                if (actsQueuePlayer.First(x => (x.act is HandHeldAct) && x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw)).act.handHeld.ID.Equals(battleAct.handHeld.ID)) {
                                     gui.playBigMessageLabelTweens(BattleGui.TEXT_CANNOT_DO_THAT);
                                     return;
                                 }

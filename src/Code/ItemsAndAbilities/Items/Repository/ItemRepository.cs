@@ -118,7 +118,7 @@ public class ItemRepository : Singleton<ItemRepository>
         }
 
         if (itemsTmp.Count() < 2)
-            return (Item)itemsTmp.FirstOrDefault().Clone();
+            return itemsTmp.Any() ? (Item)itemsTmp.First().Clone() : null;
 
         if (currentItem != null)
             itemsTmp = itemsTmp.Except(new List<Item>() { currentItem });

@@ -306,7 +306,7 @@ public class GameSparkBackend : Backend
                             {
                                 H.print("Error loading time from GameSparks.");
                                 if (failedToConnect != null) failedToConnect();
-                                throw (new Exception("Could not get time from GameSparks"));
+                                else callback(0);
                             }
                         },15000);
     }
@@ -352,7 +352,8 @@ public class GameSparkBackend : Backend
                 {
                     H.print("Error loading messages from GameSparks.");
                     H.print(response.Errors.ToString());
-                    throw (new Exception("Could not get messages from GameSparks"));
+                    Debug.LogWarning("Could not get messages from GameSparks");
+                    callback(new List<ChatMessageDTO>());
                 }
             },20000);
     }

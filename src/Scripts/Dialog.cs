@@ -107,7 +107,7 @@ public class Dialog
 
                     else if (requirement.DisqSkippedQuest != QuestId.None)
                     {
-                        if (!requirement.IsDisqSkippedQuestSkipped())
+                        if (requirement.IsDisqSkippedQuestSkipped())
                         {
                             if (requirement.DisqSkippedQuestJump != 0)
                             {

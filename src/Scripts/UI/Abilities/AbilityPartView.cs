@@ -106,7 +106,10 @@ public class AbilityPartView : PartialView
 		if (this.activeAbility == ability)
 			button.isEnabled = false;
 		else
+		{
 			button.gameObject.SetActive(true);
+			button.isEnabled = true;
+		}
 
 		button.transform.Find("Name").GetComponent<UILabel>().text = ability.Name;
 		button.transform.Find("Lock").gameObject.SetActive(false);

@@ -26,6 +26,7 @@ namespace UnityEngine
 			pixels = new Color[width * height];
 		}
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
+		public Color32[] GetPixels32() { return Array.ConvertAll(pixels, c => (Color32)c); }
 		public Color[] GetPixels(int x, int y, int w, int h)
 		{
 			var r = new Color[w * h];

@@ -91,6 +91,10 @@ public class ToolsTests
 		string file = Fresh(Path.Combine(Application.dataPath, "Screenshots/Main Camera.png"));
 		Assert.Contains("Wrote screenshot", Play.Tap("ScreenRecorder.takeFuckingScreenshot"));
 		Assert.Equal(128, Png(file).width);
+		var rec = Play.Find<ScreenRecorder>(); rec.folder = ""; rec.format = ScreenRecorder.Format.PPM; // no folder: the data path
+		string ppm = Fresh(Application.dataPath + "/Main Camera.ppm");
+		Assert.Contains("Wrote screenshot", Play.Tap("ScreenRecorder.takeFuckingScreenshot"));
+		Assert.StartsWith("P6 ", File.ReadAllText(ppm));
 	}
 
 	[Fact]

@@ -46,7 +46,7 @@ public class ScreenRecorder : MonoBehaviour
 
         // game/object name
         string filename = string.Format("{0}/{1}.{2}", folder, gameObject.name, format.ToString().ToLower());
-        filename = Path.GetFullPath(Application.dataPath + filename);
+        filename = Path.GetFullPath(filename.StartsWith(Application.dataPath) ? filename : Application.dataPath + filename);
         H.print("filename: " + filename);
         return filename;
     }
@@ -106,6 +106,28 @@ public class ScreenRecorder : MonoBehaviour
         yield return null;
     }
 
+    private static byte[] encodeToPPM(Texture2D texture)
+    {
+        int width = texture.width;
+        int height = texture.height;
+        byte[] header = System.Text.Encoding.ASCII.GetBytes(string.Format("P6 {0} {1} 255\n", width, height));
+        Color32[] pixels = texture.GetPixels32();
+        byte[] data = new byte[header.Length + width * height * 3];
+        Buffer.BlockCopy(header, 0, data, 0, header.Length);
+        int i = header.Length;
+        for (int y = height - 1; y >= 0; y--)
+        {
+            for (int x = 0; x < width; x++)
+            {
+                Color32 c = pixels[y * width + x];
+                data[i++] = c.r;
+                data[i++] = c.g;
+                data[i++] = c.b;
+            }
+        }
+        return data;
+    }
+
     public byte[] getScreenshotBytes()
     {
         if (renderTexture == null)
@@ -143,6 +165,10 @@ public class ScreenRecorder : MonoBehaviour
         else if (format == Format.JPG)
         {
             fileData = screenShot.EncodeToJPG();
+        }
+        else if (format == Format.PPM)
+        {
+            fileData = encodeToPPM(screenShot);
         }
 
         return fileData;

@@ -109,6 +109,7 @@ public class VictoryView : View
     public override void Init(object data, object secondaryData = null)
     {
         battleResult = ((BattleResult)data);
+        loot.Clear();
         collected = false;
         boosterApplied = false;
     }
@@ -162,6 +163,7 @@ public class VictoryView : View
         if (currentBoostEvent == BoostEventType.ChestMedium || currentBoostEvent == BoostEventType.ChestBig || currentBoostEvent == BoostEventType.BloodStones)
         {
             adButton.SetActive(false);
+            buyBoostButton.SetActive(true);
             noAdsButton.SetActive(false);
             skipButton.transform.localPosition = new Vector3(150, skipButton.transform.localPosition.y, skipButton.transform.localPosition.z);
             buyBoostButton.transform.localPosition = new Vector3(-150, buyBoostButton.transform.localPosition.y, buyBoostButton.transform.localPosition.z);

@@ -153,7 +153,7 @@ public class HandHeld : Item
         string empty = string.Empty;
         string str;
 
-        if (includeName)
+        if (includeName && defaultAction != null)
         {
             empty += string.Concat(new object[]
                                    {
@@ -165,6 +165,10 @@ public class HandHeld : Item
                                 "\n\n"
             });
 		}
+        else if (includeName)
+        {
+            empty += NameColorTagged + "\n\n";
+        }
 
 
         empty += "[838b8b]Combo Attacks:[-]\n";
@@ -259,6 +263,10 @@ public class HandHeld : Item
     public HandHeldAction GetActionForPresentation(int index)
     {
         List<HandHeldAction> actionList = this.actions.ToList();
+        if (actionList.Count == 0)
+        {
+            return null;
+        }
         if (actionList.Count > index)
         {
             return actionList[index];

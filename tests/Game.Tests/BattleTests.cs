@@ -190,6 +190,18 @@ public class BattleTests
 		Assert.Contains("HH_RIGHT_1: Punch - 10 Focus", Play.Screen());
 	}
 
+	// An ability queued before the throw: the axe still cannot be thrown twice.
+	[Fact]
+	public void ThrownAxeQueuedAfterAnAbilityCannotBeThrownTwice()
+	{
+		NewCharacter();
+		Arm(499);
+		Fight();
+		while (!Battle().currentTurnIsQueueTurn) Play.Taps("tap goButton", "wait 8");
+		Assert.Contains("CANNOT DO THAT!", Play.Taps("tap abilitiesButton", "tap Sharpen", "tap weaponButton", "tap HH_RIGHT_1", "tap HH_RIGHT_1", "screen"));
+		Assert.Equal(2, Battle().actsQueuePlayer.Count);
+	}
+
 	[Fact]
 	public void SharpenRaisesWeaponDamageForFourAttacks()
 	{

@@ -435,7 +435,7 @@ public class BattleControllerSingleplayer : BattleController
 		}
 		else if (currentTurnIsQueueTurn)
 		{
-			if (actsQueuePlayer.Any((BattleActItem x) => x.act is HandHeldAct && x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw)) && battleAct.handHeld != null && actsQueuePlayer.First((BattleActItem x) => x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw)).act.handHeld.ID.Equals(battleAct.handHeld.ID))
+			if (actsQueuePlayer.Any((BattleActItem x) => x.act is HandHeldAct && x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw)) && battleAct.handHeld != null && actsQueuePlayer.First((BattleActItem x) => x.act is HandHeldAct && x.act.handHeldAction.BattleActClass.Equals(BattleActClass.Throw)).act.handHeld.ID.Equals(battleAct.handHeld.ID))
 			{
 				gui.playBigMessageLabelTweens(BattleGui.TEXT_CANNOT_DO_THAT);
 			}

@@ -257,7 +257,7 @@ public class TalkArea : AreaInteractable
 
         view.SetText(dialogInit.startingText, dialogs, dialogInit.dialogIndex, talkName, false, true, talkSpeed, (answer) =>
         {
-            OnInteractionFinished();
+            OnInteractionFinished?.Invoke();
             SetQuestMark();
 
             if(id == WorldObjectId.FirstSava)

@@ -28,7 +28,7 @@ public class TreasureChest : AreaInteractable
     public override void OnInteract(System.Action OnInteractionFinished = null)
     {
         OpenChest();
-        OnInteractionFinished();
+        OnInteractionFinished?.Invoke();
     }
 
     public void OpenChest()

@@ -89,11 +89,11 @@ public class BarellArea : AreaInteractable
         if (Ads.Instance.GetBarellState(barellId) != BarrelAdState.Seen)
         {
 
-            OnInteractionFinished();
+            OnInteractionFinished?.Invoke();
             return;
         }
         GiveReward();
-        OnInteractionFinished();
+        OnInteractionFinished?.Invoke();
 
         Ads.Instance.SetBarellState(barellId, BarrelAdState.RewardReceived);
         PersistenceManager.SaveData();

@@ -134,6 +134,7 @@ public class ItemPresentation {
 		if (item is HandHeld) {
 			HandHeld h = (HandHeld)item;
 			HandHeld compHeld = (HandHeld)itemCompare;
+			if (h.defaultAction == null) return string.Empty;
 			int minDmg = h.defaultAction.GetMinDamage(h, Character.Instance);
 			int maxDmg = h.defaultAction.GetMaxDamage(h, Character.Instance);
 			if (previewUpgrade) {

@@ -392,6 +392,11 @@ public class WorldTests
 		Quest(QuestId.KillingSolidersOutsideVampireVillage).StartQuest();
 		Play.Taps(Back, Stop, Walk, Stop);
 		Assert.True(Hud.Instance.interactButton.activeSelf);
+
+		Dialog ask = Say("Have you found them?"); // until its quest part is skipped
+		(ask.requirement.DisqSkippedQuest, ask.requirement.DisqSkippedQuestPartId, ask.requirement.DisqSkippedQuestJump) = (QuestId.FindingTheMedallions, 1004, 2);
+		Talker(WorldObjectId.NoneImportant, 6, "Arja", ask, Say("So you kept them."));
+		Assert.Contains("DialogView/questText: \"Have you found them?\"", Play.Taps(Walk, Stop, Interact, "wait 2", "screen"));
 	}
 
 	[Fact]

@@ -397,6 +397,11 @@ public class WorldTests
 		(ask.requirement.DisqSkippedQuest, ask.requirement.DisqSkippedQuestPartId, ask.requirement.DisqSkippedQuestJump) = (QuestId.FindingTheMedallions, 1004, 2);
 		Talker(WorldObjectId.NoneImportant, 6, "Arja", ask, Say("So you kept them."));
 		Assert.Contains("DialogView/questText: \"Have you found them?\"", Play.Taps(Walk, Stop, Interact, "wait 2", "screen"));
+		Dialog lost = Say("The medallions are still lost."); // until its quest is finished
+		lost.requirement.DisqFinishedQuest = QuestId.FindingTheMedallions;
+		Talker(WorldObjectId.NoneImportant, 9, "Maria", lost);
+		Play.Taps("tap CloseButton", Walk, Stop);
+		Assert.True(Hud.Instance.interactButton.activeSelf);
 	}
 
 	[Fact]

@@ -156,7 +156,7 @@ public class TalkArea : AreaInteractable
                         return false;
                     }
                 }
-                if (dialogIterating.requirement.DisqFinishedQuest != QuestId.None && !dialogIterating.requirement.IsDisqFinishedQuestFinshed())
+                if (dialogIterating.requirement.DisqFinishedQuest != QuestId.None && dialogIterating.requirement.IsDisqFinishedQuestFinshed())
                 {
                     if (dialogIterating.requirement.DisqFinishedQuestQuestJump != 0)
                     {
@@ -257,7 +257,7 @@ public class TalkArea : AreaInteractable
 
         view.SetText(dialogInit.startingText, dialogs, dialogInit.dialogIndex, talkName, false, true, talkSpeed, (answer) =>
         {
-            OnInteractionFinished();
+            OnInteractionFinished?.Invoke();
             SetQuestMark();
 
             if(id == WorldObjectId.FirstSava)

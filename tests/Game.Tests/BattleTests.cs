@@ -98,7 +98,12 @@ public class BattleTests
 	public void FightAreaLoadsTheBattleWithPlayerAndEnemy()
 	{
 		NewCharacter();
-		Fight();
+		var rat = FightArea(EnemyEnum.RAT_WILD_1).monsters[0];
+		rat.monsterRequirment.RequiredActiveQuest = QuestId.FindTheBooze; // its only monster's quest not active: no fight
+		WalkInAndInteract();
+		Assert.Equal("mainscene", Scene());
+		rat.monsterRequirment.RequiredActiveQuest = QuestId.None;
+		Play.Taps("AreaManager.InteractWithActiveInteractable", "wait 5");
 		Assert.Equal("BattleScene", Scene());
 		string screen = Play.Screen();
 		Assert.Contains("BattleGui/playerNameLabel: Mira", screen);
@@ -183,6 +188,18 @@ public class BattleTests
 		Play.Taps("tap goButton", "wait 12");
 		Assert.True(Enemy().Health < 25);
 		Assert.Contains("HH_RIGHT_1: Punch - 10 Focus", Play.Screen());
+	}
+
+	// An ability queued before the throw: the axe still cannot be thrown twice.
+	[Fact]
+	public void ThrownAxeQueuedAfterAnAbilityCannotBeThrownTwice()
+	{
+		NewCharacter();
+		Arm(499);
+		Fight();
+		while (!Battle().currentTurnIsQueueTurn) Play.Taps("tap goButton", "wait 8");
+		Assert.Contains("CANNOT DO THAT!", Play.Taps("tap abilitiesButton", "tap Sharpen", "tap weaponButton", "tap HH_RIGHT_1", "tap HH_RIGHT_1", "screen"));
+		Assert.Equal(2, Battle().actsQueuePlayer.Count);
 	}
 
 	[Fact]
@@ -336,6 +353,12 @@ public class BattleTests
 		Assert.Contains("VictoryView/1/Label: [E5E5E5]Rat Tooth Necklace[-]", Play.Taps("wait 20", "screen"));
 		Play.Taps("tap Button", "VictoryView.PressCloseButton");
 		Assert.Contains(CharacterInventory.Instance.GetItems(), i => i.Name == "Rat Tooth Necklace");
+		Play.Tap("ConfirmPopUpView.PressYes"); // the rest of the loot left
+		Arm();
+		LevelTo(4);
+		Fight(EnemyEnum.HUNGRY_PEASANT_01);
+		FightToTheEnd(EnemyEnum.HUNGRY_PEASANT_01);
+		Assert.Contains("VictoryView/1/Label: [E5E5E5]Copper Ring[-]", Play.Taps("wait 20", "screen")); // the farm's one-time drop
 	}
 
 	// The story's second fight (its part 103), as a new character comes to it: the smith's Rusty Axe, the starting rat beaten and

@@ -264,6 +264,7 @@ public class WorldTests
 		Assert.True(Me.HasWorldEvent(WorldEventId.ShowPillar1));
 		Assert.True(hidden.pillar.activeSelf);
 		Assert.True(hidden.system.isPlaying);
+		Play.Taps(Back, Stop, Walk, Stop); // out and back in before the fight starts: it still starts
 		Play.Tap("wait 6");
 		Assert.Equal(EnemyEnum.PILLARGUARD_1, GameInitilizer.Instance.GetCarryOverData().NextMonsterId);
 		Assert.Equal("BattleScene", SceneManager.GetActiveScene().name);
@@ -390,6 +391,16 @@ public class WorldTests
 		Assert.False(Hud.Instance.interactButton.activeSelf);
 		Quest(QuestId.KillingSolidersOutsideVampireVillage).StartQuest();
 		Play.Taps(Back, Stop, Walk, Stop);
+		Assert.True(Hud.Instance.interactButton.activeSelf);
+
+		Dialog ask = Say("Have you found them?"); // until its quest part is skipped
+		(ask.requirement.DisqSkippedQuest, ask.requirement.DisqSkippedQuestPartId, ask.requirement.DisqSkippedQuestJump) = (QuestId.FindingTheMedallions, 1004, 2);
+		Talker(WorldObjectId.NoneImportant, 6, "Arja", ask, Say("So you kept them."));
+		Assert.Contains("DialogView/questText: \"Have you found them?\"", Play.Taps(Walk, Stop, Interact, "wait 2", "screen"));
+		Dialog lost = Say("The medallions are still lost."); // until its quest is finished
+		lost.requirement.DisqFinishedQuest = QuestId.FindingTheMedallions;
+		Talker(WorldObjectId.NoneImportant, 9, "Maria", lost);
+		Play.Taps("tap CloseButton", Walk, Stop);
 		Assert.True(Hud.Instance.interactButton.activeSelf);
 	}
 

@@ -155,63 +155,61 @@ public class SkillPartView : PartialView
 
 	public void SetTreeButtons(GameObject tree)
 	{
-		Transform transform = tree.transform.Find("Buttons");
-		Transform transform2 = tree.transform.Find("Lines");
-		foreach (Transform item in transform)
+		Transform buttons = tree.transform.Find("Buttons");
+		Transform lines = tree.transform.Find("Lines");
+		foreach (Transform item in buttons)
 		{
-			UIButton component = item.GetComponent<UIButton>();
-			SkillButton component2 = item.GetComponent<SkillButton>();
-			if (component2.skillId == SkillId.None)
+			UIButton button = item.GetComponent<UIButton>();
+			SkillButton skillButton = item.GetComponent<SkillButton>();
+			if (skillButton.skillId == SkillId.None)
 			{
 				continue;
 			}
-			Skill skill = Singleton<Character>.Instance.skillManager.GetSkill((int)component2.skillId);
-			UILabel component3 = item.transform.Find("SkillRank").GetComponent<UILabel>();
-			component3.text = skill.Points + "/" + skill.MaxPoints;
+			Skill skill = Singleton<Character>.Instance.skillManager.GetSkill((int)skillButton.skillId);
+			UILabel skillRankLabel = item.transform.Find("SkillRank").GetComponent<UILabel>();
+			skillRankLabel.text = skill.Points + "/" + skill.MaxPoints;
 			if (skill.Points > 0)
 			{
-				component3.color = bloodlineColor;
+				skillRankLabel.color = bloodlineColor;
 			}
 			if (!skill.IsRequirmentFullfilled())
 			{
-				component.transform.Find("LevelReq").gameObject.SetActive(value: true);
-				component.transform.Find("LevelReq").GetComponent<UILabel>().text = skill.GetMissingPoints().ToString();
-				component.transform.Find("SkillRank").GetComponent<UILabel>().text = string.Empty;
-				UIButton component4 = item.transform.GetComponent<UIButton>();
-				if (!component4.normalSprite.Contains("locked"))
+				button.transform.Find("LevelReq").gameObject.SetActive(value: true);
+				button.transform.Find("LevelReq").GetComponent<UILabel>().text = skill.GetMissingPoints().ToString();
+				button.transform.Find("SkillRank").GetComponent<UILabel>().text = string.Empty;
+				UIButton itemButton = item.transform.GetComponent<UIButton>();
+				if (!itemButton.normalSprite.Contains("locked"))
 				{
-					component4.normalSprite = component4.normalSprite + " locked";
+					itemButton.normalSprite = itemButton.normalSprite + " locked";
 				}
-				SetLines(transform2);
+				SetLines(lines);
 			}
 			else
 			{
-				component.transform.Find("LevelReq").gameObject.SetActive(value: false);
-				UIButton component5 = item.transform.GetComponent<UIButton>();
-				if (component5.normalSprite.Contains("locked"))
+				button.transform.Find("LevelReq").gameObject.SetActive(value: false);
+				UIButton itemButton = item.transform.GetComponent<UIButton>();
+				if (itemButton.normalSprite.Contains("locked"))
 				{
-					component5.normalSprite = component5.normalSprite.Replace(" locked", string.Empty);
+					itemButton.normalSprite = itemButton.normalSprite.Replace(" locked", string.Empty);
 				}
-				SetLines(transform2);
+				SetLines(lines);
 			}
 		}
 	}
 
 	private void SetLines(Transform lines)
 	{
-		SkillLine[] componentsInChildren = lines.GetComponentsInChildren<SkillLine>();
-		foreach (SkillLine skillLine in componentsInChildren)
+		foreach (SkillLine skillLine in lines.GetComponentsInChildren<SkillLine>())
 		{
-			bool flag = true;
-			SkillId[] unlockedBy = skillLine.UnlockedBy;
-			foreach (SkillId skillId in unlockedBy)
+			bool unlocked = true;
+			foreach (SkillId skillId in skillLine.UnlockedBy)
 			{
 				if (!Singleton<Character>.Instance.skillManager.GetSkill((int)skillId).IsRequirmentFullfilled())
 				{
-					flag = false;
+					unlocked = false;
 				}
 			}
-			if (flag)
+			if (unlocked)
 			{
 				skillLine.GetComponent<UISprite>().color = bloodlineColor;
 			}

@@ -46,8 +46,7 @@ public class BattleControllerSingleplayer : BattleController
 		{
 			enemyContainerTransform.gameObject.SetActive(false);
 			opponentGameobject.SetActive(true);
-			BattleControllerPVP component = GetComponent<BattleControllerPVP>();
-			component.enabled = true;
+			GetComponent<BattleControllerPVP>().enabled = true;
 			enabled = false;
 		}
 		else
@@ -116,13 +115,11 @@ public class BattleControllerSingleplayer : BattleController
 
 	private void SetUpBattleActs()
 	{
-		BattleAct[] componentsInChildren = playerActsGameObjectParent.GetComponentsInChildren<BattleAct>(true);
-		foreach (BattleAct battleAct in componentsInChildren)
+		foreach (BattleAct battleAct in playerActsGameObjectParent.GetComponentsInChildren<BattleAct>(true))
 		{
 			battleAct.setup(playerController, Singleton<Character>.Instance);
 		}
-		UIButton[] array = playerAbilityButtons;
-		foreach (UIButton uiButton in array)
+		foreach (UIButton uiButton in playerAbilityButtons)
 		{
 			BattleAct act = uiButton.gameObject.GetComponent<BattleAct>();
 			uiButton.onClick.Clear();
@@ -139,12 +136,12 @@ public class BattleControllerSingleplayer : BattleController
 		{
 			return 0;
 		}
-		int num = GameConstants.FleeBase;
-		int num2 = enemyController.getCreatureData().LevelBeforeReset * 2;
-		int num3 = Singleton<Character>.Instance.Level - num2;
-		float num4 = Mathf.Clamp((float)num3 / GameConstants.FleeRangeLevel, -1f, 1f);
-		num += Mathf.RoundToInt(num4 * (float)GameConstants.FleeRange);
-		return Mathf.Clamp(num, 1, 100);
+		int fleeChance = GameConstants.FleeBase;
+		int doubledEnemyLevel = enemyController.getCreatureData().LevelBeforeReset * 2;
+		int levelDifference = Singleton<Character>.Instance.Level - doubledEnemyLevel;
+		float levelFactor = Mathf.Clamp((float)levelDifference / GameConstants.FleeRangeLevel, -1f, 1f);
+		fleeChance += Mathf.RoundToInt(levelFactor * (float)GameConstants.FleeRange);
+		return Mathf.Clamp(fleeChance, 1, 100);
 	}
 
 	private void SetUpEnemy(EnemyEnum enemy, bool addingAnotherEnemy)
@@ -173,8 +170,7 @@ public class BattleControllerSingleplayer : BattleController
 		}
 		else if (enemy == EnemyEnum.ABYSSREINCARNATE)
 		{
-			EnemyData obj = enemyController.enemyData;
-			obj.maxHealth = (int)obj.maxHealth + enemyController.enemyData.Level * GameConstants.MonsterHealthPerLevel;
+			enemyController.enemyData.maxHealth = (int)enemyController.enemyData.maxHealth + enemyController.enemyData.Level * GameConstants.MonsterHealthPerLevel;
 			enemyController.transform.localScale = new Vector3(GetSizeReincarnateMonster(), GetSizeReincarnateMonster(), enemyController.transform.localScale.z);
 		}
 		if (canFlee)
@@ -202,12 +198,12 @@ public class BattleControllerSingleplayer : BattleController
 
 	private float GetSizeReincarnateMonster()
 	{
-		float a = 0.13f;
-		float num = 0.025f;
-		float num2 = 0.46f;
-		float num3 = Singleton<Character>.Instance.GetWorldProgress(WorldProgressId.AbyssReincarnate) * num;
-		float value = a + num3;
-		return Mathf.Clamp(value, a, num2);
+		float minSize = 0.13f;
+		float sizePerProgress = 0.025f;
+		float maxSize = 0.46f;
+		float growth = Singleton<Character>.Instance.GetWorldProgress(WorldProgressId.AbyssReincarnate) * sizePerProgress;
+		float value = minSize + growth;
+		return Mathf.Clamp(value, minSize, maxSize);
 	}
 
 	public void Update()
@@ -406,9 +402,8 @@ public class BattleControllerSingleplayer : BattleController
 		int skillModiferRounded = Singleton<Character>.Instance.skillManager.GetSkillModiferRounded(SkillId.HealthyCombo);
 		if (skillModiferRounded > 0)
 		{
-			PlayerData obj = playerData;
-			obj.Health = (int)obj.Health + skillModiferRounded;
-			playerData.OnCreatureDataChange((CreatureData)playerData);
+			playerData.Health = (int)playerData.Health + skillModiferRounded;
+			playerData.OnCreatureDataChange(playerData);
 		}
 	}
 
@@ -487,9 +482,8 @@ public class BattleControllerSingleplayer : BattleController
 	{
 		H.print("forfeitClicked in BattleControllerSingleplayer");
 		cheatMenu.SetActive(false);
-		bool flag = false;
-		flag = ((!Singleton<AchivementsManager>.Instance.IsBrutalMonster(enemyData.enemyEnum)) ? H.rollForNumber(getFleeChance(enemyController)) : true);
-		if (flag && canFlee)
+		bool fleeRollSucceeded = ((!Singleton<AchivementsManager>.Instance.IsBrutalMonster(enemyData.enemyEnum)) ? H.rollForNumber(getFleeChance(enemyController)) : true);
+		if (fleeRollSucceeded && canFlee)
 		{
 			StartCoroutine(FinishFight(FightResult.FleeSucceed));
 			return;

@@ -56,17 +56,17 @@ public class BoostEventCounter
 
 	public void ResetCounter()
 	{
-		int num = 0;
-		int num2 = 0;
+		int minReduction = 0;
+		int reduction = 0;
 		if (_NumberOfMadePurchases > 0)
 		{
-			num2 = _maxCounterApperance / 4;
-			if (num2 < num)
+			reduction = _maxCounterApperance / 4;
+			if (reduction < minReduction)
 			{
-				num2 = num;
+				reduction = minReduction;
 			}
 		}
-		_currentCount = H.RangeRandom(_minCounterApperance, _maxCounterApperance - num2);
+		_currentCount = H.RangeRandom(_minCounterApperance, _maxCounterApperance - reduction);
 		ObscuredPrefs.SetInt(_saveKey, _currentCount);
 	}
 

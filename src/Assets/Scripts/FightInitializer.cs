@@ -175,23 +175,23 @@ public class FightInitializer
 
 	public static void CreateDeathPenelty(EnemyEnum nextMonsterId = EnemyEnum.NONE)
 	{
-		int num = Convert.ToInt32((float)Singleton<Character>.Instance.Level * 0.3f);
-		int num2 = (int)Singleton<Character>.Instance.Gold - num;
-		if (num2 < 0)
+		int goldCost = Convert.ToInt32((float)Singleton<Character>.Instance.Level * 0.3f);
+		int goldLeft = (int)Singleton<Character>.Instance.Gold - goldCost;
+		if (goldLeft < 0)
 		{
-			num += num2;
+			goldCost += goldLeft;
 		}
-		if (num > 0)
+		if (goldCost > 0)
 		{
 			HudMessage hudMessage = new HudMessage();
 			hudMessage.Message = "You were defeated.\nCost to bring back the body:";
 			hudMessage.MessageType = HudMessageType.Death;
-			hudMessage.goldData = -num;
+			hudMessage.goldData = -goldCost;
 			MonoSingleton<HUDMessageQueue>.Instance.AddMessage(hudMessage);
-			Singleton<Character>.Instance.RemoveGold(num);
+			Singleton<Character>.Instance.RemoveGold(goldCost);
 			if (nextMonsterId != EnemyEnum.NONE)
 			{
-				Singleton<Analytics>.Instance.trackGold(-num, Analytics.TYPE_FIGHT, nextMonsterId.ToString());
+				Singleton<Analytics>.Instance.trackGold(-goldCost, Analytics.TYPE_FIGHT, nextMonsterId.ToString());
 			}
 		}
 	}

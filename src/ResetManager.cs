@@ -541,14 +541,14 @@ public class ResetManager : MonoSingleton<ResetManager>
 
     private ItemQuality RandomizeLootQuality(int chanceNormal, int chanceHigh, int chanceSolid, int chanceExceptional)
     {
-        int num = H.RangeRandom(0, 100);
-        if (num < chanceNormal)
+        int roll = H.RangeRandom(0, 100);
+        if (roll < chanceNormal)
             return ItemQuality.Basic;
-        if (num < chanceHigh + chanceNormal)
+        if (roll < chanceHigh + chanceNormal)
             return ItemQuality.Improved;
-        if (num < chanceSolid + chanceHigh + chanceNormal)
+        if (roll < chanceSolid + chanceHigh + chanceNormal)
             return ItemQuality.Superior;
-        if (num < chanceSolid + chanceHigh + chanceNormal + chanceExceptional)
+        if (roll < chanceSolid + chanceHigh + chanceNormal + chanceExceptional)
             return ItemQuality.Pristine;
         return ItemQuality.Basic;
     }

@@ -37,10 +37,10 @@ public class ResetManager : MonoSingleton<ResetManager>
         List<ItemQuality> list = new List<ItemQuality>();
         for (int index = 0; index < 100000; ++index)
             list.Add(this.RandomizeLootQuality(5, 15, 40, 40));
-        Debug.Log((object)((float)list.Count<ItemQuality>((Func<ItemQuality, bool>)(x => x == ItemQuality.Basic)) / (float)list.Count * 100f + "%"));
-        Debug.Log((object)((float)list.Count<ItemQuality>((Func<ItemQuality, bool>)(x => x == ItemQuality.Improved)) / (float)list.Count * 100f + "%"));
-        Debug.Log((object)((float)list.Count<ItemQuality>((Func<ItemQuality, bool>)(x => x == ItemQuality.Superior)) / (float)list.Count * 100f + "%"));
-        Debug.Log((object)((float)list.Count<ItemQuality>((Func<ItemQuality, bool>)(x => x == ItemQuality.Pristine)) / (float)list.Count * 100f + "%"));
+        Debug.Log((float)list.Count<ItemQuality>(x => x == ItemQuality.Basic) / (float)list.Count * 100f + "%");
+        Debug.Log((float)list.Count<ItemQuality>(x => x == ItemQuality.Improved) / (float)list.Count * 100f + "%");
+        Debug.Log((float)list.Count<ItemQuality>(x => x == ItemQuality.Superior) / (float)list.Count * 100f + "%");
+        Debug.Log((float)list.Count<ItemQuality>(x => x == ItemQuality.Pristine) / (float)list.Count * 100f + "%");
     }
 
     public void ResetWorld()
@@ -54,29 +54,29 @@ public class ResetManager : MonoSingleton<ResetManager>
     private IEnumerator ResetRoutine()
     {
         MonoSingleton<HUDMessageQueue>.Instance.BlockHudMessages();
-        H.print((object)"FADING TO BLACK");
-        MonoSingleton<BasicUI>.Instance.startFadeToBlack(0.3f, BattleLoadingType.None, (System.Action)null);
-        yield return (object)new WaitForSeconds(1f);
-        H.print((object)"RESETTING CHARACTER");
+        H.print("FADING TO BLACK");
+        MonoSingleton<BasicUI>.Instance.startFadeToBlack(0.3f, BattleLoadingType.None, null);
+        yield return new WaitForSeconds(1f);
+        H.print("RESETTING CHARACTER");
         Singleton<Character>.Instance.ResetCharacter();
-        H.print((object)"MOV CHARACTER TO TEMPORARY POSITION");
+        H.print("MOV CHARACTER TO TEMPORARY POSITION");
         MonoSingleton<CharacterMovement>.Instance.SetCharacterAtPostion(new Vector3(-10000f, -10000f, 0.0f));
-        yield return (object)new WaitForSeconds(1f);
-        H.print((object)"FORCE UNLOAD ALL SCENES");
+        yield return new WaitForSeconds(1f);
+        H.print("FORCE UNLOAD ALL SCENES");
         WorldSceneLoader.ForceUnloadScenes(0);
-        yield return (object)new WaitForSeconds(4f);
-        H.print((object)"STARTING TO WAIT FOR ALL SCENES TO BE UNLOADED");
-        yield return (object)this.StartCoroutine(MonoSingleton<SceneLoader>.Instance.WaitUntilNumberofScenesIsLoaded(0, (System.Action)(() => { })));
-        H.print((object)"SET CHARACTER IN STARTING VILLAGE");
+        yield return new WaitForSeconds(4f);
+        H.print("STARTING TO WAIT FOR ALL SCENES TO BE UNLOADED");
+        yield return this.StartCoroutine(MonoSingleton<SceneLoader>.Instance.WaitUntilNumberofScenesIsLoaded(0, () => { }));
+        H.print("SET CHARACTER IN STARTING VILLAGE");
         MonoSingleton<CharacterMovement>.Instance.SetCharacterAtPostion(new Vector3(-3.42f, 2.11f, 0.0f));
-        yield return (object)new WaitForSeconds(1f);
-        H.print((object)"WAIT FOR LOADING OF FIRST SCENE");
+        yield return new WaitForSeconds(1f);
+        H.print("WAIT FOR LOADING OF FIRST SCENE");
         while (!SceneManager.GetSceneByName("0.0").isLoaded)
-            yield return (object)new WaitForSeconds(0.25f);
-        H.print((object)"0.0 IS LOADED! SETTING CURRENT WORLDPART ID");
+            yield return new WaitForSeconds(0.25f);
+        H.print("0.0 IS LOADED! SETTING CURRENT WORLDPART ID");
         MonoSingleton<CharacterMovement>.Instance.SetCurrentWorldPartId(WorldPartId.Vampire, true);
-        H.print((object)"STARTING INTRO!");
-        MonoSingleton<BasicUI>.Instance.startFadeToGame(0.3f, (System.Action)null);
+        H.print("STARTING INTRO!");
+        MonoSingleton<BasicUI>.Instance.startFadeToGame(0.3f, null);
         MonoSingleton<AnimationSequenceHandler>.Instance.StartAnimationSequence(AnimationSequenceHandler.IntroAnimation);
         MonoSingleton<HUDMessageQueue>.Instance.UnBlockHudMessages();
         this.isResetting = false;

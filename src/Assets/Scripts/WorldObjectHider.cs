@@ -52,18 +52,18 @@ public class WorldObjectHider : MonoBehaviour
 		}
 		if (this.requirment.ReqWorldInformation != WorldInformationId.None)
 		{
-			bool flag = Singleton<Character>.Instance.HasWorldInformation(this.requirment.ReqWorldInformation);
-			this.SetGameObject(flag);
+			bool hasWorldInformation = Singleton<Character>.Instance.HasWorldInformation(this.requirment.ReqWorldInformation);
+			this.SetGameObject(hasWorldInformation);
 		}
 		if (this.requirment.DisqWorldInformation != WorldInformationId.None)
 		{
-			bool flag2 = !Singleton<Character>.Instance.HasWorldInformation(this.requirment.DisqWorldInformation);
-			this.SetGameObject(flag2);
+			bool lacksWorldInformation = !Singleton<Character>.Instance.HasWorldInformation(this.requirment.DisqWorldInformation);
+			this.SetGameObject(lacksWorldInformation);
 		}
 		if (this.requirment.ReqAchivementId.Count > 0)
 		{
-			bool flag3 = Singleton<AchivementsManager>.Instance.AreAchivmentsUnlocked(this.requirment.ReqAchivementId);
-			this.SetGameObject(flag3);
+			bool achievementsUnlocked = Singleton<AchivementsManager>.Instance.AreAchivmentsUnlocked(this.requirment.ReqAchivementId);
+			this.SetGameObject(achievementsUnlocked);
 		}
 	}
 
@@ -100,13 +100,13 @@ public class WorldObjectHider : MonoBehaviour
 	{
 		if (this.reqWorldEventId != WorldEventId.None && eventId == this.reqWorldEventId)
 		{
-			bool flag = Singleton<Character>.Instance.HasWorldEvent(this.reqWorldEventId);
-			this.SetGameObject(flag);
+			bool hasWorldEvent = Singleton<Character>.Instance.HasWorldEvent(this.reqWorldEventId);
+			this.SetGameObject(hasWorldEvent);
 		}
 		else if (this.disWorldEventId != WorldEventId.None && eventId == this.disWorldEventId)
 		{
-			bool flag2 = !Singleton<Character>.Instance.HasWorldEvent(this.disWorldEventId);
-			this.SetGameObject(flag2);
+			bool lacksWorldEvent = !Singleton<Character>.Instance.HasWorldEvent(this.disWorldEventId);
+			this.SetGameObject(lacksWorldEvent);
 		}
 	}
 
@@ -158,18 +158,18 @@ public class WorldObjectHider : MonoBehaviour
         }
         if (this.requirment.ReqWorldInformation != WorldInformationId.None)
 		{
-			bool flag = Singleton<Character>.Instance.HasWorldInformation(this.requirment.ReqWorldInformation);
-			this.SetGameObject(flag);
+			bool hasWorldInformation = Singleton<Character>.Instance.HasWorldInformation(this.requirment.ReqWorldInformation);
+			this.SetGameObject(hasWorldInformation);
 		}
 		if (this.requirment.DisqWorldInformation != WorldInformationId.None)
 		{
-			bool flag2 = !Singleton<Character>.Instance.HasWorldInformation(this.requirment.DisqWorldInformation);
-			this.SetGameObject(flag2);
+			bool lacksWorldInformation = !Singleton<Character>.Instance.HasWorldInformation(this.requirment.DisqWorldInformation);
+			this.SetGameObject(lacksWorldInformation);
 		}
 		if (this.requirment.ReqAchivementId.Count > 0)
 		{
-			bool flag3 = Singleton<AchivementsManager>.Instance.AreAchivmentsUnlocked(this.requirment.ReqAchivementId);
-			this.SetGameObject(flag3);
+			bool achievementsUnlocked = Singleton<AchivementsManager>.Instance.AreAchivmentsUnlocked(this.requirment.ReqAchivementId);
+			this.SetGameObject(achievementsUnlocked);
 		}
 	}
 
@@ -202,10 +202,10 @@ public class WorldObjectHider : MonoBehaviour
 	{
 		if (!IsActive)
 		{
-			AreaInteractable component = base.gameObject.GetComponent< AreaInteractable>();
-			if (component != null)
+			AreaInteractable interactable = base.gameObject.GetComponent< AreaInteractable>();
+			if (interactable != null)
 			{
-				MonoSingleton<AreaManager>.Instance.ResetActiveInteractable(component);
+				MonoSingleton<AreaManager>.Instance.ResetActiveInteractable(interactable);
 			}
 		}
 	}

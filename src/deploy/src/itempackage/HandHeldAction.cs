@@ -66,25 +66,25 @@ public class HandHeldAction
     {
         float max = GetDamageFloat(hh, character);
         int returnVal = (int)Math.Round(max + max * this.DamageSpread);
-        SkillManager CMSkillManager = character.skillManager;
-        int num = CMSkillManager.GetSkillModifersRounded(new List<SkillId>()
+        SkillManager skillManager = character.skillManager;
+        int hardHitterBonus = skillManager.GetSkillModifersRounded(new List<SkillId>()
     {
       SkillId.HardHitter,
       SkillId.HarderHitter
     });
-        return returnVal + num;
+        return returnVal + hardHitterBonus;
     }
 
     public int GetRandomDamage(HandHeld hh, Character character)
     {
-        SkillManager CMSkillManager = character.skillManager;
-        int num = CMSkillManager.GetSkillModifersRounded(new List<SkillId>()
+        SkillManager skillManager = character.skillManager;
+        int hardHitterBonus = skillManager.GetSkillModifersRounded(new List<SkillId>()
     {
       SkillId.HardHitter,
       SkillId.HarderHitter
     });
 
-        return H.getRandomInRangeDeterministic(GetDamage(hh,character), this.DamageSpread, num);
+        return H.getRandomInRangeDeterministic(GetDamage(hh,character), this.DamageSpread, hardHitterBonus);
     } 
 
 }

@@ -95,8 +95,8 @@ public class Item : ICloneable
     {
         if (itemQuality != 0 && PrimaryType != PrimaryType.UsableItem)
         {
-            var CMBonuses = Bonuses.Where(x => !x.ItemQuality.Equals(ItemQuality.Basic)).ToList();
-            foreach (var bonus in CMBonuses)
+            var qualityBonuses = Bonuses.Where(x => !x.ItemQuality.Equals(ItemQuality.Basic)).ToList();
+            foreach (var bonus in qualityBonuses)
             {
                 Bonuses.Remove(bonus);
             }

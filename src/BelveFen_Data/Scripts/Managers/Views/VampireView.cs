@@ -134,8 +134,8 @@ public class VampireView : View
 		}
 		if (secondaryData is InitInventory)
 		{
-			InitInventory obj = secondaryData as InitInventory;
-			OpenInventoryAsStorage = obj.isStorage;
+			InitInventory initInventory = secondaryData as InitInventory;
+			OpenInventoryAsStorage = initInventory.isStorage;
 			closeButton.SetActive(value: false);
 			CosmeticButton.SetActive(value: false);
 		}

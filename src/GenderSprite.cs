@@ -27,7 +27,7 @@ public class GenderSprite : GenderSwitch
 
     private void applySprite(Sprite sp)
     {
-        SpriteRenderer component = this.GetComponent<SpriteRenderer>();
-        component.sprite = sp;
+        SpriteRenderer spriteRenderer = this.GetComponent<SpriteRenderer>();
+        spriteRenderer.sprite = sp;
     }
 }

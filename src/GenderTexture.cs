@@ -28,9 +28,9 @@ public class GenderTexture : GenderSwitch
 
     private void applyTexture(Texture t)
     {
-        Renderer component = this.GetComponent<Renderer>();
-        Material material = new Material(component.sharedMaterial);
+        Renderer renderer = this.GetComponent<Renderer>();
+        Material material = new Material(renderer.sharedMaterial);
         material.mainTexture = t;
-        component.sharedMaterial = material;
+        renderer.sharedMaterial = material;
     }
 }

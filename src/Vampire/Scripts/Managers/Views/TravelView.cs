@@ -94,9 +94,9 @@ public class TravelView : View
 		{
 			float step = speed * Time.deltaTime;
 			bat.transform.position = Vector3.MoveTowards(bat.transform.position, batTarget.position, step);
-			Vector3 vector = bat.transform.position - batTarget.position;
-			float f = Mathf.Atan2(vector.y, vector.x) * 57.29578f;
-			bat.transform.rotation = Quaternion.AngleAxis(f + 90f, Vector3.forward);
+			Vector3 direction = bat.transform.position - batTarget.position;
+			float angle = Mathf.Atan2(direction.y, direction.x) * 57.29578f;
+			bat.transform.rotation = Quaternion.AngleAxis(angle + 90f, Vector3.forward);
 		}
 	}
 

@@ -419,15 +419,15 @@ public class BrutalsView : View
     currentBrutalDescription.text = Singleton<Character>.Instance.brutalStatus.GetDescription();
 
     SetTrophys();
-    int bonx = Singleton<Character>.Instance.brutalStatus.GetDailyBrutalStreakModifier();
-    if (bonx == 0 || bonx == 7)
+    int streakModifier = Singleton<Character>.Instance.brutalStatus.GetDailyBrutalStreakModifier();
+    if (streakModifier == 0 || streakModifier == 7)
     {
       xpBonusLabel.gameObject.SetActive(false);
     }
     else
     {
       xpBonusLabel.gameObject.SetActive(true);
-      xpBonusLabel.transform.localPosition = new Vector3(tropheys[bonx-1].transform.localPosition.x - 8f, xpBonusLabel.transform.localPosition.y, xpBonusLabel.transform.localPosition.z);
+      xpBonusLabel.transform.localPosition = new Vector3(tropheys[streakModifier-1].transform.localPosition.x - 8f, xpBonusLabel.transform.localPosition.y, xpBonusLabel.transform.localPosition.z);
       xpBonusLabel.text = "Daily Brutal Xp Bonus\n+" + Singleton<Character>.Instance.brutalStatus.GetDailyBrutalBonus() + "%";
     }
   }

@@ -8,18 +8,18 @@ public class GenderChild : GenderSwitch
 
     public override void applyMaleSpecific()
     {
-        if ((UnityEngine.Object)this.maleChild != (UnityEngine.Object)null)
+        if (this.maleChild != null)
             this.maleChild.SetActive(true);
-        if (!((UnityEngine.Object)this.femaleChild != (UnityEngine.Object)null))
+        if (!(this.femaleChild != null))
             return;
         this.femaleChild.SetActive(false);
     }
 
     public override void applyFemaleSpecific()
     {
-        if ((UnityEngine.Object)this.maleChild != (UnityEngine.Object)null)
+        if (this.maleChild != null)
             this.maleChild.SetActive(false);
-        if (!((UnityEngine.Object)this.femaleChild != (UnityEngine.Object)null))
+        if (!(this.femaleChild != null))
             return;
         this.femaleChild.SetActive(true);
     }

@@ -6,7 +6,7 @@ public class GenderMainSwitch : GenderSwitch
 {
     public override void applyMaleSpecific()
     {
-        List<GenderSwitch> genderSwitchList = ((Component)this.transform).GetComponentsInChildren<GenderSwitch>(true).ToList<GenderSwitch>();
+        List<GenderSwitch> genderSwitchList = this.transform.GetComponentsInChildren<GenderSwitch>(true).ToList<GenderSwitch>();
         genderSwitchList.RemoveAt(0);
         foreach (GenderSwitch genderSwitch in genderSwitchList)
             genderSwitch.applyMaleSpecific();
@@ -14,7 +14,7 @@ public class GenderMainSwitch : GenderSwitch
 
     public override void applyFemaleSpecific()
     {
-        List<GenderSwitch> genderSwitchList = ((Component)this.transform).GetComponentsInChildren<GenderSwitch>(true).ToList<GenderSwitch>();
+        List<GenderSwitch> genderSwitchList = this.transform.GetComponentsInChildren<GenderSwitch>(true).ToList<GenderSwitch>();
         genderSwitchList.RemoveAt(0);
         foreach (GenderSwitch genderSwitch in genderSwitchList)
             genderSwitch.applyFemaleSpecific();

@@ -303,7 +303,7 @@ public class BattleTests
 		MeetAWildMonster();
 		Play.Taps("tap forfeitButton", "wait 5");
 		Assert.Equal("mainscene", Scene());
-		Assert.True((bool)GameInitilizer.Instance.GetCarryOverData().DidFlee);
+		Assert.True(GameInitilizer.Instance.GetCarryOverData().DidFlee);
 		Assert.Equal(50, (int)Character.Instance.Health);
 	}
 
@@ -314,8 +314,8 @@ public class BattleTests
 		MeetAWildMonster();
 		Play.Taps("tap forfeitButton", "wait 5");
 		Assert.Equal("mainscene", Scene());
-		Assert.False((bool)GameInitilizer.Instance.GetCarryOverData().DidFlee);
-		Assert.False((bool)GameInitilizer.Instance.GetCarryOverData().HasWon);
+		Assert.False(GameInitilizer.Instance.GetCarryOverData().DidFlee);
+		Assert.False(GameInitilizer.Instance.GetCarryOverData().HasWon);
 		Assert.Contains("DialogView/questText: \"To hard battle eh?", Play.Screen()); // a new recruit's defeat at home
 	}
 

@@ -100,8 +100,8 @@ public class HUDMessageQueue : MonoSingleton<HUDMessageQueue>
 
     private static void SetAmount(UILabel label, ObscuredInt amount, string unit)
     {
-        label.gameObject.SetActive((int)amount != 0);
-        label.text = ((int)amount > 0 ? "+" : string.Empty) + (int)amount + unit;
+        label.gameObject.SetActive(amount != 0);
+        label.text = (amount > 0 ? "+" : string.Empty) + amount + unit;
     }
 
     private void Hide()

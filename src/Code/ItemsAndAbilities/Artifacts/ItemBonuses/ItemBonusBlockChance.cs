@@ -6,7 +6,7 @@ public class ItemBonusBlockChance : ItemBonus
     public ItemBonusBlockChance(int itemLevel)
     {
         itemBonusType = ItemBonusType.BlockChance;
-        BlockChanceBonus = (int)GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
+        BlockChanceBonus = GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
     }
 
     public override void ApplyBonus(PlayerData playerData)

@@ -6,7 +6,7 @@ public class ItemBonusCritChance : ItemBonus
     public ItemBonusCritChance(int itemLevel)
     {
         itemBonusType = ItemBonusType.CriticalChance;
-        CritChanceBonus = (int)GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
+        CritChanceBonus = GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
     }
 
     public override void ApplyBonus(PlayerData playerData)

@@ -6,7 +6,7 @@ public class ItemBonusCritDamage : ItemBonus
     public ItemBonusCritDamage(int itemLevel)
     {
         itemBonusType = ItemBonusType.CriticalHitDamage;
-        CritDamageBonus = (int)GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
+        CritDamageBonus = GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
     }
 
     public override void ApplyBonus(PlayerData playerData)

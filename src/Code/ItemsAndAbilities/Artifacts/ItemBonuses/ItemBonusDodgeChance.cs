@@ -6,7 +6,7 @@ public class ItemBonusDodgeChance : ItemBonus
     public ItemBonusDodgeChance(int itemLevel)
     {
         itemBonusType = ItemBonusType.DodgeChance;
-        DodgeChanceBonus = (int)GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
+        DodgeChanceBonus = GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
     }
 
     public override void ApplyBonus(PlayerData playerData)

@@ -6,7 +6,7 @@ public class ItemBonusEquipmentMaxWeight : ItemBonus
     public ItemBonusEquipmentMaxWeight(int itemLevel)
     {
         itemBonusType = ItemBonusType.EquipmentMaxWeight;
-        MaxWeightBonus = (int)GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
+        MaxWeightBonus = GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
     }
 
     public override void ApplyBonus(PlayerData playerData)

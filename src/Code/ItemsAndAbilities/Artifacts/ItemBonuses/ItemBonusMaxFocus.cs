@@ -6,7 +6,7 @@ public class ItemBonusMaxFocus : ItemBonus
     public ItemBonusMaxFocus(int itemLevel)
     {
         itemBonusType = ItemBonusType.MaxFocus;
-        MaxFocusBonus = (int)GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
+        MaxFocusBonus = GameConstants.GetBonusValuePerItemLevel(itemBonusType, itemLevel);
     }
 
     public override void ApplyBonus(PlayerData playerData)

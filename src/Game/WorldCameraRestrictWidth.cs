@@ -23,8 +23,7 @@ public class WorldCameraRestrictWidth : MonoBehaviour {
 	{
 		float hFOVInRads = hFOVInDeg * Mathf.Deg2Rad;
 		float vFOVInRads = 2 * Mathf.Atan(Mathf.Tan(hFOVInRads / 2) / aspectRatio);
-		float vFOV = vFOVInRads * Mathf.Rad2Deg;
-		return vFOV;
+		return vFOVInRads * Mathf.Rad2Deg;
 	}
 
 	void Update() {

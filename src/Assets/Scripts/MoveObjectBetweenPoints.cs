@@ -15,8 +15,7 @@ public class MoveObjectBetweenPoints : MonoBehaviour
 	private void Start()
 	{
 		frometh = base.transform.localPosition + this.startOffset * Vector3.up;
-		Vector3 vector = base.transform.localPosition = base.transform.localPosition + Vector3.up * this.movementDistance;
-		this.untoeth = vector;
+		this.untoeth = base.transform.localPosition = base.transform.localPosition + Vector3.up * this.movementDistance;
 		this.untoeth += this.startOffset * Vector3.up;
 	}
 

@@ -445,8 +445,7 @@ public class GameSparkBackend : Backend
 
     private Task InitializeRemoteConfig()
     {
-        Task t = Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero);
-        return t;
+        return Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero);
     }
 
     public override void LoadGameSettings(Action<bool> callback)

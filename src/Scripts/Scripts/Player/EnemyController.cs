@@ -284,8 +284,7 @@ public class EnemyController : CreatureController
             return 0;
         }
         AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
-        float timeLeft = stateInfo.length*(1f - stateInfo.normalizedTime);
-        return timeLeft;
+        return stateInfo.length*(1f - stateInfo.normalizedTime);
     }
 
     public IEnumerator runTo(Vector3 targetPosition, float speed)

@@ -103,8 +103,7 @@ public class ItemPrefab : MonoBehaviour {
 
 	public string getPrefabPath()
 	{
-		string path = 			"Assets/Resources/ItemPrefabs/" + 	type.ToString () + "/" + this.gameObject.name + ".prefab";
-		return path;
+		return "Assets/Resources/ItemPrefabs/" + type.ToString () + "/" + this.gameObject.name + ".prefab";
 	}
 
 	public IEnumerator createIconAndSavePrefab()

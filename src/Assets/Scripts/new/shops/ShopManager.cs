@@ -124,8 +124,7 @@ public class ShopManager : Singleton<ShopManager>
         {
             amount = area.refreshAmount;
         }
-        List<Item> items = itemsTMP.GroupBy(x => x.ID).Select(x => x.First()).Take(amount).ToList<Item>();
-        return items;
+        return itemsTMP.GroupBy(x => x.ID).Select(x => x.First()).Take(amount).ToList<Item>();
     }
 
     public List<Item> GetGenerallShopItems(ShopArea area)

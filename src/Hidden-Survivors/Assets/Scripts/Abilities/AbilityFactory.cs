@@ -14,8 +14,7 @@ public class AbilityFactory {
 								12, DamageType.Blunt, 5, 1, DialogId.Ability_Fracture, DialogId.Ability_Fracture_Secret) {
 			LevelRequirement = 8,
 			getValue1Del = new Func<Ability, int, Character, ObscuredInt>((ability, p, level) => {
-				int value1 = (int)(ability.BaseValue1 + (p * ability.Modifier));
-				return value1;
+				return (int)(ability.BaseValue1 + (p * ability.Modifier));
 			}),
 			BaseValue2 = 3
 		});

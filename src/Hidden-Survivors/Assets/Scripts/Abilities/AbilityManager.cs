@@ -24,8 +24,7 @@ public class AbilityManager
     }
 
 	public int GetUsedNonMightAbilityPoints() {
-		int count = abilities.Where(y => y.Type != AbilityType.Might).Sum(x => (int)x.Points); 
-		return count;
+		return abilities.Where(y => y.Type != AbilityType.Might).Sum(x => (int)x.Points);
 	}
 
 	public int GetUnusedNonMightAbilityPoints(int characterLevel) {
@@ -79,8 +78,7 @@ public class AbilityManager
 				break;
 		}
 
-		var ability = GetAbility(abilityId);
-		return ability;
+		return GetAbility(abilityId);
 	}
 
 	internal void AddMightPoint(WorldObjectId id) {

@@ -132,8 +132,7 @@ public class AreaManager : MonoSingleton<AreaManager> {
     }
 
     public bool ShowInterActbuttonForActiveInteractable() {
-        var show = (activeInteractable !=null && activeInteractable.ShowInteractionButton());
-        return show;
+        return activeInteractable !=null && activeInteractable.ShowInteractionButton();
     }
 
     public void SetActiveInteractable(AreaInteractable ai) {

@@ -243,14 +243,12 @@ public class CharacterEquipment
 
     private HandHeld GetWeaponRightHand()
     {
-        HandHeld gear = (HandHeld)GetEquipedItem(ItemSlotType.HandRight);
-        return gear;
+        return (HandHeld)GetEquipedItem(ItemSlotType.HandRight);
     }
 
     private HandHeld GetWeaponLeftHand()
     {
-        HandHeld gear = (HandHeld)GetEquipedItem(ItemSlotType.HandLeft);
-        return gear;
+        return (HandHeld)GetEquipedItem(ItemSlotType.HandLeft);
     }
 
     public bool HasAnythingEquipped(ItemSlotType where)

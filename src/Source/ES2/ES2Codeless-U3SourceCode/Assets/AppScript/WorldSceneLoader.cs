@@ -115,8 +115,7 @@ public class WorldSceneLoader : MonoBehaviour
             distanceObject.Add(new DistanceObject() { dist = dist, transform = child });
         }
 
-        var test = distanceObject.OrderBy(x => x.dist).Take(amountToTake).ToList();
-        return test;
+        return distanceObject.OrderBy(x => x.dist).Take(amountToTake).ToList();
     }
 
     public class DistanceObject

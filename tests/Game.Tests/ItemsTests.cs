@@ -13,7 +13,7 @@ public class ItemsTests
 	// The village store (an axe, a sword, small potions) where the player stands; its buy taps for each name given.
 	static void Shop(params string[] buy)
 	{
-		Place<ShopArea>(WorldObjectId.VampireStoreOwner, a => a.specialItems = new[] { 5, 20, 33 });
+		Place<ShopArea>(WorldObjectId.VampireStoreOwner, a => a.specialItems = new int[] { 5, 20, GameConstants.SmallHealthPotionId });
 		Play.Taps("wait 1", "AreaManager.InteractWithActiveInteractable");
 		foreach (string name in buy) Play.Taps("tap \"" + name + "\"", "ShopView.Buy");
 	}
@@ -332,8 +332,9 @@ public class ItemsTests
 	public void CostsAndSellValuesFollowLevelQualityAndBloodStones()
 	{
 		Play.Start("mainscene");
-		Assert.Equal(new[] { 4, 5, 8, 22, 28 }, new[] { 33, 118, 119, 144, 124 }.Select(id => (int)Table(id).Cost)); // potions by the level
-		Assert.Equal(0, Table(33).GetSellValue());
+		Assert.Equal(new[] { 4, 5, 8, 22, 28 }, new int[] { GameConstants.SmallHealthPotionId, GameConstants.MediumHeallthPotionId,
+			GameConstants.BigHealthPotionId, GameConstants.TravelPotionId, GameConstants.IncreaseEncounterPotionId }.Select(id => (int)Table(id).Cost)); // potions by the level
+		Assert.Equal(0, Table(GameConstants.SmallHealthPotionId).GetSellValue());
 		Assert.Equal(1, Table(5).GetSellValue()); // the least an item sells for
 		Item sword = Table(20);
 		Assert.Equal(147, (int)sword.Cost);

@@ -68,7 +68,7 @@ public class ResetManager : MonoSingleton<ResetManager>
         H.print("STARTING TO WAIT FOR ALL SCENES TO BE UNLOADED");
         yield return this.StartCoroutine(MonoSingleton<SceneLoader>.Instance.WaitUntilNumberofScenesIsLoaded(0, () => { }));
         H.print("SET CHARACTER IN STARTING VILLAGE");
-        MonoSingleton<CharacterMovement>.Instance.SetCharacterAtPostion(new Vector3(-3.42f, 2.11f, 0.0f));
+        MonoSingleton<CharacterMovement>.Instance.SetCharacterAtPostion(CharacterMovement.StartPosition);
         yield return new WaitForSeconds(1f);
         H.print("WAIT FOR LOADING OF FIRST SCENE");
         while (!SceneManager.GetSceneByName("0.0").isLoaded)

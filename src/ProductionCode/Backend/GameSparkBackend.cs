@@ -352,7 +352,6 @@ public class GameSparkBackend : Backend
                 {
                     H.print("Error loading messages from GameSparks.");
                     H.print(response.Errors.ToString());
-                    Debug.LogWarning("Could not get messages from GameSparks");
                     callback(new List<ChatMessageDTO>());
                 }
             },20000);

@@ -178,13 +178,7 @@ public class CharacterAppearanceController : MonoBehaviour
         characterHairObject.SetActive(!hasHeadGearEquipped);
 
         if (hasHeadGearEquipped || character.characterEquipment.HasEquipedCosmeticItemType(CosmeticType.Helmet) || character.HideHelmet)
-            characterBeardObject.SetActive(!hasHeadGearEquipped && hasBeardEquipped());
-    }
-
-    private bool hasBeardEquipped()
-    {
-        CosmeticItem beardItem = character.characterEquipment.GetEquipedCosmeticItem(CosmeticType.Beard);
-        return beardItem != null && beardItem.Id != CosmeticId.none;
+            characterBeardObject.SetActive(!hasHeadGearEquipped && character.characterEquipment.HasEquipedCosmeticItemType(CosmeticType.Beard));
     }
 
     private void setupClothesAndHHItems()

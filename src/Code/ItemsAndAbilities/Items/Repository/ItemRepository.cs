@@ -118,7 +118,7 @@ public class ItemRepository : Singleton<ItemRepository>
         }
 
         if (itemsTmp.Count() < 2)
-            return itemsTmp.Any() ? (Item)itemsTmp.First().Clone() : null;
+            return (Item)itemsTmp.FirstOrDefault()?.Clone();
 
         if (currentItem != null)
             itemsTmp = itemsTmp.Except(new List<Item>() { currentItem });

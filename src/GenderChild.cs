@@ -10,7 +10,7 @@ public class GenderChild : GenderSwitch
     {
         if (this.maleChild != null)
             this.maleChild.SetActive(true);
-        if (!(this.femaleChild != null))
+        if (this.femaleChild == null)
             return;
         this.femaleChild.SetActive(false);
     }
@@ -19,7 +19,7 @@ public class GenderChild : GenderSwitch
     {
         if (this.maleChild != null)
             this.maleChild.SetActive(false);
-        if (!(this.femaleChild != null))
+        if (this.femaleChild == null)
             return;
         this.femaleChild.SetActive(true);
     }

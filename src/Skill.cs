@@ -83,7 +83,7 @@ public class Skill
         {
             this.Points++;
 
-            if ((int)this.Id == (int)SkillId.LesserHealth || (int)this.Id == (int)SkillId.MinorHealth || (int)this.Id == (int)SkillId.MajorHealth)
+            if ((int)this.Id == (int)SkillId.LesserHealth || (int)this.Id == (int)SkillId.MinorHealth || (int)this.Id == (int)SkillId.MajorHealth || (int)this.Id == (int)SkillId.GreaterHelath)
             {
                 character.AddHealth(Convert.ToInt32((float)this.Modifier));
             }

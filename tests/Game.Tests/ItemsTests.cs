@@ -133,6 +133,15 @@ public class ItemsTests
 		Play.Tap("CraftingManager.PickUp Craft1");
 		Assert.Empty(Me.GetCrafts());
 		Assert.True(Bag.HasItemWithId(GameConstants.SmallHealthPotionId));
+		// A bloodstone finished at once whose craft comes done before the server's time answers: the slot is picked up after it.
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("VisitedForge", true); // the forge visited: its recipe shows
+		Play.Taps("CraftingManager.PressCraftButton Craft1", "CraftingManager.PressCraftButton Craft1", "CraftingManager.AddCraft Bloodstone");
+		CraftPresentation slot = CraftingManager.Instance.craftPresentations[0];
+		(slot.craft.FinishTime, slot.craft.BsFinishTime) = (DateTime.UtcNow.Ticks + TimeSpan.TicksPerSecond * 5, DateTime.UtcNow.Ticks);
+		CraftingManager.Instance.InstaFinish(GameObject.Find("Craft1").GetComponent<CraftButton>());
+		slot.SetTimeText();
+		Play.Taps("wait 1", "CraftingManager.PickUpBloodstone Craft1");
+		Assert.Equal((int)GameSettings.get().BloodstonesGainedFromCrafting, (int)Me.BloodStones);
 	}
 
 	[Fact]
@@ -206,6 +215,11 @@ public class ItemsTests
 		Assert.Equal(new Color32(255, 103, 88, 255), (Color32)lines.Find("LesserHealth-MinorHealth").GetComponent<UISprite>().color);
 		Assert.Equal(Color.white, lines.Find("MinorHealth-MajorHealth").GetComponent<UISprite>().color);
 		Assert.Equal(4, lines.GetComponentsInChildren<SkillLine>().Count(l => l.UnlockedBy.Single() == SkillId.VampiricTouch));
+		foreach (SkillId health in new[] { SkillId.MinorHealth, SkillId.MajorHealth }) // 25 points each open Greater Health
+			for (int i = 0; i < 25; i++) Me.skillManager.GetSkill((int)health).Upgrade(Me);
+		int hp = Me.Health; // Greater Health's point adds its HP as the other health skills' do
+		Me.skillManager.GetSkill((int)SkillId.GreaterHelath).Upgrade(Me);
+		Assert.Equal(hp + 8, (int)Me.Health);
 	}
 
 	[Fact]

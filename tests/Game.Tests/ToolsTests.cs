@@ -38,6 +38,12 @@ public class ToolsTests
 		Assert.Contains("DONE. Total count: 8 WorldObject count: 2", Play.Tap("TexturePackager.SetSortingLayers"));
 		int Order(string name) => GameObject.Find(name).GetComponent<SpriteRenderer>().sortingOrder;
 		Assert.Equal((85000 - 50, -50 + 200, 85000 - 225), (Order("Tree"), Order("Shadow"), Order("House")));
+		GameObject house = GameObject.Find("House"), shadow = new GameObject("House shadow"); // a talker's shadow, without the flag
+		shadow.AddComponent<SpriteRenderer>();
+		shadow.transform.parent = house.transform;
+		house.AddComponent<TalkArea>();
+		Play.Tap("TexturePackager.SetSortingLayers");
+		Assert.Equal(-225 + 200, Order("House shadow"));
 	}
 
 	[Fact]

@@ -402,6 +402,13 @@ public class WorldTests
 		Talker(WorldObjectId.NoneImportant, 9, "Maria", lost);
 		Play.Taps("tap CloseButton", Walk, Stop);
 		Assert.True(Hud.Instance.interactButton.activeSelf);
+
+		Dialog toll = Say("Show me the potion, and pay.", A(DialogType.RequireItem, GameConstants.TravelPotionId, "Pass.")); // an item not held
+		(toll.answers[0].data2, toll.answers[0].answerCost) = (1, 10);
+		Talker(WorldObjectId.NoneImportant, 12, "Guard", toll);
+		int gold = Me.Gold;
+		Assert.Contains("DialogView/questText: \"Show me the potion, and pay.\"", Play.Taps(Walk, Stop, Interact, "wait 2", "screen", "tap Option1"));
+		Assert.Equal(gold, (int)Me.Gold);
 	}
 
 	[Fact]

@@ -110,8 +110,8 @@ public class CraftingManager : MonoSingleton<CraftingManager> {
             Backend.Instance.GetCurrentTime(delegate(long time)
 		    {
 			    DateTime currentTime = H.MillisToDateTime(time);
+			    presentation.IsWaitingForServerResponse = false;
                 if (presentation != null && presentation.craft != null && !presentation.isDone) {
-				    presentation.IsWaitingForServerResponse = false;
 
 				    DateTime timeLeft2 = presentation.GetTimeLeft(currentTime);
 				    int shardsCost2 = presentation.GetCostForCrafting(timeLeft2);

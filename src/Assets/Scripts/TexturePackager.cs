@@ -391,7 +391,7 @@ public class TexturePackager : MonoBehaviour
                         -1000000;
                     }
 
-                    if (worldObject.HasShadow || (GetComponent<TalkArea>() != null))
+                    if (worldObject.HasShadow || (worldObject.GetComponent<TalkArea>() != null))
                     {
                         Transform shadowTrans = null;
                         try

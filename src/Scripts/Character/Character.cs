@@ -7,8 +7,8 @@ using UnityEngine;
 
 // The player's vampire (Singleton<Character>), or an opponent built from its PVP json: identity and looks,
 // level and xp, money, health, the fight stats that its equipment, skills and abilities make, and the world
-// state it carries: world events, world information, places visited and world progress (each new one checked
-// against the active quests), crafts and potion effects, cosmetics, support tier, redeemed codes, the map
+// state it carries: world events and world information (each new one checked against the active quests),
+// places visited and world progress, crafts and potion effects, cosmetics, support tier, redeemed codes, the map
 // marker and fog, and the reset to New Game+.
 [Serializable]
 public class Character : Singleton<Character>

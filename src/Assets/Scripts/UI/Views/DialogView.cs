@@ -413,6 +413,10 @@ public class DialogView : View
         }
 
 
+        if (dialog.type == DialogType.RequireItem && !Singleton<CharacterInventory>.Instance.HasItemType(dialog.data, dialog.data2))
+        {
+            return;
+        }
         if (dialog.answerCost > 0)
         {
             if (Singleton<Character>.Instance.CanAfford(dialog.answerCost))
@@ -426,10 +430,6 @@ public class DialogView : View
             }
         }
 
-        if (dialog.type == DialogType.RequireItem && !Singleton<CharacterInventory>.Instance.HasItemType(dialog.data, dialog.data2))
-        {
-            return;
-        }
         if (MonoSingleton<AreaManager>.Instance.GetActiveInteractable() != null && (int)dialog.TalkerId == 0)
         {
             dialog.TalkerId = MonoSingleton<AreaManager>.Instance.GetActiveInteractable().id;
